@@ -1,0 +1,10 @@
+namespace PrideTor
+{
+    /// <summary>
+    /// Holds the access URL produced for a SasRequestParam.
+    /// </summary>
+    public class SasRequestResult
+    {
+        public string SasUrl { get; set; }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+
+namespace JaltaRix
+{
+    public static class CalendarHelper
+    {
+        public static DateTime FirstDayOfMonth(DateTime dateTime)
+        {
+            return new DateTime(dateTime.Year, dateTime.Month, 1);
+        }
+
+        public static DateTime LastDayOfMonth(DateTime dateTime)
+        {
+            DateTime firstDayOfTheMonth = new DateTime(dateTime.Year, dateTime.Month, 1);
+            // Going to the next month and back one day copes with 28 to 31 day months and leap
+            // years.
+            return firstDayOfTheMonth.AddMonths(1).AddDays(-1);
+        }
+
+        /// <summary>
+        /// The week runs Sunday to Saturday. For example, Wednesday the 10th goes back 3 days to
+        /// Sunday the 7th. The time of day is kept.
+        /// </summary>
+        public static DateTime FirstDayOfWeek(DateTime dateTime)
+        {
+            if ((int)dateTime.DayOfWeek == 0)
+                return dateTime; // return today since it is sunday
+
+            // Get the first day of the week, return Sunday
+            return dateTime.AddDays(0 - (int)dateTime.DayOfWeek);
+        }
+
+        /// <summary>
+        /// For example, Wednesday the 10th moves forward 3 days to Saturday the 13th.
+        /// </summary>
+        public static DateTime LastDayOfWeek(DateTime dateTime)
+        {
+            if (dateTime.DayOfWeek == DayOfWeek.Saturday)
+                return dateTime; // return today since it is Saturday
+
+            //Get the last day of the week 
+            return dateTime.AddDays(6 - (int)dateTime.DayOfWeek);
+        }
+
+        /// <summary>
+        /// Start of the visible grid: the Sunday on or before the 1st, which may fall in the
+        /// previous month.
+        /// </summary>
+        public static DateTime FirstDayOfCalendarMonth(DateTime dateTime)
+        {
+            return FirstDayOfWeek(FirstDayOfMonth(dateTime));
+        }
+
+        /// <summary>
+        /// End of the visible grid: the Saturday on or after the last day, which may fall in the
+        /// next month.
+        /// </summary>
+        public static DateTime LastDayOfCalendarMonth(DateTime dateTime)
+        {
+            return LastDayOfWeek(LastDayOfMonth(dateTime));
+        }
+
+        #region Yearly
+
+        public static DateTime FirstDayOfYear(DateTime dateTime)
+        {
+            return new DateTime(dateTime.Year, 1, 1);
+        }
+
+        public static DateTime LastDayOfYear(DateTime dateTime)
+        {
+            DateTime jan1 = new DateTime(dateTime.Year, 1, 1);
+            DateTime dec31 = jan1.AddYears(1).AddDays(-1);
+            return dec31;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace JaltaRix
+{
+    public interface IReviewRequestor
+    {
+        void ShowReviewPopup();
+    }
+}

@@ -1,0 +1,10 @@
+namespace JaltaRix.Interfaces
+{
+    public interface IConnectivity
+    {
+        /// <summary>
+        /// A platform check for whether internet access is available.
+        /// </summary>
+        bool HasInternetAccess();
+    }
+}

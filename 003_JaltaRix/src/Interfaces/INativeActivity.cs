@@ -1,0 +1,9 @@
+namespace JaltaRix.Interfaces;
+
+public interface INativeActivity
+{
+    /// <summary>
+    /// Implemented per platform to open the downloads folder.
+    /// </summary>
+    void OpenDownloadsFolder();
+}

@@ -1,0 +1,10 @@
+namespace JaltaRix.Interfaces
+{
+    public interface IStartupService
+    {
+        /// <summary>
+        /// Platform startup hook that initializes the popup plugin.
+        /// </summary>
+        void InitPopupPlugin();
+    }
+}

@@ -1,0 +1,9 @@
+namespace JaltaRix.Interfaces.VideoCalling;
+
+public interface IVoipCallManager
+{
+    /// <summary>
+    /// Platform hook that creates the calling activity.
+    /// </summary>
+    void CreateActivity();
+}

@@ -1,0 +1,6 @@
+using JaltaRix.Extensions;
+using JaltaRix.Services.Api;
+
+namespace JaltaRix.Managers
+{
+}

@@ -1,0 +1,10 @@
+namespace JaltaRix.Managers;
+
+/// <summary>
+/// Reports which login field failed validation.
+/// </summary>
+public enum ValidateLoginRequestErrorType
+{
+    InvalidUsername = 0,
+    InvalidPassword
+}

@@ -1,0 +1,11 @@
+namespace JaltaRix.Models.Vault
+{
+    /// <summary>
+    /// Image is the default value.
+    /// </summary>
+    public enum TPMediaFileType
+    {
+        Image,
+        Video
+    }
+}

@@ -1,0 +1,20 @@
+using Acr.UserDialogs;
+using AutoMapper;
+using Microsoft.Extensions.Options;
+using JaltaRix.Communication;
+using JaltaRix.Controls;
+using JaltaRix.Services.Communication;
+using JaltaRix.Services.Communication.Conversation;
+using JaltaRix.Services.Communication.Messaging;
+using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.Messaging;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Pages.Communication.Messaging
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MessagesPage : ViewModelContentPage<MessagesPageParams, MessagesPageViewModel>
+    {
+    }
+}

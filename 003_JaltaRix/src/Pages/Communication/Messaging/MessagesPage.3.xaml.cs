@@ -1,0 +1,90 @@
+using System;
+using System.Threading.Tasks;
+using JaltaRix.Helpers;
+using JaltaRix.Services;
+using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.Messaging;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Pages.Communication.Messaging
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class MessagesPage : ViewModelContentPage<MessagesPageParams, MessagesPageViewModel>
+	{
+		#region Fields
+
+		private readonly ICommunicationService _communicationService;
+		private readonly bool _shouldRefresh;
+
+		#endregion Fields
+
+		#region Constructor and Destructor
+
+		public MessagesPage(MessagesPageParams messagesPageParams) : base(messagesPageParams)
+		{
+			InitializeComponent();
+
+			_communicationService = DependencyService.Resolve<ICommunicationService>();
+			_shouldRefresh = messagesPageParams.NeedToRefresh;
+
+			MessagesCollectionView.RemainingItemsThreshold = 10;
+		}
+
+		#endregion Constructor and Destructor
+
+		protected async override void OnAppearing()
+		{
+			base.OnAppearing();
+
+			// Only when the params ask for a refresh; otherwise no load happens, and the scroll
+			// and notification handlers are never attached.
+			if (_shouldRefresh)
+			{
+				await ViewModel.RefreshMessagesAsync().ConfigureAwait(false);
+
+				// Handlers are attached only after the first refresh completes, so scroll-to-end
+				// paging cannot start on an empty or stale list.
+				MessagesCollectionView.Scrolled += OnCollectionViewScrolled;
+				NotificationCenter.Current.NotificationTapped += OnNotificationTapped;
+
+				AppEventTracking.CommunicationMessages();
+			}
+		}
+
+		protected override async void OnDisappearing()
+		{
+			// Detaching drops both handlers, but OnAppearing attaches them again on each visit
+			// that refreshes.
+			MessagesCollectionView.Scrolled -= OnCollectionViewScrolled;
+			NotificationCenter.Current.NotificationTapped -= OnNotificationTapped;
+
+			await ViewModel.SaveDraftsAsync();
+		}
+
+		#region Methods
+
+		private async void OnCollectionViewScrolled(object sender, ItemsViewScrolledEventArgs e)
+		{
+			// Paging runs only when the last item is visible and no load-more is already in
+			// progress, so repeated scroll events at the end do not start duplicate loads.
+			if (e.LastVisibleItemIndex != ViewModel.Messages.Count - 1
+		      || ViewModel.ActivityState == ViewModelActivityState.LoadingMore)
+			{
+				return;
+			}
+
+			await ViewModel.LoadMoreMessagesAsync().ConfigureAwait(false);
+		}
+
+		private async void OnNotificationTapped(object sender, NotificationTappedEventArgs e)
+		{
+			if (e.NotificationType == NotificationType.NewMessage)
+			{
+				await ViewModel.RefreshMessagesAsync().ConfigureAwait(false);
+			}
+		}
+
+		#endregion Methods
+	}
+}

@@ -1,0 +1,13 @@
+using JaltaRix.Controls.Pages;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Pages.Debug
+{
+    public partial class DebugPage : BasePopupPage
+    {
+        public DebugPage()
+        {
+        }
+    }
+}

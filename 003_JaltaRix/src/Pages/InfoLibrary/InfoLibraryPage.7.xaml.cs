@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using JaltaRix.TPControls;
+using JaltaRix.ViewModels.InfoLibrary;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Pages.InfoLibrary;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class InfoLibraryPage : ViewModelContentPage<InfoLibraryPageViewModel>
+{
+}

@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using JaltaRix.Converters;
+using JaltaRix.Styles;
+
+namespace JaltaRix.Pages.Templates
+{
+  [XamlCompilation(XamlCompilationOptions.Compile)]
+  public partial class AttachmentLibraryItemTemplate : ViewCell
+  {
+    public AttachmentLibraryItemTemplate()
+    {
+      // Throws unless app resources define the referenced converters, colors and styles.
+      InitializeComponent();
+    }
+  }
+}

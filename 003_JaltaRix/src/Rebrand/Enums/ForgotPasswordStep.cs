@@ -1,0 +1,10 @@
+namespace JaltaRix.Rebrand.Enums;
+
+/// <summary>
+/// StepOne is the default value.
+/// </summary>
+public enum ForgotPasswordStep
+{
+    StepOne,
+    StepTwoEmail
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Threading.Tasks;
+using JaltaRix.Enums;
+using JaltaRix.Helpers;
+using JaltaRix.Rebrand.Events;
+using JaltaRix.Rebrand.Pages.Calendar.Components;
+using JaltaRix.Rebrand.ViewModels.Features.Calendar;
+using JaltaRix.Resources;
+using JaltaRix.Rebrand.Xaml.Controls;
+using ALRITRA.Core.DTOs.Calendar.Requests;
+using ALRITRA.Core.DTOs.Calendar.Results;
+using ALRITRA.Core.Enums;
+using ALRITRA.Core.Resources;
+using Xamarin.CommunityToolkit.Extensions;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using TermService = JaltaRix.Services.TermService;
+
+namespace JaltaRix.Rebrand.Pages.Calendar
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class EventDetailsPage : BaseSubPage<CalendarEventViewModel>
+    {
+        private async Task SetCalendarColor(ColorCategory selectedColor)
+        {
+            try
+            {
+                var request = new SetEventColorRequest
+                {
+                    ItemId = ViewModel.ItemID,
+                    Color = selectedColor.Name
+                };
+                var result = await _calendarApiService.SetEventColorAsync(request);
+                // A null result or a false Success leaves both colour values unchanged, so the
+                // shown colour only moves after the server accepts it.
+                if (result?.Success == true)
+                {
+                    ViewModel.Color = selectedColor.Name;
+                    // The shown colour is set on the main thread.
+                    Device.BeginInvokeOnMainThread(() => ViewModel.DisplayColor = selectedColor.HexColor);
+                }
+            }
+            catch (Exception e)
+            {
+                // Failures are reported and swallowed, so callers never see an exception and the
+                // previous colour stays.
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+    }
+}

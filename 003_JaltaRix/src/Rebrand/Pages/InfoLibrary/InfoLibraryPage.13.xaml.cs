@@ -1,0 +1,13 @@
+using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary;
+using JaltaRix.Rebrand.Xaml.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Rebrand.Pages.InfoLibrary
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InfoLibraryPage : BasePage<InfoLibraryPageViewModel>
+    {
+
+    }
+}

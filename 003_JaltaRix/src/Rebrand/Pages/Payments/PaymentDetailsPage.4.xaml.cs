@@ -1,0 +1,11 @@
+using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.Xaml.Controls;
+using JaltaRix.Rebrand.ViewModels.Features.Payments;
+
+namespace JaltaRix.Rebrand.Pages.Payments
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PaymentDetailsPage : BaseSubPage<PaymentDetailsPageViewModel>
+    {
+    }
+}

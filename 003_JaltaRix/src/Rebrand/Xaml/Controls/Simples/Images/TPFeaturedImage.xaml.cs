@@ -1,0 +1,18 @@
+using FFImageLoading.Forms;
+using JaltaRix.Featured;
+using JaltaRix.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Rebrand.Xaml.Controls.Simples.Images
+{
+    /// <summary>
+    /// Behaves exactly as Image; its constructor adds no setup.
+    /// </summary>
+    public class TPFeaturedImage : Image
+    {
+        public TPFeaturedImage()
+        {
+        }
+    }
+}

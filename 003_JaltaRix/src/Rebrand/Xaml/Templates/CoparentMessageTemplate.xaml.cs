@@ -1,0 +1,18 @@
+using System.CodeDom.Compiler;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Rebrand.Xaml.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Rebrand\\Xaml\\Templates\\Features\\Communication\\ChatPage\\CoparentMessageTemplate.xaml")]
+    public partial class CoparentMessageTemplate : ViewCell
+    {
+        public CoparentMessageTemplate ()
+        {
+			// Builds the bubble from compiled XAML; its bindings expect a
+			// ChatPageCollectionViewModel item.
+			InitializeComponent ();
+		}
+    }
+}

@@ -1,0 +1,26 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
+using JaltaRix.Rebrand.Xaml;
+using JaltaRix.Rebrand.Xaml.Epoxy;
+using JaltaRix.Rebrand.Xaml.Templates.Features.Communication.MessagingHistoryPage;
+
+namespace JaltaRix.Rebrand.Xaml.Templates
+{
+    // Learn more about making custom code visible in the Xamarin.Forms previewer
+    // by visiting https://aka.ms/xamarinforms-previewer
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MessageTemplate : ViewCell
+    {
+        /// <summary>
+        /// Bindings compile against MessagingHistoryCollectionViewModel, so list items should be
+        /// that type.
+        /// </summary>
+        public MessageTemplate()
+        {
+            // Builds the subject, date, preview and separator views; without it the cell stays
+            // empty.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace JaltaRix
+{
+	/// <summary>
+	/// Image is the default value, since it is declared first.
+	/// </summary>
+	public enum TPMediaFileType
+	{
+		Image,
+		Video
+	}
+}

@@ -1,0 +1,21 @@
+using Java.IO;
+using Android;
+using Android.OS;
+using Android.Provider;
+using JaltaRix.Interfaces;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace JaltaRix.Droid.Implementations
+{
+    /// <summary>
+    /// This class declares no members and only satisfies the interface.
+    /// </summary>
+    internal class StoragePathService : IStoragePathService
+    {
+		public StoragePathService()
+		{
+
+		}
+    }
+}

@@ -1,0 +1,32 @@
+using Firebase.Iid;
+using Android.Util;
+
+namespace JaltaRix.Droid
+{
+    /// <summary>
+    /// Every member has an empty body, so calls through this interface change nothing on Android.
+    /// </summary>
+    public class NotificationRegisterAndroid : INotificationRegister
+    {
+
+        public NotificationRegisterAndroid()
+        {
+
+        }
+
+        public void RegisterForRemoteNotifications()
+        {
+            
+        }
+
+        public void UnRegisterForRemoteNotifications()
+        {
+            
+        }
+
+        public void UnregisterOld()
+        {        
+            
+        }
+    }
+}

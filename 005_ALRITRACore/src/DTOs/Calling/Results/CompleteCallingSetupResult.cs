@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.Calling.Results
+{
+    /// <summary>
+    /// This result has no payload beyond the base result's error and status.
+    /// </summary>
+    public class CompleteCallingSetupResult : BaseApiRequestResult<CompleteCallingSetupError>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.DTOs.InfoLibrary.Results
+{
+    /// <summary>
+    /// Status only, no payload.
+    /// </summary>
+    public class CreateTabResult : BaseApiRequestResult<CreateTabError>
+    { }
+}

@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.InfoLibrary.Results
+{
+    /// <summary>
+    /// Status only, no payload.
+    /// </summary>
+    public class DeleteCardResult : BaseApiRequestResult<DeleteCardError>
+    {
+    }
+}

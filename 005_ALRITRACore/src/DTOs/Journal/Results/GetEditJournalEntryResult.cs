@@ -1,0 +1,10 @@
+using ALRITRA.Core.Models.Enums;
+
+namespace ALRITRA.Core.DTOs.Journal.Results
+{
+    /// <summary>
+    /// Success and error state only, no payload.
+    /// </summary>
+    public class GetEditJournalEntryResult : BaseApiRequestResult<GetEditJournalEntryResultError>
+    { }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.MoneyTransfer.Response {
+	/// <summary>
+	/// The bool payload reports whether the log entry was written.
+	/// </summary>
+	public class CreatePlaidErrorLogResult : ApiRequestResult<bool, CreatePlaidErrorLogError> {
+	}
+}

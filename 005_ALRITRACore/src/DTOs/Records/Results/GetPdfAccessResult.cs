@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.Records.Results
+{
+    /// <summary>
+    /// The payload is a bare int.
+    /// </summary>
+    public class GetPdfAccessResult : ApiRequestResult<int, GetPdfAccessResultError>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using ALRITRA.Core.Models.ChildCustody;
+
+namespace ALRITRA.Core.DTOs.Signup.Results
+{
+    /// <summary>
+    /// Has no members; only completion matters.
+    /// </summary>
+    public class SendMatchCodeResult
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALRITRA.Core.DTOs.UserAccount.Requests
+{
+    /// <summary>
+    /// UseBiometrics tells the server whether biometric sign-in is in use.
+    /// </summary>
+    public class RemoveMobilePhoneInfoRequest
+    {
+        public bool UseBiometrics { get; set; }
+    }
+}

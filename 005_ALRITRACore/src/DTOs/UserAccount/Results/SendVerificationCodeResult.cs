@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.UserAccount.Results
+{
+    /// <summary>
+    /// Carries only success and error state.
+    /// </summary>
+    public class SendVerificationCodeResult : BaseApiRequestResult<SendVerificationCodeError>
+    {
+    }
+}

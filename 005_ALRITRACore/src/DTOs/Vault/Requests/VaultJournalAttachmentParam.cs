@@ -1,0 +1,11 @@
+namespace ALRITRA.Core.DTOs.Vault.Requests
+{
+    /// <summary>
+    /// Attaches a vault item to a journal entry.
+    /// </summary>
+    public class VaultJournalAttachmentParam
+    {
+        public int JournalEntryID { get; set; }
+        public int VaultItemID { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALRITRA.Core.DTOs.VideoCalling.Results
+{
+    /// <summary>
+    /// Carries only success and error state, no payload.
+    /// </summary>
+    public class LogActionResult : BaseApiRequestResult<LogActionError>
+    {
+
+    }
+}

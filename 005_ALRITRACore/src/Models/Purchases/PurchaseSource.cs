@@ -1,0 +1,12 @@
+namespace ALRITRA.Core.Models.Purchases
+{
+    /// <summary>
+    /// Members have no explicit values, so reordering them changes the stored numbers.
+    /// </summary>
+    public enum PurchaseSource
+    {
+        Webhook,
+        App,
+        Manual
+    }
+}

@@ -1,0 +1,12 @@
+namespace ALRITRA.Core.Models.Subscription
+{
+    /// <summary>
+    /// Free is zero, so an unset level reads as Free.
+    /// </summary>
+    public enum SubscriptionLevels
+    {
+        Free,
+        Standard,
+        Premium
+    }
+}

@@ -1,0 +1,12 @@
+namespace ALRITRA.Core.Models.TermsOfService
+{
+    /// <summary>
+    /// These are plain int constants starting at 1; zero matches no terms type.
+    /// </summary>
+    public static class TermsOfServiceType
+    {
+        public const int MobileAppGeneral = 1;
+        public const int MobileAppCalling = 2;
+        public const int Dwolla = 3;
+    }
+}
