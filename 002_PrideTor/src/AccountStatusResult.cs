@@ -1,3 +1,4 @@
+using ALRITRA.Core.Models.Subscription;
 using PrideTor.SelmeVan;
 using System.Data.SqlClient;
 
@@ -10,8 +11,8 @@ namespace PrideTor
     {
         public bool IsPremium { get; set; }
         public int SubscriptionType { get; set; }
-        public TPMembershipSubscription Subscription { get; set; }
+        public MembershipSubscription Subscription { get; set; }
         public TPMembershipSubscriptionApple SubscriptionApple { get; set; }
-        public TPMembershipSubscriptionAppleRenewing SubscriptionAppleRenewing { get; set; }
+        public MembershipSubscriptionAppleRenewing SubscriptionAppleRenewing { get; set; }
     }
 }

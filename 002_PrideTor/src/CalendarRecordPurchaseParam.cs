@@ -1,6 +1,5 @@
 using PrideTor.SelmeVan;
 using System.Data.SqlClient;
-using PrideTor.Extensions;
 using Dapper;
 
 namespace PrideTor

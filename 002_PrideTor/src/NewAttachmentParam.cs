@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using PrideTor.HelperClasses;
 using PrideTor.SelmeVan;
 using Dapper;
-using PrideTor.Storage;
 
 namespace PrideTor
 {

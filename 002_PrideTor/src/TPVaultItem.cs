@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using PrideTor;
-using PrideTor.Storage;
+using ALRITRA.Core.Models.Storage;
 
 namespace PrideTor
 {

@@ -146,7 +146,7 @@ namespace PrideTor.HelperClasses
         public static SqlParameter GetIntOutputParameter(string parameterName)
         {
             // Read the value only after the command has run; until then it is unset.
-            return new SqlParameter(parameterName, SqlDbType.Int, 4) { Direction = JaltaRix.Output };
+            return new SqlParameter(parameterName, SqlDbType.Int, 4) { Direction = ParameterDirection.Output };
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace PrideTor.HelperClasses
         public static SqlParameter GetBigIntOutputParameter(string parameterName)
         {
             // Size 8 matches BigInt's width, so the returned value converts to long.
-            return new SqlParameter(parameterName, SqlDbType.BigInt, 8) { Direction = JaltaRix.Output };
+            return new SqlParameter(parameterName, SqlDbType.BigInt, 8) { Direction = ParameterDirection.Output };
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace PrideTor.HelperClasses
         public static SqlParameter GetBitOutputParameter(string parameterName)
         {
             // The value comes back as a bool, or DBNull if the procedure never sets it.
-            return new SqlParameter(parameterName, SqlDbType.Bit, 1) { Direction = JaltaRix.Output };
+            return new SqlParameter(parameterName, SqlDbType.Bit, 1) { Direction = ParameterDirection.Output };
         }
 
         #endregion

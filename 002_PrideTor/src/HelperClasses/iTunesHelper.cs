@@ -1,3 +1,4 @@
+using ALRITRA.Core.ThirdParty.Apple;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -20,7 +21,7 @@ namespace PrideTor.HelperClasses
         public int? status { get; set; }
 
         public string environment { get; set; }
-        public AppleUnifiedReceipt receipt { get; set; }
+        public AppleWebhookV1UnifiedReceipt receipt { get; set; }
         public string exception { get; set; }
     };
 

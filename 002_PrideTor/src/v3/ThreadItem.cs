@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Threading.Tasks;
 using PrideTor.HelperClasses;
 using PrideTor.SelmeVan;
+using ALRITRA.Core.Models.Messaging;
 
 namespace PrideTor.v3
 {

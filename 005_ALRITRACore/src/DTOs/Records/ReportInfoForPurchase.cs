@@ -1,5 +1,4 @@
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.Helpers.Enums;
 using ALRITRA.Core.Models.Payments;
 
 namespace ALRITRA.Core.DTOs.Records

@@ -30,6 +30,8 @@ namespace ALRITRA.Core.Models.Mail
 
         public static readonly string EmailGenericReport = "EmailGenericReport";
 
+        public static readonly string EmailReport = "EmailReport";
+
         public static readonly string EmailChangeNotice = "EmailChangeNotice";
 
         public static readonly string InfoLibraryNewCardShared = "InfoLibraryNewCardShared";

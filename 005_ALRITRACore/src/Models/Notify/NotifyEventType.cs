@@ -74,6 +74,10 @@ namespace ALRITRA.Core.Models.Notify
         /// This is 139 because 138 is already ReportPageCountComplete.
         /// </summary>
         MoneyTransferClawbackInitiated = 139,
+        MoneyTransferUserSentPayment = 140,
+        MoneyTransferUserReceivedPayment = 141,
+        MoneyTransferCreateScheduledPaymentSuccess = 142,
+        MoneyTransferCreateScheduledPaymentFailure = 143,
 
         /// <summary>
         /// This member is out of numeric order; give new codes an unused number.

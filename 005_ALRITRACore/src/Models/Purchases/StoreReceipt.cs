@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using System;
-using ALRITRA.Core.Logic.Subscription;
-using ALRITRA.Core.Services.Platform;
 
 namespace ALRITRA.Core.Models.Purchases
 {

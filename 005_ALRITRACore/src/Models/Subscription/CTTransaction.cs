@@ -1,5 +1,3 @@
-using ALRITRA.Core.Enumerators;
-
 namespace ALRITRA.Core.Models.Subscription
 {
     /// <summary>

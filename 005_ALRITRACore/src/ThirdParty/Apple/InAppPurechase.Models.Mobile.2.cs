@@ -18,7 +18,7 @@ namespace ALRITRA.Core.ThirdParty.Apple
         /// <summary>
         /// This is a single object here, whereas the unified receipt holds a list.
         /// </summary>
-        public LatestReceiptInfo latest_receipt_info { get; set; }
+        public AppleWebhookV1LatestReceiptInfo latest_receipt_info { get; set; }
     }
 
     /// <summary>

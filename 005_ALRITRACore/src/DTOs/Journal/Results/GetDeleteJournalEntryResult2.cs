@@ -1,4 +1,3 @@
-using ALRITRA.Core.Models.Enums;
 using ALRITRA.Core.Models.Journal;
 
 namespace ALRITRA.Core.DTOs.Journal.Results

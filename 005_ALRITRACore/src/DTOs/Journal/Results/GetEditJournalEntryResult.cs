@@ -1,5 +1,3 @@
-using ALRITRA.Core.Models.Enums;
-
 namespace ALRITRA.Core.DTOs.Journal.Results
 {
     /// <summary>

@@ -15,7 +15,7 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// <summary>
         /// Success; a null mfaCookie is stored as null.
         /// </summary>
-        public LoginResult(AuthTokenWrapper authToken, string mfaCookie = null) : base(isSuccess: true)
+        public LoginResult(AuthTokenWrapper authToken, string mfaCookie = null) : base(success: true)
         {
             AuthToken = authToken;
             MfaCookie = mfaCookie;
@@ -25,8 +25,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// to this attempt.
         /// </summary>
         public LoginResult(int loginLogId) : base(
-            isSuccess: false,
-            error: LoginResultError.MfaSmsRequired,
+            success: false,
+            errorCode: LoginResultError.MfaSmsRequired,
             errorMessage: "Please enter the multi-factor authentication code sent to your phone."
         )
         {
@@ -37,8 +37,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// Any other failure, with the caller's message.
         /// </summary>
         public LoginResult(LoginResultError errorCode, string errorMessage) : base(
-            isSuccess: false,
-            error: errorCode,
+            success: false,
+            errorCode: errorCode,
             errorMessage: errorMessage
         ) { }
 

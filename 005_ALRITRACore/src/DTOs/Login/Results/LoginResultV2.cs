@@ -18,7 +18,7 @@ namespace ALRITRA.Core.DTOs.Login.Results
         public string MfaCookie { get; set; }
         public string RedactedPhoneNumber { get; set; }
         
-        public LoginResultV2(string authToken, RefreshToken refreshToken, string mfaCookie = null) : base(isSuccess: true)
+        public LoginResultV2(string authToken, RefreshToken refreshToken, string mfaCookie = null) : base(success: true)
         {
             AuthToken = authToken;
             RefreshToken = refreshToken;
@@ -29,8 +29,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// clients can show it directly.
         /// </summary>
         public LoginResultV2(int loginLogId, string redactedPhoneNumber = "") : base(
-            isSuccess: false,
-            error: LoginResultError.MfaSmsRequired,
+            success: false,
+            errorCode: LoginResultError.MfaSmsRequired,
             errorMessage: "Please enter the multi-factor authentication code sent to your phone."
         )
         {
@@ -42,8 +42,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// Plain failure; LoginLogId stays null.
         /// </summary>
         public LoginResultV2(LoginResultError errorCode, string errorMessage) : base(
-            isSuccess: false,
-            error: errorCode,
+            success: false,
+            errorCode: errorCode,
             errorMessage: errorMessage
         ) { }
 

@@ -21,7 +21,7 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// <summary>
         /// Success with only the string token; AuthTokenMobile stays null.
         /// </summary>
-        public LoginResultV3(string authToken, RefreshToken refreshToken, string mfaCookie = null) : base(isSuccess: true)
+        public LoginResultV3(string authToken, RefreshToken refreshToken, string mfaCookie = null) : base(success: true)
         {
             AuthToken = authToken;
             RefreshToken = refreshToken;
@@ -31,7 +31,7 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// <summary>
         /// Copies the token string out of the wrapper; a null wrapper throws here.
         /// </summary>
-        public LoginResultV3(AuthTokenWrapper authToken, RefreshToken refreshToken, string mfaCookie = null) : base(isSuccess: true)
+        public LoginResultV3(AuthTokenWrapper authToken, RefreshToken refreshToken, string mfaCookie = null) : base(success: true)
         {
             AuthTokenMobile = authToken;
             AuthToken = authToken.AuthToken;
@@ -43,8 +43,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// Failure that asks for the code; the masked phone defaults to "".
         /// </summary>
         public LoginResultV3(int loginLogId, string redactedPhoneNumber = "") : base(
-            isSuccess: false,
-            error: LoginResultError.MfaSmsRequired,
+            success: false,
+            errorCode: LoginResultError.MfaSmsRequired,
             errorMessage: "Please enter the multi-factor authentication code sent to your phone."
         )
         {
@@ -53,8 +53,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         }
 
         public LoginResultV3(LoginResultError errorCode, string errorMessage) : base(
-            isSuccess: false,
-            error: errorCode,
+            success: false,
+            errorCode: errorCode,
             errorMessage: errorMessage
         ) { }
         
@@ -62,8 +62,8 @@ namespace ALRITRA.Core.DTOs.Login.Results
         /// Failure that keeps the login log id with a chosen error.
         /// </summary>
         public LoginResultV3(int loginLogId, LoginResultError errorCode, string errorMessage) : base(
-            isSuccess: false,
-            error: errorCode,
+            success: false,
+            errorCode: errorCode,
             errorMessage: errorMessage
         )
         {

@@ -1,4 +1,3 @@
-using ALRITRA.Core.Constants;
 using ALRITRA.Core.Models.Messaging;
 
 namespace ALRITRA.Core.DTOs.Messaging.Results

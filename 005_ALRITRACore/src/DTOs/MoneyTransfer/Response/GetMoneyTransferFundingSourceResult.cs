@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using ALRITRA.Core.Extensions;
-using ALRITRA.Core.HttpClient.Request;
 using ALRITRA.Core.Models.MoneyTransfer;
-using ALRITRA.Core.Models.MoneyTransfer.ThirdParty;
 using ALRITRA.Core.ThirdParty.Dwolla;
 
 namespace ALRITRA.Core.DTOs.MoneyTransfer.Response {

@@ -1,6 +1,5 @@
 using System;
 using ALRITRA.Core.Models.MoneyTransfer;
-using ALRITRA.Core.ThirdParty.Plaid;
 
 namespace ALRITRA.Core.DTOs.MoneyTransfer.Response {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ALRITRA.Core.Extensions;
-using ALRITRA.Core.HttpClient.Request;
 using ALRITRA.Core.Models.MoneyTransfer;
 using ALRITRA.Core.ThirdParty.Dwolla;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using ALRITRA.Core.Extensions;
-using ALRITRA.Core.HttpClient.Request;
 using ALRITRA.Core.Models.MoneyTransfer;
 
 namespace ALRITRA.Core.DTOs.MoneyTransfer.Response {

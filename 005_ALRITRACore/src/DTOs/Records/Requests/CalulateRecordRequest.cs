@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.Helpers.Enums;
 
 namespace ALRITRA.Core.DTOs.Records.Requests
 {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using ALRITRA.Core.Models.ChildCustody;
 
 namespace ALRITRA.Core.DTOs.Signup.Requests
 {

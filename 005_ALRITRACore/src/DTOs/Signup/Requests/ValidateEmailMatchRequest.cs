@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using ALRITRA.Core.Models.ChildCustody;
 
 namespace ALRITRA.Core.DTOs.Signup.Requests
 {

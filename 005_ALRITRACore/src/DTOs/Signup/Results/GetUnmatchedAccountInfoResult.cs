@@ -1,5 +1,4 @@
 using System;
-using ALRITRA.Core.Models.ChildCustody;
 
 namespace ALRITRA.Core.DTOs.Signup.Results
 {

@@ -1,5 +1,3 @@
-using ALRITRA.Core.Models.ChildCustody;
-
 namespace ALRITRA.Core.DTOs.Signup.Results
 {
     /// <summary>

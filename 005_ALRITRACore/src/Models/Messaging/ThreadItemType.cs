@@ -1,4 +1,4 @@
-namespace PrideTor.v3
+namespace ALRITRA.Core.Models.Messaging
 {
     /// <summary>
     /// No member is 0, so default(ThreadItemType) matches none of the named values.

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.AttachmentLibrary.Results
+{
+    public enum GetCaseAttachmentsResultError
+    {
+        ServerError
+    }
+}

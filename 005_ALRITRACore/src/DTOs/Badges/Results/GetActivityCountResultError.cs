@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Badges.Results
+{
+    public enum GetActivityCountResultError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Calendar.Results
+{
+    public enum EditEventError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.Calendar.Results
+{
+    public enum GetEventError
+    {
+        ServerError,
+        NotFound,
+        RecurrenceError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Calling.Results
+{
+    public enum GetCallsError
+    {
+        ServerError
+    }
+}

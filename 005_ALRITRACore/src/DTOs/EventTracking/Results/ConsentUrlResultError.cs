@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.EventTracking.Results
+{
+    public enum ConsentUrlResultError
+    {
+        ServerError
+    }
+}

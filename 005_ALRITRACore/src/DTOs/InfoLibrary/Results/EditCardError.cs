@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.DTOs.InfoLibrary.Results
+{
+    public enum EditCardError
+    {
+        ServerError,
+        TitleEmpty
+    }
+}

@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.InfoLibrary.Results
+{
+    public enum EditTabError
+    {
+        ServerError,
+        TabExists,
+        DuplicateName
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.InfoLibrary.Results
+{
+    public enum GetAllSharedCardsError
+    {
+        ServerError
+    }
+}

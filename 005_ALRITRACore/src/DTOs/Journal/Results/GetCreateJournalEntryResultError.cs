@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Journal.Results
+{
+    public enum GetCreateJournalEntryResultError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.LorlaRioCalling.Results
+{
+    public enum JoinRoomError
+    {
+        ServerError
+    }
+}

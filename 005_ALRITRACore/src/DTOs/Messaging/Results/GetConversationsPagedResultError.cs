@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Messaging.Results
+{
+    public enum GetConversationsPagedResultError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALRITRA.Core.DTOs.Messaging.Results
+{
+    public enum GetNewConversationResultError
+    {
+        ServerError,
+        ExceededMinutelyRateLimit,
+        TooSoon,
+        UnknownError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.MoneyTransfer.Response
+{
+    public enum GetCustomerError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Payments.Results
+{
+    public enum CreateCustomerPortalSessionResultError
+    {
+        ServerError
+    }
+}

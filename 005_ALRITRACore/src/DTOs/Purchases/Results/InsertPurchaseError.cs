@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Purchases.Results
+{
+    public enum InsertPurchaseError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Records.Results
+{
+    public enum GetJobInfoResultError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.DTOs.Signup.Results
+{
+    public enum CreateAccountError
+    {
+        ServerError,
+        TOSAgreeRequired,
+        TermsOfServiceNotAccepted
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Signup.Results
+{
+    public enum GetIsAccountMatchedError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Subscription.Results
+{
+    public enum GetUserSubscriptionError
+    {
+        ServerError
+    }
+}

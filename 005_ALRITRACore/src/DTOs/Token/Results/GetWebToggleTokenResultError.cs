@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Token.Results
+{
+    public enum GetWebToggleTokenResultError
+    {
+        ServerError
+    }
+}

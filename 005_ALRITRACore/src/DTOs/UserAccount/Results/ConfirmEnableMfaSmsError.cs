@@ -1,0 +1,11 @@
+namespace ALRITRA.Core.DTOs.UserAccount.Results
+{
+    public enum ConfirmEnableMfaSmsError
+    {
+        ServerError,
+        ExceededAttemptLimit,
+        MfaSmsCodeExpired,
+        IncorrectCode,
+        CodeExpired
+    }
+}

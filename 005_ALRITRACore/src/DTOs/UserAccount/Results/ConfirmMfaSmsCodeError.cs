@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.UserAccount.Results
+{
+    public enum ConfirmMfaSmsCodeError
+    {
+        ServerError
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.Vault.Results
+{
+    public enum GetSharedVaultItemError
+    {
+        ServerError
+    }
+}

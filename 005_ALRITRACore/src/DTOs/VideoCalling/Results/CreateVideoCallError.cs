@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.VideoCalling.Results
+{
+    public enum CreateVideoCallError
+    {
+        ServerError
+    }
+}

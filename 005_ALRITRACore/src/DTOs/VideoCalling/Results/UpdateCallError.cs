@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.DTOs.VideoCalling.Results
+{
+    public enum UpdateCallError
+    {
+        ServerError,
+        VideoCallNotFound
+    }
+}

@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.Models.Logging
+{
+    public enum ReceiptRestoreType
+    {
+        Minutes,
+        Subscriptions
+    }
+}

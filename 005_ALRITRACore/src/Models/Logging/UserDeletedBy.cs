@@ -1,0 +1,9 @@
+namespace ALRITRA.Core.Models.Logging
+{
+    public enum UserDeletedBy
+    {
+        User,
+        Admin,
+        System
+    }
+}

@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    public enum MoneyTransferAVStatus
+    {
+        PendingManualVerification,
+        AutomaticallyVerified
+    }
+}

@@ -1,0 +1,31 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    /// <summary>
+    /// Unverified to Deactivated are the provider's customer statuses (parsed from its status text); the rest are the app's own states.
+    /// </summary>
+    public enum MoneyTransferCustomerStatus
+    {
+        None = 0,
+        Unverified,
+        Retry,
+        Kba,
+        Document,
+        Verified,
+        Suspended,
+        Deactivated,
+        WaitingForData,
+        SuspendedConfirmationInProgress,
+        SuspendedConfirmationNeeded,
+        Inactive,
+        KycFailed,
+        RiskRejected,
+        RvTerminated,
+        Incomplete,
+        Failed,
+        Active,
+        MissingCoparent,
+        WaitingOnCoparent,
+        FailedWithRetry = Retry,
+        Documentrequired = Document
+    }
+}

@@ -1,0 +1,13 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    public enum MoneyTransferCustomerVerificationStatus
+    {
+        Unverified,
+        Verified,
+        Pending,
+        PendingOutcome,
+        PendingIdentityReview,
+        RiskTerminated,
+        Failed
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    public enum MoneyTransferFundingSourceStatus
+    {
+        Unverified,
+        Verified,
+        Invalid,
+        Mfa
+    }
+}

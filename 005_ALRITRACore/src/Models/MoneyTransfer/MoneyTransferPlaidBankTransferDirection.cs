@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    public enum MoneyTransferPlaidBankTransferDirection
+    {
+        Inbound,
+        Outbound
+    }
+}

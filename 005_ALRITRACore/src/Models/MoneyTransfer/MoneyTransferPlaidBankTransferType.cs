@@ -1,0 +1,8 @@
+namespace ALRITRA.Core.Models.MoneyTransfer
+{
+    public enum MoneyTransferPlaidBankTransferType
+    {
+        Debit,
+        Credit
+    }
+}

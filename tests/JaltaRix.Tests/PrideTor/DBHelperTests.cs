@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using PrideTor.HelperClasses;
+using Xunit;
+
+namespace JaltaRix.Tests.PrideTor
+{
+    // No SQL Server here: these check the commands and parameters DBHelper hands to one.
+    public class DBHelperTests
+    {
+        static long[] Rows(SqlParameter p) =>
+            ((DataTable)p.Value).Rows.Cast<DataRow>().Select(r => (long)r["ItemID"]).ToArray();
+
+        [Fact]
+        public void BigIntListParameter_IsStructuredBigIntListTable()
+        {
+            var p = DBHelper.GetBigIntListParameter("@IDs", new long[] { 3, 1, 3 });
+
+            Assert.Equal(SqlDbType.Structured, p.SqlDbType);
+            Assert.Equal("dbo.BigIntList", p.TypeName);
+            var dt = (DataTable)p.Value;
+            Assert.Equal("ItemID", dt.Columns.Cast<DataColumn>().Single().ColumnName);
+            Assert.Equal(typeof(long), dt.Columns[0].DataType);
+            Assert.Equal(new long[] { 3, 1, 3 }, Rows(p));
+        }
+
+        [Fact]
+        public void BigIntListParameter_FromCsv_TrimsPieces_EmptyGivesEmptyTable_BlankPieceThrows()
+        {
+            Assert.Equal(new long[] { 1, 2 }, Rows(DBHelper.GetBigIntListParameter("@IDs", "1, 2")));
+            Assert.Empty(Rows(DBHelper.GetBigIntListParameter("@IDs")));
+            Assert.Equal(new long[] { 7 }, Rows(DBHelper.GetBigIntListParameter("@IDs", new List<long> { 7 })));
+            Assert.Throws<FormatException>(() => DBHelper.BuildBigIntTable("1,2,"));
+        }
+
+        [Fact]
+        public void StringListParameter_IsStructuredStringList_NullItemBecomesDBNull()
+        {
+            var p = DBHelper.GetStringListParameter("@Names", new List<string> { "a", null });
+
+            Assert.Equal(SqlDbType.Structured, p.SqlDbType);
+            Assert.Equal("dbo.StringList", p.TypeName);
+            var dt = (DataTable)p.Value;
+            Assert.Equal("Item", dt.Columns[0].ColumnName);
+            Assert.Equal("a", dt.Rows[0]["Item"]);
+            Assert.Equal(DBNull.Value, dt.Rows[1]["Item"]);
+        }
+
+        [Fact]
+        public void OutputParameters_HaveOutputDirectionTypeAndSize()
+        {
+            var i = DBHelper.GetIntOutputParameter("@NewID");
+            var b = DBHelper.GetBigIntOutputParameter("@NewBigID");
+            var bit = DBHelper.GetBitOutputParameter("@Flag");
+
+            Assert.All(new[] { i, b, bit }, p => Assert.Equal(ParameterDirection.Output, p.Direction));
+            Assert.Equal((SqlDbType.Int, 4, "@NewID"), (i.SqlDbType, i.Size, i.ParameterName));
+            Assert.Equal((SqlDbType.BigInt, 8), (b.SqlDbType, b.Size));
+            Assert.Equal((SqlDbType.Bit, 1), (bit.SqlDbType, bit.Size));
+        }
+
+        [Fact]
+        public void StoredProcCommand_IsBoundToClosedConnectionOnTheConfiguredString()
+        {
+            using (var conn = DBHelper.GetSqlConnection())
+            using (var cmd = DBHelper.GetStoredProcCommand("dbo.usp_Test", conn))
+            {
+                Assert.Equal(DBHelper.CMSConnectionString, conn.ConnectionString);
+                Assert.Equal(ConnectionState.Closed, conn.State);
+                Assert.Equal(CommandType.StoredProcedure, cmd.CommandType);
+                Assert.Equal("dbo.usp_Test", cmd.CommandText);
+                Assert.Same(conn, cmd.Connection);
+            }
+        }
+    }
+}
