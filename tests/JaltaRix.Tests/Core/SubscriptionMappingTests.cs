@@ -5,6 +5,7 @@ using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
 using ALRITRA.Core.ThirdParty.Apple;
 using ALRITRA.Core.ThirdParty.Braintree;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace JaltaRix.Tests.Core
@@ -50,6 +51,20 @@ namespace JaltaRix.Tests.Core
             apple.CancellationDate = expires;
             s = Subscription.FromAppleRenewing(apple);
             Assert.Equal((true, true), (s.Trial, s.Canceled));
+        }
+
+        [Fact]
+        public void FromRevenueCat_MapsStoreEntitlementTrialAndBillingIssue()
+        {
+            var revCat = JsonConvert.DeserializeObject<ALRITRA.Core.ThirdParty.RevenueCat.Models.Subscription>(
+                "{\"store\":\"play_store\",\"expires_date\":\"2026-05-01T12:00:00Z\",\"period_type\":\"trial\",\"billing_issues_detected_at\":\"2026-04-30T00:00:00Z\"}");
+
+            var s = Subscription.FromRevenueCat("tier2_monthly", "premium", revCat);
+
+            Assert.Equal((SubscriptionTypes.PlayStore, "tier2_monthly", 2), (s.Type, s.ProductId, s.Tier));
+            Assert.Equal((new DateTime(2026, 5, 1, 12, 0, 0), DateTimeKind.Utc), (s.ExpiresDate, s.ExpiresDate.Kind));
+            Assert.Equal((true, false, true), (s.Trial, s.Canceled, s.HasBillingIssue));
+            Assert.Equal(0, Subscription.FromRevenueCat("tier2_monthly", revCat).Tier);
         }
 
         [Fact]
