@@ -1,0 +1,24 @@
+// Stands in for Xamarin.Essentials, which works on no machine here (see the project file).
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    /// <summary>Secrets, kept in securestorage.json in the data folder (see KeyValueFile), readable by the user
+    /// alone. The tasks are complete when returned (callers read .Result on the main thread).</summary>
+    public static class SecureStorage
+    {
+        private const string Group = "";
+
+        private static readonly KeyValueFile Store = new KeyValueFile("securestorage.json", true);
+
+        /// <summary>The kept value, null when there is none.</summary>
+        public static Task<string> GetAsync(string key) => Task.FromResult(Store.Get(Group, key));
+
+        /// <summary>Keeps the value; null removes the key.</summary>
+        public static Task SetAsync(string key, string value)
+        {
+            Store.Set(Group, key, value);
+            return Task.CompletedTask;
+        }
+    }
+}
