@@ -55,7 +55,7 @@ namespace LorlaRio
     ///        can then decide which video track to send to peers based on bandwidth constraints. Currently Participants will use one video track for subscribers
     ///        screen share use-case and the other for the main camera use-case. Also see TrackPriority class.</para>
     ///     </remarks>
-    [global::Android.Runtime.Register ("com/twilio/video/RemoteParticipant", IsFinal=false, DoNotGenerateAcw=true)]
+    [global::Android.Runtime.Register ("com/twilio/video/RemoteParticipant", DoNotGenerateAcw=true)]
     public class RemoteParticipant : global::Java.Lang.Object, global::LorlaRio.IParticipant {
 		/// <summary>
 		/// Ties the Java class com/twilio/video/RemoteParticipant to this managed type. Each __id

@@ -40,7 +40,7 @@ namespace NorteRen.Models {
 		{
 			// Rejects a handle whose Java object does not implement the interface before the base
 			// constructor binds it, and throws InvalidCastException.
-			if (!_members.InstanceMethods.IsImplementedBy (handle))
+			if (!JNIEnv.IsInstanceOf (handle, _members.JniPeerType.PeerReference.Handle))
 				throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
 							JNIEnv.GetClassNameFromInstance (handle), "com.brilevel.sdk.models.CustomerAttributes"));
 			return handle;

@@ -45,7 +45,7 @@ namespace NorteRen.Models {
 		{
 			// Fails with InvalidCastException if the Java object does not implement
 			// InAppMessageCallback, before the base constructor takes the handle.
-			if (!_members.InstanceMethods.IsImplementedBy (handle))
+			if (!JNIEnv.IsInstanceOf (handle, _members.JniPeerType.PeerReference.Handle))
 				throw new InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
 							JNIEnv.GetClassNameFromInstance (handle), "com.brilevel.sdk.models.InAppMessageCallback"));
 			return handle;

@@ -45,7 +45,7 @@ namespace Com.NorteRen.Exceptions {
 
 			// A handle is already set when a Java-side subclass or the runtime created this
 			// instance first. Creating a second Java object would orphan the first.
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != IntPtr.Zero)
 				return;
 
 			// A null message becomes a null Java string, which the nullable parameter allows.

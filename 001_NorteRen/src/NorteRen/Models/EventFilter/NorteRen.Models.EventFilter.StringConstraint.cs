@@ -130,7 +130,7 @@ namespace NorteRen.Models.EventFilter {
 					// SetHandle takes over its local reference, then FinishCreateInstance runs the
 					// constructor against the handle that is now bound.
 					SetHandle (
-							_members.InstanceMethods.StartCreateInstance ("(Lkotlin/jvm/internal/DefaultConstructorMarker;)V", GetType (), __args),
+							_members.InstanceMethods.StartCreateInstance ("(Lkotlin/jvm/internal/DefaultConstructorMarker;)V", GetType (), __args).Handle,
 							JniHandleOwnership.TransferLocalRef);
 					_members.InstanceMethods.FinishCreateInstance ("(Lkotlin/jvm/internal/DefaultConstructorMarker;)V", this, __args);
 				} finally {
@@ -357,7 +357,7 @@ namespace NorteRen.Models.EventFilter {
 				__args [0] = new JniArgumentValue (@operator);
 				__args [1] = new JniArgumentValue (native_operands);
 				SetHandle (
-					_members.InstanceMethods.StartCreateInstance ("(Lcom/brilevel/sdk/models/eventfilter/EventFilterOperator;Ljava/util/List;)V", GetType (), __args),
+					_members.InstanceMethods.StartCreateInstance ("(Lcom/brilevel/sdk/models/eventfilter/EventFilterOperator;Ljava/util/List;)V", GetType (), __args).Handle,
 					JniHandleOwnership.TransferLocalRef);
 				// Runs the Java constructor with the same two arguments that were used to allocate
 				// the object.

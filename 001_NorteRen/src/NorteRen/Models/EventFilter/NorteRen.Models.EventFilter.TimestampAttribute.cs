@@ -70,7 +70,7 @@ namespace NorteRen.Models.EventFilter {
 			// Allocates the Java object, then takes ownership of its local reference, then runs
 			// the no-argument constructor. This order is required.
 			SetHandle (
-					_members.InstanceMethods.StartCreateInstance ("()V", GetType (), null),
+					_members.InstanceMethods.StartCreateInstance ("()V", GetType (), null).Handle,
 					JniHandleOwnership.TransferLocalRef);
 			_members.InstanceMethods.FinishCreateInstance ("()V", this, null);
 		}

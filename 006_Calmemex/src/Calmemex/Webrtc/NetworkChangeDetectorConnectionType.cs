@@ -1,0 +1,39 @@
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Calmemex.Webrtc {
+
+	// Metadata.xml XPath class reference: path="/api/package[@name='calmemex.webrtc']/class[@name='NetworkChangeDetector.ConnectionType']"
+	[global::Android.Runtime.Register ("calmemex/webrtc/NetworkChangeDetector$ConnectionType", DoNotGenerateAcw=true)]
+	public sealed class NetworkChangeDetectorConnectionType : global::Java.Lang.Enum {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("calmemex/webrtc/NetworkChangeDetector$ConnectionType", typeof (NetworkChangeDetectorConnectionType));
+
+		internal static IntPtr class_ref {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
+			get { return _members; }
+		}
+
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		protected override IntPtr ThresholdClass {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		protected override global::System.Type ThresholdType {
+			get { return _members.ManagedPeerType; }
+		}
+
+		internal NetworkChangeDetectorConnectionType (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+	}
+}
