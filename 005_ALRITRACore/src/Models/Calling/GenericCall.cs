@@ -10,6 +10,7 @@ namespace ALRITRA.Core.Models.Calling
     public class GenericCall
     {
         public CallType CallType { get; set; }
+        public CallDirection Direction { get; set; }
         public int ItemID { get; set; }
         public int CaseID { get; set; }
         public int UserID { get; set; }

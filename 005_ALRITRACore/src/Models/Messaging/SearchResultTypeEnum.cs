@@ -6,6 +6,8 @@ namespace ALRITRA.Core.Models.Messaging
     public enum SearchResultTypeEnum
     {
         Conversation,
-        Message
+        Message,
+
+        MESSAGE = Message
     }
 }

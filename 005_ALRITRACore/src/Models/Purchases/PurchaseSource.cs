@@ -7,6 +7,12 @@ namespace ALRITRA.Core.Models.Purchases
     {
         Webhook,
         App,
-        Manual
+        Manual,
+
+        /// <summary>
+        /// The app's names for a purchase made in the app.
+        /// </summary>
+        MobileApp = App,
+        iOSApp = App
     }
 }

@@ -9,6 +9,17 @@ namespace ALRITRA.Core.Models.Purchases
        GooglePlayStore,
        Stripe,
        Promotional,
-       iTunes
+       iTunes,
+       /// <summary>
+       /// Receipts of purchases the Android app makes through RevenueCat.
+       /// </summary>
+       RevenueCat,
+
+       /// <summary>
+       /// The app's names for the stores it buys from.
+       /// </summary>
+       Itunes = iTunes,
+       GooglePlay = GooglePlayStore,
+       Google = GooglePlayStore
     }
 }

@@ -8,6 +8,14 @@ namespace ALRITRA.Core.Models.Subscription
         None,
         BraintreeBraintree,
         BraintreeApple,
-        AppleApple
+        AppleApple,
+
+        /// <summary>
+        /// The app's names for the same cases; the website subscription is the Braintree one.
+        /// </summary>
+        NoError = None,
+        WebsiteOnly = BraintreeBraintree,
+        AppleAndWebsite = BraintreeApple,
+        AppleOnly = AppleApple
     }
 }

@@ -7,6 +7,11 @@ namespace ALRITRA.Core.Models.Subscription
     {
         Free,
         Standard,
-        Premium
+        Premium,
+
+        /// <summary>
+        /// The calling setup's name for the level above Standard.
+        /// </summary>
+        TPSelect = Premium
     }
 }

@@ -12,6 +12,25 @@ namespace ALRITRA.Core.Models.Subscription
         Stripe,
         PlayStore,
         Promotional,
-        Amazon
+        Amazon,
+
+        /// <summary>
+        /// The app's pages name the store subscriptions as below (the website subscription is the
+        /// Braintree one, a complimentary one is Promotional). School, Enterprise, Sconnect,
+        /// Professional and the duplicate Apple subscription are kinds of their own after Amazon.
+        /// </summary>
+        AppleSubscription = Apple,
+        IOS = Apple,
+        Ios = Apple,
+        IOS_Purchase = Apple,
+        GooglePlaySubscription = PlayStore,
+        Android = PlayStore,
+        WebSubscription = Braintree,
+        ComplimentarySubscription = Promotional,
+        SchoolSubscription = 8,
+        AppleDuplicateSubscription = 9,
+        Enterprise = 10,
+        Sconnect = 11,
+        Professional = 12
     }
 }

@@ -8,5 +8,10 @@ namespace ALRITRA.Core.Models.TermsOfService
         public const int MobileAppGeneral = 1;
         public const int MobileAppCalling = 2;
         public const int Dwolla = 3;
+
+        /// <summary>
+        /// The calling consent page's name for the calling terms.
+        /// </summary>
+        public const int TPCALLING = MobileAppCalling;
     }
 }

@@ -1,0 +1,7 @@
+namespace ALRITRA.Core.DTOs.AppVersion.Results
+{
+    public enum GetIsVersionValidError
+    {
+        ServerError
+    }
+}
