@@ -10,9 +10,10 @@ namespace ALRITRA.Core.Helpers
     public static class PhoneNumberHelper
     {
         /// <summary>
-        /// "+15551234567" gives "(555) 123-4567".
+        /// "+15551234567" gives "(555) 123-4567". Callers use it both as a plain call and as an
+        /// extension on the number.
         /// </summary>
-        public static string FormatNorthAmericanNumberToFriendly(string phoneNumber)
+        public static string FormatNorthAmericanNumberToFriendly(this string phoneNumber)
         {
             var digits = GetNationalDigits(phoneNumber);
             if (digits == null)

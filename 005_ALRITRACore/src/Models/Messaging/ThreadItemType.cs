@@ -45,6 +45,7 @@ namespace ALRITRA.Core.Models.Messaging
         ATTACHMENT = Attachment,
         MyAttachment = Attachment,
         FileItem = Attachment,
+        TPAttachment = Attachment,
         PHONE_CALL = PhoneCall,
         VIDEO_CALL = VideoCall,
         VOICEMAIL = VideoVoicemail,
