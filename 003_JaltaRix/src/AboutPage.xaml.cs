@@ -4,6 +4,7 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {
@@ -29,11 +30,11 @@ namespace JaltaRix
             {
                 if (Device.RuntimePlatform == "iOS")
                 {
-                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(JaltaRix.AppSettings.ContactUsLinkApp);
+                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(AppSettings.ContactUsLinkApp);
                 }
                 else
                 {
-                    await Navigation.PushAsync(new WebViewPage(JaltaRix.AppSettings.ContactUsLinkApp, "Contact Us"));
+                    await Navigation.PushAsync(new WebViewPage(AppSettings.ContactUsLinkApp, "Contact Us"));
                 }
             }
             catch (Exception ex)
@@ -48,11 +49,11 @@ namespace JaltaRix
             {
                 if (Device.RuntimePlatform == "iOS")
                 {
-                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(JaltaRix.AppSettings.TermsOfServiceLinkApp);
+                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(AppSettings.TermsOfServiceLinkApp);
                 }
                 else
                 {
-                    await Navigation.PushAsync(new WebViewPage(JaltaRix.AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
+                    await Navigation.PushAsync(new WebViewPage(AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
                 }
             }
             catch (Exception ex)
@@ -67,11 +68,11 @@ namespace JaltaRix
             {
                 if (Device.RuntimePlatform == "iOS")
                 {
-                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(JaltaRix.AppSettings.PrivacyPolicyLinkApp);
+                    await DependencyService.Get<IAttachmentDownloader>().OpenUrl(AppSettings.PrivacyPolicyLinkApp);
                 }
                 else
                 {
-                    await Navigation.PushAsync(new WebViewPage(JaltaRix.AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
+                    await Navigation.PushAsync(new WebViewPage(AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
                 }
             }
             catch (Exception ex)

@@ -10,6 +10,9 @@ using PrideTor;
 using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Models.Attachments;
+using JaltaRix.Models.Messaging;
 
 namespace JaltaRix
 {

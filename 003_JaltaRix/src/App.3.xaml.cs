@@ -6,10 +6,6 @@ using System.Threading.Tasks;
 using JaltaRix.Data;
 using JaltaRix.Helpers;
 using JaltaRix.Pages.Navigation;
-using JaltaRix.Rebrand.Pages.Navigation.TipsAndGuides;
-using JaltaRix.Rebrand.Pages.Observations.Shared;
-using JaltaRix.Rebrand.Pages.Observations.Student.New;
-using JaltaRix.Rebrand.Pages.TipsAndGuides;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
@@ -21,6 +17,11 @@ namespace JaltaRix
 {
     public partial class App : Application
     {
+        protected override void OnResume()
+        {
+            App_OnResumed(this, EventArgs.Empty);
+        }
+
         async Task CheckAppVersionAsync()
         {
             var result = await _appVersionApiService.VersionCheckAsync(true);

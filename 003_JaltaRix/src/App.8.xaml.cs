@@ -31,8 +31,8 @@ namespace JaltaRix
                 {
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     VerticalOptions = LayoutOptions.Fill,
-                    ColumnDefinitions = new ColumnDefinitionCollection("40,*,40"),
-                    RowDefinitions = new RowDefinitionCollection("*,Auto"),
+                    ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("40,*,40"),
+                    RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("*,Auto"),
                     RowSpacing = 4,
                     ColumnSpacing = 8,
                     Padding = new Thickness(16, 8, 16, 8)

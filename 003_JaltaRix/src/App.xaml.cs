@@ -18,7 +18,6 @@ using Application = Xamarin.Forms.Application;
 
 namespace JaltaRix
 {
-    [Xamarin.Forms.Xaml.XamlFilePath("App.xaml")]
     public partial class App : Application
     {
         private static bool _showingAcrAlert = false;
@@ -28,7 +27,7 @@ namespace JaltaRix
         public static IVideoCallingService VideoCallingService { get; set; }
         private readonly AppVersionApiService _appVersionApiService;
         public static IMapper Mapper;
-        public static TPVaultUploadManager VaultUploadManager;
+        public static Models.Vault.Helpers.TPVaultUploadManager VaultUploadManager;
 
         public App(IMainNavigationService mainNavigationService, IVideoCallingService videoCallingService, AppVersionApiService appVersionApiService)
         {
@@ -162,7 +161,7 @@ namespace JaltaRix
 
                 #region Calling
 
-                cfg.CreateMap<ALRITRA.Core.Models.Calling.GenericCall, JaltaRix.ViewModels.VideoCalling.CallingPageCollectionViewModel>().ReverseMap();
+                cfg.CreateMap<ALRITRA.Core.Models.Calling.GenericCall, JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling.CallingPageCollectionViewModel>().ReverseMap();
                 cfg.CreateMap<ALRITRA.Core.Models.Calling.GenericCall, JaltaRix.Models.Calling.CallingLogItem>().ReverseMap();
 
                 #endregion
@@ -198,7 +197,7 @@ namespace JaltaRix
             // Created on first call only; later calls keep the same manager.
             if (VaultUploadManager == null)
             {
-                VaultUploadManager = new TPVaultUploadManager();
+                VaultUploadManager = new Models.Vault.Helpers.TPVaultUploadManager();
             }
         }
         #endregion

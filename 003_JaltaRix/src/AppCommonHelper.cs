@@ -1,4 +1,5 @@
 using System;
+using Acr.UserDialogs;
 using ALRITRA.Core.Extensions;
 using ALRITRA.Core.Helpers;
 using Xamarin.Forms;
@@ -42,6 +43,33 @@ namespace JaltaRix
             return !string.IsNullOrEmpty(str)
                     && !string.IsNullOrWhiteSpace(str)
                     && str.IsMinimumLength(minLength);
+        }
+
+        /// <summary>
+        /// Signs the user out the way the API's 403 answer does: session cleared, login page shown.
+        /// </summary>
+        public static void SignOut()
+        {
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                await App.MainNavigationService.ExitApplicationAsync(true, false);
+            });
+        }
+
+        /// <summary>
+        /// Tells the user the session is no longer valid, then signs out.
+        /// </summary>
+        public static void SignOutPrompt()
+        {
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                await App.AlertAsync(new AlertConfig
+                {
+                    Title = "Signed Out",
+                    Message = "Your session is no longer valid. Please sign in again."
+                });
+                SignOut();
+            });
         }
     }
 }

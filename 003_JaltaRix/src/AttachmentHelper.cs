@@ -2,6 +2,9 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
+using JaltaRix.Interfaces;
+using PrideTor.v3;
 using JaltaRix.Data;
 using JaltaRix.Managers;
 using ALRITRA.Core.Extensions;
@@ -72,6 +75,34 @@ namespace JaltaRix
 
             // Returns as false if the given filename is not valid
             return false;
+        }
+
+        /// <summary>
+        /// A tapped attachment row of a conversation: asks to view it, then fetches a fresh SAS
+        /// URL for it and hands that to the platform downloader. Attachments whose blob is gone
+        /// only get the expiry notice.
+        /// </summary>
+        public static async Task HandleAttachmentAsync(ThreadItem threadItem)
+        {
+            if (threadItem.IsBlobDeleted)
+            {
+                await UserDialogs.Instance.AlertAsync("Attachments uploaded before August 2016 are unavailable.", "Attachment Expired", "OK");
+                return;
+            }
+
+            if (!await UserDialogs.Instance.ConfirmAsync($"View attachment {threadItem.FileName}?", "View Attachment", "View", "Cancel"))
+            {
+                return;
+            }
+
+            if (!DependencyService.Get<IConnectivity>().HasInternetAccess())
+            {
+                await UserDialogs.Instance.AlertAsync("Please connect to the internet and try again.", "No Internet Connection", "OK");
+                return;
+            }
+
+            var resp = await RestHelper.GetSasUrl(threadItem.ItemID, AppSettings.AuthToken);
+            await DependencyService.Get<IAttachmentDownloader>().DownloadFileFromUrl(resp.Data);
         }
     }
 }

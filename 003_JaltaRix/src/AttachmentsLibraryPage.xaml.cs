@@ -9,6 +9,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using ListView = Xamarin.Forms.ListView;
 
 namespace JaltaRix
 {

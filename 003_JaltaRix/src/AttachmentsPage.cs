@@ -13,6 +13,7 @@ using JaltaRix.Views.Vault;
 using PrideTor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Models.Attachments;
 
 namespace JaltaRix
 {
@@ -148,7 +149,7 @@ namespace JaltaRix
                         _phoneAttachments.Remove(selectedAttachment.phoneAttachment);
                         // A tapped phone item also has its local copy removed by GUID. Vault items
                         // have no local copy to delete.
-                        AttachmentFilePickerHelper.DeleteLocalAttachment(selectedAttachment.phoneAttachment._fileGuid);
+                        AttachmentFilePickerHelper.DeleteLocalAttachment(selectedAttachment.phoneAttachment.FileGuid);
                     }
 
                     _combinedList.Remove(selectedAttachment);
@@ -265,7 +266,7 @@ namespace JaltaRix
 
                         // The last argument is true for media from the photo library and false for
                         // file-picker documents.
-                        PhoneAttachment newPhoneAttachment = new PhoneAttachment(photo.Path, guid, fileLength, true);
+                        PhoneAttachment newPhoneAttachment = new PhoneAttachment(photo.Path, guid, fileLength, null, true);
                         _phoneAttachments.Add(newPhoneAttachment);
                         _combinedList.Add(new AttachmentsPageListViewItem(newPhoneAttachment));
                     }
@@ -314,7 +315,7 @@ namespace JaltaRix
 
                             AttachmentFilePickerHelper.CleanMediaPickerTempFolder();
 
-                            PhoneAttachment newPhoneAttachment = new PhoneAttachment(video.Path, guid, fileLength, true);
+                            PhoneAttachment newPhoneAttachment = new PhoneAttachment(video.Path, guid, fileLength, null, true);
                             _phoneAttachments.Add(newPhoneAttachment);
                             _combinedList.Add(new AttachmentsPageListViewItem(newPhoneAttachment));
                         }
@@ -365,7 +366,7 @@ namespace JaltaRix
 
                         // The file picker gives a file name rather than a path, so FileName is
                         // stored here where the media paths store Path.
-                        PhoneAttachment newPhoneAttachment = new PhoneAttachment(fileData.FileName, guid, fileLength, false);
+                        PhoneAttachment newPhoneAttachment = new PhoneAttachment(fileData.FileName, guid, fileLength, null, false);
                         _phoneAttachments.Add(newPhoneAttachment);
                         _combinedList.Add(new AttachmentsPageListViewItem(newPhoneAttachment));
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PrideTor;
+using JaltaRix.Models.Attachments;
 
 namespace JaltaRix
 {

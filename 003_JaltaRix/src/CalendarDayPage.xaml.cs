@@ -15,6 +15,8 @@ using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Models.Calendar;
 
 namespace JaltaRix
 {

@@ -5,6 +5,7 @@ using Rg.Plugins.Popup.Services;
 using PrideTor.SelmeVan;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

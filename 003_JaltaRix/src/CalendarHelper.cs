@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace JaltaRix
 {
@@ -58,6 +59,62 @@ namespace JaltaRix
         public static DateTime LastDayOfCalendarMonth(DateTime dateTime)
         {
             return LastDayOfWeek(LastDayOfMonth(dateTime));
+        }
+
+        /// <summary>
+        /// Every day of the month of dateTime, from the 1st to the last day, each at midnight.
+        /// </summary>
+        public static List<DateTime> GetMonthDays(DateTime dateTime)
+        {
+            var start = FirstDayOfMonth(dateTime.Date);
+            var end = LastDayOfMonth(dateTime.Date);
+            var dates = new List<DateTime>();
+            while (start <= end)
+            {
+                dates.Add(start.Date);
+                start = start.AddDays(1);
+            }
+
+            return dates;
+        }
+
+        /// <summary>
+        /// The rule in words for the Rebrand calendar, which passes the end date already written
+        /// out ("Friday, May 1, 2026") or empty when the series has no end to show.
+        /// </summary>
+        public static string EnglishFromRRuleNewFormat(string rRule, string untilDate)
+        {
+            return ALRITRA.Core.Helpers.CalendarHelper.EnglishFromRRule(rRule, untilDate);
+        }
+
+        /// <summary>
+        /// The event's schedule in words for the create/edit page, read from its pickers:
+        /// "Friday, May 1, 2026 at 3:00 PM - 4:00 PM (Eastern Time)", a span over days names both
+        /// dates, and an all-day event says "all day" instead of the times.
+        /// </summary>
+        public static string EnglishDescriptionFormat(DateTime start, DateTime end, string timeZoneEnglish, bool isAllDay)
+        {
+            const string dateFormat = "dddd, MMMM d, yyyy";
+            const string timeFormat = "h:mm tt";
+            string text;
+
+            if (isAllDay)
+            {
+                text = start.Date == end.Date
+                    ? $"{start.ToString(dateFormat)}, all day"
+                    : $"{start.ToString(dateFormat)} - {end.ToString(dateFormat)}, all day";
+            }
+            else
+            {
+                text = start.Date == end.Date
+                    ? $"{start.ToString(dateFormat)} at {start.ToString(timeFormat)} - {end.ToString(timeFormat)}"
+                    : $"{start.ToString(dateFormat)} at {start.ToString(timeFormat)} - {end.ToString(dateFormat)} at {end.ToString(timeFormat)}";
+            }
+
+            if (!string.IsNullOrEmpty(timeZoneEnglish))
+                text += $" ({timeZoneEnglish})";
+
+            return text;
         }
 
         #region Yearly

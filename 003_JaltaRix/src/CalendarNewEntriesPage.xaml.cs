@@ -7,6 +7,7 @@ using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

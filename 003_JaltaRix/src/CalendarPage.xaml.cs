@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Plugin.Settings;
 using RestSharp;
 using JaltaRix.Interfaces;
 using PrideTor.SelmeVan;
@@ -13,6 +12,8 @@ using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Models.Calendar;
 
 namespace JaltaRix
 {

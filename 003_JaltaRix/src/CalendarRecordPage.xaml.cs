@@ -7,6 +7,7 @@ using RestSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
 #pragma warning disable IDE0044 // Add readonly modifier
 
 #endregion

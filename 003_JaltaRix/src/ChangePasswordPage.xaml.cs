@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net;
 using PrideTor;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

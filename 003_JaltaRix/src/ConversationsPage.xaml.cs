@@ -8,13 +8,15 @@ using System.Net;
 using System.Threading.Tasks;
 using JaltaRix.Helpers;
 using JaltaRix.Views;
-using JaltaRix.Views.Templates;
 using PrideTor;
 using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Pages.Templates;
+using Application = Xamarin.Forms.Application;
 
 namespace JaltaRix
 {

@@ -8,6 +8,9 @@ using RestSharp;
 using Acr.UserDialogs;
 using System.Net;
 using Xamarin.Essentials;
+using JaltaRix.Data;
+using Application = Xamarin.Forms.Application;
+using TimePicker = Xamarin.Forms.TimePicker;
 
 namespace JaltaRix
 {

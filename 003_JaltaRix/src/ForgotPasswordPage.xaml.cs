@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PrideTorMobile;
-using PrideTorMobile.Communication;
 using JaltaRix.ViewModels;
 using System.Net;
 using Acr.UserDialogs;

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Newtonsoft.Json;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

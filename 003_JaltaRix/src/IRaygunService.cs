@@ -1,3 +1,5 @@
+using System;
+
 namespace JaltaRix
 {
     public interface IRaygunService

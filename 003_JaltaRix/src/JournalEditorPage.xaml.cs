@@ -14,6 +14,8 @@ using PrideTor;
 using PrideTor.SelmeVan;
 using JaltaRix.Views.Journal;
 using JaltaRix.Views.Vault;
+using JaltaRix.Data;
+using JaltaRix.Models.Attachments;
 
 namespace JaltaRix
 {

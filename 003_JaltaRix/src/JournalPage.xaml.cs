@@ -12,6 +12,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Models.Journal;
 using Application = Xamarin.Forms.Application;
 using Device = Xamarin.Forms.Device;
 using MessagingCenter = Xamarin.Forms.MessagingCenter;

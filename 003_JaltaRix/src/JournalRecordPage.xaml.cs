@@ -4,6 +4,7 @@ using Acr.UserDialogs;
 using RestSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

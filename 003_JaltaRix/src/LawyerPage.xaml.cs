@@ -5,6 +5,7 @@ using Plugin.Geolocator;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace JaltaRix
 {

@@ -6,11 +6,12 @@ using Acr.UserDialogs;
 using RestSharp;
 using JaltaRix.Interfaces;
 using PrideTor;
-using PrideTor.Enumerables;
 using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace JaltaRix
 {

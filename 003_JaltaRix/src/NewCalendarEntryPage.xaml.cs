@@ -7,6 +7,10 @@ using PrideTor.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using Xamarin.Forms.PlatformConfiguration;
+using Application = Xamarin.Forms.Application;
+using TimePicker = Xamarin.Forms.TimePicker;
 
 namespace JaltaRix
 {

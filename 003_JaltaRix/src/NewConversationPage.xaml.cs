@@ -16,6 +16,9 @@ using Xamarin.Forms.Xaml;
 using Plugin.Media.Abstractions;
 using Plugin.FilePicker.Abstractions;
 using FFImageLoading.Forms;
+using JaltaRix.Data;
+using JaltaRix.Models.Attachments;
+using JaltaRix.Models.Messaging;
 
 namespace JaltaRix
 {     

@@ -9,6 +9,7 @@ using Rg.Plugins.Popup.Services;
 using PrideTor;
 using PrideTor.SelmeVan;
 using PrideTor.v3;
+using JaltaRix.Data;
 
 namespace JaltaRix
 {

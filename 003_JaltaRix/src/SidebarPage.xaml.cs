@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using DraneVelCoreMobile.ViewModels;
 using JaltaRix.Interfaces;
 using JaltaRix.Views.Vault;
 using Acr.UserDialogs;
@@ -11,6 +10,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using Application = Xamarin.Forms.Application;
+using MasterDetailPage = Xamarin.Forms.MasterDetailPage;
+using Page = Xamarin.Forms.Page;
 
 namespace JaltaRix
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using FFImageLoading.Helpers;
 using Xamarin.Forms;
 
 namespace JaltaRix

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using JaltaRix.Classes.Behavior;
 
 namespace JaltaRix
 {

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Microsoft.Azure.Storage.Blob;
 using RestSharp;
 using Xamarin.Forms;
+using JaltaRix.Models.Vault.Helpers;
 
 
 namespace JaltaRix

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 
 using RestSharp;
 using System.Net;
+using JaltaRix.Models.Vault.Helpers;
 
 namespace JaltaRix
 {

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 
 using JaltaRix.Views.Vault;
+using JaltaRix.Pages.Vault.VaultItemTemplates;
 
 namespace JaltaRix
 {

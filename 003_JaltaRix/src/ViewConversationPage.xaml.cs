@@ -14,6 +14,9 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using ALRITRA.Core.Models.Messaging;
+using JaltaRix.Models.Attachments;
 
 namespace JaltaRix
 {

@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Net.Http.Headers;
 using Polly;
 using Polly.Retry;
@@ -35,14 +41,14 @@ public class RefreshTokenClient
     }
 
     /// <summary>
-    /// Makes a policy that retries a request answered with 401 up to retryCount times, running a
+    /// Makes a policy that retries a request answered with 401 up to max401RefreshRetry times, running a
     /// token refresh before each retry.
     /// </summary>
-    public async Task<AsyncRetryPolicy<HttpResponseMessage>> HandleUnauthorizedErrorAsPolicy(int retryCount = 1)
+    public async Task<AsyncRetryPolicy<HttpResponseMessage>> HandleUnauthorizedErrorAsPolicy(int max401RefreshRetry = 1)
     {
         return Policy
             .HandleResult<HttpResponseMessage>(message => message.StatusCode == HttpStatusCode.Unauthorized)
-            .RetryAsync(retryCount, async (outcome, retryNumber, context) =>
+            .RetryAsync(max401RefreshRetry, async (outcome, retryNumber, context) =>
             {
                 await PerformRefreshAsync(outcome);
             });

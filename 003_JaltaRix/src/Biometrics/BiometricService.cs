@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using JaltaRix.Data;
 using JaltaRix.Services.Api;
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Extensions;
 using JaltaRix.XamarinCore.Interfaces;
 using ALRITRA.Core.DTOs.Token;
 

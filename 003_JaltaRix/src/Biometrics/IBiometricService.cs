@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Plugin.Fingerprint.Abstractions;
 
 namespace JaltaRix.Biometrics;

@@ -2,6 +2,7 @@ using System;
 using JaltaRix.ViewModels.VideoCalling;
 using ALRITRA.Core.Models.Calling;
 using Xamarin.Forms;
+using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
 
 namespace JaltaRix.Communication {
     public class CallsTemplateSelector :DataTemplateSelector {

@@ -51,6 +51,8 @@ namespace JaltaRix.Data
 
         public static readonly string PrivacyPolicyLinkApp = "https://website.example/privacypolicy-app";
         public static readonly string TermsOfServiceLinkApp = "https://website.example/termsofservice-app";
+        public static readonly string ContactUsLinkApp = "https://website.example/contactus-app";
+        public static readonly string SignupLinkApp = "https://website.example/signup-app";
         public static string TPWebsiteBaseUrl => "https://website.example";
 
         #region Video Urls
@@ -105,6 +107,12 @@ namespace JaltaRix.Data
         {
             get { return Preferences.Get("ToastNotificationsEnabled", true); }
             set { Preferences.Set("ToastNotificationsEnabled", value); }
+        }
+
+        public static bool HasViewedConversationsIntro
+        {
+            get { return Preferences.Get("HasViewedConversationsIntro", false); }
+            set { Preferences.Set("HasViewedConversationsIntro", value); }
         }
 
         public static bool HasViewedVaultIntro

@@ -1,7 +1,8 @@
-using ALRITRA.Core.DTOs.Subscription.Collections;
 using ALRITRA.Core.DTOs.Subscription.Results;
 using ALRITRA.Core.Models.Payments;
 using ALRITRA.Core.Models.Subscription;
+using System;
+using System.Threading.Tasks;
 
 namespace JaltaRix.Interfaces;
 

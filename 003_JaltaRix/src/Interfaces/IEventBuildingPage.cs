@@ -1,3 +1,4 @@
+using System;
 namespace JaltaRix.Interfaces;
 
 public interface IEventBuildingPage

@@ -1,4 +1,6 @@
+using System;
 using JaltaRix.Managers;
+using System.Threading.Tasks;
 
 namespace JaltaRix.Interfaces;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 namespace JaltaRix.Interfaces
 {
     public interface ISignalRService

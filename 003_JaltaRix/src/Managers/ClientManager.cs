@@ -1,4 +1,3 @@
-using JaltaRix.Extensions;
 using JaltaRix.Services.Api;
 
 namespace JaltaRix.Managers

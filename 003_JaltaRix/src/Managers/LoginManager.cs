@@ -5,12 +5,10 @@ using Microsoft.Extensions.DependencyInjection;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Biometrics;
 using JaltaRix.Data;
-using JaltaRix.Extensions;
 using JaltaRix.Rebrand.Pages.Login.Matching;
 using JaltaRix.Rebrand.Pages.Navigation;
 using JaltaRix.Services.Api;
 using JaltaRix.Services.Interfaces;
-using JaltaRix.XamarinCore.Commands;
 using ALRITRA.Core.Authentication;
 using ALRITRA.Core.DTOs.Login.Results;
 
@@ -750,7 +748,7 @@ namespace JaltaRix.Managers
           // Navigate to match account
           await Xamarin.Forms.Device.InvokeOnMainThreadAsync(async () =>
           {
-            await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage());
+            await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage(false, false));
           });
           return true;
         }
@@ -793,7 +791,7 @@ namespace JaltaRix.Managers
         ClearPopupLoadingSpinner();
         
         // Check the app version
-        var versionResult = await _appVersionApiService.VersionCheckAsync();
+        var versionResult = await _appVersionApiService.VersionCheckAsync(true);
         // A null version result, meaning the check could not decide, lets the login continue.
         if (versionResult.HasValue && !versionResult.Value)
         {
@@ -805,7 +803,7 @@ namespace JaltaRix.Managers
         // Navigate to match account
         await Xamarin.Forms.Device.InvokeOnMainThreadAsync(async () =>
         {
-          await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage(true));
+          await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage(false, false, true));
         });
         
         return true;
@@ -842,7 +840,7 @@ namespace JaltaRix.Managers
         
         // Unlike the free path, the spinner stays up during the version check and the data fetch,
         // so it only clears just before entering the app.
-        var versionResult = await _appVersionApiService.VersionCheckAsync();
+        var versionResult = await _appVersionApiService.VersionCheckAsync(true);
         if (versionResult.HasValue && !versionResult.Value)
         {
           // Display Outdated Page

@@ -2,21 +2,15 @@ using System;
 using System.Threading.Tasks;
 using AutoMapper;
 using PanCardView;
-using PanCardView.Extensions;
 using PhoneNumbers;
 using Rg.Plugins.Popup.Extensions;
 using SkiaSharp;
 using JaltaRix.Biometrics;
 using JaltaRix.Data;
 using JaltaRix.Managers;
-using JaltaRix.PopupPages.Debug;
 using JaltaRix.Services.Api;
-using JaltaRix.Data.UserData;
-using JaltaRix.PopupPages;
 using JaltaRix.Pages.Navigation;
 using JaltaRix.Services;
-using JaltaRix.Shared.Enums;
-using JaltaRix.Utils;
 using Xamarin.Essentials;
 
 using Xamarin.Forms;
@@ -24,22 +18,16 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using JaltaRix.Helpers;
 using Xamarin.Forms.PlatformConfiguration;
-using JaltaRix.Managers.MessageManager;
 
 
 using JaltaRix.Controls;
 using JaltaRix.TPControls;
 using Application = Xamarin.Forms.Application;
-using FileUtils = JaltaRix.Utils.FileUtils;
 using Image = Xamarin.Forms.Image;
 using View = Xamarin.Forms.View;
 using ALRITRA.Core;
 using ALRITRA.Core.Authentication;
-using ALRITRA.Core.Auth;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.Billing;
-using ALRITRA.Core.DTOs.Chat;
-using ALRITRA.Core.DTOs.Login.Response;
 using ALRITRA.Core.DTOs.Login.Results;
 
 namespace JaltaRix.Pages

@@ -11,23 +11,13 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using JaltaRix.Classes.Navigation;
 using JaltaRix.Data;
-using JaltaRix.Extensions.Attachments;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;
-using JaltaRix.Messaging.Models.Attachments;
-using JaltaRix.Messaging.Models.Messages;
-using JaltaRix.Messaging.Queues.DownloadAttachment;
-using JaltaRix.Messaging.Tasks.DownloadAttachment;
-using JaltaRix.Messaging.Tasks.StartConversation;
 using JaltaRix.Models;
 using JaltaRix.Models.Attachments;
 using JaltaRix.Pages;
-using JaltaRix.Pages.Messaging;
 using JaltaRix.Pages.Vault;
 using JaltaRix.Rebrand.Xaml.Components;
-using JaltaRix.Rebrand.Xaml.Graphics;
-using JaltaRix.Rebrand.Xaml.Models;
-using JaltaRix.Repositories;
 using JaltaRix.Services.Interfaces;
 using Xamarin.Essentials;
 using ALRITRA.Core.Models;
@@ -35,6 +25,7 @@ using ALRITRA.Core.Models.Messaging;
 using ALRITRA.Core.Models.Vault;
 using Xamarin.Forms;
 using JaltaRix.Rebrand.Pages.Vault;
+using ALRITRA.Core.Services;
 
 namespace JaltaRix.Services {
     /// <summary>
@@ -285,7 +276,7 @@ namespace JaltaRix.Services {
             // A cast to a different EventArgs type gives null, and reading SelectedVaultAttachment
             // on it would throw.
             if (e != null) {
-                var selectedAttachments = e as VaultItemPickedEventArgs;
+                var selectedAttachments = e as JaltaRix.Pages.VaultItemPickedEventArgs;
                 if (selectedAttachments.SelectedVaultAttachment != null) {
                     PendingVaultAttachments.Add(selectedAttachments.SelectedVaultAttachment);
                     DisplayAttachments.Add(new AttachmentsCollectionViewModel(selectedAttachments.SelectedVaultAttachment.Name, selectedAttachments.SelectedVaultAttachment.ItemID));

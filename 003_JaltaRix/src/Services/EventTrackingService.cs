@@ -7,14 +7,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using JaltaRix.Data;
 using JaltaRix.Models;
-using JaltaRix.Services.Http;
 using JaltaRix.Services.Interfaces;
-using JaltaRix.Util;
-using JaltaRix.Util.Languages;
-using JaltaRix.Util.Logging;
-using JaltaRix.Views.AppNavigation;
-using JaltaRix.Views.Registration;
-using JaltaRix.Views.Registration.SignUp;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using ALRITRA.Core.Models.EventTracking;
@@ -22,7 +15,6 @@ using ALRITRA.Core.Models.EventTracking.Consent;
 using ALRITRA.Core.ThirdParty.Bloomreach;
 using ALRITRA.Core.Models.EventTracking.AppAction;
 using ALRITRA.Core.Models.EventTracking.Signup;
-using Environment = JaltaRix.Data.Environment;
 
 namespace JaltaRix.Services
 {

@@ -604,7 +604,7 @@ namespace JaltaRix.Services
             MainThread.BeginInvokeOnMainThread(() => {
                 try {
                     // Pop up the Login Page
-                    NavigationPage loginPage = NavigationPageHelper.Create(new LoginPage());
+                    NavigationPage loginPage = NavigationPageHelper.Create(new JaltaRix.Rebrand.Login.LoginPage());
                     Application.Current.MainPage = loginPage;
                 }
                 catch(Exception ex) {
@@ -847,11 +847,11 @@ namespace JaltaRix.Services
                     _eventTrackingService.TrackAppNavigation(ALRITRA.Core.Models.EventTracking.AppAction.AppActionEventFeatures.Infolibrary);
                     break;
                 case Rebrand.Enums.NavigationMenuFeatureEnum.Records:
-                    await NavigationMenu_SetRootPageAsync(new RecordsPage());
+                    await NavigationMenu_SetRootPageAsync(new JaltaRix.Rebrand.Pages.Records.RecordsPage());
                     _eventTrackingService.TrackAppNavigation(ALRITRA.Core.Models.EventTracking.AppAction.AppActionEventFeatures.Records);
                     break;
                 case Rebrand.Enums.NavigationMenuFeatureEnum.Journal:
-                    await NavigationMenu_SetRootPageAsync(new JournalPage());
+                    await NavigationMenu_SetRootPageAsync(new JaltaRix.Rebrand.Pages.Journal.JournalPage());
                     _eventTrackingService.TrackAppNavigation(ALRITRA.Core.Models.EventTracking.AppAction.AppActionEventFeatures.Journal);
                     break;
                 case Rebrand.Enums.NavigationMenuFeatureEnum.Vault:

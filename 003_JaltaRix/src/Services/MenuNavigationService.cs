@@ -1,4 +1,3 @@
-using JaltaRix.Model;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Services.Interfaces;
 

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using JaltaRix.Managers;
 using JaltaRix.Managers.Communication;
-using JaltaRix.Managers.Settings;
 using JaltaRix.Services.Interfaces;
 using JaltaRix.VideoCalling;
 using JaltaRix.XamarinCore.Interfaces.VideoCallingV2;

@@ -7,6 +7,8 @@ using Rg.Plugins.Popup.Pages;
 using JaltaRix.Classes.Navigation;
 using JaltaRix.Services.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
+using Xamarin.Forms.PlatformConfiguration;
+using Page = Xamarin.Forms.Page;
 
 namespace JaltaRix.TPControls
 {
@@ -84,7 +86,7 @@ namespace JaltaRix.TPControls
 
         }
 
-		protected void ShowPopupLoadingSpinner(string message)
+		protected void ShowPopupLoadingSpinner(string message = null)
         {
             try
             {

@@ -1,4 +1,5 @@
 using ALRITRA.Core.DTOs.LorlaRioCalling.Results;
+using System.Threading.Tasks;
 
 namespace JaltaRix.Interfaces.VideoCalling;
 

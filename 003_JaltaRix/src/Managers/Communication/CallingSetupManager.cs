@@ -1,7 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using System.Threading.Tasks;
 using JaltaRix.Data;
-using JaltaRix.Enums;
 using JaltaRix.Models.CallingSetup;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs;

@@ -132,7 +132,7 @@ namespace JaltaRix.Managers.Communication
 	                
 					VideoCall.SetStatus(VideoCallStatus.VoicemailMode);
 
-					var temp = VideoCall.ItemID;
+					int? temp = VideoCall.ItemID;
 					temp = VideoCall.ThreadID;
 	                
 					await StartRemoteRegistrationAsync().ConfigureAwait(false);

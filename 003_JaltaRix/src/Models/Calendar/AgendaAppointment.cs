@@ -17,6 +17,7 @@ namespace JaltaRix.Models.Calendar
 
         private string _name;
         private string _description;
+        private Color _color;
         private string _colorName;
         private DateTime _aptStartTime;
         private DateTime _aptEndTime;

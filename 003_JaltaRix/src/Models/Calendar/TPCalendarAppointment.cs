@@ -1,6 +1,7 @@
 using System;
 
 using Telerik.XamarinForms.Input;
+using Xamarin.Forms;
 
 namespace JaltaRix.Models.Calendar
 {
@@ -18,5 +19,6 @@ namespace JaltaRix.Models.Calendar
         public string Title { get => _title ?? ""; set => _title = value == null ? "" : value; }
         public string Detail { get => _detail ?? ""; set => _detail = value == null ? "" : value; }
         public bool IsAllDay { get; set; }
+        public Color Color { get; set; }
     }
 }

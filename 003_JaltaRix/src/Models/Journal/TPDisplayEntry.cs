@@ -1,6 +1,7 @@
 using System;
 
 using ALRITRA.Core.Models.Journal;
+using PrideTor.SelmeVan;
 
 namespace JaltaRix.Models.Journal
 {
@@ -11,6 +12,17 @@ namespace JaltaRix.Models.Journal
     {
         public string TitleLine { get; set; }
         public string PreviewLine { get; set; }
+
+        /// <summary>
+        /// The gen-1 journal list passes the API's TPJournalEntry, which has no title.
+        /// </summary>
+        public TPDisplayEntry(TPJournalEntry entry) : this(new JournalEntry
+        {
+            AttachmentCount = entry.AttachmentCount, CaseID = entry.CaseID, CreatedWhen = entry.CreatedWhen,
+            Deleted = entry.Deleted, ItemID = entry.ItemID, Message = entry.Message, UserID = entry.UserID
+        })
+        {
+        }
 
         public TPDisplayEntry(JournalEntry entry) : base()
         {

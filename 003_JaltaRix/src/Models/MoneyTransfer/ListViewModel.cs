@@ -163,7 +163,7 @@ namespace JaltaRix.Models.MoneyTransfer
 
         public ListViewModel(GetMoneyTransferResponse transfer, bool isWalletTransfer = false)
         {
-            Type = isWalletTransfer ? MoneyTransferType.SingleWalletTransfer : MoneyTransferType.SingleTransfer;
+            Type = isWalletTransfer ? MoneyTransferType.WalletTransfer : MoneyTransferType.SingleTransfer;
             Transfer = transfer;
             // Rows sort by the last update, or by creation if never updated.
             SortDate = transfer.LastUpdatedWhen ?? transfer.CreatedWhen;

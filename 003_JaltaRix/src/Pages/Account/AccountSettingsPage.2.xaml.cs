@@ -5,7 +5,6 @@ using Polly;
 using Rg.Plugins.Popup.Extensions;
 using JaltaRix.Biometrics;
 using JaltaRix.Classes.Navigation;
-using JaltaRix.Components.Switch;
 using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.Pages.Account;
@@ -13,29 +12,15 @@ using JaltaRix.Pages.Communication;
 using JaltaRix.Pages.Signup.CreateAccount;
 using JaltaRix.Pages.Subscription;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Events;
-using JaltaRix.Services.Events.RaygunServices;
-using JaltaRix.Services.Local;
-using JaltaRix.Services.Translations;
-using JaltaRix.ServicesOLD.TranslationsService;
-using JaltaRix.Streaming.Signal_R_Services.Services;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.Account;
 using ALRITRA.Core;
-using ALRITRA.Core.DAL.LocalDB.Access;
-using ALRITRA.Core.DAL.Verizon;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.Logging;
 using ALRITRA.Core.DTOs.UserAccount;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.UserAccount.Results;
 using ALRITRA.Core.Models;
 using ALRITRA.Core.Models.Subscription;
-using ALRITRA.Core.Services.Api;
-using ALRITRA.Core.Services.Local;
-using ALRITRA.Core.Services.Local.UserTracking;
-using TP.StreamingAndMessaging;
-using TP_Services.Events;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -226,19 +211,13 @@ namespace JaltaRix.Pages.Account
                     // nothing.
                     switch (UserData.ActiveSubscription.Type)
                     {
-                        case SubscriptionTypes.VzWirelessCom:
+                        case SubscriptionTypes.WebSubscription:
                             await GoToWebsite();
                             break;
-                        case SubscriptionTypes.DtcTpCom:
-                            await GoToWebsite();
-                            break;
-                        case SubscriptionTypes.GooglePlayStoreCom:
+                        case SubscriptionTypes.GooglePlaySubscription:
                             await PushNavigationPage(new ManageGooglePlaySubscriptionPage(UserData.ActiveSubscription));
                             break;
-                        case SubscriptionTypes.VzAppStoreCom:
-                            UserDialogs.Instance.Alert(alertConfig);
-                            break;
-                        case SubscriptionTypes.iOSAppStoreCom:
+                        case SubscriptionTypes.AppleSubscription:
                             UserDialogs.Instance.Alert(alertConfig);
                             break;
                     }
@@ -270,11 +249,11 @@ namespace JaltaRix.Pages.Account
                     // gets an explanatory alert.
                     switch (UserData.ActiveSubscription.Type)
                     {
-                        case SubscriptionTypes.DtcTpCom:
+                        case SubscriptionTypes.WebSubscription:
                             UserDialogs.Instance.Alert(alertConfig);
                             break;
 
-                        case SubscriptionTypes.GooglePlayStoreCom:
+                        case SubscriptionTypes.GooglePlaySubscription:
                             AlertConfig googlePlayAlertConfig = new AlertConfig
                             {
                                 Title = "Non-Apple Subscription",
@@ -283,15 +262,9 @@ namespace JaltaRix.Pages.Account
                             UserDialogs.Instance.Alert(googlePlayAlertConfig);
                             break;
 
-                        case SubscriptionTypes.VzAppStoreCom:
-                            await PushNavigationPage(new ManageAppleSubscriptionPage(UserData.ActiveSubscription));
-                            break;
 
-                        case SubscriptionTypes.VzWirelessCom:
-                            UserDialogs.Instance.Alert(alertConfig);
-                            break;
 
-                        case SubscriptionTypes.iOSAppStoreCom:
+                        case SubscriptionTypes.AppleSubscription:
                             await PushNavigationPage(new ManageAppleSubscriptionPage(UserData.ActiveSubscription));
                             break;
                     }
@@ -551,7 +524,7 @@ namespace JaltaRix.Pages.Account
             {
                 // Only iOS users with more than one App Store subscription see the duplicate page;
                 // everyone else goes to normal management.
-                if (Device.RuntimePlatform == "iOS" && UserData.UserSubscriptionInfo.DuplicateSubscriptionError == DuplicateSubscriptionError.MoreThanOneSubscriptionFromAppStore)
+                if (Device.RuntimePlatform == "iOS" && UserData.UserSubscriptionInfo.DuplicateSubscriptionError == DuplicateSubscriptionError.AppleApple)
                 {
                     await PushNavigationPage(new DoubleAppleSubscriptionPage());
                 }
@@ -589,7 +562,7 @@ namespace JaltaRix.Pages.Account
         {
             try
             {
-                var baseRequestResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(TosTypes.CreateCalling);
+                var baseRequestResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2) /* 2 is the calling terms, as CallingAgreementPopover loads */;
 
                 // On success this returns the server's answer; on failure it returns the failed
                 // flag, so a failed request counts as "not accepted" rather than throwing.
@@ -606,36 +579,17 @@ namespace JaltaRix.Pages.Account
 
         public async Task UpdateAllowCallsFromOtherUserAsync(bool allowCalls)
         {
-            var requestUpdateAllowCallsFromOtherUserRequest = new UpdateAllowCallsFromOtherUserRequest
-            {
-                CreateCalling = allowCalls,
-            };
-
-            await _myAccountApiService.UpdateAllowCallsFromOtherUserAsync(requestUpdateAllowCallsFromOtherUserRequest);
+            await UpdateMatchedUserAllowsCall(allowCalls);
         }
 
         private async Task UpdateAllowVideoCalls(bool value)
         {
-            // Remaining minutes and transcription length are sent back unchanged from local data;
-            // only the video setting changes.
-            Request_Platform_UpdateVideoCalTings tempRequest = new Request_Platform_UpdateVideoCalTings
-            {
-                RemainingMinutes = UserData.CallSettings.RemainingMinutes,
-                TranscriptionLength = UserData.CallSettings.TranscriptionLength,
-                VideoSettings = value ? VideoSettingType.Full : VideoSettingType.AudioOnly
-            };
-
-            Result_Platform_UpdateCallTings result = await new UpdateVideoSetting().ExecuteAsync(tempRequest);
+            await SetAllowsVideoCalls(value);
         }
 
         public async Task UpdateSendNewMessageEmailsAsync(bool sendEmails)
         {
-            var request = new UpdateSendNewMessageEmailsRequest
-            {
-                SendEmails = sendEmails
-            };
-
-            await _myAccountApiService.UpdateSendNewMessageEmailsAsync(request);
+            await UpdateSendNewMessageEmails(sendEmails);
         }
     }
 }

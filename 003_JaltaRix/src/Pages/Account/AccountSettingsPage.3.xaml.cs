@@ -1,15 +1,23 @@
-using JaltaRix.Pages.Popup;
 using JaltaRix.ViewModels.Account;
-using JaltaRix.ViewModels.Popup;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Account
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AccountSettingsPage : TPControls.ViewModelContentPage<AccountSettingsViewModel>
     {
+        private StackLayout AccountSettings, Calls, CallingMinutesLayout, DoubleBillingAlertBar, ErrorStackLayout, LoadingIndicator, SubscriptionLayout, SubscriptionSection;
+        private StackLayout BiometricLayout, EmailAddressLayout, EmailNotificationsLayout, MFALayout, NameLayout, PhoneNumberLayout, RecordedCallingLayout, SubscriptionManageLayout, ToastNotificationsLayout, VideoCallingLayout;
+        private ScrollView AccountSettingsScrollView;
+        private Grid BottomBarNavigation;
+        private Frame BuyMinutesActionButton;
+        private Image ConversationActionIcon;
+        private Label BMUnsupportedLabel, BiometricTypeLabel, CallingMinutesLabel, ConversationActionLabel, EmailAddressLabel, NameLabel, PhoneNumberLabel, PhoneNumberVerifiedLabel;
+        private Label SubscriptionInfoLabel, SubscriptionManageLabel, SubscriptionPlanLabel, CallingDescriptionLabel, VideoCallingDescriptionLabel;
+        private Switch AllowVideoCallsSwitch, BiometricSwitch, EmailNotificationsSwitch, MFASwitch, RecordedCallingSwitch, ToastNotificationsSwitch;
+        private TPControls.BrandButton RetryButton;
+
         /// <summary>
         /// Builds the page in code; overlay children later in the list draw on top, so
         /// LoadingIndicator covers ErrorStackLayout and the scroll view.

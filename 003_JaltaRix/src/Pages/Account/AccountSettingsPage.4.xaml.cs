@@ -3,7 +3,6 @@ using Microsoft.Extensions.Caching.Memory;
 using System;
 using System.Threading.Tasks;
 using JaltaRix.Data;
-using JaltaRix.Interfaces.APIServices;
 using JaltaRix.Services;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.Account;

@@ -5,17 +5,11 @@ using Acr.UserDialogs;
 using Plugin.Fingerprint.Abstractions;
 using JaltaRix.Biometrics;
 using JaltaRix.Data;
-using JaltaRix.CustomControls;
-using JaltaRix.Enums;
-using JaltaRix.HelperClasses;
-using JaltaRix.HelperClasses.Local;
 using JaltaRix.Managers.Communication;
 using JaltaRix.Managers;
 using JaltaRix.Services.Api;
 using JaltaRix.ViewModels.Account;
-using ALRITRA.Core.DTOs.Account.Results;
 using ALRITRA.Core.DTOs.Token.Results;
-using ALRITRA.Core.DTOs.User.Results;
 using ALRITRA.Core.Enums;
 using ALRITRA.Core.Helpers;
 using Xamarin.Essentials;
@@ -107,10 +101,10 @@ namespace JaltaRix.Pages.Account
             string receivedValue = string.Empty;
             switch (UserData.ActiveSubscription.Tier)
             {
-                case (int)Subscription.PlanTypes.Standard:
+                case (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Standard:
                     receivedValue = "Standard Plan";
                     break;
-                case (int)Subscription.PlanTypes.Premium:
+                case (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Premium:
                     receivedValue = "Premium Plan";
                     break;
                 default:
@@ -231,7 +225,7 @@ namespace JaltaRix.Pages.Account
             // Tiers are compared as ordered integers, so any tier at or above Premium shows the
             // minutes. This line and the description check in SetOrUpdateView_UI use the same
             // threshold and must change together.
-            ViewModel.ShowCallingMinutes = UserData.ActiveSubscription.Tier >= (int)Subscription.PlanTypes.Premium ? true : false;
+            ViewModel.ShowCallingMinutes = UserData.ActiveSubscription.Tier >= (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Premium ? true : false;
             ViewModel.CallingMinutes = $"Available Minutes: {CallingData.Balance}";
             ViewModel.ShowDoubleAppleBillingError = GetAppleDoubleError();
 
@@ -268,7 +262,7 @@ namespace JaltaRix.Pages.Account
 
             // Below Premium the calling descriptions are replaced. At Premium and above, whatever
             // text the XAML sets stays in place.
-            if (UserData.ActiveSubscription.Tier < (int)Subscription.PlanTypes.Premium)
+            if (UserData.ActiveSubscription.Tier < (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Premium)
             {
                 CallingDescriptionLabel.Text = "Receive recorded phone calls.";
                 VideoCallingDescriptionLabel.Text = "Receive recorded video calls.";

@@ -125,7 +125,7 @@ namespace JaltaRix.Pages.Account
             try
             {
                 //Exit application since user decide to not accept terms of service
-                await _mainNavigationService.ExitApplicationAsync(passwordProtect: false);
+                await _mainNavigationService.ExitApplicationAsync();
                 //pop all popup page
                 await PopupNavigation.Instance.PopAllAsync();
             }

@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.CalendarV2 {
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages\\CalendarV2\\AgendaPage.xaml")]
     public partial class AgendaPage : TPControls.ViewModelContentPage<AgendaPageViewModel> {
         /// <summary>
         /// Builds the row template in code; the factory runs once per rendered row.

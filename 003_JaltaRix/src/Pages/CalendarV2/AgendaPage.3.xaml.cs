@@ -8,7 +8,6 @@ using JaltaRix.Pages.CalendarV2.TemplateSelectors;
 
 namespace JaltaRix.Pages.CalendarV2
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaPage : ViewModelContentPage<AgendaPageViewModel>
     {
         /// <summary>

@@ -1,16 +1,11 @@
 using FFImageLoading.Forms;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.Calendar;
-using PrideTor.Models.DataModels;
-using PrideTor.Models.DataModels.ResponseObjects;
-using PrideTor.Models.EnumsAndConstants;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.CalendarV2
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaPage : ViewModelContentPage<AgendaPageViewModel>
     {
         private static readonly Color CardBorderColor = Color.FromHex("#CCCCCC");

@@ -8,27 +8,20 @@ using Xamarin.Forms.Xaml;
 
 using AutoMapper;
 using FFImageLoading.Forms;
-using Pages.PopupModels;
 using JaltaRix.Data;
-using JaltaRix.Pages.Popups;
 using JaltaRix.TPControls;
 using JaltaRix.Services.Api;
 using JaltaRix.ViewModels.Calendar;
-using ALRITRA.Core.Contracts.Calendar.Responses;
 using ALRITRA.Core.Extensions;
 using ALRITRA.Core.Models.Calendar;
-using ALRITRA.Core.ViewModels.Navigation;
-using ALRITRA.Core.ViewModels.Navigation.PopupModels;
 using Acr.UserDialogs;
 using JaltaRix.Helpers;
 using JaltaRix.Models.Calendar;
 using ALRITRA.Core.Enums;
 using JaltaRix.Managers;
-using JaltaRix.Managers.Navigation;
 using JaltaRix.Pages.Navigation;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models;
-using ALRITRA.Core.Models.Legacy.CoParentNavigation.Post;
 
 namespace JaltaRix.Pages.CalendarV2 {
     /// <summary>

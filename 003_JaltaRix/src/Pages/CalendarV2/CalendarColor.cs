@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace JaltaRix.Pages.CalendarV2
 {
     public class CalendarColor
@@ -5,6 +7,7 @@ namespace JaltaRix.Pages.CalendarV2
         public string DisplayName { get; set; }
         public string Name { get; set; }
         public bool Selected { get; set; }
+        public Color HexColor { get; set; }
         public static string NameFromColor(string color)
         {
             switch (color)

@@ -1,10 +1,8 @@
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
-using JaltaRix.Infrastructure;
 using JaltaRix.Interfaces;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Tracking;
 using JaltaRix.TPControls;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Calendar.Requests;
@@ -465,7 +463,7 @@ namespace JaltaRix.Pages.CalendarV2
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    RRuleEnglishLabel.Text = CalendarHelper.EnglishFromRRule(RRule, until.ToShortDateString());
+                    RRuleEnglishLabel.Text = ALRITRA.Core.Helpers.CalendarHelper.EnglishFromRRule(RRule, until.ToShortDateString());
 
                     RecurrenceLayout.IsVisible = true;
 

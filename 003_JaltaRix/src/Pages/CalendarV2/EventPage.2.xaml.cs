@@ -1,15 +1,8 @@
 using Acr.UserDialogs;
-using NorteRen.Models;
 using Plugin.Fingerprint.Abstractions;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;
-using DraneVel.Entities.DataTransferObjects.Calendar;
-using DraneVel.Entities.DataTransferObjects.Calendar.Requests;
-using DraneVel.Entities.DataTransferObjects.Calendar.Responses;
-using DraneVel.Entities.Enums;
-using DraneVel.Entities.Helpers;
-using DraneVel.Entities.Resources;
 using JaltaRix.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -17,11 +10,10 @@ using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.Calendar.Requests;
 using ALRITRA.Core.DTOs.Calendar.Results;
 using ALRITRA.Core.DTOs;
-using TP.ClassLibrary.Helpers;
 using JaltaRix.TPControls;
 using ALRITRA.Core.DTOs.Calendar;
-using ALRITRA.Core.DTOs.Calendar.Responses;
 using Xamarin.Forms.Shapes;
+using Exponea;
 using ContentPage = JaltaRix.TPControls.BaseContentPage;
 
 namespace JaltaRix.Pages.CalendarV2

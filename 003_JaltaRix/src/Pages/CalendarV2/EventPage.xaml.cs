@@ -16,8 +16,6 @@ using Xamarin.Forms.Xaml;
 using CalendarEntryDTO = ALRITRA.Core.Models.Calendar.CalendarEntryDTO;
 using CancelOccurenceResult = ALRITRA.Core.DTOs.Calendar.Results.CancelOccurenceResult;
 using CancelOccurenceError = ALRITRA.Core.DTOs.Calendar.Results.CancelOccurenceError;
-using GetEventForColorUpdateResult = ALRITRA.Core.DTOs.Calendar.Results.GetEventForColorUpdateResult;
-using GetEventForColorUpdateError = ALRITRA.Core.DTOs.Calendar.Results.GetEventForColorUpdateError;
 using GetEventResult = ALRITRA.Core.DTOs.Calendar.Results.GetEventResult;
 using GetEventError = ALRITRA.Core.DTOs.Calendar.Results.GetEventError;
 using DeleteEventResult = ALRITRA.Core.DTOs.Calendar.Results.DeleteEventResult;
@@ -25,12 +23,9 @@ using DeleteEventError = ALRITRA.Core.DTOs.Calendar.Results.DeleteEventError;
 using SetEventColorResult = ALRITRA.Core.DTOs.Calendar.Results.SetEventColorResult;
 using SetEventColorError = ALRITRA.Core.DTOs.Calendar.Results.SetEventColorError;
 using CancelOccurenceRequest = ALRITRA.Core.DTOs.Calendar.Requests.CancelOccurenceRequest;
-using GetEventForColorUpdateRequest = ALRITRA.Core.DTOs.Calendar.Requests.GetEventForColorUpdateRequest;
 using GetEventRequest = ALRITRA.Core.DTOs.Calendar.Requests.GetEventRequest;
 using DeleteEventRequest = ALRITRA.Core.DTOs.Calendar.Requests.DeleteEventRequest;
 using SetEventColorRequest = ALRITRA.Core.DTOs.Calendar.Requests.SetEventColorRequest;
-using JaltaRix.TPControls.Telerik;
-using ColorPickerPopup = JaltaRix.TPControls.Telerik.ColorPickerPopup;
 
 namespace JaltaRix.Pages.CalendarV2
 {
@@ -140,7 +135,7 @@ namespace JaltaRix.Pages.CalendarV2
         /// </summary>
         public override void SubscribeToEvents()
         {
-            MessagingCenter.Subscribe<Application, CalendarColor>(Application.Current, "SetCategory", (sender, color) => { SetCategory(color); });
+            MessagingCenter.Subscribe<Application, CalendarColor>(Application.Current, "SetCategory", (sender, color) => { ShowChosenColor(sender, color); });
             MessagingCenter.Subscribe<Application>(Application.Current, "EditEvent", sender => { EditEvent(); });
             MessagingCenter.Subscribe<Application>(Application.Current, "DeleteEvent", sender => { DeleteEvent(); });
             MessagingCenter.Subscribe<Application>(Application.Current, "EditOccurrence", sender => { EditOccurrence(); });

@@ -25,7 +25,7 @@ namespace JaltaRix.Pages.CalendarV2
         private GetDeletedEventsRequest Request { get; set; }
         private ObservableCollection<AgendaAppointment> _appointments = new ObservableCollection<AgendaAppointment>();
 
-        public GraveyardPage() : base(allowBackNavigation: true, includePageBreadCrumb: false)
+        public GraveyardPage() : base()
         {
             try
             {

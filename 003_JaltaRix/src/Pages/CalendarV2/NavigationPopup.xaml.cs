@@ -13,7 +13,6 @@ using ALRITRA.Core.DTOs.Calendar.Results;
 using ALRITRA.Core.Enums;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Calendar;
-using ALRITRA.Core.Resources;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
@@ -163,7 +162,7 @@ namespace JaltaRix.Pages.CalendarV2
                     {
                         // The colour comes from the same string either way, and the extra argument
                         // applies only when another user owns the event.
-                        appointment.Color = evnt.OwnerID == AppSettings.UserID ? evnt.Color.ColorFromString() : evnt.Color.ColorFromString(true);
+                        appointment.Color = evnt.OwnerID == AppSettings.UserID ? AppCommonHelper.ColorFromString(evnt.Color) : AppCommonHelper.ColorFromString(evnt.Color, true);
                     }
 
 

@@ -8,7 +8,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Calendar.Results;
-using ALRITRA.Core.DTOs.Events.Calendar;
 using ALRITRA.Core.Models.Calendar;
 using JaltaRix.Models.Calendar;
 using JaltaRix.Services.Api;

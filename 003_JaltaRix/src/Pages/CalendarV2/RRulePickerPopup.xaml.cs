@@ -13,7 +13,7 @@ using JaltaRix.Models;
 using JaltaRix.TPControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RepeatFrequency = ALRITRA.Core.Helpers.RepeatFrequency;
+using RepeatFrequency = JaltaRix.Rebrand.Xaml.Components.RRuleFrequency;
 
 namespace JaltaRix.Pages.CalendarV2
 {

@@ -12,7 +12,6 @@ using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Pages.Subscription;
 using JaltaRix.Classes.Navigation;
 using JaltaRix.Pages.Communication.Calling.VideoCalling;
-using JaltaRix.Classes.Logging;
 using JaltaRix.Pages.Communication.Calling.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication

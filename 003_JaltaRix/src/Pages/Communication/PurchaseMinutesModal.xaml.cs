@@ -10,8 +10,6 @@ using JaltaRix.Services.Api;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Calling;
 using JaltaRix.Managers;
-using ALRITRA.Core.DTOs.ApiRequests.Bodies.LoggingApi;
-using ALRITRA.Core.Models.Events;
 using Rg.Plugins.Popup.Extensions;
 using System.Linq;
 using System.Collections.ObjectModel;

@@ -9,7 +9,6 @@ using JaltaRix.Pages.InfoLibrary.ViewModel;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Data;

@@ -1,5 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ALRITRA.Core.DTOs.InfoLibrary.Requests;
+using ALRITRA.Core.Models.InfoLibrary;
+using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
+using Rg.Plugins.Popup.Services;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 
@@ -7,6 +14,351 @@ namespace JaltaRix.Pages.InfoLibrary
 {
     public partial class CreateCardPage : BaseContentPage
     {
+        #region Fields
+
+        private Label CardTabTitle;
+        private StackLayout TabHeader;
+        private Label CardTitleLabel;
+        private TPEntry CardTitleEntry;
+        private Frame CardTitleFrame;
+        private Label DetailsLabel;
+        private TPEditor DetailsEntry;
+        private Frame DetailsFrame;
+        private Label NameFieldLabel, PhoneFieldLabel, EmailFieldLabel, AddressFieldLabel, CityFieldLabel, StateFieldLabel, ZipFieldLabel;
+        private TPEntry NameFieldEntry, PhoneFieldEntry, EmailFieldEntry, AddressFieldEntry, CityFieldEntry, StateFieldEntry, ZipFieldEntry;
+        private Frame NameFieldFrame, PhoneFieldFrame, EmailFieldFrame, AddressFieldFrame, CityFieldFrame, StateFieldFrame, ZipFieldFrame;
+        private StackLayout NameField, PhoneField, EmailField, AddressField, CityField, StateField, ZipField;
+        private Image AddFieldsArrow;
+        private Image AddNameIcon, AddPhoneIcon, AddEmailIcon, AddAddressIcon;
+        private Label AddName;
+        private Frame AddNameFrame, AddPhoneFrame, AddEmailFrame, AddAddressFrame;
+        private RadExpander AddFieldsExpander;
+        private Switch SharedSwitch;
+        private Label SharedStatusLabel;
+        private StackLayout SharedCardField;
+        private Label CreateCardButtonLabel;
+        private StackLayout CreateCardButton;
+        private StackLayout CreateCardView;
+        private StackLayout FormLayout;
+        private ScrollView CreateCardScrollView;
+
+        private readonly InfoLibraryApiService _infoLibraryApiService;
+        private readonly InfoLibraryPage _infoLibraryPage;
+        private readonly CardPage _cardPage;
+        private readonly InfoLibraryTab _tab;
+
+        /// <summary>
+        /// The card being edited; null while a new card is created.
+        /// </summary>
+        private readonly InfoLibraryCard _card;
+
+        private bool _saving;
+
+        /// <summary>
+        /// Set by ShareCardChoicePopup: true when the user confirmed sharing the card with the
+        /// co-parent, false when the card stays private.
+        /// </summary>
+        public bool SharePopupResults { get; set; }
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// A new card in the tab the library shows (ItemID 0 is the "all cards" tab, so the card
+        /// gets no tab).
+        /// </summary>
+        public CreateCardPage(InfoLibraryPage parent, InfoLibraryTab tab) : base(true, false)
+        {
+            _infoLibraryApiService = Startup.ServiceProvider.GetService<InfoLibraryApiService>();
+            _infoLibraryPage = parent;
+            _tab = tab;
+
+            InitializeComponent();
+            Title = "Create Card";
+            CardTabTitle.Text = tab?.Name;
+            SharedSwitch.Toggled += SharedSwitch_Toggled;
+        }
+
+        /// <summary>
+        /// Edits an existing card; the fields it has are shown filled in.
+        /// </summary>
+        public CreateCardPage(CardPage parent, InfoLibraryCard card) : base(true, false)
+        {
+            _infoLibraryApiService = Startup.ServiceProvider.GetService<InfoLibraryApiService>();
+            _cardPage = parent;
+            _card = card;
+
+            InitializeComponent();
+            Title = "Edit Card";
+            CardTabTitle.Text = card.TabName;
+            CardTitleEntry.Text = card.Title;
+            DetailsEntry.Text = card.Description;
+            SharedSwitch.IsToggled = card.Shared;
+            SetSharedStatusText(card.Shared);
+            CreateCardButtonLabel.Text = "Save Card";
+
+            foreach (var field in card.Fields ?? new List<InfoLibraryField>())
+            {
+                var entry = EntryFor(field.Type);
+                if (entry == null)
+                    continue;
+
+                entry.Text = field.Content;
+                ShowFieldsFor(field.Type);
+            }
+
+            SharedSwitch.Toggled += SharedSwitch_Toggled;
+        }
+
+        #endregion
+
+        #region Field Events
+
+        private void CardTitleEntry_Completed(object sender, EventArgs e)
+        {
+            DetailsEntry.Focus();
+        }
+
+        private void CardTitleEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(CardTitleFrame);
+        private void DetailsEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(DetailsFrame);
+        private void NameFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(NameFieldFrame);
+        private void PhoneFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(PhoneFieldFrame);
+        private void EmailFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(EmailFieldFrame);
+        private void AddressFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(AddressFieldFrame);
+        private void CityFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(CityFieldFrame);
+        private void StateFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(StateFieldFrame);
+        private void ZipFieldEntry_Focused(object sender, FocusEventArgs e) => ScrollToAsync(ZipFieldFrame);
+
+        /// <summary>
+        /// Keeps the focused field in view above the keyboard.
+        /// </summary>
+        private async void ScrollToAsync(Element element)
+        {
+            try
+            {
+                await CreateCardScrollView.ScrollToAsync(element, ScrollToPosition.Center, true);
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private void AddName_Clicked(object sender, EventArgs e) => AddField(InfoLibraryFieldType.Name);
+        private void AddPhoneNumber_Clicked(object sender, EventArgs e) => AddField(InfoLibraryFieldType.Phone);
+        private void AddEmail_Clicked(object sender, EventArgs e) => AddField(InfoLibraryFieldType.Email);
+        private void AddAddress_Clicked(object sender, EventArgs e) => AddField(InfoLibraryFieldType.Address);
+
+        private void AddField(InfoLibraryFieldType type)
+        {
+            ShowFieldsFor(type);
+            EntryFor(type)?.Focus();
+        }
+
+        /// <summary>
+        /// Shows an optional field and hides its add button; an address brings its city, state and
+        /// zip fields with it. The expander closes once every field is shown.
+        /// </summary>
+        private void ShowFieldsFor(InfoLibraryFieldType type)
+        {
+            switch (type)
+            {
+                case InfoLibraryFieldType.Name:
+                    NameField.IsVisible = true;
+                    AddNameFrame.IsVisible = false;
+                    break;
+                case InfoLibraryFieldType.Phone:
+                    PhoneField.IsVisible = true;
+                    AddPhoneFrame.IsVisible = false;
+                    break;
+                case InfoLibraryFieldType.Email:
+                    EmailField.IsVisible = true;
+                    AddEmailFrame.IsVisible = false;
+                    break;
+                case InfoLibraryFieldType.Address:
+                case InfoLibraryFieldType.City:
+                case InfoLibraryFieldType.State:
+                case InfoLibraryFieldType.Zip:
+                    AddressField.IsVisible = true;
+                    CityField.IsVisible = true;
+                    StateField.IsVisible = true;
+                    ZipField.IsVisible = true;
+                    AddAddressFrame.IsVisible = false;
+                    break;
+            }
+
+            if (!AddNameFrame.IsVisible && !AddPhoneFrame.IsVisible && !AddEmailFrame.IsVisible && !AddAddressFrame.IsVisible)
+            {
+                AddFieldsExpander.IsExpanded = false;
+                AddFieldsExpander.IsVisible = false;
+            }
+        }
+
+        private TPEntry EntryFor(InfoLibraryFieldType type)
+        {
+            switch (type)
+            {
+                case InfoLibraryFieldType.Name: return NameFieldEntry;
+                case InfoLibraryFieldType.Phone: return PhoneFieldEntry;
+                case InfoLibraryFieldType.Email: return EmailFieldEntry;
+                case InfoLibraryFieldType.Address: return AddressFieldEntry;
+                case InfoLibraryFieldType.City: return CityFieldEntry;
+                case InfoLibraryFieldType.State: return StateFieldEntry;
+                case InfoLibraryFieldType.Zip: return ZipFieldEntry;
+                default: return null;
+            }
+        }
+
+        private void AddFieldsExpander_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(RadExpander.IsExpanded))
+                return;
+
+            AddFieldsArrow.Source = AddFieldsExpander.IsExpanded ? "chevron_up_dark_teal" : "chevron_down_dark_teal";
+        }
+
+        /// <summary>
+        /// Turning sharing on asks first (ShareCardChoicePopup); keeping the card private turns the
+        /// switch back off.
+        /// </summary>
+        private async void SharedSwitch_Toggled(object sender, ToggledEventArgs e)
+        {
+            try
+            {
+                SetSharedStatusText(e.Value);
+                if (!e.Value)
+                    return;
+
+                SharePopupResults = false;
+                var popup = new ShareCardChoicePopup(this);
+                popup.Disappearing += (s, args) =>
+                {
+                    if (!SharePopupResults)
+                        SharedSwitch.IsToggled = false;
+                };
+                await PopupNavigation.Instance.PushAsync(popup);
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private void SetSharedStatusText(bool shared)
+        {
+            SharedStatusLabel.Text = shared ? "This card is shared with your co-parent" : "This card is private";
+        }
+
+        #endregion
+
+        #region Save
+
+        private async void CreateButton_Clicked(object sender, EventArgs e)
+        {
+            // A second tap while the request runs is ignored.
+            if (_saving)
+                return;
+
+            try
+            {
+                var title = CardTitleEntry.Text?.Trim();
+                if (string.IsNullOrEmpty(title))
+                {
+                    await DisplayAlert("Missing Title", "Please enter a title for this card.", "OK");
+                    return;
+                }
+
+                _saving = true;
+                ShowPopupLoadingSpinner();
+
+                var success = _card == null
+                    ? await CreateCardAsync(title)
+                    : await EditCardAsync(title);
+
+                ClearPopupLoadingSpinner();
+
+                if (!success)
+                {
+                    ShowGenericErrorAlert();
+                    return;
+                }
+
+                if (_infoLibraryPage != null)
+                    _infoLibraryPage.RefreshCards = true;
+                _cardPage?.RefreshCard();
+
+                await Navigation.PopAsync();
+            }
+            catch (Exception ex)
+            {
+                ClearPopupLoadingSpinner();
+                RaygunHelper.SendInBackground(ex);
+            }
+            finally
+            {
+                _saving = false;
+            }
+        }
+
+        /// <summary>
+        /// The visible fields that hold text, in form order.
+        /// </summary>
+        private List<(InfoLibraryFieldType Type, string Content)> FilledFields()
+        {
+            var types = new[]
+            {
+                InfoLibraryFieldType.Name, InfoLibraryFieldType.Phone, InfoLibraryFieldType.Email,
+                InfoLibraryFieldType.Address, InfoLibraryFieldType.City, InfoLibraryFieldType.State, InfoLibraryFieldType.Zip
+            };
+
+            return types
+                .Select(type => (Type: type, Entry: EntryFor(type)))
+                .Where(x => x.Entry.Parent?.Parent is View section && section.IsVisible && !string.IsNullOrWhiteSpace(x.Entry.Text))
+                .Select(x => (x.Type, x.Entry.Text.Trim()))
+                .ToList();
+        }
+
+        private async Task<bool> CreateCardAsync(string title)
+        {
+            var request = new CreateCardRequest
+            {
+                TabID = _tab == null || _tab.ItemID == 0 ? (int?)null : _tab.ItemID,
+                Shared = SharedSwitch.IsToggled,
+                Title = title,
+                Description = DetailsEntry.Text?.Trim(),
+                Fields = FilledFields().Select(x => new CreateFieldRequest { Type = x.Type, Content = x.Content }).ToList()
+            };
+
+            var result = await _infoLibraryApiService.CreateCardAsync(request);
+            return result?.Success == true;
+        }
+
+        private async Task<bool> EditCardAsync(string title)
+        {
+            var request = new EditCardRequest
+            {
+                ItemID = _card.ItemID,
+                TabID = _card.TabID,
+                Shared = SharedSwitch.IsToggled,
+                Title = title,
+                Description = DetailsEntry.Text?.Trim(),
+                // A field the card had keeps its ItemID; one added here has none yet.
+                Fields = FilledFields().Select(x => new EditFieldRequest
+                {
+                    ItemID = _card.Fields?.FirstOrDefault(f => f.Type == x.Type)?.ItemID,
+                    CardID = _card.ItemID,
+                    Type = x.Type,
+                    Content = x.Content
+                }).ToList()
+            };
+
+            var result = await _infoLibraryApiService.EditCardAsync(request);
+            return result?.Success == true;
+        }
+
+        #endregion
+
         /// <summary>
         /// Builds the whole form in code. The optional field sections start hidden, and their order
         /// in FormLayout fixes where each one appears once it is shown.
@@ -214,7 +566,7 @@ namespace JaltaRix.Pages.InfoLibrary
             };
 
             AddFieldsExpander = new RadExpander { Margin = 0 };
-            AddFieldsExpander.SetValue(Layout.PaddingProperty, new Thickness(0));
+            AddFieldsExpander.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0));
             AddFieldsExpander.SetValue(RadExpander.BorderColorProperty, Color.Transparent);
             AddFieldsExpander.SetValue(RadExpander.BorderThicknessProperty, new Thickness(0));
             AddFieldsExpander.PropertyChanged += AddFieldsExpander_PropertyChanged;

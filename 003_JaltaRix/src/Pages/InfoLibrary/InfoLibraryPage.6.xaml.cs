@@ -3,12 +3,11 @@ using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.Markup;
 using JaltaRix.Classes;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.InfoLibrary;
 using FFImageLoading.Forms;
+using JaltaRix.ViewModels.InfoLibrary;
 
 namespace JaltaRix.Pages.InfoLibrary
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class InfoLibraryPage : ViewModelContentPage<InfoLibraryPageViewModel>
 	{
         #region LoadDataTemplate

@@ -1,11 +1,10 @@
 using System.Runtime.CompilerServices;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.InfoLibrary;
 using Xamarin.Forms.Xaml;
+using JaltaRix.ViewModels.InfoLibrary;
 
 namespace JaltaRix.Pages.InfoLibrary;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class InfoLibraryPage : ViewModelContentPage<InfoLibraryPageViewModel>
 {
 }

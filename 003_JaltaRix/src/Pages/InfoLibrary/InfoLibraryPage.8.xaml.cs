@@ -1,4 +1,3 @@
-using JaltaRix.Pages.CommonPages;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.InfoLibrary;
 using Xamarin.Forms;

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using JaltaRix.Data;
-using JaltaRix.FlowListView.DataSource;
 using JaltaRix.Pages.InfoLibrary.ViewModel;
+using JaltaRix.ViewModels.InfoLibrary;
 using JaltaRix.Pages.Templates;
 using JaltaRix.Services.Api;
-using JaltaRix.ViewModels.InfoLibrary;
 using JaltaRix.TPControls;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
@@ -41,7 +40,7 @@ namespace JaltaRix.Pages.InfoLibrary
         private bool SearchActive { get; set; }
 
         public InfoLibraryPage()
-           : base(hasToolbarItems: false, hasNavbarHamburgerButton: false, hasTabBar: true)
+           : base()
         {
             _infoLibraryApiService = Startup.ServiceProvider.GetService<InfoLibraryApiService>();
 

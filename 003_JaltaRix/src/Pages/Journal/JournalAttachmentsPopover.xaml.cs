@@ -276,7 +276,7 @@ namespace JaltaRix.Pages.Journal
                 if (e == null)
                     return;
 
-                var args = e as VaultItemPickedEventArgs;
+                var args = e as JaltaRix.Pages.VaultItemPickedEventArgs;
                 if (args.SelectedVaultAttachment != null)
                 {
                     await ProcessVaultJournalAttachmentAsync(args.SelectedVaultAttachment);

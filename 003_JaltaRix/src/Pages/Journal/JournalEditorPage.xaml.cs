@@ -241,7 +241,7 @@ namespace JaltaRix.Pages.Journal
                 // entry.
                 if (_isCreatingNewEntry)
                 {
-                    var page = new AttachmentsPage(_phoneAttachments, _vaultAttachments);
+                    var page = new JaltaRix.Pages.AttachmentsPage(_phoneAttachments, _vaultAttachments);
                     // The picker page hands back the full lists through this event, and
                     // Page_OnPassAttachments replaces the local lists with them.
                     page.OnPassAttachments += Page_OnPassAttachments;
@@ -711,7 +711,7 @@ namespace JaltaRix.Pages.Journal
             {
                 if (e != null)
                 {
-                    var args = e as AttachmentsPickedEventArgs;
+                    var args = e as JaltaRix.Pages.AttachmentsPickedEventArgs;
 
                     if (args.Attachments != null)
                     {
@@ -738,7 +738,7 @@ namespace JaltaRix.Pages.Journal
             {
                 if (e != null)
                 {
-                    var args = e as VaultItemPickedEventArgs;
+                    var args = e as JaltaRix.Pages.VaultItemPickedEventArgs;
 
                     if (args.SelectedVaultAttachment != null)
                     {

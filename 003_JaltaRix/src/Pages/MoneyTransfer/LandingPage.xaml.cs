@@ -11,19 +11,16 @@ using JaltaRix.Data;
 using System.Timers;
 
 using JaltaRix.Pages.Signup;
-using JaltaRix.Extensions;
 using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Services;
 using JaltaRix.ViewModels;
 
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Models.MoneyTransfer;
-using DRANEVEL.Core.Extensions;
 using ALRITRA.Core.Models.MoneyTransfer;
 using Microsoft.Extensions.DependencyInjection;
 using JaltaRix.Managers;
 using JaltaRix.Pages.Support;
-using JaltaRix.Pages.MoneyTransfer.AccountRegistration;
 using JaltaRix.Pages.MoneyTransfer.FundingSources;
 using JaltaRix.Pages.MoneyTransfer.ExpressPay;
 using JaltaRix.Pages.Signup.CreateAccount;

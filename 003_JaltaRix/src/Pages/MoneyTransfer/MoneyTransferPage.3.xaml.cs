@@ -4,7 +4,6 @@ using JaltaRix.TPControls;
 
 namespace JaltaRix.Pages.MoneyTransfer
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MoneyTransferPage : BaseContentPage
     {
         /// <summary>

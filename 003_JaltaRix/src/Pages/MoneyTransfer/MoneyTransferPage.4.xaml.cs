@@ -1,26 +1,14 @@
 using System.Collections.Generic;
-using JaltaRix.Managers.MessageManager;
-using JaltaRix.Services.Authentication;
-using JaltaRix.State;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
 using FFImageLoading.Cache;
-using Xamarin.CommunityToolkit.Extensions;
-using JaltaRix.UserManager;
-using JaltaRix.Models.MessageThreads;
-using JaltaRix.Pages.ChildInfo.ExpandedView;
 using Xamarin.CommunityToolkit.Helpers;
-using JaltaRix.ViewModels.ContentView.MessageThread;
 using FFImageLoading.Forms;
 using NativeMedia;
-using JaltaRix.Context;
 using JaltaRix.Services;
 using Microsoft.Extensions.DependencyInjection;
-using ALRITRA.Core.Enums.Common;
-using JaltaRix.UserManager.models;
 using JaltaRix.TPControls;
-using JaltaRix.Managers.MoneyTransferManager;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 
 namespace JaltaRix.Pages.MoneyTransfer

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Runtime.ExceptionServices;
 using JaltaRix.Data;
-using JaltaRix.Model;
 using JaltaRix.TPControls;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
@@ -15,7 +14,6 @@ using FFImageLoading.Forms;
 using Acr.UserDialogs;
 using JaltaRix.Pages.Account;
 using JaltaRix.Pages.Navigation;
-using JaltaRix.Pages.Chat;
 using JaltaRix.Pages.Templates;
 using JaltaRix.Pages.Support;
 using System.Diagnostics.CodeAnalysis;
@@ -68,7 +66,7 @@ namespace JaltaRix.Pages.Navigation
                 }
                 else
                 {
-                    await Navigation.PushAsync(new WebViewPage(AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
+                    await Navigation.PushAsync(new JaltaRix.Pages.Templates.WebViewPage(AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
 
                 }
             }
@@ -87,7 +85,7 @@ namespace JaltaRix.Pages.Navigation
                 }
                 else
                 {
-                    await Navigation.PushAsync(new WebViewPage(AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
+                    await Navigation.PushAsync(new JaltaRix.Pages.Templates.WebViewPage(AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
 
                 }
             }

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Animations;
 using JaltaRix.Controls.Pages;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

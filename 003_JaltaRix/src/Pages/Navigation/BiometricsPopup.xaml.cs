@@ -30,7 +30,7 @@ namespace JaltaRix.Pages.Navigation
             {
                 // Exit is requested while the overlay still covers the app. It is popped only
                 // afterwards.
-                _mainNavigationService.ExitApplication(false);
+                await _mainNavigationService.ExitApplicationAsync(false);
                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Rg.Plugins.Popup.Enums;
-using Rg.Plugins.Popup.Events;
 using Rg.Plugins.Popup.Pages;
 using System.Text;
 using ALRITRA.Core.Helpers;

@@ -66,7 +66,7 @@ namespace JaltaRix.Pages.Navigation
             // Runs in the background, so it can overlap with the rest of the constructor and with
             // OnAppearing. Every step inside is gated on connectivity, a built flyout/detail and a
             // logged-in user, except the branding sync at the end.
-            _ = _backgroundTaskService.Run(async () => await OnResume_Async());
+            _backgroundTaskService.Run(async () => await OnResume_Async());
         }
 
         /// <summary>

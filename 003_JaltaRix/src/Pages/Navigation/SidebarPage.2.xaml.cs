@@ -2,21 +2,18 @@ using System;
 using System.ComponentModel;
 using Acr.UserDialogs;
 using JaltaRix.Data;
-using JaltaRix.Pages.AboutScreens;
 using JaltaRix.Pages.Account;
 using JaltaRix.Pages.Reports;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using ALRITRA.Core.Events.Args;
 using ALRITRA.Core.Models;
-using ALRITRA.Core.Models.EventTracking;
+using AppAction = ALRITRA.Core.Models.EventTracking.AppAction;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Navigation
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SidebarPage : BaseContentPage
     {
         #region UI Related Functions
@@ -129,7 +126,7 @@ namespace JaltaRix.Pages.Navigation
                 SetPaymentsRecordSelected(false);
                 DeselectAllMyAccount();
 
-                SetRootNavigationPage(new ConversationRecordPage());
+                SetRootNavigationPage(new JaltaRix.Pages.Reports.ConversationRecordPage());
                 // All record pages log the same Records feature, so the tracking data does not
                 // tell which record type was opened.
                 _eventTrackingService.TrackAppNavigation(AppAction.AppActionEventFeatures.Records);
@@ -175,7 +172,7 @@ namespace JaltaRix.Pages.Navigation
                 SetPaymentsRecordSelected(false);
                 DeselectAllMyAccount();
 
-                SetRootNavigationPage(new CalendarRecordPage());
+                SetRootNavigationPage(new JaltaRix.Pages.Reports.CalendarRecordPage());
                 _eventTrackingService.TrackAppNavigation(AppAction.AppActionEventFeatures.Records);
             }
             catch (Exception ex)
@@ -197,7 +194,7 @@ namespace JaltaRix.Pages.Navigation
                 SetPaymentsRecordSelected(false);
                 DeselectAllMyAccount();
 
-                SetRootNavigationPage(new JournalRecordPage());
+                SetRootNavigationPage(new JaltaRix.Pages.Reports.JournalRecordPage());
                 _eventTrackingService.TrackAppNavigation(AppAction.AppActionEventFeatures.Records);
             }
             catch (Exception ex)
@@ -376,7 +373,7 @@ namespace JaltaRix.Pages.Navigation
                 SetAccountSettingsSelected(false);
                 SetSignOutSelected(false);
 
-                SetRootNavigationPage(new ChangePasswordPage());
+                SetRootNavigationPage(new JaltaRix.Pages.Account.ChangePasswordPage());
             }
             catch (Exception ex)
             {

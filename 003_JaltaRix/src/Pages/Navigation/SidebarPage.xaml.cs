@@ -24,10 +24,7 @@ namespace JaltaRix.Pages.Navigation
         private readonly UserDataManager _userDataManager;
         private readonly MyAccountApiService _myAccountApiService;
 
-        /// <summary>
-        /// Pull-to-refresh is enabled and page actions are disabled through the base page options.
-        /// </summary>
-        public SidebarPage() : base(enablePullToRefresh: true, enablePageActions: false)
+        public SidebarPage() : base()
         {
             //Get Services
             _userDataManager = Startup.ServiceProvider.GetService<UserDataManager>();
@@ -470,7 +467,7 @@ namespace JaltaRix.Pages.Navigation
                 DeselectAllRecords();
                 DeselectAllMyAccount();
 
-                SetRootNavigationPage(new AttachmentsLibraryPage());
+                SetRootNavigationPage(new JaltaRix.Pages.AttachmentsLibraryPage());
             }
             catch (Exception ex)
             { RaygunHelper.SendInBackground(ex); }
@@ -555,7 +552,7 @@ namespace JaltaRix.Pages.Navigation
                 DeselectAllRecords();
                 DeselectAllMyAccount();
 
-                SetRootNavigationPage(new JournalPage());
+                SetRootNavigationPage(new JaltaRix.Pages.Journal.JournalPage());
                 _eventTrackingService.TrackAppNavigation(ALRITRA.Core.Models.EventTracking.AppAction.AppActionEventFeatures.Journal);
             }
             catch (Exception ex)

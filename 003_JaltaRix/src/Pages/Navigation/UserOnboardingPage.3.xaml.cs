@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Navigation
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class UserOnboardingPage : ViewModelContentPage<UserOnboardingPageViewModel>
 	{
 		View CreateMatchingStepView()

@@ -6,17 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 namespace JaltaRix.Pages.Navigation {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Pages\\Navigation\\UserOnboardingPage.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class UserOnboardingPage : global::JaltaRix.TPControls.ViewModelContentPage<global::JaltaRix.ViewModels.Navigation.UserOnboarding.UserOnboardingPageViewModel> {
         
-        /// <summary>
-        /// Loads the compiled XAML for this page into the instance.
-        /// </summary>
-        private void InitializeComponent() {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(UserOnboardingPage));
-        }
-
         private sealed partial class PlanSelectionTemplate {
             /// <summary>
             /// Builds the whole onboarding view in code: the plan cards in a scroll view, a

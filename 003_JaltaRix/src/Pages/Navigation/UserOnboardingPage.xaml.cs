@@ -6,7 +6,6 @@ using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
-using JaltaRix.Resources.Text.Registration;
 using JaltaRix.Rebrand.Login;
 using JaltaRix.ViewModels.Navigation.UserOnboarding;
 using JaltaRix.TPControls;
@@ -15,8 +14,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PanCardView;
 using PanCardView.EventArgs;
-using JaltaRix.Rebrand.ManageAccount;
-using JaltaRix.ManageAccount;
 using System.Collections.ObjectModel;
 using JaltaRix.ViewModels.Navigation.UserOnboarding;
 

@@ -17,7 +17,7 @@ namespace JaltaRix.Pages.Reports
     {
         public bool IsErrorVisible { get; set; }
 
-        private Subscription _subscription;
+        private ALRITRA.Core.Models.Subscription.Subscription _subscription;
         private readonly ReportApiService _reportApiService;
         private readonly UserDataManager _userDataManager;
 
@@ -132,7 +132,7 @@ namespace JaltaRix.Pages.Reports
 
                 // Check for empty response.
                 var isActiveSubscriptionEmpty =
-                    await _userDataManager.ActiveSubscriptionEmptyCheck(showDialog:false);
+                    await _userDataManager.ActiveSubscriptionEmptyCheck();
 
                 // The caller reads _subscription.Tier only when this returns true.
                 return isActiveSubscriptionEmpty;

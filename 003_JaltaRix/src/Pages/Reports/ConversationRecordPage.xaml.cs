@@ -5,6 +5,7 @@ using ALRITRA.Core.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace JaltaRix.Pages.Reports
 {

@@ -5,10 +5,10 @@ using Acr.UserDialogs;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Services;
-using ALRITRA.Core.Services.Api;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
 
 #endregion
 

@@ -41,12 +41,12 @@ namespace JaltaRix.Pages.Reports
                     if (!result.Success)
                     {
                         dlgLoading?.Hide();
-                        await this.DisplayAlertAsync("Server Error", "Unable to send record. Please try again.", "OK");
+                        await AlertHelper.DisplayAlertAsync(this, "Server Error", "Unable to send record. Please try again.", "OK");
                         return;
                     }
                     
                     dlgLoading?.Hide();
-                    await this.DisplayAlertAsync("PDF Record", $"Record has been sent to {EmailEntryField.Text}", "OK");
+                    await AlertHelper.DisplayAlertAsync(this, "PDF Record", $"Record has been sent to {EmailEntryField.Text}", "OK");
                     IsErrorVisible = false;
                     ErrorMessageField.Text = "";
                     // Fields are cleared only after the success alert is dismissed, so the alert

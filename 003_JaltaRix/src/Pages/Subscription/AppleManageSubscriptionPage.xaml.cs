@@ -1,7 +1,6 @@
 using System;
 using JaltaRix.Data;
 using JaltaRix.Managers;
-using JaltaRix.Pages.Profile;
 using JaltaRix.TPControls;
 using Xamarin.Essentials;
 using Xamarin.Forms;

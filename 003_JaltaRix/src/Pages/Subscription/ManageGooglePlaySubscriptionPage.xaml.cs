@@ -5,7 +5,6 @@ using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.TPControls;
 using ALRITRA.Core.Models.Subscription;
-using ALRITRA.Core.WebServices;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,6 +16,7 @@ namespace JaltaRix.Pages.Subscription
         public string? PriceText { get; set; }
         public string? PriceSubText { get; set; }
         public string? AccessPillText { get; set; }
+        public Color AccessPillColor { get; set; }
         public ObservableCollection<PaywallCardFeature>? FeatureItems { get; set; }
         public string? ActionButtonText { get; set; }
         public bool ShowActionButton { get; set; }

@@ -4,13 +4,11 @@ using PanCardView.EventArgs;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using JaltaRix.Converters.Messaging;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.Subscription.Results;
-using ALRITRA.Core.Enums.Subscriptions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -36,7 +34,7 @@ namespace JaltaRix.Pages.Subscription
 		private bool _fromNewFlow;
 
 		#region Constructor
-		public PurchaseSubscriptionPage(GetUserSubscriptionResponse subscriptionInfo, bool performingUpgrade = false, bool isModal = false, bool fromNewFlow = false) : base(showActivityIndicator: true, showNavBar: false)
+		public PurchaseSubscriptionPage(GetUserSubscriptionResponse subscriptionInfo, bool performingUpgrade = false, bool isModal = false, bool fromNewFlow = false) : base(true, false)
 		{
 			try
 			{

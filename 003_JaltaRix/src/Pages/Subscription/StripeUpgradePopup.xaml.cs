@@ -25,8 +25,8 @@ namespace JaltaRix.Pages.Subscription
 
         public StripeUpgradePopup()
         {
-            _tokenApiService = App.ServiceProvider.GetService<TokenApiService>();
-            _braintreeApiService = App.ServiceProvider.GetService<BraintreeApiService>();
+            _tokenApiService = Startup.ServiceProvider.GetService<TokenApiService>();
+            _braintreeApiService = Startup.ServiceProvider.GetService<BraintreeApiService>();
 
             InitializeComponent();
             // Fire-and-forget: the card lookup runs on a pool thread so the constructor returns at

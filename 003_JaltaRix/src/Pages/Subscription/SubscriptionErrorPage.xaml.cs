@@ -26,7 +26,7 @@ namespace JaltaRix.Pages.Subscription
         {
             // Awaited before base.OnAppearing so the subscription data is loaded first; this is an
             // async void override, so an exception here is not caught by the page.
-            await _userDataManager.UserSubscriptionEmptyCheck(forceRefresh: false);
+            await _userDataManager.UserSubscriptionEmptyCheck(forceReload: false);
             base.OnAppearing();
         }
 
@@ -53,7 +53,7 @@ namespace JaltaRix.Pages.Subscription
                 // another platform does nothing.
                 if (Device.RuntimePlatform == Device.Android)
                 {
-                    await _userDataManager.ActiveSubscriptionEmptyCheck(forceRefresh: false);
+                    await _userDataManager.ActiveSubscriptionEmptyCheck(forceReload: false);
                     var appleSubscription = new AlertConfig { Title = "Apple Subscription", Message = "Your Apple subscription cannot be managed on this App." };
                     var unknownSubscription = new AlertConfig { Title = "Manage Subscription", Message = "Your current subscription cannot be managed on this App. Please use the DraneVel website." };
 
@@ -98,7 +98,7 @@ namespace JaltaRix.Pages.Subscription
             {
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    await _userDataManager.ActiveSubscriptionEmptyCheck(forceRefresh: false);
+                    await _userDataManager.ActiveSubscriptionEmptyCheck(forceReload: false);
                     var googleSubscription = new AlertConfig { Title = "Non-Apple Subscription", Message = "In order to manage your DraneVel subscription, please log on to your account on the DraneVel website and navigate to Account Settings > Account Type." };
                     // On iOS, Apple and Professional open the App Store subscription page, while
                     // other store types show an alert instead.
@@ -140,7 +140,7 @@ namespace JaltaRix.Pages.Subscription
             {
                 // Management only proceeds when the check returns true; otherwise the tap does
                 // nothing visible.
-                var result = await _userDataManager.ActiveSubscriptionEmptyCheck(forceRefresh: false);
+                var result = await _userDataManager.ActiveSubscriptionEmptyCheck(forceReload: false);
                 if (result)
                 {
                     await ManageSubscription();
@@ -160,12 +160,12 @@ namespace JaltaRix.Pages.Subscription
                 // opened in its subscription-expired mode.
                 if (string.IsNullOrEmpty(AppSettings.AuthToken))
                 {
-                    await PushNavigationPage(new ContactUsPage(isFromSubscriptionExpired: true));
+                    await PushNavigationPage(new ContactUsPage(anonymousUser: true));
 
                 }
                 else
                 {
-                    await PushNavigationPage(new ContactUsPage(isFromSubscriptionExpired: false));
+                    await PushNavigationPage(new ContactUsPage(anonymousUser: false));
 
                 }
             }

@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.Converters;
-using JaltaRix.Styles;
 
 namespace JaltaRix.Pages.Templates
 {

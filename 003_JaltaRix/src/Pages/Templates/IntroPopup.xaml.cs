@@ -1,4 +1,3 @@
-using Rg.Plugins.Popup.Events;
 using Rg.Plugins.Popup.Pages;
 using System;
 using Xamarin.Forms;

@@ -24,7 +24,7 @@ namespace JaltaRix.Pages.Templates
         /// Fills the description, video and picture from the step; any failure is reported and the
         /// page keeps whatever was set before it.
         /// </summary>
-        public VideoPopupPage(DraneVel.BusinessLogicLayer.Home.IntroPopupStep videoStep)
+        public VideoPopupPage(IntroPopupStep videoStep)
         {
             try
             {

@@ -7,7 +7,7 @@ namespace JaltaRix.Pages.Templates
 {
     public partial class WebViewPopup : BaseSubPage
     {
-        public WebViewPopup(string url, string title = null) : base(showHeader: true, showBottomBar: false)
+        public WebViewPopup(string url, string title = null) : base()
         {
             // Must run first: it creates PageHeader and WebViewControl, which are null until then.
             this.InitializeComponent();

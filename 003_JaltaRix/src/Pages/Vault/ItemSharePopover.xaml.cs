@@ -7,7 +7,6 @@ using ALRITRA.Core.Models.Vault;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using AlertHelper = JaltaRix.Helpers.AlertHelper;
 
 namespace JaltaRix.Pages.Vault
 {
@@ -20,7 +19,7 @@ namespace JaltaRix.Pages.Vault
 
         private readonly VaultApiService _vaultApiService;
         
-        public ItemSharePopover(VaultItem vaultItem, bool sendAsEmail)
+        public ItemSharePopover(VaultItem vaultItem, bool sendAsEmail = false)
         {
             // The service is resolved before InitializeComponent. Nothing here checks it for null,
             // so a missing registration only surfaces when Share is pressed.

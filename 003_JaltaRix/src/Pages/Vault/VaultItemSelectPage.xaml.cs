@@ -6,10 +6,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.Loggers;
 using Xamarin.Essentials;
 using Acr.UserDialogs;
-using player.emhar.photo_editor.mobile.Models;
 using JaltaRix.Data;
 using JaltaRix.Helpers;
 using JaltaRix.Models;
@@ -17,7 +15,6 @@ using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
 using ALRITRA.Core.Models.Vault;
 using ALRITRA.Core.DTOs.Vault.Requests;
-using TynamiX.Mobile.Extensions.BaseXF.Services.API;
 
 namespace JaltaRix.Pages.Vault
 {
@@ -393,7 +390,7 @@ namespace JaltaRix.Pages.Vault
                         return;
                     }
 
-                    OnPassAttachments?.Invoke(this, new VaultItemPickedEventArgs(vaultItem));
+                    OnPassAttachments?.Invoke(this, new JaltaRix.Pages.VaultItemPickedEventArgs(vaultItem));
                     await Navigation.PopAsync();
                 }
             }

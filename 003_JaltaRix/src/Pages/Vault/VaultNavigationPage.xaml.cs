@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Xamarin.CommunityToolkit.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -14,7 +13,6 @@ using JaltaRix.Pages.Vault.VaultItemTemplates;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using JaltaRix.TPExtensions;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Vault.Requests;
 using ALRITRA.Core.Models.Vault;
@@ -57,7 +55,7 @@ namespace JaltaRix.Pages.Vault
         private List<ALRITRA.Core.Models.Vault.VaultItem> _starred = new List<ALRITRA.Core.Models.Vault.VaultItem>();
         private List<ALRITRA.Core.Models.Vault.VaultItem> _searchResults = new List<ALRITRA.Core.Models.Vault.VaultItem>();
 
-        public VaultNavigationPage() : base(scrollEnabled: true)
+        public VaultNavigationPage() : base()
         {
             try
             {
@@ -82,7 +80,7 @@ namespace JaltaRix.Pages.Vault
         /// Opens a subfolder page. The given parameter object is kept and changed in place rather
         /// than copied.
         /// </summary>
-        public VaultNavigationPage(VaultNavigationPage parent, GetVaultItemsParam getVaultItemsParam, string folderName) : base(scrollEnabled: true)
+        public VaultNavigationPage(VaultNavigationPage parent, GetVaultItemsParam getVaultItemsParam, string folderName) : base()
         {
             try
             {
@@ -114,7 +112,7 @@ namespace JaltaRix.Pages.Vault
         /// The trash page gets no create toolbar item and no folder title. isTrashView defaults to
         /// true.
         /// </summary>
-        public VaultNavigationPage(VaultNavigationPage parent, bool isTrashView = true) : base(scrollEnabled: true)
+        public VaultNavigationPage(VaultNavigationPage parent, bool isTrashView = true) : base()
         {
             try
             {
@@ -755,7 +753,7 @@ namespace JaltaRix.Pages.Vault
 
                     };
                     var nextPage = new VaultNavigationPage(this, getVaultItemsParam, vaultItem.Name);
-                    await PushNavigationPage(nextPage, animated: false, changeTitle: true);
+                    await PushNavigationPage(nextPage);
                 }
                 else
                 {

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using JaltaRix.Interfaces;
 using JaltaRix.Services.Api;
-using JaltaRix.Pages.Keypad;
 using JaltaRix.Pages.Vault;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Vault.Requests;

@@ -9,5 +9,6 @@ namespace JaltaRix.Rebrand.Enums
         Small,
         Medium,
         Large,
+        ExtraSmall,
     }
 }

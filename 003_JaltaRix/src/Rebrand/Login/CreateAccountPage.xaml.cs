@@ -5,7 +5,6 @@ using JaltaRix.Data;
 using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs.Signup.Requests;
 using ALRITRA.Core.DTOs.Signup.Results;
-using ALRITRA.Core.Framework.Layers.UI;
 using ALRITRA.Core.Helpers;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;

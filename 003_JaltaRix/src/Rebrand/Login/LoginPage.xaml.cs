@@ -191,7 +191,7 @@ namespace JaltaRix.Rebrand.Login
         {
             try
             {
-                await PushSubPageAsync(new ForgotPasswordPage());
+                await PushSubPageAsync(new JaltaRix.Rebrand.Pages.Login.ForgotPasswordPage());
             }
             catch (Exception exception)
             {

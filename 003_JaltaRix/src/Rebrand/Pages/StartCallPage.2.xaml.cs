@@ -10,7 +10,6 @@ using JaltaRix.Resx;
 
 namespace JaltaRix.Rebrand.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StartCallPage : BaseSubPage<StartCallPageViewModel>
     {
         private void InitializeComponent()
@@ -188,7 +187,7 @@ namespace JaltaRix.Rebrand.Pages
             };
             recordedIcon.SetValue(SVGIcon.ResourceIdProperty, "bc-icons-fa-error.svg");
             recordedIcon.BrushColor = GetStaticResource<Color>("NeutralsDarkGray");
-            recordedIcon.SetValue(Layout.PaddingProperty, new Thickness(0));
+            recordedIcon.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0));
             recordedLayout.Children.Add(recordedIcon);
             recordedLayout.Children.Add(new BCLabel
             {

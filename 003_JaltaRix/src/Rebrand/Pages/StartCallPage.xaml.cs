@@ -21,6 +21,7 @@ using JaltaRix.Interfaces;
 using System.Runtime.CompilerServices;
 using JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling;
 using JaltaRix.Rebrand.Pages.Account.Calling;
+using JaltaRix.Rebrand.Xaml.Components;
 
 namespace JaltaRix.Rebrand.Pages
 {

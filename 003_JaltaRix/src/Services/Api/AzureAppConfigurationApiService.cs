@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.ApiRequest;
 using ALRITRA.Core.Models.ApiVersions;
 
 namespace JaltaRix.Services.Api

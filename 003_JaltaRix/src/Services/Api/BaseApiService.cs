@@ -7,7 +7,6 @@ using JaltaRix.Clients;
 using JaltaRix.Interfaces;
 using ALRITRA.Core.Authentication;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.ApiRequest;
 using ALRITRA.Core.DTOs.Token.Results;
 using ALRITRA.Core.Models.ApiVersions;
 
@@ -143,7 +142,7 @@ namespace JaltaRix.Services.Api
                 $"api/{controller}" + (string.IsNullOrWhiteSpace(method) ? "" : "/" + method),
                 HttpMethod.Post,
                 timeout,
-                requestDto: requestDto,
+                bodyParameter: requestDto,
                 queryParameters: queryParameters,
                 headerParameters: headerParameters,
                 file: file,
@@ -158,7 +157,7 @@ namespace JaltaRix.Services.Api
                 $"api/{controller}/{method}",
                 HttpMethod.Post,
                 timeout,
-                requestDto: requestDto,
+                bodyParameter: requestDto,
                 headerParameters: headerParameters,
                 ignoreAutoLogout: ignoreAutoLogout
             );
@@ -170,17 +169,18 @@ namespace JaltaRix.Services.Api
                 apiVersion,
                 $"api/{controller}/{method}",
                 HttpMethod.Post,
-                requestDto: requestDto
+                bodyParameter: requestDto
             );
         }
 
-        public async Task<T> PostV2Async<T, E>(int apiVersion, string controller, string method, object requestDto = null, Dictionary<string, string> headerParameters = null, Tuple<string, byte[]> file = null, int timeout = 60000, bool ignoreAutoLogout = false) where T : IErrorResult<E>, ISuccessResult, new() where E : struct
+        public async Task<T> PostV2Async<T, E>(int apiVersion, string controller, string method, object requestDto = null, Dictionary<string, string> headerParameters = null, Tuple<string, byte[]> file = null, int timeout = 60000, bool ignoreAutoLogout = false, Dictionary<string, object> queryParameters = null) where T : IErrorResult<E>, ISuccessResult, new() where E : struct
         {
             return await _apiRequestClient.RequestV2Async<T, E>(
                 apiVersion,
                 $"api/{controller}/{method}",
                 HttpMethod.Post,
-                requestDto: requestDto,
+                bodyParameter: requestDto,
+                queryParameters: queryParameters,
                 headerParameters: headerParameters,
                 file: file,
                 timeout: timeout,
@@ -203,7 +203,7 @@ namespace JaltaRix.Services.Api
                 $"api/{controller}" + (string.IsNullOrWhiteSpace(method) ? "" : "/" + method),
                 HttpMethod.Put,
                 timeout,
-                requestDto: bodyParameter,
+                bodyParameter: bodyParameter,
                 queryParameters: queryParameters
             );
         }
@@ -227,7 +227,7 @@ namespace JaltaRix.Services.Api
                 apiVersion,
                 $"api/{controller}/{method}",
                 HttpMethod.Put,
-                requestDto: requestDto,
+                bodyParameter: requestDto,
                 headerParameters: headerParameters,
                 file: file,
                 timeout: timeout,

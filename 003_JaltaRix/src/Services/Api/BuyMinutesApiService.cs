@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using JaltaRix.Helpers;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.ApiRequest;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.Models.ApiVersions;
 using ALRITRA.Core.Models.Calling;

@@ -26,14 +26,12 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				// Reads in this class pass requireAuthentication: false, while the create, edit,
-				// delete and view posts leave it to the PostV2Async default. Changing this flag
-				// changes whether the request carries the user's credentials.
+				// Like every call through BaseApiService, reads here carry the user's credentials
+				// when signed in.
 				return await _baseApiService.GetV2Async<GetTabsResult, GetTabsError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "GetTabs",
-					requireAuthentication: false);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "GetTabs");
 			}
 			catch (Exception e)
 			{
@@ -47,14 +45,13 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				// The request DTO goes in as bodyData even though this is a GET call; how it is
+				// The request DTO goes in as dto even though this is a GET call; how it is
 				// encoded is left to GetV2Async.
 				return await _baseApiService.GetV2Async<GetTabResult, GetTabError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "GetTab",
-					bodyData: requestDto,
-					requireAuthentication: false);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "GetTab",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -69,11 +66,10 @@ namespace JaltaRix.Services.Api
 				// Uses GetAllCardsClientResult rather than a plain result type, so the shape
 				// parsed here can differ from the server's own result type.
 				return await _baseApiService.GetV2Async<GetAllCardsClientResult, GetAllCardsError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "GetAllCards",
-					bodyData: requestDto,
-					requireAuthentication: false);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "GetAllCards",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -86,11 +82,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetV2Async<GetCardResult, GetCardError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "GetCard",
-					bodyData: requestDto,
-					requireAuthentication: false);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "GetCard",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -106,10 +101,9 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetV2Async<GetUnviewedCardsCountResult, GetUnviewedCardsCountError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "GetUnviewedCardsCount",
-					requireAuthentication: false);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "GetUnviewedCardsCount");
 			}
 			catch (Exception e)
 			{
@@ -122,10 +116,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<CreateTabResult, CreateTabError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "CreateTab",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "CreateTab",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -138,10 +132,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<CreateCardResult, CreateCardError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "CreateCard",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "CreateCard",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -154,10 +148,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<EditTabResult, EditTabError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "EditTab",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "EditTab",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -170,10 +164,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<EditCardResult, EditCardError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "EditCard",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "EditCard",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -186,10 +180,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<DeleteTabResult, DeleteTabError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "DeleteTab",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "DeleteTab",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -202,10 +196,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<DeleteCardResult, DeleteCardError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "DeleteCard",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "DeleteCard",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -222,10 +216,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<ViewCardResult, ViewCardError>(
-					v2ApiVersion: 2,
-					controllerName: "InfoLibrary",
-					methodName: "ViewCard",
-					bodyData: requestDto);
+					apiVersion: 2,
+					controller: "InfoLibrary",
+					method: "ViewCard",
+					requestDto: requestDto);
 			}
 			catch (Exception e)
 			{

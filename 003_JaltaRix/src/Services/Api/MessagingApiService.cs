@@ -7,7 +7,6 @@ using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.DTOs.Messaging.Results;
-using ALRITRA.Core.ExtensionMethods;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Messaging;
 
@@ -121,10 +120,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<NewConversationResultV2, GetNewConversationResultError>(
-					v2ApiVersion: 2,
-					controllerName: "Threads",
-					methodName: "PostThread",
-					bodyData: newThreadParam);
+					apiVersion: 2,
+					controller: "Threads",
+					method: "PostThread",
+					requestDto: newThreadParam);
 			}
 			catch (Exception e)
 			{
@@ -165,11 +164,10 @@ namespace JaltaRix.Services.Api
 				// This is the only V2 call in this class that uses API version 1 and turns
 				// authentication off.
 				return await _baseApiService.GetV2Async<GetThreadResult, GetThreadResultError>(
-					v2ApiVersion: 1,
-					controllerName: "ThreadItems",
-					methodName: "GetLatestThreadItems",
-					bodyData: request,
-					requireAuthentication: false);
+					apiVersion: 1,
+					controller: "ThreadItems",
+					method: "GetLatestThreadItems",
+					dto: request);
 			}
 			catch (Exception e)
 			{
@@ -182,10 +180,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostV2Async<GetCreateMessageReplyResult, GetCreateMessageReplyResultError>(
-					v2ApiVersion: 2,
-					controllerName: "Reply",
-					methodName: "PostReply",
-					bodyData: newReplyParam);
+					apiVersion: 2,
+					controller: "Reply",
+					method: "PostReply",
+					requestDto: newReplyParam);
 			}
 			catch (Exception e)
 			{
@@ -198,11 +196,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetV2Async<GetConversationsPagedResult, GetConversationsPagedResultError>(
-					v2ApiVersion: 3,
-					controllerName: "Messaging",
-					methodName: "GetConversationsPaged",
-					bodyData: requestDto,
-					requireAuthentication: true);
+					apiVersion: 3,
+					controller: "Messaging",
+					method: "GetConversationsPaged",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -215,11 +212,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetV2Async<SearchConversationsPagedResult, SearchConversationsPagedResultError>(
-					v2ApiVersion: 3,
-					controllerName: "Messaging",
-					methodName: "SearchConversationsPaged",
-					bodyData: requestDto,
-					requireAuthentication: true);
+					apiVersion: 3,
+					controller: "Messaging",
+					method: "SearchConversationsPaged",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{
@@ -236,11 +232,10 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetV2Async<SearchConversationsPagedResultV2, SearchConversationsPagedResultError>(
-					v2ApiVersion: 4,
-					controllerName: "Messaging",
-					methodName: "SearchConversationsPaged",
-					bodyData: requestDto,
-					requireAuthentication: true);
+					apiVersion: 4,
+					controller: "Messaging",
+					method: "SearchConversationsPaged",
+					dto: requestDto);
 			}
 			catch (Exception e)
 			{

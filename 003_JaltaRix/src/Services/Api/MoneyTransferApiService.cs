@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using JaltaRix.Configuration;
 using JaltaRix.Constants;
-using JaltaRix.Dependencies.Abstraction;
-using JaltaRix.Dependencies.Base;
 using JaltaRix.Helpers;
 using ALRITRA.Core;
 using ALRITRA.Core.DTO.Dwolla.Request;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using ALRITRA.Core.Models.API.Requests.MoneyTransfers;
 using ALRITRA.Core.ThirdParty.Dwolla;
 using Xamarin.Forms.Internals;
-using static JaltaRix.Services.Api.Results.CoparentMoneyTransferServiceResults;
-using static JaltaRix.Services.Api.Results.StandardMoneyTransferServiceResults;
 
 namespace JaltaRix.Services.Api
 {
@@ -609,7 +603,7 @@ namespace JaltaRix.Services.Api
             {
                 // Unlike the other calls, query values here are strings, because this overload of
                 // PostV2Async takes a string dictionary.
-                var queryParams = new Dictionary<string, string>
+                var queryParams = new Dictionary<string, object>
                 {
                     {"DocumentType", documentType},
                 };

@@ -192,7 +192,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.EnableMfaSmsResult, DTOs.UserAccount.Results.EnableMfaSmsError>(apiVersion: 2, controllerName: "MyAccount", actionName: "EnableMfaSms", requestDto: requestDto);
+                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.EnableMfaSmsResult, DTOs.UserAccount.Results.EnableMfaSmsError>(apiVersion: 2, controller: "MyAccount", method: "EnableMfaSms", requestDto: requestDto);
             }
             catch (Exception e)
             {
@@ -208,7 +208,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.ConfirmEnableMfaSmsResultV3, DTOs.UserAccount.Results.ConfirmEnableMfaSmsError>(apiVersion: 3, controllerName: "MyAccount", actionName: "ConfirmEnableMfaSms", requestDto: requestDto);
+                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.ConfirmEnableMfaSmsResultV3, DTOs.UserAccount.Results.ConfirmEnableMfaSmsError>(apiVersion: 3, controller: "MyAccount", method: "ConfirmEnableMfaSms", requestDto: requestDto);
             }
             catch (Exception e)
             {
@@ -381,7 +381,7 @@ namespace JaltaRix.Services.Api
                 };
 
                 return await this._baseApiService.PutV2Async<UpdateBrandConsistencyEnabledResult, UpdateBrandConsistencyEnabledError>(
-                    apiVersion: 3, controllerName: "MyAccount", actionName: "ToggleBeta", requestDto: requestDto
+                    apiVersion: 3, controller: "MyAccount", method: "ToggleBeta", requestDto: requestDto
                 );
             }
             catch (Exception e)
@@ -399,7 +399,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 return await this._baseApiService.GetV2Async<GetBetaToggleAvailabilityResult, GetBetaToggleAvailabilityError>(
-                    apiVersion: 3, controllerName: "MyAccount", actionName: "GetBetaToggleAvailability"
+                    apiVersion: 3, controller: "MyAccount", method: "GetBetaToggleAvailability"
                 );
             }
             catch (Exception e)

@@ -75,7 +75,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 return await this._baseApiService.PostV2Async<LogAttachmentDownloadSuccessfulResult, LogAttachmentDownloadSuccessfulError>(
-                    apiVersion: 1, controllerName: "Attachment", actionName: "LogAttachmentDownloadSuccessful", requestDto: requestDto);
+                    apiVersion: 1, controller: "Attachment", method: "LogAttachmentDownloadSuccessful", requestDto: requestDto);
             }
             catch (Exception e)
             {

@@ -60,7 +60,7 @@ namespace JaltaRix.Services.Api
             {
                 // Versioned with V2ApiVersion.V4_10 rather than APIVersion, and given a one minute
                 // timeout (1 * 60 * 1000 = 60000 ms).
-                return await _baseApiService.PostV2Async<CreateAccountResult, CreateAccountError>(V2ApiVersion.V4_10, "SignUp", "CreateAccount", requestDto, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostV2Async<CreateAccountResult, CreateAccountError>(V2ApiVersion.V4_10, "SignUp", "CreateAccount", requestDto, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {
@@ -108,7 +108,7 @@ namespace JaltaRix.Services.Api
             {
                 // One minute timeout, as this call sends a code out and may be slower than a plain
                 // lookup.
-                return await _baseApiService.PostAsync<ResendVerifyCodeResult>(APIVersion.V2, "SignUp", "ResendVerifyCode", requestDto, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<ResendVerifyCodeResult>(APIVersion.V2, "SignUp", "ResendVerifyCode", requestDto, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {
@@ -164,7 +164,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<UpdateMatchInformationResult>(APIVersion.V2, "SignUp", "UpdateCoparentInformation", param, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<UpdateMatchInformationResult>(APIVersion.V2, "SignUp", "UpdateCoparentInformation", param, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {
@@ -179,7 +179,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<UpdateMatchInformationResult>(APIVersion.V2, "SignUp", "UpdateChildInformation", param, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<UpdateMatchInformationResult>(APIVersion.V2, "SignUp", "UpdateChildInformation", param, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {

@@ -24,7 +24,7 @@ namespace JaltaRix.Services.Api
             {
                 // The action segment is empty, so the request goes to the "StorageUploadToken"
                 // controller root, with a 60000 ms timeout.
-                return await _baseApiService.PostAsync<StorageUploadTokenResult>(APIVersion.V1, "StorageUploadToken", string.Empty, request, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<StorageUploadTokenResult>(APIVersion.V1, "StorageUploadToken", string.Empty, request, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {

@@ -26,7 +26,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<bool>(APIVersion.V1, "StoreReceipt", string.Empty, request, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<bool>(APIVersion.V1, "StoreReceipt", string.Empty, request, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {
@@ -40,7 +40,7 @@ namespace JaltaRix.Services.Api
             {
                 // "LogReceiptRestore" is used as the controller with an empty action, not as an
                 // action under "StoreReceipt".
-                return await _baseApiService.PostAsync<bool>(APIVersion.V1, "LogReceiptRestore", string.Empty, request, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<bool>(APIVersion.V1, "LogReceiptRestore", string.Empty, request, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {

@@ -27,7 +27,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 // Uses a 60000 ms timeout.
-                return await _baseApiService.PostAsync<object>(APIVersion.V2, "Support", "CreateTicket", param, timeoutMs: 1 * 60 * 1000);
+                return await _baseApiService.PostAsync<object>(APIVersion.V2, "Support", "CreateTicket", param, timeout: 1 * 60 * 1000);
             }
             catch (System.Exception e)
             {

@@ -85,7 +85,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostV2Async<BiometricTokenResult, UserTokenResultError>(V2ApiVersion.V4_9, "Token", "IssueBiometric", request: request);
+                return await _baseApiService.PostV2Async<BiometricTokenResult, UserTokenResultError>(V2ApiVersion.V4_9, "Token", "IssueBiometric", requestDto: request);
             }
             catch (System.Exception e)
             {

@@ -13,7 +13,7 @@ namespace JaltaRix.Services.Api
     /// Wraps the document store's server endpoints for the app. Every method catches any exception
     /// and hands it to ApiServiceExceptionHelper.HandleException, so callers get an
     /// ApiRequestResult back rather than an exception and must check that result themselves. Every
-    /// call passes apiUrl 1 and a timeout value of 60000, so changing one of those here affects
+    /// call passes apiVersion 1 and a timeout value of 60000, so changing one of those here affects
     /// only that single call.
     /// </summary>
     public class VaultApiService
@@ -38,10 +38,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<List<VaultItem>>(apiUrl: 1,
-                                                                       controllerName: "vault/file",
-                                                                       actionName: "getFileItems",
-                                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<List<VaultItem>>(apiVersion: 1,
+                                                                       controller: "vault/file",
+                                                                       method: "getFileItems",
+                                                                       queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "PageNumber", getVaultItemsParam.PageNumber },
                                                                             { "PageSize", getVaultItemsParam.PageSize },
@@ -66,10 +66,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<List<VaultItem>>(apiUrl: 1,
-                                                                       controllerName: "vault/item",
-                                                                       actionName: "getStarredItems",
-                                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<List<VaultItem>>(apiVersion: 1,
+                                                                       controller: "vault/item",
+                                                                       method: "getStarredItems",
+                                                                       queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "parentItemID", getVaultItemsParam.ParentItemID }
                                                                        },
@@ -89,10 +89,10 @@ namespace JaltaRix.Services.Api
         {
 			try
 			{
-                return await _baseApiService.GetAsync<List<VaultItem>>(apiUrl: 1,
-                                                                       controllerName: "vault/item",
-                                                                       actionName: "getTrashedItems",
-                                                                       parameters: null,
+                return await _baseApiService.GetAsync<List<VaultItem>>(apiVersion: 1,
+                                                                       controller: "vault/item",
+                                                                       method: "getTrashedItems",
+                                                                       queryParameters: null,
                                                                        timeout: 60000);
 			}
 			catch (Exception e)
@@ -109,10 +109,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<Object>(apiUrl: 1,
-                                                           controllerName: "vault/share",
-                                                           actionName: "getlink",
-                                                           parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<Object>(apiVersion: 1,
+                                                           controller: "vault/share",
+                                                           method: "getlink",
+                                                           queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "ItemID", shareLinkParams.ItemID },
                                                                             { "ExpiresWhenTicks", shareLinkParams.ExpiresWhenTicks }
@@ -134,10 +134,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<Object>(apiUrl: 1,
-                                                      controllerName: "vault/download",
-                                                      actionName: "getDownloadUrl",
-                                                      parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<Object>(apiVersion: 1,
+                                                      controller: "vault/download",
+                                                      method: "getDownloadUrl",
+                                                      queryParameters: new Dictionary<string, Object>()
                                                       {
                                                                             { "vaultItemID", itemId }
                                                       },
@@ -157,10 +157,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<VaultItemPreviewInfo>(apiUrl: 1,
-                                                      controllerName: "vault/item",
-                                                      actionName: "getPreviewInfo",
-                                                      parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<VaultItemPreviewInfo>(apiVersion: 1,
+                                                      controller: "vault/item",
+                                                      method: "getPreviewInfo",
+                                                      queryParameters: new Dictionary<string, Object>()
                                                       {
                                                                             { "itemID", itemId }
                                                       },
@@ -183,10 +183,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<List<VaultItem>>(apiUrl: 1,
-                                                                       controllerName: "vault/item",
-                                                                       actionName: "search",
-                                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<List<VaultItem>>(apiVersion: 1,
+                                                                       controller: "vault/item",
+                                                                       method: "search",
+                                                                       queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "searchTerm", searchTerm },
                                                                             { "searchTrash", searchTrash }
@@ -208,10 +208,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<int>(apiUrl: 1,
-                                                                       controllerName: "vault/item",
-                                                                       actionName: "checkRestoreLocation",
-                                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<int>(apiVersion: 1,
+                                                                       controller: "vault/item",
+                                                                       method: "checkRestoreLocation",
+                                                                       queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "parentItemID", parentItemId }
                                                                        },
@@ -231,10 +231,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<List<VaultItem>>(apiUrl: 1,
-                                                                       controllerName: "vault/folder",
-                                                                       actionName: "getSubfolders",
-                                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.GetAsync<List<VaultItem>>(apiVersion: 1,
+                                                                       controller: "vault/folder",
+                                                                       method: "getSubfolders",
+                                                                       queryParameters: new Dictionary<string, Object>()
                                                                        {
                                                                             { "itemId", itemId }
                                                                        },
@@ -254,10 +254,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<VaultQuotaInfo>(apiUrl: 1,
-                                                          controllerName: "VaultAccount",
-                                                          actionName: "getQuotaInfo",
-                                                          parameters: null,
+                return await _baseApiService.GetAsync<VaultQuotaInfo>(apiVersion: 1,
+                                                          controller: "VaultAccount",
+                                                          method: "getQuotaInfo",
+                                                          queryParameters: null,
                                                           timeout: 60000);
             }
             catch (Exception e)
@@ -274,10 +274,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<List<String>>(apiUrl: 1,
-                                                          controllerName: "Attachment",
-                                                          actionName: "GetAllowedAttachmentExtensions",
-                                                          parameters: null,
+                return await _baseApiService.GetAsync<List<String>>(apiVersion: 1,
+                                                          controller: "Attachment",
+                                                          method: "GetAllowedAttachmentExtensions",
+                                                          queryParameters: null,
                                                           timeout: 60000);
             }
             catch (Exception e)
@@ -294,13 +294,13 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync(apiUrl: 1,
-                                                       controllerName: "vault/share",
-                                                       actionName: "sendShareEmail",
-                                                       data: shareEmailParams,
-                                                       parameters: null,
-                                                       headerDictionary: null,
-                                                       fileUpload: null,
+                return await _baseApiService.PostAsync(apiVersion: 1,
+                                                       controller: "vault/share",
+                                                       method: "sendShareEmail",
+                                                       requestDto: shareEmailParams,
+                                                       queryParameters: null,
+                                                       headerParameters: null,
+                                                       file: null,
                                                        timeout: 60000);
             }
             catch (Exception e)
@@ -317,11 +317,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<FolderCreatedResponse>(apiUrl: 1,
-                                                                              controllerName: "vault/folder",
-                                                                              actionName: string.Empty,
-                                                                              data: newFolderParam,
-                                                                              headerDictionary: null,
+                return await _baseApiService.PostAsync<FolderCreatedResponse>(apiVersion: 1,
+                                                                              controller: "vault/folder",
+                                                                              method: string.Empty,
+                                                                              requestDto: newFolderParam,
+                                                                              headerParameters: null,
                                                                               timeout: 60000);
             }
             catch (Exception e)
@@ -339,13 +339,13 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync(apiUrl: 1,
-				                                       controllerName: "vault/file",
-													   actionName: string.Empty,
-													   data: fileParam,
-                                                       parameters: null,
-													   headerDictionary: null,
-													   fileUpload: null,
+                return await _baseApiService.PostAsync(apiVersion: 1,
+				                                       controller: "vault/file",
+													   method: string.Empty,
+													   requestDto: fileParam,
+                                                       queryParameters: null,
+													   headerParameters: null,
+													   file: null,
 													   timeout: 60000);
             }
             catch (Exception e)
@@ -363,13 +363,13 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync(apiUrl: 1,
-                                                       controllerName: "vault/attachment",
-                                                       actionName: string.Empty,
-                                                       data: vaultAttachmentParam,
-                                                       parameters: null,
-                                                       headerDictionary: null,
-                                                       fileUpload: null,
+                return await _baseApiService.PostAsync(apiVersion: 1,
+                                                       controller: "vault/attachment",
+                                                       method: string.Empty,
+                                                       requestDto: vaultAttachmentParam,
+                                                       queryParameters: null,
+                                                       headerParameters: null,
+                                                       file: null,
                                                        timeout: 60000);
             }
             catch (Exception e)
@@ -382,13 +382,13 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync(apiUrl: 1,
-                                                       controllerName: "vault/journalattachment",
-                                                       actionName: string.Empty,
-                                                       data: vaultJournalAttachmentParam,
-                                                       parameters: null,
-                                                       headerDictionary: null,
-                                                       fileUpload: null,
+                return await _baseApiService.PostAsync(apiVersion: 1,
+                                                       controller: "vault/journalattachment",
+                                                       method: string.Empty,
+                                                       requestDto: vaultJournalAttachmentParam,
+                                                       queryParameters: null,
+                                                       headerParameters: null,
+                                                       file: null,
                                                        timeout: 60000);
             }
             catch (Exception e)
@@ -405,11 +405,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<int>(apiUrl: 1,
-														   controllerName: "VaultAccount",
-														   actionName: string.Empty,
-														   data: null,
-														   headerDictionary: null,
+                return await _baseApiService.PostAsync<int>(apiVersion: 1,
+														   controller: "VaultAccount",
+														   method: string.Empty,
+														   requestDto: null,
+														   headerParameters: null,
 														   timeout: 60000);
             }
             catch (Exception e)
@@ -453,11 +453,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                              controllerName: "vault/item",
-                                                              actionName: "star",
-                                                              data: null,
-                                                              parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                              controller: "vault/item",
+                                                              method: "star",
+                                                              bodyParameter: null,
+                                                              queryParameters: new Dictionary<string, Object>()
                                                               {
                                                                             { "itemID", itemId },
                                                                             { "isStarred", isStarred.ToString() }
@@ -478,11 +478,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                      controllerName: "vault/item",
-                                                      actionName: "rename",
-                                                      data: null,
-                                                      parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                      controller: "vault/item",
+                                                      method: "rename",
+                                                      bodyParameter: null,
+                                                      queryParameters: new Dictionary<string, Object>()
                                                       {
                                                                             { "itemID", itemId },
                                                                             { "newName", newFileName }
@@ -503,11 +503,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                      controllerName: "vault/item",
-                                                      actionName: "description",
-                                                      data: null,
-                                                      parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                      controller: "vault/item",
+                                                      method: "description",
+                                                      bodyParameter: null,
+                                                      queryParameters: new Dictionary<string, Object>()
                                                       {
                                                                             { "itemID", itemId },
                                                                             { "newDescription", newDescription }
@@ -529,11 +529,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                      controllerName: "vault/item",
-                                                      actionName: "move",
-                                                      data: null,
-                                                      parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                      controller: "vault/item",
+                                                      method: "move",
+                                                      bodyParameter: null,
+                                                      queryParameters: new Dictionary<string, Object>()
                                                       {
                                                                             { "itemID", itemId },
                                                                             { "parentItemId", parentItemId.ToString() }
@@ -555,11 +555,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                       controllerName: "vault/folder",
-                                                       actionName: "trash",
-                                                       data: null,
-                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                       controller: "vault/folder",
+                                                       method: "trash",
+                                                       bodyParameter: null,
+                                                       queryParameters: new Dictionary<string, Object>()
                                                        {
                                                                             { "itemID", itemId }
                                                        },
@@ -579,11 +579,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                       controllerName: "vault/folder",
-                                                       actionName: "restore",
-                                                       data: null,
-                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                       controller: "vault/folder",
+                                                       method: "restore",
+                                                       bodyParameter: null,
+                                                       queryParameters: new Dictionary<string, Object>()
                                                        {
                                                                             { "itemID", itemId }
                                                        },
@@ -602,11 +602,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                       controllerName: "vault/file",
-                                                       actionName: "trash",
-                                                       data: null,
-                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                       controller: "vault/file",
+                                                       method: "trash",
+                                                       bodyParameter: null,
+                                                       queryParameters: new Dictionary<string, Object>()
                                                        {
                                                                             { "itemID", itemId }
                                                        },
@@ -622,11 +622,11 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PutAsync(apiUrl: 1,
-                                                       controllerName: "vault/file",
-                                                       actionName: "restore",
-                                                       data: null,
-                                                       parameters: new Dictionary<string, Object>()
+                return await _baseApiService.PutAsync(apiVersion: 1,
+                                                       controller: "vault/file",
+                                                       method: "restore",
+                                                       bodyParameter: null,
+                                                       queryParameters: new Dictionary<string, Object>()
                                                        {
                                                                             { "itemID", itemId }
                                                        },
@@ -646,10 +646,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.DeleteAsync(apiUrl: 1,
-                                                         controllerName: "vault/folder",
-                                                         actionName: "delete",
-                                                         parameters: new Dictionary<string, Object>()
+                return await _baseApiService.DeleteAsync(apiVersion: 1,
+                                                         controller: "vault/folder",
+                                                         method: "delete",
+                                                         queryParameters: new Dictionary<string, Object>()
                                                                     {
                                                                        { "itemID", itemId }
                                                                     },
@@ -668,10 +668,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.DeleteAsync(apiUrl: 1,
-                                                         controllerName: "vault/file",
-                                                         actionName: "delete",
-                                                         parameters: new Dictionary<string, Object>()
+                return await _baseApiService.DeleteAsync(apiVersion: 1,
+                                                         controller: "vault/file",
+                                                         method: "delete",
+                                                         queryParameters: new Dictionary<string, Object>()
                                                                     {
                                                                        { "itemID", itemId }
                                                                     },
@@ -691,10 +691,10 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.DeleteAsync(apiUrl: 1,
-                                                         controllerName: "vault/item",
-                                                         actionName: "deleteAll",
-                                                         parameters: null,
+                return await _baseApiService.DeleteAsync(apiVersion: 1,
+                                                         controller: "vault/item",
+                                                         method: "deleteAll",
+                                                         queryParameters: null,
                                                          timeout: 60000);
             }
             catch (Exception e)

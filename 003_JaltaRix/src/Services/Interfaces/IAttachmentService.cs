@@ -47,7 +47,7 @@ namespace JaltaRix.Services.Interfaces
         /// <summary>
         /// The bool reports whether the upload worked; the attachment comes back with it.
         /// </summary>
-        Task<(bool, MobileAttachment)> UploadAttachmentAsync(PhoneAttachment phoneAttachment, string containerName);
+        Task<(bool succeeded, MobileAttachment mobileAttachment)> UploadAttachmentAsync(PhoneAttachment phoneAttachment, string containerName);
         /// <summary>
         /// Empties the pending and displayed attachments so the service can be used for a new item.
         /// </summary>

@@ -1,11 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using JaltaRix.Models.Features.Purchases;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Services.Singletons.Interfaces;
 using JaltaRix.XamarinCore.Interfaces;
-using JaltaRix.XamarinCore.Services.Interface.App;
-using ALRITRA.Core.Models.Features;
 using ALRITRA.Core.Models.Messaging;
 using Xamarin.Forms;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using JaltaRix.Models.Features.Purchases;
 using ALRITRA.Core.Models.Logging;
 using ALRITRA.Core.Models.Purchases;
 

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using ALRITRA.Core.Models.UserAccount;
 using Xamarin.Essentials;
+using JaltaRix.Rebrand.ViewModels;
 
 namespace JaltaRix.ViewModels.Account
 {

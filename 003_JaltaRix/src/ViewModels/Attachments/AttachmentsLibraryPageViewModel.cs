@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using ALRITRA.Core.Models.Case;
 using Xamarin.Forms;
+using JaltaRix.Rebrand.ViewModels;
 
 namespace JaltaRix.ViewModels.Attachments
 {

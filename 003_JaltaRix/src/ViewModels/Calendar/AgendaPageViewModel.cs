@@ -6,6 +6,7 @@ using JaltaRix.Models.Calendar;
 using ALRITRA.Core.Models.Calendar;
 using ALRITRA.Core.Models.Case;
 using Xamarin.Essentials;
+using JaltaRix.Rebrand.ViewModels;
 
 namespace JaltaRix.ViewModels.Calendar
 {

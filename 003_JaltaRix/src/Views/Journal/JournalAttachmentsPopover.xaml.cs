@@ -18,6 +18,8 @@ using Plugin.Permissions.Abstractions;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using RestSharp;
+using JaltaRix.Data;
+using JaltaRix.Models.Attachments;
 
 namespace JaltaRix.Views.Journal
 {
@@ -124,7 +126,7 @@ namespace JaltaRix.Views.Journal
                         var attachmentUrl = attSasResponse.Data;
 
                         var attachmentDownloader = DependencyService.Get<IAttachmentDownloader>();
-                        var documentPath = await attachmentDownloader.DownloadFileFromUrl(attachmentUrl);
+                        await attachmentDownloader.DownloadFileFromUrl(attachmentUrl);
                     })
                     .Add("Delete Attachment", async () =>
                     {
@@ -378,7 +380,7 @@ namespace JaltaRix.Views.Journal
                     AttachmentFilePickerHelper.CleanMediaPickerTempFolder();
 
                     // Send file attachment to server...
-                    var attachment = new PhoneAttachment(photo.Path, guid, fileByteSize, true);
+                    var attachment = new PhoneAttachment(photo.Path, guid, fileByteSize, null, true);
                     await ProcessJournalAttachmentAsync(attachment);
                 }
 
@@ -431,7 +433,7 @@ namespace JaltaRix.Views.Journal
 
                     AttachmentFilePickerHelper.CleanMediaPickerTempFolder();
 
-                    var attachment = new PhoneAttachment(video.Path, guid, fileByteSize, true);
+                    var attachment = new PhoneAttachment(video.Path, guid, fileByteSize, null, true);
 
                     await ProcessJournalAttachmentAsync(attachment);
 
@@ -482,7 +484,7 @@ namespace JaltaRix.Views.Journal
 
                     writeStream.Close();
 
-                    var attachment = new PhoneAttachment(fileData.FileName, guid, fileByteSize, false);
+                    var attachment = new PhoneAttachment(fileData.FileName, guid, fileByteSize, null, false);
 
                     await ProcessJournalAttachmentAsync(attachment);
                 }

@@ -13,6 +13,7 @@ using Plugin.FilePicker.Abstractions;
 using RestSharp;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Pages;
+using JaltaRix.Models.Vault.Helpers;
 
 namespace JaltaRix.Views.Vault
 {

@@ -11,6 +11,7 @@ using PrideTor;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Pages.Vault;
 
 namespace JaltaRix.Views.Vault
 {
@@ -278,7 +279,7 @@ namespace JaltaRix.Views.Vault
         /// </summary>
         async void MoveButton_ClickedAsync(object sender, EventArgs e)
         {
-            await PopupNavigation.Instance.PushAsync(new MovePopover(_vaultItem));
+            await PopupNavigation.Instance.PushAsync(new MovePopover(ToVaultItem(_vaultItem)));
         }
 
         /// <summary>
@@ -346,7 +347,7 @@ namespace JaltaRix.Views.Vault
 
         /// <summary>
         /// Sharing opens a second popup on top of this one. The bool passed to ItemSharePopover
-        /// picks copy-link (true) or email (false).
+        /// picks email (true) or copy-link (false).
         /// </summary>
         void ShareButton_Clicked(object sender, EventArgs e)
         {
@@ -407,7 +408,7 @@ namespace JaltaRix.Views.Vault
                     // The local star state flips only after the server has completed the request.
                     // A failed or forbidden call leaves IsStarred and the label unchanged.
                     _vaultItem.IsStarred = !_vaultItem.IsStarred; // toggle
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
                 }
                 else
                 {
@@ -495,7 +496,7 @@ namespace JaltaRix.Views.Vault
                     // The local name is updated before the message is sent, so listeners receive
                     // the new value.
                     _vaultItem.Name = newFileName;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     await PopupNavigation.Instance.PopAsync();
                 }
@@ -539,7 +540,7 @@ namespace JaltaRix.Views.Vault
 
                     dlgLoading?.Hide();
                     _vaultItem.Description = newDescription;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     await PopupNavigation.Instance.PopAsync();
 
@@ -587,7 +588,7 @@ namespace JaltaRix.Views.Vault
 
                     dlgLoading?.Hide();
                     _vaultItem.IsTrashed = true;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     var toastConfig = new ToastConfig($"Folder \"{_vaultItem.Name}\" moved to trash.");
                     toastConfig.BackgroundColor = Color.FromHex("D1EDE3");
@@ -657,7 +658,7 @@ namespace JaltaRix.Views.Vault
                     // MoveLocalVaultItem, not UpdateLocalVaultItem, is sent because a restored
                     // item leaves the trash list and reappears in its folder. All three trash and
                     // delete flags are cleared so it shows as active.
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.MoveLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.MoveLocalVaultItem), _vaultItem);
 
                     var toastConfig = new ToastConfig($"Folder \"{_vaultItem.Name}\" was restored.");
                     toastConfig.BackgroundColor = Color.FromHex("D1EDE3");
@@ -699,7 +700,7 @@ namespace JaltaRix.Views.Vault
                 _vaultItem.IsTrashed = false;
                 _vaultItem.IsDeleted = false;
                 _vaultItem.IsSubTrashed = false;
-                MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.MoveLocalVaultItem), _vaultItem);
+                MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.MoveLocalVaultItem), _vaultItem);
 
                 var toastConfig1 = new ToastConfig($"Folder \"{_vaultItem.Name}\" was restored.");
                 toastConfig1.BackgroundColor = Color.FromHex("D1EDE3");
@@ -745,7 +746,7 @@ namespace JaltaRix.Views.Vault
 
                     dlgLoading?.Hide();
                     _vaultItem.IsDeleted = true;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     await PopupNavigation.Instance.PopAllAsync();
                 }
@@ -791,7 +792,7 @@ namespace JaltaRix.Views.Vault
 
                     dlgLoading?.Hide();
                     _vaultItem.IsTrashed = true;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     var toastConfig = new ToastConfig($"File \"{_vaultItem.Name}\" moved to trash.");
                     toastConfig.BackgroundColor = Color.FromHex("D1EDE3");
@@ -848,7 +849,7 @@ namespace JaltaRix.Views.Vault
                     _vaultItem.IsTrashed = false;
                     _vaultItem.IsDeleted = false;
                     _vaultItem.IsSubTrashed = false;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.MoveLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.MoveLocalVaultItem), _vaultItem);
 
                     var toastConfig = new ToastConfig($"File \"{_vaultItem.Name}\" was restored.");
                     toastConfig.BackgroundColor = Color.FromHex("D1EDE3");
@@ -893,7 +894,7 @@ namespace JaltaRix.Views.Vault
                 _vaultItem.IsTrashed = false;
                 _vaultItem.IsDeleted = false;
                 _vaultItem.IsSubTrashed = false;
-                MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.MoveLocalVaultItem), _vaultItem);
+                MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.MoveLocalVaultItem), _vaultItem);
 
                 var toastConfig1 = new ToastConfig($"File \"{_vaultItem.Name}\" was restored.");
                 toastConfig1.BackgroundColor = Color.FromHex("D1EDE3");
@@ -939,7 +940,7 @@ namespace JaltaRix.Views.Vault
 
                     dlgLoading?.Hide();
                     _vaultItem.IsDeleted = true;
-                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultHomePage.UpdateLocalVaultItem), _vaultItem);
+                    MessagingCenter.Send(Xamarin.Forms.Application.Current, nameof(JaltaRix.Views.Vault.VaultNavigationPage.UpdateLocalVaultItem), _vaultItem);
 
                     await PopupNavigation.Instance.PopAllAsync();
 
@@ -960,12 +961,27 @@ namespace JaltaRix.Views.Vault
 
         async Task ShareViaCopyLinkAsync()
         {
-            await PopupNavigation.Instance.PushAsync(new ItemSharePopover(_vaultItem, true));
+            await PopupNavigation.Instance.PushAsync(new ItemSharePopover(ToVaultItem(_vaultItem), false));
         }
 
         async Task ShareViaEmailAsync()
         {
-            await PopupNavigation.Instance.PushAsync(new ItemSharePopover(_vaultItem, false));
+            await PopupNavigation.Instance.PushAsync(new ItemSharePopover(ToVaultItem(_vaultItem), true));
+        }
+
+        /// <summary>
+        /// The move and share popups are the vault's shared ones and take ALRITRA.Core's item.
+        /// </summary>
+        static ALRITRA.Core.Models.Vault.VaultItem ToVaultItem(TPVaultItem item)
+        {
+            return new ALRITRA.Core.Models.Vault.VaultItem
+            {
+                ItemID = item.ItemID, UserID = item.UserID, ParentItemID = item.ParentItemID, BlobName = item.BlobName,
+                Name = item.Name, Description = item.Description, FileSize = item.FileSize, IsFolder = item.IsFolder,
+                CreatedDate = item.CreatedDate, IsStarred = item.IsStarred, IsTrashed = item.IsTrashed,
+                TrashedDate = item.TrashedDate, MimeType = item.MimeType, HasThumbnail = item.HasThumbnail,
+                IsDeleted = item.IsDeleted, IsSubTrashed = item.IsSubTrashed
+            };
         }
         #endregion
 
@@ -977,8 +993,7 @@ namespace JaltaRix.Views.Vault
             {
                 // if another background download is in progress, alert user and return
                 var result = false;
-                // Android uses the async start that takes a file name, and iOS the sync one that
-                // takes only the URL. On any other platform, result stays false and the user sees
+                // Android uses the async start and iOS the sync one, both with the file name. On any other platform, result stays false and the user sees
                 // the wait message.
                 if (Device.RuntimePlatform == Device.Android)
                 {
@@ -986,7 +1001,7 @@ namespace JaltaRix.Views.Vault
                 }
                 else if (Device.RuntimePlatform == Device.iOS)
                 {
-                    result = DependencyService.Get<IBackgroundDownloadService>().StartDownloadFileFromUrl(url);
+                    result = DependencyService.Get<IBackgroundDownloadService>().StartDownloadFileFromUrl(url, fileName);
                 }
                 if (result == false)
                 {

@@ -11,9 +11,9 @@ using Rg.Plugins.Popup.Pages;
 using JaltaRix.Interfaces;
 
 using PrideTor;
-using PrideTor.Storage;
-using JaltaRix.Views.Templates;
 using RestSharp;
+using ALRITRA.Core.Helpers;
+using JaltaRix.Pages.Templates;
 
 namespace JaltaRix.Views.Vault
 {

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Models.Vault.Helpers;
 
 namespace JaltaRix.Views.Vault
 {

@@ -12,6 +12,8 @@ using PrideTor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
+using JaltaRix.Data;
+using JaltaRix.Pages.Vault;
 
 namespace JaltaRix.Views.Vault
 {
@@ -46,7 +48,7 @@ namespace JaltaRix.Views.Vault
 
                 // This may be null when the cache entry is missing or expired. OnAppearing fills
                 // it in that case.
-                _allowedFileTypes = App.GetCache<List<string>>("_allowedFileTypes");
+                _allowedFileTypes = App.GetMemoryCache<List<string>>("_allowedFileTypes");
 
                 Title = "Select A File";
 
@@ -74,7 +76,7 @@ namespace JaltaRix.Views.Vault
             {
                 InitializeComponent();
 
-                _allowedFileTypes = App.GetCache<List<string>>("_allowedFileTypes");
+                _allowedFileTypes = App.GetMemoryCache<List<string>>("_allowedFileTypes");
 
                 _folderName = folderName;
 				_getVaultItemsParam = getVaultItemsParam;
@@ -144,7 +146,7 @@ namespace JaltaRix.Views.Vault
                     await FetchFileItemsAsync();
                 }
 
-                // GetCache returns null once the ten-minute entry has expired or was never set.
+                // GetMemoryCache returns null once the ten-minute entry has expired or was never set.
                 // The list is then fetched again here.
                 if (_allowedFileTypes == null)
                 {
@@ -1013,7 +1015,7 @@ namespace JaltaRix.Views.Vault
 
                     // The list is cached for ten minutes so that other pages and nested folder
                     // pages can reuse it without their own request.
-                    App.SetCache("_allowedFileTypes", data.Data, DateTimeOffset.Now.AddMinutes(10));
+                    App.SetMemoryCache("_allowedFileTypes", data.Data, DateTimeOffset.Now.AddMinutes(10));
                     _allowedFileTypes = data.Data;
                 }
                 else

@@ -7,10 +7,12 @@ using Acr.UserDialogs;
 using RestSharp;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Interfaces;
-using JaltaRix.Views.Templates;
 using PrideTor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Data;
+using JaltaRix.Pages.Templates;
+using JaltaRix.Pages.Vault;
 using DependencyService = Xamarin.Forms.DependencyService;
 using MessagingCenter = Xamarin.Forms.MessagingCenter;
 
@@ -586,7 +588,7 @@ namespace JaltaRix.Views.Vault
 		{
 			try
 			{
-				await PopupNavigation.Instance.PushAsync(new CreateNewPopover(_getVaultItemsParam.ParentItemID));
+				await PopupNavigation.Instance.PushAsync(new CreateNewPopover(_getVaultItemsParam.ParentItemID, FetchFoldersAsync));
 			}
 			catch (Exception ex)
 			{

@@ -1,19 +1,14 @@
-using JaltaRix.Manager;
 using System;
+using JaltaRix.ViewModels.VideoCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.ViewModels;
-using JaltaRix.Util;
 using ALRITRA.Core.Services;
-using ALRITRA.Core.ViewModels.Calling;
 using JaltaRix.TPControls;
-using JaltaRix.Pages.Calling;
 using ALRITRA.Core.Models.Calling;
-using JaltaRix.ViewModels.VideoCalling;
 
 namespace JaltaRix.Pages.Communication.Calling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CallingPage : ViewModelContentPage<CallingPageViewModel>
     {
 

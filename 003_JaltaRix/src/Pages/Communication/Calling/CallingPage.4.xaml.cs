@@ -6,7 +6,6 @@ namespace JaltaRix.Pages.Communication.Calling
 {
     // Learn more about making custom code visible in the Xamarin.Forms previewer
     // by visiting https://aka.ms/xamarinforms-previewer
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CallingPage : ViewModelContentPage<CallingPageViewModel>
     {
     }

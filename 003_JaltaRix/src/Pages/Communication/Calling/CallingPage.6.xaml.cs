@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Communication.Calling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CallingPage : ViewModelContentPage<CallingPageViewModel>
     {
     }

@@ -15,13 +15,14 @@ using JaltaRix.Pages.Communication.Calling.VideoCalling;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.VideoCalling;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.DTOs.VideoCalling.Results;
 using ALRITRA.Core.Models.Calling;
+using JaltaRix.ViewModels.VideoCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
 
 namespace JaltaRix.Pages.Communication.Calling
 {
@@ -37,7 +38,7 @@ namespace JaltaRix.Pages.Communication.Calling
         /// Every step runs inside one try, so if a service lookup or InitializeComponent throws,
         /// the error is only reported and later steps, including GetViewModelData, never run.
         /// </summary>
-        public CallingPage() : base(hasTPNavBar: false, showsBottomNav: true, showsPipContainer: true)
+        public CallingPage() : base()
         {
             try
             {

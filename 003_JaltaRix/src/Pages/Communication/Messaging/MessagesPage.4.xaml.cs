@@ -7,15 +7,9 @@ using FFImageLoading.Transformations;
 using Newtonsoft.Json;
 
 using SkiaSharp;
-using SkiaSharp.Extended.Svg;
-using JaltaRix.Extensions;
 using JaltaRix.Helpers;
-using JaltaRix.Interactors;
-using JaltaRix.Pages.Teacher;
 using JaltaRix.TPControls;
-using JaltaRix.TPNavPages;
 using JaltaRix.ViewModels.Communication.Messaging;
-using JaltaRix.ViewModels.StickerStore;
 
 using TimeZoneConverter;
 

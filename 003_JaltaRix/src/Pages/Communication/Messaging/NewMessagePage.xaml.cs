@@ -7,19 +7,15 @@ using JaltaRix.Managers;
 using JaltaRix.Models;
 using JaltaRix.Models.Attachments;
 using JaltaRix.Models.Messaging;
-using JaltaRix.Models.Storage;
-using JaltaRix.Views.Mvc.Utility;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ALRITRA.Core.APIModels;
 using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.DTOs.Messaging.Results;
 using ALRITRA.Core.Models;
 using ALRITRA.Core.Models.Messaging;
 using ALRITRA.Core.Models.Storage;
 using ALRITRA.Core.Models.Vault;
-using ALRITRA.Core.Utilities;
 using MessagingApiService = JaltaRix.Services.Api.MessagingApiService;
 using MyAttachmentApiService = JaltaRix.Services.Api.MyAttachmentApiService;
 using Newtonsoft.Json;
@@ -27,6 +23,7 @@ using StorageManager = JaltaRix.Managers.StorageManager;
 using JaltaRix.Data;
 using JaltaRix.Services.Interfaces;
 using JaltaRix.Services.Api;
+using ALRITRA.Core.Services;
 
 namespace JaltaRix.Pages.Communication.Messaging
 {
@@ -100,7 +97,7 @@ namespace JaltaRix.Pages.Communication.Messaging
                     return;
                 }
 
-                var args = e as AttachmentsPickedEventArgs;
+                var args = e as JaltaRix.Pages.AttachmentsPickedEventArgs;
 
                 if (args.Attachments != null)
                 {
@@ -136,7 +133,7 @@ namespace JaltaRix.Pages.Communication.Messaging
         {
             try
             {
-                var attachmentsPage = new AttachmentsPage(_phoneAttachments, _vaultAttachments);
+                var attachmentsPage = new JaltaRix.Pages.AttachmentsPage(_phoneAttachments, _vaultAttachments);
                 attachmentsPage.OnPassAttachments += Page_OnPassAttachments;
                 Navigation.PushModalAsync(NavigationPageHelper.Create(attachmentsPage));
             }

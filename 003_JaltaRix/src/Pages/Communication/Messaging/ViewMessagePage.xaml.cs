@@ -30,6 +30,7 @@ using Application = Xamarin.Forms.Application;
 using Device = Xamarin.Forms.Device;
 using Color = Xamarin.Forms.Color;
 using Xamarin.Essentials;
+using ALRITRA.Core.Services;
 
 namespace JaltaRix.Pages.Communication.Messaging
 {
@@ -214,17 +215,17 @@ namespace JaltaRix.Pages.Communication.Messaging
             {
                 await Device.InvokeOnMainThreadAsync(() =>
                 {
-                    ViewModel.ProcessThreadItems(update: true);
+                    ViewModel.ProcessThreadItems(insertAtTop: true);
                     // After loading older items, the callback scrolls back to an item so the view
                     // does not jump to the top of the list.
-                    ViewModel.ProcessListViewModel(update: true, callback: ScrollListViewToItem);
+                    ViewModel.ProcessListViewModel(insertAtTop: true, scrollToItem: ScrollListViewToItem);
                 });
             }
             else if (isReset)
             {
                 await Device.InvokeOnMainThreadAsync(() =>
                 {
-                    ViewModel.ProcessThreadItems(update: false);
+                    ViewModel.ProcessThreadItems(insertAtTop: false);
                     ViewModel.ProcessListViewModel();
                 });
             }
@@ -529,7 +530,7 @@ namespace JaltaRix.Pages.Communication.Messaging
         {
             try
             {
-                await PushNavigationPage(page, popCurrentPage: false, displayCallFailure: false);
+                await PushNavigationPage(page);
             }
             catch (Exception e)
             {
@@ -808,7 +809,7 @@ namespace JaltaRix.Pages.Communication.Messaging
             {
                 // The picker gets the current lists so existing choices are shown.
                 // Page_OnPassAttachments receives the result.
-                var page = new AttachmentsPage(ViewModel.PhoneAttachments, ViewModel.VaultAttachments);
+                var page = new JaltaRix.Pages.AttachmentsPage(ViewModel.PhoneAttachments, ViewModel.VaultAttachments);
                 page.OnPassAttachments += Page_OnPassAttachments;
                 await NavigationHelper.PushModalAsync(Navigation, page, logPageHit: true);
             }
@@ -1011,7 +1012,7 @@ namespace JaltaRix.Pages.Communication.Messaging
                     return;
                 }
 
-                var attachmentsPageArgs = (AttachmentsPickedEventArgs)e;
+                var attachmentsPageArgs = (JaltaRix.Pages.AttachmentsPickedEventArgs)e;
                 if (attachmentsPageArgs.Attachments != null)
                 {
                     ViewModel.PhoneAttachments = attachmentsPageArgs.Attachments;

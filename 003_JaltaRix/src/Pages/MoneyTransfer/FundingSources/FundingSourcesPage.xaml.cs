@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Acr.UserDialogs;
 using JaltaRix.Classes.TemplateSelectors;
-using JaltaRix.Converters;
 using JaltaRix.Data;
 using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Pages.Support;

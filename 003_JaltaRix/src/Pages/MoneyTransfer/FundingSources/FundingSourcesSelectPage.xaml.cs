@@ -51,7 +51,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
             SetupSelections();
         }
 
-        public FundingSourcesSelectPage(CreateRequestPage parent, MoneyTransferManager mtm, int? selectedSourceId)
+        public FundingSourcesSelectPage(CreateRequestPage parent, MoneyTransferManager mtm, int? selectedSourceId = null)
                 : base(true, false)
         {
             InitializeComponent();
@@ -63,7 +63,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
             SetupSelections();
         }
 
-        public FundingSourcesSelectPage(PayNegativeDwollaBalancePage parent, MoneyTransferManager mtm, int? selectedSourceId)
+        public FundingSourcesSelectPage(PayNegativeDwollaBalancePage parent, MoneyTransferManager mtm, int? selectedSourceId = null)
             : base(true, false)
         {
             InitializeComponent();

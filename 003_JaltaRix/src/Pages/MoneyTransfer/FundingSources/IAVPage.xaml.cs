@@ -27,7 +27,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
 
 		public IAVPage(MoneyTransferManager mtd, bool microDepositsEnabnled = false) : base(true, false)
         {
-            _moneyTransferApiService = App.ServiceProvider.GetService<MoneyTransferApiService>();
+            _moneyTransferApiService = Startup.ServiceProvider.GetService<MoneyTransferApiService>();
 
             this.InitializeComponent();
             On<iOS>().SetUseSafeArea(true);

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using SkiaSharp.Views.Forms;
 using JaltaRix.Models.MoneyTransfer;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
@@ -9,7 +8,6 @@ using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using ALRITRA.Core.Models.MoneyTransfer;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RaygunHelper = JaltaRix.Utils.RaygunHelper;
 
 namespace JaltaRix.Pages.MoneyTransfer.Requests
 {

@@ -7,7 +7,6 @@ using JaltaRix.Data;
 using JaltaRix.Helpers;
 using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Pages.MoneyTransfer.FundingSources;
-using JaltaRix.Resources.Styles;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
 using ALRITRA.Core.DTOs;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using JaltaRix.Controls.Pages;
 using JaltaRix.Data;
-using JaltaRix.Enumerations;
 using JaltaRix.Pages.Account;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
@@ -34,7 +33,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
 		void FeePopup_Appearing(object sender, EventArgs e)
 		{
 		    //Fill in Fee amounts
-		    if (UserData.ActiveSubscription.Tier == (int)SubscriptionTier.Premium)
+		    if (UserData.ActiveSubscription.Tier == (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Premium)
 		    {
 		        UpgradeButton.IsVisible = false; //Hide upgrade button
 		        // With the upgrade button hidden, column 1 would stay empty; spanning both "*,*"

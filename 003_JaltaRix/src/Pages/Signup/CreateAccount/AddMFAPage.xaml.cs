@@ -4,7 +4,6 @@ using System.Linq;
 using Acr.UserDialogs;
 using PhoneNumbers;
 using Plugin.Fingerprint.Abstractions;
-using JaltaRix.Analytics;
 using JaltaRix.Data;
 using JaltaRix.Models.Calling;
 using JaltaRix.Pages.Navigation;

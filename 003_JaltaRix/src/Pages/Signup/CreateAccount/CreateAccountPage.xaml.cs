@@ -5,7 +5,6 @@ using System.Security.Authentication;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using JaltaRix.Data;
-using JaltaRix.Helpers.Controls;
 using JaltaRix.Interfaces;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;

@@ -11,18 +11,9 @@ using JaltaRix.Managers;
 using JaltaRix.Pages.Account;
 using JaltaRix.Pages.Signup.CreateAccount;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Navigation;
-using ALRITRA.Core.Dtos.Common.Enums;
-using ALRITRA.Core.DTOs.BFF;
-using ALRITRA.Core.DTOs.BFF.Results;
-using ALRITRA.Core.DTOs.Common;
-using ALRITRA.Core.DTOs.Common.Enums;
-using ALRITRA.Core.DTOs.Common.Models;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.UserAccount.Results;
-using ALRITRA.Core.DTOs.UserOffices.Results;
 using JaltaRix.Services;
-using ALRITRA.Core.ExponeaModels;
 using JaltaRix.TPControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -59,14 +50,14 @@ namespace JaltaRix.Pages.Signup.Matching
                         {
                             BiometricSwitch.Toggled -= BiometricSwitch_ToggledAsync;
                             BiometricSwitch.IsToggled = true;
-                            _eventTrackingService.TrackBiometricsEnabled();
+                            _eventTrackingService.TrackSettingsBiometricsEnabled();
                             BiometricSwitch.Toggled += BiometricSwitch_ToggledAsync;
                         }
                         else
                         {
                             BiometricSwitch.Toggled -= BiometricSwitch_ToggledAsync;
                             BiometricSwitch.IsToggled = false;
-                            _eventTrackingService.TrackBiometricsDisabled();
+                            _eventTrackingService.TrackSettingsBiometricsDisabled();
                             BiometricSwitch.Toggled += BiometricSwitch_ToggledAsync;
                         }
                     }
@@ -76,7 +67,7 @@ namespace JaltaRix.Pages.Signup.Matching
                         BiometricSwitch.IsToggled = value;
                         BiometricSwitch.Toggled += BiometricSwitch_ToggledAsync;
                         AppSettings.BiometricsEnabled = false;
-                        _eventTrackingService.TrackBiometricsDisabled();
+                        _eventTrackingService.TrackSettingsBiometricsDisabled();
                     }
                 }
             }
@@ -151,7 +142,7 @@ namespace JaltaRix.Pages.Signup.Matching
 
         private async void ChangePasswordButton_Clicked(object sender, EventArgs e)
         {
-            await PushNavigationPage(new ChangePasswordPage(true), false, false);
+            await PushNavigationPage(new JaltaRix.Pages.Account.ChangePasswordPage(true), false, false);
         }
 
         private void DoRestoreSubscription(bool confirmed)

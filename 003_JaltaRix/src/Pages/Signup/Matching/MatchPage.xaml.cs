@@ -131,14 +131,13 @@ namespace JaltaRix.Pages.Signup.Matching {
                     // Cleared before the popup opens, so the page reappearing under the popup does
                     // not show it again.
                     _showInvitePrompt = false;
-                    await ShowPopupPageAsync(new SendMatchInvitePopup(_inviteCode, useShareInterface : true));
+                    await ShowPopupPageAsync(new SendMatchInvitePopup(_inviteCode, promptUser: true));
                 }
 
                 // Asks for iOS tracking permission only while the status is still undetermined, so
                 // users who have already answered are not prompted from here.
                 if (Device.RuntimePlatform == Device.iOS &&
-                    _adjustService.GetAppTrackingAuthorizationStatus() ==
-                    AppTrackingAuthorizationStatus.NotDetermined) {
+                    _adjustService.GetAppTrackingAuthorizationStatus() == 0 /* not determined */) {
                     _adjustService.RequestTrackingAuthorization();
                 }
             }catch(Exception e) {
@@ -306,7 +305,7 @@ namespace JaltaRix.Pages.Signup.Matching {
         }
 
         private async void SendInvitationGesture_Tapped(object sender, EventArgs e) {
-            await ShowPopupPageAsync(new SendMatchInvitePopup(_inviteCode, useShareInterface: false));
+            await ShowPopupPageAsync(new SendMatchInvitePopup(_inviteCode, promptUser: false));
         }
 
         private async void UpgradeButton_Clicked(object sender, EventArgs e) {
@@ -478,7 +477,7 @@ namespace JaltaRix.Pages.Signup.Matching {
 
         private async Task ShowSubscriptionInfoModal() {
             try {
-                if (await _userDataManager.UserSubscriptionEmptyCheck(overwriteData: true)) {
+                if (await _userDataManager.UserSubscriptionEmptyCheck(forceReload: true)) {
                     // A UserID of 0 is treated as no usable session: the user is alerted and the
                     // app exits instead of opening the purchase page.
                     if (Data.AppSettings.UserID == 0) {
@@ -517,7 +516,7 @@ namespace JaltaRix.Pages.Signup.Matching {
                 // The attempt is tracked before the call; the deletion is tracked only when it
                 // succeeds. A failed delete shows no message.
                 _eventTrackingService.TrackDeleteAccountAttempt();
-                ApiRequestResult deleteResult = await _signUpApiService.DeleteUnmatchedAccountAsync();
+                var deleteResult = await _signUpApiService.DeleteUnmatchedAccountAsync();
                 if (deleteResult.Success) {                  
                     _eventTrackingService.TrackDeletedAccount();
                     await UserDialogs.Instance.AlertAsync(new AlertConfig {

@@ -5,11 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using JaltaRix.Controls.Pages;
-using JaltaRix.Extensions;
 using JaltaRix.Models.Calling;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using JaltaRix.TPControls.Behaviors;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Signup.Requests;
 using ALRITRA.Core.DTOs.Signup.Results;
@@ -20,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Signup.Matching
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendMatchInvitePopup : BasePopupPage
     {
         private PhoneNumberUtil _phoneNumberUtil;

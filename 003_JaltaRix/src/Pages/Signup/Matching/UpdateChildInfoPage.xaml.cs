@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Threading.Tasks;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Common;
 using JaltaRix.Services.Interfaces;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Signup.Requests;
@@ -12,6 +11,7 @@ using ALRITRA.Core.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
 
 namespace JaltaRix.Pages.Signup.Matching
 {

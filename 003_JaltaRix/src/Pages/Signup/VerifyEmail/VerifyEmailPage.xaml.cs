@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using JaltaRix.Data;
 using JaltaRix.Helpers;
-using JaltaRix.Pages.Popup;
 using JaltaRix.Pages.Signup.CreateAccount;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Templates.ViewConversation {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages\\Templates\\ViewConversation\\LeftThreadViewTemplate.xaml")]
     public partial class LeftThreadViewTemplate : ViewCell {
         /// <summary>
         /// Builds the XAML layout; its static resources are not defined here, so they must exist

@@ -1,6 +1,4 @@
 using FFImageLoading.Forms;
-using ALRITRA.Core.Shared.Interfaces;
-using ALRITRA.Core.Shared.Model.Message;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

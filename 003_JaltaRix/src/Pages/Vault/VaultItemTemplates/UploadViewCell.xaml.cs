@@ -2,13 +2,9 @@ using System;
 using System.Threading.Tasks;
 using JaltaRix.Models.Vault;
 using JaltaRix.Models.Vault.Helpers;
-using JaltaRix.Repositories;
-using JaltaRix.Services.Vault;
-using ALRITRA.Core.Enumerations;
 using ALRITRA.Core.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static JaltaRix.Repositories.AuthenticationRepository;
 
 namespace JaltaRix.Pages.Vault.VaultItemTemplates
 {

@@ -10,7 +10,6 @@ using JaltaRix.Services.Api;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ALRITRA.Core.Cache;
 using ALRITRA.Core.DTOs.Subscription.Results;
 using ALRITRA.Core.Models.Subscription;
 
@@ -233,7 +232,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                     }
                     else
                     {
-                        await Navigation.PushAsync(new WebViewPage(AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
+                        await Navigation.PushAsync(new JaltaRix.Pages.Templates.WebViewPage(AppSettings.PrivacyPolicyLinkApp, "Privacy Policy"));
                     }
                 }
                 catch (Exception ex)
@@ -261,7 +260,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                     }
                     else
                     {
-                        await Navigation.PushAsync(new WebViewPage(AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
+                        await Navigation.PushAsync(new JaltaRix.Pages.Templates.WebViewPage(AppSettings.TermsOfServiceLinkApp, "Terms of Service"));
                     }
                 }
                 catch (Exception ex)

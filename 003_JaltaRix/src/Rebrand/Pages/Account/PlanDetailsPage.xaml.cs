@@ -7,7 +7,6 @@ using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.Rebrand.Pages.Account.PlanDetails;
 using JaltaRix.Rebrand.Pages.Navigation;
-using JaltaRix.Rebrand.ViewModels.Bases;
 using JaltaRix.Rebrand.ViewModels.Features.Account;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
@@ -440,7 +439,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                 }
                 else
                 {
-                    await PushPageAsync<ComparePlansPage>(new ComparePlansPage(
+                    await PushPageAsync(new ComparePlansPage(
                         UserData.UserSubscriptionInfo, ViewModel.PerformingUpgrade, 
                         false, false, false), false);
                 }
@@ -459,7 +458,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                 // chose to contact support.
                 if ((sender as ComplimentaryPlanPopup).ContactSupportClicked)
                 {
-                    await PushPageAsync<ContactUsPage>(new ContactUsPage(), false);
+                    await PushPageAsync(new ContactUsPage(), false);
                 }
             }
             catch (Exception ex)

@@ -8,7 +8,6 @@ using Acr.UserDialogs;
 using AutoMapper;
 using JaltaRix.Data;
 using JaltaRix.Helpers;
-using JaltaRix.Interfaces.Navigation;
 using JaltaRix.Models.Vault.Helpers;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Rebrand.Enums;

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarNavigationPage : BasePage<CalendarNavigationPageViewModel>
     {
         /// <summary>

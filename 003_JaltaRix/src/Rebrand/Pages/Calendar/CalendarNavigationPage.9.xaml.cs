@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarNavigationPage : BasePage<CalendarNavigationPageViewModel>
     {
         private sealed partial class UnseenEventTemplate

@@ -3,21 +3,20 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
-using JaltaRix.Rebrand.ViewModels.Features.Calendar.Experimental;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Experimental;
 using JaltaRix.Rebrand.Xaml.Controls.Simples;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Resx;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Application = Xamarin.Forms.Application;
+using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarNavigationPage : BasePage<CalendarNavigationPageViewModel>
     {
         public CalendarNavigationPage()

@@ -1,6 +1,4 @@
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Pages.Chat;
-using JaltaRix.Rebrand.Patterns.MVVM;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.CommunityToolkit.UI.Views;

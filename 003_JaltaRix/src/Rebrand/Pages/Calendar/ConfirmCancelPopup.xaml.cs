@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Rebrand.Xaml.Controls;
-using ALRITRA.Core.Shared.DbObjects;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Calendar

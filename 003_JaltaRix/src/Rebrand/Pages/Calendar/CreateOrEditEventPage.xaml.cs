@@ -1,7 +1,6 @@
 using System;
 using System.Timers;
 using JaltaRix.Rebrand.Xaml.Components;
-using ALRITRA.Core.DAL;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Calendar.Results;
 using ALRITRA.Core.DTOs.Calendar.Requests;
@@ -18,8 +17,6 @@ using JaltaRix.Helpers;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Services.Api;
-using JaltaRix.Internal;
-using JaltaRix.CommunityToolkitx.Mobile.Extensions;
 
 namespace JaltaRix.Rebrand.Pages.Calendar;
 

@@ -7,6 +7,8 @@ namespace JaltaRix.Rebrand.Pages.Calendar
         public string Name { get; set; }
 
         public bool Selected { get; set; }
+
+        public Xamarin.Forms.Color HexColor { get; set; }
         public static string NameFromColor(string color)
         {
             // Matching is exact and case-sensitive, so "Rose" or " rose" falls through to the

@@ -2,16 +2,12 @@ using Acr.UserDialogs;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
-using JaltaRix.Xaml.Controls;
-using JaltaRix.Xaml.Extensions;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EventDetailsPage : BaseSubPage<CalendarEventViewModel>
     {
         public EventDetailsPage()

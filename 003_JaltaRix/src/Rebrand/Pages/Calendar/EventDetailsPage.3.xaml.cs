@@ -1,28 +1,20 @@
 using System;
 using System.Threading.Tasks;
-using JaltaRix.Enums;
 using JaltaRix.Helpers;
-using JaltaRix.Rebrand.Events;
-using JaltaRix.Rebrand.Pages.Calendar.Components;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
-using JaltaRix.Resources;
 using JaltaRix.Rebrand.Xaml.Controls;
 using ALRITRA.Core.DTOs.Calendar.Requests;
 using ALRITRA.Core.DTOs.Calendar.Results;
 using ALRITRA.Core.Enums;
-using ALRITRA.Core.Resources;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TermService = JaltaRix.Services.TermService;
 
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EventDetailsPage : BaseSubPage<CalendarEventViewModel>
     {
-        private async Task SetCalendarColor(ColorCategory selectedColor)
+        private async Task OnColorCategorySelected_Async(ColorCategory selectedColor)
         {
             try
             {

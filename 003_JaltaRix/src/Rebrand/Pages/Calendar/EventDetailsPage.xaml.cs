@@ -1,37 +1,17 @@
 namespace JaltaRix.Rebrand.Pages.Calendar
 {
     using JaltaRix.Rebrand;
-    using Rebrand.Pages.MoodTracker;
     using System;
     using System.Runtime.CompilerServices;
     using System.Threading.Tasks;
     using Acr.UserDialogs;
     using Rebrand.ViewModels.Features.Calendar;
-    using Rebrand.ViewModels.Features.Main;
     using Rebrand.Xaml.Controls;
     using JaltaRix.Data;
     using JaltaRix.Managers;
     using JaltaRix.Services.Api;
-    using ALRITRA.Core.DTOs.Components;
-    using ALRITRA.Core.DTOs.Content;
-    using ALRITRA.Core.DTOs.Content.Bases;
-    using ALRITRA.Core.DTOs.Content.Enums;
-    using ALRITRA.Core.DTOs.Content.Requests;
-    using ALRITRA.Core.DTOs.Content.Results;
-    using ALRITRA.Core.DTOs.Feature;
-    using ALRITRA.Core.DTOs.Feature.MoodTracker;
-    using ALRITRA.Core.DTOs.Requests;
-    using ALRITRA.Core.DTOs.Results;
-    using ALRITRA.Core.DTOs.SendbirdChat;
     using ALRITRA.Core.Enums;
-    using ALRITRA.Core.Mobile.SendbirdChat;
     using ALRITRA.Core.Models.Calendar;
-    using ALRITRA.Core.Version2.Logging;
-    using ALRITRA.Core.Version2.Network.Types;
-    using ALRITRA.Core.Version2.SendbirdChat;
-    using TP.Shared.Enums;
-    using Xamarin.Essentials.Implementation;
-    using Xamarin.Essentials.Interfaces;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 

@@ -181,7 +181,7 @@ namespace JaltaRix.Rebrand.Pages.Calendar
                     else
                     {
                         // Different coloring scheme if the event was attached to that user
-                        appointment.Color = @event.OwnerID == AppSettings.UserID ? AppCommonHelper.ColorFromString(@event.Color, false) : AppCommonHelper.ColorFromString(@event.Color, isSecondary: true);
+                        appointment.Color = @event.OwnerID == AppSettings.UserID ? AppCommonHelper.ColorFromString(@event.Color, false) : AppCommonHelper.ColorFromString(@event.Color, true);
                     }
 
                     events.Add(appointment);

@@ -7,7 +7,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Data;
 using JaltaRix.Rebrand.Helpers;
-using JaltaRix.Rebrand.Styles;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Services;
@@ -19,6 +18,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Application = Xamarin.Forms.Application;
 using Page = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace JaltaRix.Rebrand.Pages.Calendar

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Navigation;
 using Telerik.XamarinForms.Primitives;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
 using ALRITRA.Core.DTOs.InfoLibrary.Results;

@@ -1,10 +1,7 @@
 using System.Linq.Expressions;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Extensions;
-using JaltaRix.Core.Constants;
-using JaltaRix.Core.Providers.IoC;
 using JaltaRix.Rebrand.Helpers;
-using JaltaRix.Rebrand.Pages.InfoLibrary.Popup;
 using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.Forms;

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.InfoLibrary
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InfoLibraryPage : BasePage<InfoLibraryPageViewModel>
     {
         /// <summary>
@@ -89,7 +88,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 VerticalOptions = LayoutOptions.Center
             };
             chevron.SetValue(SVGIcon.ResourceIdProperty, "chevron-right-gray.svg");
-            chevron.SetValue(Layout.PaddingProperty, new Thickness(0d));
+            chevron.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0d));
 
             var expandGrid = new Grid
             {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.InfoLibrary
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InfoLibraryPage : BasePage<InfoLibraryPageViewModel>
     {
 

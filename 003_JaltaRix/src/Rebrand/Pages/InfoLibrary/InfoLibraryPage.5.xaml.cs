@@ -1,5 +1,4 @@
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Messages.Navigation;
 using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
@@ -13,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.InfoLibrary
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InfoLibraryPage : BasePage<InfoLibraryPageViewModel>
     {
         private DataTemplate CreateInfoLibraryCardTemplate()
@@ -147,7 +145,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 chevronIcon.SetValue(SVGIcon.ResourceIdProperty, "chevron-right-gray.svg");
                 // Sets any padding the icon carries to zero so the 6x11 chevron keeps its size
                 // inside the circle.
-                chevronIcon.SetValue(Layout.PaddingProperty, new Thickness(0d));
+                chevronIcon.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0d));
                 expandGrid.Children.Add(chevronIcon);
 
                 contentLayout.Children.Add(expandGrid);

@@ -1,4 +1,3 @@
-using JaltaRix.Rebrand.Controllers;
 using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.Essentials;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.InfoLibrary
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InfoLibraryPage : BasePage<InfoLibraryPageViewModel>
     {
 

@@ -139,7 +139,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 VerticalOptions = LayoutOptions.Center
             };
             chevronIcon.SetValue(SVGIcon.ResourceIdProperty, "chevron-right-gray.svg");
-            chevronIcon.SetValue(Layout.PaddingProperty, new Thickness(0d));
+            chevronIcon.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0d));
             expandGrid.Children.Add(chevronIcon);
 
             cardRow.Children.Add(expandGrid);

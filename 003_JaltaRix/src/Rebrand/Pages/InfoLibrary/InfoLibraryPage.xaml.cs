@@ -1,8 +1,6 @@
 using AutoMapper;
 using JaltaRix.Data;
-using JaltaRix.Rebrand.Utilities.Mappings;
 using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary;
-using JaltaRix.Rebrand.ViewModels.Features.InfoLibrary.Tabs;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Pickers;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using ALRITRA.Core.Models.InfoLibrary;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
 using ALRITRA.Core.DTOs.InfoLibrary.Results;
-using Rg.Plugins.Popup.Helpers;
 using Acr.UserDialogs;
 
 namespace JaltaRix.Rebrand.Pages.InfoLibrary

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.Markup;
 using Microsoft.Extensions.DependencyInjection;
 using NativeMedia;
@@ -17,9 +16,7 @@ using JaltaRix.Pages;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
 using JaltaRix.Models.Attachments;
-using JaltaRix.Models.MessageCenter;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Api.Base;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Controls.Pages;
 using JaltaRix.Managers;
@@ -29,7 +26,6 @@ using ALRITRA.Core.Models.Vault;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Journal.Requests;
 using ALRITRA.Core.DTOs.Vault.Requests;
-using ALRITRA.Core.Models.Journal.Enums;
 
 namespace JaltaRix.Rebrand.Pages.Journal
 {
@@ -328,7 +324,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 if (e == null)
                     return;
 
-                var selectedVaultAttachments = e as VaultItemPickedEventArgs;
+                var selectedVaultAttachments = e as JaltaRix.Pages.VaultItemPickedEventArgs;
 
                 if (selectedVaultAttachments.SelectedVaultAttachment != null)
                 {

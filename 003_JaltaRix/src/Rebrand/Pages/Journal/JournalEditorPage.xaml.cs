@@ -6,30 +6,19 @@ using System.Linq;
 using System.Threading.Tasks;
 using JaltaRix.Interfaces;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Extensions;
 using JaltaRix.Rebrand.Pages.Vault;
-using JaltaRix.Rebrand.ViewModels.Communication.ProceduralText;
-using JaltaRix.Rebrand.ViewModels.Communication.Threads;
 using JaltaRix.Rebrand.ViewModels.Features.Journal;
 using JaltaRix.Helpers;
-using JaltaRix.Models.Threading;
 using JaltaRix.Pages;
 using Xamarin.Forms;
-using JaltaRix.Rebrand.Resources;
-using JaltaRix.Rebrand.ViewModels.Vault;
 using JaltaRix.Resx;
 using JaltaRix.Rebrand.ViewModels.Features.Journal;
 using JaltaRix.Rebrand.ViewModels.Features.Journal;
-using JaltaRix.Pages.Communication.ProceduralText;
-using JaltaRix.Services.Api.Models;
 using JaltaRix.Rebrand.Xaml.Components;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
-using JaltaRix.Pages.Tabs;
 using Acr.UserDialogs;
 using JaltaRix.Services.Api;
 using JaltaRix.Models;
-using JaltaRix.Rebrand.Xaml.Controls.Messaging.Attachments;
 using JaltaRix.Models.Attachments;
 using ALRITRA.Core.Models.Journal;
 using JaltaRix.Services.Interfaces;
@@ -869,7 +858,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
             {
                 if (e != null)
                 {
-                    AttachmentsPickedEventArgs args = e as AttachmentsPickedEventArgs;
+                    JaltaRix.Pages.AttachmentsPickedEventArgs args = e as JaltaRix.Pages.AttachmentsPickedEventArgs;
 
                     // Each list is only replaced when the event carries it, so picking one kind of
                     // attachment does not clear the other.

@@ -10,6 +10,11 @@ namespace JaltaRix.Rebrand.Pages.Journal
         private sealed partial class JournalItemTemplate
         {
             /// <summary>
+            /// The elements whose resources FindResource searches first, nearest first.
+            /// </summary>
+            internal object[] parentValues;
+
+            /// <summary>
             /// Load Data Template / Cargar el Template de Datos
             /// </summary>
             /// <returns>The data template / Retorna el template de datos</returns>

@@ -5,9 +5,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
-using JaltaRix.Rebrand.Models;
 using JaltaRix.Rebrand.Pages.IntroPopups;
-using JaltaRix.Rebrand.Services;
 using JaltaRix.Rebrand.ViewModels.Features.Journal;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services.Api;
@@ -15,10 +13,10 @@ using ALRITRA.Core.Models.Journal;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.Xaml.Components;
 
 namespace JaltaRix.Rebrand.Pages.Journal
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JournalPage : BasePage<JournalPageViewModel>
     {
         private readonly JournalApiService _journalApiService;

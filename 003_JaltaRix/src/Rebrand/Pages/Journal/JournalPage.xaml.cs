@@ -1,21 +1,14 @@
 using System;
 using System.Linq;
 using Acr.UserDialogs;
-using JaltaRix.Rebrand.Abstractions.Features.PostNewThread;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Interfaces;
-using JaltaRix.Rebrand.Pages.SubGroupMember.PersonalJournal;
-using JaltaRix.Rebrand.Pages.Threads.CreateUpdateThreadV2;
-using JaltaRix.Rebrand.Pages.Threads.Detail;
-using JaltaRix.Rebrand.Pages.Threads.ViewModels;
-using JaltaRix.Rebrand.ViewModels.Base;
 using JaltaRix.Rebrand.ViewModels.Features.Journal;
-using JaltaRix.Rebrand.ViewModels.Features.ThreadListV2;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.Xaml.Components;
 
 namespace JaltaRix.Rebrand.Pages.Journal;
 
@@ -40,9 +33,9 @@ public partial class JournalPage : BasePage<JournalPageViewModel>
 		
 		this.Resources.Add("JournalEntryTemplate", new DataTemplate(LoadJournalEntryTemplate));
 		
-		this.Resources.Add("JournalEntryWithAttachmentsTemplate", new DataTemplate(LoadJournalEntryWithAttachmentsTemplate));
+		this.Resources.Add("JournalEntryWithAttachmentsTemplate", new DataTemplate(new JournalItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
 		
-		this.Resources.Add("JournalTemplateSelector", new JournalTemplateSelector
+		this.Resources.Add("JournalTemplateSelector", new JaltaRix.Rebrand.Xaml.TemplateSelectors.JournalTemplateSelector
 		{
 			JournalEntryTemplate = (DataTemplate)Resources["JournalEntryTemplate"],
 			JournalEntryWithAttachmentsTemplate = (DataTemplate)Resources["JournalEntryWithAttachmentsTemplate"]

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using JaltaRix.Helpers.Base;
 using JaltaRix.Resx;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Pages.Login.Matching;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.EventArgsClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Services.Api;

@@ -3,9 +3,7 @@ using JaltaRix.Rebrand.Pages.Login.Matching;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ALRITRA.Core.Mobile.Constants;
 using JaltaRix.Interfaces;
-using JaltaRix.Rebrand.Xaml.Controls.Popover;
 
 namespace JaltaRix.Rebrand.Pages.Login
 {

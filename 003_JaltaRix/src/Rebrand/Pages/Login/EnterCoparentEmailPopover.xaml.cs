@@ -5,7 +5,6 @@ using ALRITRA.Core.DTOs.Signup.Results;
 using ALRITRA.Core.Helpers;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Interfaces;
-using JaltaRix.Services.Analytics;
 using JaltaRix.Services.Api;
 using JaltaRix.ViewModels;
 using System;

@@ -6,7 +6,6 @@ using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.EventTracking.ClickTracking;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ALRITRA.Core.DTOs.Signup.Requests;

@@ -7,15 +7,11 @@ using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Acr.UserDialogs;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
-using ALRITRA.Core.Constants;
 using PhoneNumbers;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Auth;
 using ALRITRA.Core.Helpers;
-using JaltaRix.Services.Persistence;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Buttons;
 using JaltaRix.Rebrand.Xaml.Components;
-using ALRITRA.Core.Models.Enums.VerificationSignup;
 using ALRITRA.Core.DTOs.Signup.Results;
 using ALRITRA.Core.DTOs.Signup.Requests;
 using JaltaRix.Resx;
@@ -225,19 +221,19 @@ namespace JaltaRix.Rebrand.Pages.Login
                 switch (result.ErrorCode)
                 {
                     case SendMatchCodeError.GenericError:
-                        await ToastBar.ShowAsync("An error has occurred", isError: true);
+                        await ToastBar.ShowAsync("An error has occurred", isWarning: true);
                         break;
                     case SendMatchCodeError.EmailRateLimitError:
-                        await ToastBar.ShowAsync("Email invite limit for the day has been reached.", isError: true);
+                        await ToastBar.ShowAsync("Email invite limit for the day has been reached.", isWarning: true);
                         break;
                     case SendMatchCodeError.EmailRepeatError:
-                        await ToastBar.ShowAsync("You have recently sent an invite to this Email. Please try again later.", isError: true);
+                        await ToastBar.ShowAsync("You have recently sent an invite to this Email. Please try again later.", isWarning: true);
                         break;
                     case SendMatchCodeError.PhoneRateLimitError:
-                        await ToastBar.ShowAsync("Phone number invite limit for the day has been reached.", isError: true);
+                        await ToastBar.ShowAsync("Phone number invite limit for the day has been reached.", isWarning: true);
                         break;
                     case SendMatchCodeError.PhoneRepeatError:
-                        await ToastBar.ShowAsync("You have recently sent an invite to this phone number. Please try again later.", isError: true);
+                        await ToastBar.ShowAsync("You have recently sent an invite to this phone number. Please try again later.", isWarning: true);
                         break;
                 }
             }

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ApiObjects = ALRITRA.Core.ThirdParty.Zendesk.ApiObjects;
 using DTOs = ALRITRA.Core.DTOs;
-using Exceptions = ALRITRA.Core.Exceptions;
 using Helpers = ALRITRA.Core.Helpers;
 using static ALRITRA.Core.ThirdParty.Zendesk.ApiObjects.CategoryFieldTags;
 
@@ -104,7 +103,7 @@ namespace JaltaRix.Rebrand.Pages.Navigation
 			Categories.Add(new Category("Payment", Payment));
 			Categories.Add(new Category("Professional Inquiry", ProfessionalInquiry));
 			Categories.Add(new Category("Received Error Message", ReceivedErrorMessage));
-			Categories.Add(new Category("Records", Records));
+			Categories.Add(new Category("Records", ApiObjects.CategoryFieldTags.Records));
 			Categories.Add(new Category("Sign In", SignIn));
 			Categories.Add(new Category("Suggestion", Suggestion));
 			Categories.Add(new Category("Timestamps", Timestamp));
@@ -131,7 +130,7 @@ namespace JaltaRix.Rebrand.Pages.Navigation
 			{
 				if (AnonymousUser)
 				{
-					if (CategoryDropdown.PickerSelectedItem != null && !string.IsNullOrEmpty(EntryDetailsEditor.Text) && !string.IsNullOrEmpty(EmailEntry.Text) && Helpers.CommonHelper.IsValidEmailFormat(EmailEntry.Text) && !string.IsNullOrEmpty(FirstNameEntry.Text) && !string.IsNullOrEmpty(LastNameEntry.Text))
+					if (CategoryDropdown.PickerSelectedItem != null && !string.IsNullOrEmpty(EntryDetailsEditor.Text) && !string.IsNullOrEmpty(EmailEntry.Text) && Helpers::CommonHelper.IsValidEmailFormat(EmailEntry.Text) && !string.IsNullOrEmpty(FirstNameEntry.Text) && !string.IsNullOrEmpty(LastNameEntry.Text))
 					{
 						Device.BeginInvokeOnMainThread(() => { SendButton.IsEnabled = true; });
 					}

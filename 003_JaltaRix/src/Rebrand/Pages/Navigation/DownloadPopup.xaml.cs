@@ -1,5 +1,4 @@
 using System;
-using JaltaRix.Components.Toolbar.Utilities;
 using JaltaRix.Controls.Pages;
 using JaltaRix.Helpers;
 using JaltaRix.Resx;

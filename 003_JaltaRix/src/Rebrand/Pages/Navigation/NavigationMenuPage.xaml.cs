@@ -6,7 +6,6 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Api.DtoMappings;
 using System.Threading;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -803,17 +803,17 @@ namespace JaltaRix.Rebrand.Pages.Navigation
                 }
                 else if(result.ErrorCode == ConfirmEnableMfaSmsError.IncorrectCode)
                 {
-                    await ToastBar.ShowAsync("Incorrect Code", isError:true);
+                    await ToastBar.ShowAsync("Incorrect Code", isWarning: true);
                     _hasCodeBeenSubmitted = false;
                 }
                 else if (result.ErrorCode == ConfirmEnableMfaSmsError.CodeExpired)
                 {  
-                    await ToastBar.ShowAsync("Verification Code Expired", isError:true);
+                    await ToastBar.ShowAsync("Verification Code Expired", isWarning: true);
                     _hasCodeBeenSubmitted = false;
                 }
                 else
                 {
-                    await ToastBar.ShowAsync("An error has occurred", isError:true);
+                    await ToastBar.ShowAsync("An error has occurred", isWarning: true);
                     _hasCodeBeenSubmitted = false;
                 }
 

@@ -1,7 +1,5 @@
 using System;
 
-using JaltaRix.Rebrand.Base.Models.Popup;
-using JaltaRix.Rebrand.Services.Api;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;

@@ -10,15 +10,11 @@ namespace JaltaRix.Rebrand.Pages.Payments
     using ALRITRA.Core.DTOs.MoneyTransfer.Request;
     using ALRITRA.Core.Models.MoneyTransfer;
     using JaltaRix.Helpers;
-    using JaltaRix.Rebrand.Pages.Dialogs;
-    using JaltaRix.Rebrand.Popups;
     using JaltaRix.Rebrand.ViewModels.Features.Payments;
     using JaltaRix.Rebrand.Xaml.Components;
     using JaltaRix.Rebrand.Xaml.Controls;
     using JaltaRix.Services.Api;
     using JaltaRix.ViewModels;
-    using JaltaRix.ViewModels.Polls;
-    using AccessToken = JaltaRix.Helpers.AccessToken;
     using BaseStackLayout = JaltaRix.Rebrand.Xaml.BaseStackLayout;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]

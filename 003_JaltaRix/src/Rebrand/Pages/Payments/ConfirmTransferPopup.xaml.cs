@@ -8,7 +8,6 @@ using JaltaRix.Services.Api;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ALRITRA.Core.Enums.MoneyTransfer.Requests;
 using Rg.Plugins.Popup.Services;
 
 namespace JaltaRix.Rebrand.Pages.Payments

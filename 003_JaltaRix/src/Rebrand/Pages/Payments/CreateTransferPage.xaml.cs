@@ -9,8 +9,6 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Separators;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
-using ALRITRA.Core.Mobile.Enums.Payments;
-using ALRITRA.Core.Models.UIModels.Payments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,4 @@
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Services.Navigation;
-using JaltaRix.Services.Tracking;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using JaltaRix.Rebrand.Utilities;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -4,7 +4,6 @@ using JaltaRix.Rebrand.ViewModels.Features.Payments;
 
 namespace JaltaRix.Rebrand.Pages.Payments
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentDetailsPage : BaseSubPage<PaymentDetailsPageViewModel>
     {
     }

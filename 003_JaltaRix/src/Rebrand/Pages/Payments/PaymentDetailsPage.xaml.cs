@@ -20,7 +20,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             internal object LoadDataTemplate()
             {
                 var itemLayout = new ListStackLayout();
-                itemLayout.SetValue(Layout.PaddingProperty, new Thickness(0, 8, 0, 8));
+                itemLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 8, 0, 8));
 
                 var card = new Frame();
                 // Colour resources are read once when the template is built and cast directly; a
@@ -31,14 +31,14 @@ namespace JaltaRix.Rebrand.Pages.Payments
                 card.SetValue(Frame.CornerRadiusProperty, 5f);
                 // Only bottom padding is set on the card; the rows and the message supply their
                 // own top and side spacing.
-                card.SetValue(Layout.PaddingProperty, new Thickness(0, 0, 0, 16));
+                card.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 0, 0, 16));
                 card.BorderColor = (Color)Application.Current.Resources["NeutralsBorderGray"];
 
                 var cardContent = new ListStackLayout();
 
                 var headerRow = new ListStackLayout();
                 headerRow.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
-                headerRow.SetValue(Layout.PaddingProperty, new Thickness(8, 12, 12, 0));
+                headerRow.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(8, 12, 12, 0));
                 headerRow.SetValue(StackLayout.SpacingProperty, 8.0);
 
                 var avatar = new UserAvatarNew();
@@ -80,7 +80,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
                 // The left padding of 36 is the 8 of header padding plus the avatar and the 8
                 // spacing, so that date and fee line up under the title rather than under the
                 // avatar; changing the avatar size or header padding breaks that alignment.
-                detailsRow.SetValue(Layout.PaddingProperty, new Thickness(36, 0, 12, 0));
+                detailsRow.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(36, 0, 12, 0));
                 detailsRow.SetValue(StackLayout.SpacingProperty, 8.0);
 
                 var dateLabel = new PaymentDateLabel();

@@ -1,5 +1,4 @@
 using System;
-using JaltaRix.Rebrand.Helper.Navigation;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using Xamarin.Forms;

@@ -7,6 +7,7 @@ using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml.Controls;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using Xamarin.Forms;
+using JaltaRix.Rebrand.Xaml.Components;
 
 namespace JaltaRix.Rebrand.Pages.Payments
 {

@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Payments
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PaymentsPage : BasePage<PaymentsPageViewModel>
 	{
 		private void InitializeComponent()

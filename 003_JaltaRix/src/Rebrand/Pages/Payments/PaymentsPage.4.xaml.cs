@@ -1,14 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using JaltaRix.Core;
-using JaltaRix.Rebrand.Pages.Home;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Extensions;
-using JaltaRix.Rebrand.ViewModels.Extensions;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
-using JaltaRix.Rebrand.ViewModels.Menu;
-using JaltaRix.Rebrand.ViewModels.ViewModelBase;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.Forms.Xaml;
@@ -25,36 +19,36 @@ namespace JaltaRix.Rebrand.Pages.Payments
             // Each lookup casts to the declared element type; a name missing from the XAML leaves
             // the field null, while an element of a different type throws InvalidCastException
             // here.
-            PageLayout = ((global::JaltaRix.Rebrand.Xaml.PageStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PageLayout"));
-            PageHeader = ((global::JaltaRix.Rebrand.Xaml.Components.NavigationHeader)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PageHeader"));
-            PageBody = ((global::JaltaRix.Rebrand.Xaml.BodyAbsoluteLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PageBody"));
-            FeatureView = ((global::JaltaRix.Rebrand.Xaml.BaseStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "FeatureView"));
-            MainLayout = ((global::JaltaRix.Rebrand.Xaml.BaseStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "MainLayout"));
-            ScheduledPaymentNotification = ((global::Xamarin.Forms.Frame)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "ScheduledPaymentNotification"));
-            EntryTitleLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "EntryTitleLabel"));
-            PaymentsActionBar = ((global::JaltaRix.Rebrand.Xaml.Components.ActionBar)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PaymentsActionBar"));
-            FilterByTypeLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "FilterByTypeLabel"));
+            PageLayout = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.PageStackLayout>(this, "PageLayout");
+            PageHeader = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.NavigationHeader>(this, "PageHeader");
+            PageBody = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BodyAbsoluteLayout>(this, "PageBody");
+            FeatureView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BaseStackLayout>(this, "FeatureView");
+            MainLayout = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BaseStackLayout>(this, "MainLayout");
+            ScheduledPaymentNotification = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Frame>(this, "ScheduledPaymentNotification");
+            EntryTitleLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "EntryTitleLabel");
+            PaymentsActionBar = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.ActionBar>(this, "PaymentsActionBar");
+            FilterByTypeLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "FilterByTypeLabel");
             // Spans are looked up by name as well, so the filter, sort, date range and search text
             // can be set on their own inside the surrounding labels.
-            FilterTypeLabel = ((global::Xamarin.Forms.Span)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "FilterTypeLabel"));
-            SortByTypeLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "SortByTypeLabel"));
-            SortTypeLabel = ((global::Xamarin.Forms.Span)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "SortTypeLabel"));
-            DateRangeLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "DateRangeLabel"));
-            DateRangeFilterLabel = ((global::Xamarin.Forms.Span)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "DateRangeFilterLabel"));
-            ClearAllButton = ((global::JaltaRix.Rebrand.Xaml.ListStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "ClearAllButton"));
-            ClearAllLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "ClearAllLabel"));
-            SearchBarNoResultsLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "SearchBarNoResultsLabel"));
-            SearchTermLabel = ((global::Xamarin.Forms.Span)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "SearchTermLabel"));
-            FilterNoResultsLabel = ((global::JaltaRix.Rebrand.Xaml.BCLabel)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "FilterNoResultsLabel"));
-            PaymentsCollectionView = ((global::Xamarin.Forms.ListView)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PaymentsCollectionView"));
-            NoPaymentActivityLayout = ((global::JaltaRix.Rebrand.Xaml.BaseStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "NoPaymentActivityLayout"));
-            ActionButtons = ((global::JaltaRix.Rebrand.Xaml.ListStackLayout)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "ActionButtons"));
-            RequestPaymentButton = ((global::JaltaRix.Rebrand.Xaml.PrimaryButton)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "RequestPaymentButton"));
-            PayButton = ((global::JaltaRix.Rebrand.Xaml.PrimaryButton)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PayButton"));
-            DisconnectedView = ((global::JaltaRix.Rebrand.Xaml.Components.DisconnectedView)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "DisconnectedView"));
-            ErrorView = ((global::JaltaRix.Rebrand.Xaml.Components.ErrorView)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "ErrorView"));
-            LoadingView = ((global::JaltaRix.Rebrand.Xaml.Components.LoadingView)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "LoadingView"));
-            PageFooter = ((global::JaltaRix.Rebrand.Xaml.Components.NavigationFooter)global::Xamarin.Forms.NameScopeExtensions.FindByName((global::Xamarin.Forms.Element)this, "PageFooter"));
+            FilterTypeLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Span>(this, "FilterTypeLabel");
+            SortByTypeLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "SortByTypeLabel");
+            SortTypeLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Span>(this, "SortTypeLabel");
+            DateRangeLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "DateRangeLabel");
+            DateRangeFilterLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Span>(this, "DateRangeFilterLabel");
+            ClearAllButton = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.ListStackLayout>(this, "ClearAllButton");
+            ClearAllLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "ClearAllLabel");
+            SearchBarNoResultsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "SearchBarNoResultsLabel");
+            SearchTermLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.Span>(this, "SearchTermLabel");
+            FilterNoResultsLabel = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BCLabel>(this, "FilterNoResultsLabel");
+            PaymentsCollectionView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>(this, "PaymentsCollectionView");
+            NoPaymentActivityLayout = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.BaseStackLayout>(this, "NoPaymentActivityLayout");
+            ActionButtons = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.ListStackLayout>(this, "ActionButtons");
+            RequestPaymentButton = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.PrimaryButton>(this, "RequestPaymentButton");
+            PayButton = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.PrimaryButton>(this, "PayButton");
+            DisconnectedView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.DisconnectedView>(this, "DisconnectedView");
+            ErrorView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.ErrorView>(this, "ErrorView");
+            LoadingView = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.LoadingView>(this, "LoadingView");
+            PageFooter = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::JaltaRix.Rebrand.Xaml.Components.NavigationFooter>(this, "PageFooter");
         }
 
         /// <summary>

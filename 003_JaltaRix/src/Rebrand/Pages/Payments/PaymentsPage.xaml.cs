@@ -9,25 +9,17 @@ using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Listeners;
 using JaltaRix.Services.Api;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Rebrand.Helpers;
-using JaltaRix.Rebrand.Pages.BottomBar;
 using JaltaRix.Rebrand.Pages.IntroPopups;
-using JaltaRix.Rebrand.Services.LocalPersist;
-using JaltaRix.Rebrand.ViewModels.Features.Main;
 using JaltaRix.Rebrand.Xaml;
-using JaltaRix.Rebrand.Xaml.Popups;
 using JaltaRix.Services;
-using ALRITRA.Core.BaseObjects;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.MoneyTransfer;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using JaltaRix.Rebrand.Xaml.Cells;
-using JaltaRix.ViewModels.Features.Upgrade;
 using Console = System.Console;
 
 namespace JaltaRix.Rebrand.Pages.Payments
@@ -152,9 +144,9 @@ namespace JaltaRix.Rebrand.Pages.Payments
             {
                 ViewModel.FilterType = type;
 
-                // Any type other than All counts as an active filter, and the action bar switches
+                // Any type other than None counts as an active filter, and the action bar switches
                 // to the purple icon to show it.
-                if (type == PaymentFilterType.All)
+                if (type == PaymentFilterType.None)
                 {
                     ViewModel.TypeFilterEnabled = false;
                     PaymentsActionBar.ActionItem1ResourceId = "icons-fa-filter-slider.svg";

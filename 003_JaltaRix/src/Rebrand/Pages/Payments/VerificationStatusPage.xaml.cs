@@ -275,19 +275,19 @@ namespace JaltaRix.Rebrand.Pages.Payments
                         else if (ViewModel.MoneyTransferManager.Customer.Status == MoneyTransferCustomerStatus.Suspended ||
                                  ViewModel.MoneyTransferManager.Customer.Status == MoneyTransferCustomerStatus.Failed)
                         {
-                            SetRootNavigationPage(new AccountSuspendedPage(isCoparentSystemIssue: false, showsDownForMaintenance: false, ViewModel.MoneyTransferManager));
+                            SetRootNavigationPage(new AccountSuspendedPage(setErrorState: false, setNegativeDwollaBalanceState: false, ViewModel.MoneyTransferManager));
                         }
                         else if (ViewModel.MoneyTransferManager.Customer.Status == MoneyTransferCustomerStatus.Active)
                         {
                             // If no coparent is present, indicate the coparent system is busy and they may have to wait to connect with their coparent
                             if (ViewModel.MoneyTransferManager.Coparent is null)
                             {
-                                SetRootNavigationPage(new AccountSuspendedPage(isCoparentSystemIssue: true, showsDownForMaintenance: false));
+                                SetRootNavigationPage(new AccountSuspendedPage(setErrorState: true, setNegativeDwollaBalanceState: false));
                             }
                             // If no funding sources fetched, indicate the coparent system is busy and they may have to wait before adding a bank or debit account
                             else if (ViewModel.MoneyTransferManager.FundingSources is null)
                             {
-                                SetRootNavigationPage(new AccountSuspendedPage(isCoparentSystemIssue: true, showsDownForMaintenance: false));
+                                SetRootNavigationPage(new AccountSuspendedPage(setErrorState: true, setNegativeDwollaBalanceState: false));
                             }
                             else
                             {
@@ -325,7 +325,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
                                     }
                                     else
                                     {
-                                        SetRootNavigationPage(new AccountSuspendedPage(isCoparentSystemIssue: true, showsDownForMaintenance: false));
+                                        SetRootNavigationPage(new AccountSuspendedPage(setErrorState: true, setNegativeDwollaBalanceState: false));
                                     }
                                 }
                             }
@@ -334,7 +334,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
                         {
                             // Any customer status not listed above falls back to the
                             // coparent-system-busy notice.
-                            SetRootNavigationPage(new AccountSuspendedPage(isCoparentSystemIssue: true, showsDownForMaintenance: false));
+                            SetRootNavigationPage(new AccountSuspendedPage(setErrorState: true, setNegativeDwollaBalanceState: false));
                         }
                     }
                 }

@@ -1,18 +1,10 @@
 using System;
 using AutoMapper;
 using Rg.Plugins.Popup.Extensions;
-using JaltaRix.Rebrand.Popups.VerificationPopups;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Simples.MediaPickers;
-using ALRITRA.Core.Manager;
-using ALRITRA.Core.Models.DashboardModels;
 using ALRITRA.Core.Models.MoneyTransfer;
-using ALRITRA.Core.Models.Uploads;
 using Xamarin.Forms;
-using static ALRITRA.Core.Helpers.MessageHelper;
-using static ALRITRA.Core.Helpers.ReportsHelper;
-using static ALRITRA.Core.Utilities.Constants;
 
 namespace JaltaRix.Rebrand.Pages.Payments
 {

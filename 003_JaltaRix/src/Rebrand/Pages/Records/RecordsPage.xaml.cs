@@ -6,13 +6,10 @@ using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Pages.IntroPopups;
-using JaltaRix.Rebrand.Services.Authenitication;
-using JaltaRix.Rebrand.Services.Popups;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.Helpers;
-using ALRITRA.Core.Services.Api;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -36,12 +33,10 @@ namespace JaltaRix.Rebrand.Pages.Records
         #region - Constructor -
 
         /// <summary>
-        /// Background updates, try-again and pull-to-refresh are enabled so that the eligibility
-        /// checks can be re-run after the user views new activity elsewhere.
+        /// Page state is used so that the eligibility checks can be re-run after the user views
+        /// new activity elsewhere.
         /// </summary>
-        public RecordsPage() : base(allowBackgroundUpdate: true,
-                                    allowPageTryAgain: true,
-                                    allowRefreshView: true)
+        public RecordsPage() : base(usePageState: true)
         {
             // Get the singleton instance
             _userDataManager = Startup.ServiceProvider.GetService<UserDataManager>();

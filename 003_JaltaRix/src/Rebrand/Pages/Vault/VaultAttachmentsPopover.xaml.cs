@@ -314,7 +314,7 @@ public partial class VaultAttachmentsPopover : BaseBCPopupPage
         {
             // Only files reach this point; listeners receive the item and the popup closes right
             // after.
-            OnPassAttachments?.Invoke(this, new VaultItemPickedEventArgs(vaultItem));
+            OnPassAttachments?.Invoke(this, new JaltaRix.Pages.VaultItemPickedEventArgs(vaultItem));
             await ClosePopup();
         }
     }

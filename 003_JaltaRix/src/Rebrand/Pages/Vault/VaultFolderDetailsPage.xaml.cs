@@ -2,10 +2,8 @@ using System;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Extensions;
 using JaltaRix.Pages;
-using JaltaRix.Rebrand.Controls.Modals.Vault;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Simples.Rows;
 using JaltaRix.Resx;
 using Xamarin.Forms;
 

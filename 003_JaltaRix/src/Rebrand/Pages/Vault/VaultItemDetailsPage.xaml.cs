@@ -7,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 using FFImageLoading.Forms;
 using JaltaRix.Resx;
-using JaltaRix.Rebrand.Common;
-using JaltaRix.Rebrand.Pages.Signin;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Interfaces;
 using JaltaRix.Services.Api;
@@ -17,7 +15,6 @@ using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Vault;
 using JaltaRix.Rebrand.ViewModels;
-using JaltaRix.Helpers.SQLite;
 
 namespace JaltaRix.Rebrand.Pages.Vault
 {

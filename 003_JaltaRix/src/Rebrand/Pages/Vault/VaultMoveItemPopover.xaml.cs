@@ -13,7 +13,6 @@ using JaltaRix.Services.Api;
 using ALRITRA.Core.Models.Vault;
 using Xamarin.Essentials;
 using ALRITRA.Core.DTOs;
-using JaltaRix.Interfaces.DistributedCache;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -27,7 +27,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
 {
     public partial class VaultPage : BasePage<VaultPageViewModel>
     {
-        private async Task UpdateUploadLayoutAsync(bool refreshOnEmpty)
+        private async Task UpdateUploadLayoutAsync(bool refreshOnEmpty = false)
         {
             var tempLocalFiles = FetchTempLocalFiles();
 

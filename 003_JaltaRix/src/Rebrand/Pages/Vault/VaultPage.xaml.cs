@@ -3,18 +3,12 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;
-using JaltaRix.Common;
 using JaltaRix.Data;
-using JaltaRix.Extensions;
 using JaltaRix.Helpers;
 using JaltaRix.Managers;
-using JaltaRix.Rebrand.Behaviors;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Popups.Vault;
 using JaltaRix.Rebrand.ViewModels.Features.Vault;
-using JaltaRix.Rebrand.ViewModels.Popup.Vault;
 using JaltaRix.Rebrand.Xaml;
-using JaltaRix.Rebrand.Xaml.Calendar;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services;
@@ -25,6 +19,7 @@ using ALRITRA.Core.Models.Vault;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.Xaml.Components;
 using VaultItem = ALRITRA.Core.Models.Vault.VaultItem;
 
 namespace JaltaRix.Rebrand.Pages.Vault
@@ -484,7 +479,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
             }
         }
 
-        private void ShowEmptyListView(bool isFolderView)
+        private void ShowEmptyListView(bool isFolderView = false)
         {
             // Inside a folder the action icons stay usable even when the folder is empty.
             NavHeader.ActionIconsVisible = isFolderView;

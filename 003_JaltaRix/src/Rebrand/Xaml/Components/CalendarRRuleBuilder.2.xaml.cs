@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using System.Text;
 using ALRITRA.Core.Helpers;
-using JaltaRix.Accessibility;
-using JaltaRix.Localized.Resources;
 using JaltaRix.Models;
 using JaltaRix.Services;
 using Xamarin.Forms;

@@ -36,8 +36,8 @@ namespace JaltaRix.Rebrand.Xaml.Components {
             JaltaRix.Rebrand.Xaml.PrimaryButton DailyFrequencyButton = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             JaltaRix.Rebrand.Xaml.PrimaryButton WeeklyFrequencyButton = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             JaltaRix.Rebrand.Xaml.PrimaryButton MonthlyFrequencyButton = new JaltaRix.Rebrand.Xaml.PrimaryButton();
-            JaltaRix.Controls.ListStackLayout RepeatFrequencyButtonsLayout = new JaltaRix.Controls.ListStackLayout();
-            JaltaRix.Controls.ListStackLayout RepeatTypeLayout = new JaltaRix.Controls.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatFrequencyButtonsLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatTypeLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
             JaltaRix.Rebrand.Xaml.BCLabelBold repeatsEveryLabel = new JaltaRix.Rebrand.Xaml.BCLabelBold();
             string[] dailyIntervals = new string[] {
                     "day",
@@ -50,7 +50,7 @@ namespace JaltaRix.Rebrand.Xaml.Components {
                     "8 days",
                     "9 days",
                     "10 days"};
-            JaltaRix.Rebrand.Xaml.TPPicker DailyIntervalPicker = new JaltaRix.Rebrand.Xaml.TPPicker();
+            JaltaRix.TPPicker DailyIntervalPicker = new JaltaRix.TPPicker();
             Xamarin.Forms.Image DailyIntervalPickerDropdown = new Xamarin.Forms.Image();
             Xamarin.Forms.StackLayout DailyIntervalPickerStackLayout = new Xamarin.Forms.StackLayout();
             Xamarin.Forms.Frame DailyIntervalPickerFrame = new Xamarin.Forms.Frame();
@@ -65,7 +65,7 @@ namespace JaltaRix.Rebrand.Xaml.Components {
                     "8 weeks",
                     "9 weeks",
                     "10 weeks"};
-            JaltaRix.Rebrand.Xaml.TPPicker WeeklyIntervalPicker = new JaltaRix.Rebrand.Xaml.TPPicker();
+            JaltaRix.TPPicker WeeklyIntervalPicker = new JaltaRix.TPPicker();
             Xamarin.Forms.Image WeeklyIntervalPickerDropdown = new Xamarin.Forms.Image();
             Xamarin.Forms.StackLayout WeeklyIntervalPickerStackLayout = new Xamarin.Forms.StackLayout();
             Xamarin.Forms.Frame WeeklyIntervalPickerFrame = new Xamarin.Forms.Frame();
@@ -80,16 +80,16 @@ namespace JaltaRix.Rebrand.Xaml.Components {
                     "8 months",
                     "9 months",
                     "10 months"};
-            JaltaRix.Rebrand.Xaml.TPPicker MonthlyIntervalPicker = new JaltaRix.Rebrand.Xaml.TPPicker();
+            JaltaRix.TPPicker MonthlyIntervalPicker = new JaltaRix.TPPicker();
             Xamarin.Forms.Image MonthlyIntervalPickerDropdown = new Xamarin.Forms.Image();
             Xamarin.Forms.StackLayout MonthlyIntervalPickerStackLayout = new Xamarin.Forms.StackLayout();
             Xamarin.Forms.Frame MonthlyIntervalPickerFrame = new Xamarin.Forms.Frame();
             JaltaRix.Rebrand.Xaml.BCLabelBold MonthlyDescriptorLabel = new JaltaRix.Rebrand.Xaml.BCLabelBold();
-            JaltaRix.Rebrand.Xaml.TPPicker MonthlyPositionPicker = new JaltaRix.Rebrand.Xaml.TPPicker();
+            JaltaRix.TPPicker MonthlyPositionPicker = new JaltaRix.TPPicker();
             Xamarin.Forms.Image MonthlyPositionPickerDropdown = new Xamarin.Forms.Image();
             Xamarin.Forms.StackLayout MonthlyPositionPickerStackLayout = new Xamarin.Forms.StackLayout();
             Xamarin.Forms.Frame MonthlyPositionPickerLayout = new Xamarin.Forms.Frame();
-            JaltaRix.Controls.ListStackLayout RepeatFrequencyLayout = new JaltaRix.Controls.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatFrequencyLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
             JaltaRix.Rebrand.Xaml.BCLabelBold DaysOnLabel = new JaltaRix.Rebrand.Xaml.BCLabelBold();
             JaltaRix.Rebrand.Xaml.PrimaryButton MondayToggle = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             JaltaRix.Rebrand.Xaml.PrimaryButton TuesdayToggle = new JaltaRix.Rebrand.Xaml.PrimaryButton();
@@ -99,18 +99,18 @@ namespace JaltaRix.Rebrand.Xaml.Components {
             JaltaRix.Rebrand.Xaml.PrimaryButton SaturdayToggle = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             JaltaRix.Rebrand.Xaml.PrimaryButton SundayToggle = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             Xamarin.Forms.FlexLayout DayTogglesGrid = new Xamarin.Forms.FlexLayout();
-            JaltaRix.Controls.ListStackLayout RepeatFrequencyOnDaysLayout = new JaltaRix.Controls.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatFrequencyOnDaysLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
             JaltaRix.Rebrand.Xaml.BCLabelBold stopRepeatingLabel = new JaltaRix.Rebrand.Xaml.BCLabelBold();
             JaltaRix.Rebrand.Xaml.PrimaryButton UntilTypeNeverButton = new JaltaRix.Rebrand.Xaml.PrimaryButton();
             JaltaRix.Rebrand.Xaml.PrimaryButton UntilTypeOnDateButton = new JaltaRix.Rebrand.Xaml.PrimaryButton();
-            JaltaRix.Controls.ListStackLayout UntilTypeButtonsLayout = new JaltaRix.Controls.ListStackLayout();
-            JaltaRix.Rebrand.Xaml.FormDatePicker RRuleUntilDatePicker = new JaltaRix.Rebrand.Xaml.FormDatePicker();
-            JaltaRix.Controls.ListStackLayout UntilTypeLayout = new JaltaRix.Controls.ListStackLayout();
-            JaltaRix.Controls.ListStackLayout RepeatUntilLayout = new JaltaRix.Controls.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout UntilTypeButtonsLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.Components.FormDatePicker RRuleUntilDatePicker = new JaltaRix.Rebrand.Xaml.Components.FormDatePicker();
+            JaltaRix.Rebrand.Xaml.ListStackLayout UntilTypeLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatUntilLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
             JaltaRix.Rebrand.Xaml.BCLabel RepeatTextLabel = new JaltaRix.Rebrand.Xaml.BCLabel();
             Xamarin.Forms.Frame RepeatDescriptionFrame = new Xamarin.Forms.Frame();
-            JaltaRix.Controls.ListStackLayout RepeatDescriptionLayout = new JaltaRix.Controls.ListStackLayout();
-            JaltaRix.Controls.ListStackLayout RRuleBuildLayout = new JaltaRix.Controls.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RepeatDescriptionLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
+            JaltaRix.Rebrand.Xaml.ListStackLayout RRuleBuildLayout = new JaltaRix.Rebrand.Xaml.ListStackLayout();
             CalendarRRuleBuilder @this = this;
             global::Xamarin.Forms.Internals.INameScope nameScope = Xamarin.Forms.Internals.NameScope.GetNameScope(@this) ?? new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(@this, nameScope);
@@ -530,10 +530,10 @@ namespace JaltaRix.Rebrand.Xaml.Components {
             UntilTypeOnDateButton.SetValue(Xamarin.Forms.VisualElement.MinimumWidthRequestProperty, 100.0);
             UntilTypeButtonsLayout.Children.Add(UntilTypeOnDateButton);
             UntilTypeLayout.Children.Add(UntilTypeButtonsLayout);
-            RRuleUntilDatePicker.SetValue(JaltaRix.Rebrand.Xaml.FormDatePicker.ShowTitleLabelProperty, false);
+            RRuleUntilDatePicker.SetValue(JaltaRix.Rebrand.Xaml.Components.FormDatePicker.ShowTitleLabelProperty, false);
             RRuleUntilDatePicker.OnDateSelected += new System.Action<Xamarin.Forms.DateChangedEventArgs>(this.RRuleUntilDatePicker_OnDateSelected);
             RRuleUntilDatePicker.SetValue(Xamarin.Forms.VisualElement.IsEnabledProperty, false);
-            RRuleUntilDatePicker.SetValue(JaltaRix.Rebrand.Xaml.FormDatePicker.EntryHeightProperty, 50);
+            RRuleUntilDatePicker.SetValue(JaltaRix.Rebrand.Xaml.Components.FormDatePicker.EntryHeightProperty, 50);
             RRuleUntilDatePicker.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0));
             RRuleUntilDatePicker.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.EndAndExpand);
             UntilTypeLayout.Children.Add(RRuleUntilDatePicker);

@@ -126,7 +126,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
             }
             catch (Exception ex)
             {
-                Helpers.RaygunHelper.SendInBackground(ex);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 
@@ -169,7 +169,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
             }
             catch (Exception ex)
             {
-                Helpers.RaygunHelper.SendInBackground(ex);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 
@@ -181,7 +181,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
             }
             catch (Exception ex)
             {
-                Helpers.RaygunHelper.SendInBackground(ex);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 
@@ -202,7 +202,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
             }
             catch (Exception ex)
             {
-                Helpers.RaygunHelper.SendInBackground(ex);
+                RaygunHelper.SendInBackground(ex);
             }
         }
         #endregion

@@ -1,4 +1,3 @@
-using AetherCore.Mobile.Logging;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -34,5 +34,6 @@ namespace JaltaRix.Rebrand.Xaml.Components
     {
         Never,
         OnDate,
+        Indefinitely = Never,
     }
 }

@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using JaltaRix.Models;
 using JaltaRix.Rebrand.Enums;
-using ALRITRA.Utilities.Logging;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

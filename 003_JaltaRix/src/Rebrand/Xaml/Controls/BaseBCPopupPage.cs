@@ -8,7 +8,6 @@ using Rg.Plugins.Popup.Enums;
 using System;
 using System.Threading.Tasks;
 using JaltaRix.Classes.Navigation;
-using JaltaRix.Services.Base;
 using JaltaRix.Services.Interfaces;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Interfaces.Animations; 

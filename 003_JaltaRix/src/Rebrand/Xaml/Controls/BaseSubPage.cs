@@ -70,7 +70,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
             
         }
 
-        public virtual void SetOrUpdatePage_UI(bool isUpdate)
+        public virtual void SetOrUpdatePage_UI(bool isUpdate = false)
         {
             
         }

@@ -61,7 +61,7 @@ namespace JaltaRix.Rebrand.Xaml.TemplateSelectors
                     // LEFT is the coparent's side. Messages, attachments and calls there use
                     // coparent templates. Viewed and downloaded markers on this side use the
                     // user's templates.
-                    if (msg.Position == MessagePosition.LEFT)
+                    if (msg.Position == ListViewPosition.Left)
                     {
                         switch (msg.ItemType)
                         {

@@ -1,5 +1,4 @@
 using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

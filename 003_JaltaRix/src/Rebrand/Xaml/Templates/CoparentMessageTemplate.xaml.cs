@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 namespace JaltaRix.Rebrand.Xaml.Templates
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Rebrand\\Xaml\\Templates\\Features\\Communication\\ChatPage\\CoparentMessageTemplate.xaml")]
     public partial class CoparentMessageTemplate : ViewCell
     {
         public CoparentMessageTemplate ()

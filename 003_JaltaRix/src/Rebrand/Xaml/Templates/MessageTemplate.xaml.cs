@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
 using JaltaRix.Rebrand.Xaml;
-using JaltaRix.Rebrand.Xaml.Epoxy;
-using JaltaRix.Rebrand.Xaml.Templates.Features.Communication.MessagingHistoryPage;
 
 namespace JaltaRix.Rebrand.Xaml.Templates
 {

@@ -7,7 +7,6 @@ using Xamarin.Forms.Internals;
 
 namespace JaltaRix.Rebrand.Xaml.Templates {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Rebrand\\Xaml\\Templates\\Features\\Communication\\ChatPage\\UserDownloadedAttachmentTemplate.xaml")]
     public partial class UserDownloadedAttachmentTemplate : ViewCell {
         
         public UserDownloadedAttachmentTemplate() {

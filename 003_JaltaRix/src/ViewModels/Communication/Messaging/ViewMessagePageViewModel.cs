@@ -8,6 +8,7 @@ using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.Models.Messaging;
 using ALRITRA.Core.Models.Vault;
 using JaltaRix.Pages.Communication.Messaging;
+using JaltaRix.Rebrand.ViewModels;
 
 namespace JaltaRix.ViewModels.Communication.Messaging
 {

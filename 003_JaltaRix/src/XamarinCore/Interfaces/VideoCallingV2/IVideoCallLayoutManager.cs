@@ -1,5 +1,4 @@
 using JaltaRix.XamarinCore.Controls.VideoCalling;
-
 namespace JaltaRix.XamarinCore.Interfaces.VideoCallingV2
 {
     /// <summary>
@@ -15,6 +14,6 @@ namespace JaltaRix.XamarinCore.Interfaces.VideoCallingV2
         /// <summary>
         /// A true value shows the local video flipped left to right.
         /// </summary>
-        void SetLocalVideoViewMirror(bool value);
+        void SetLocalVideoViewMirror(bool mirror);
     }
 }

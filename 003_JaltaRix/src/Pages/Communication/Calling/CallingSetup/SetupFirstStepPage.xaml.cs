@@ -64,7 +64,7 @@ namespace JaltaRix.Pages.Communication.Calling.CallingSetup
             {
                 // The intro video loops, so it is stopped before the next step is pushed.
                 VideoStepPlayer.Stop();
-                await PushNavigationPage(new SetupSecondStepPage(SetupManager), hasNavBar: false, changeMainView: false);
+                await PushNavigationPage(new SetupSecondStepPage(SetupManager));
             }
             catch (Exception ex)
             {

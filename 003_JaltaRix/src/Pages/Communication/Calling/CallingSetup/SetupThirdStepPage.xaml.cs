@@ -7,7 +7,6 @@ using JaltaRix.Managers.Communication;
 using JaltaRix.Pages.Subscription;
 using JaltaRix.TPControls;
 using ALRITRA.Core.DTOs.Calling.Requests;
-using ALRITRA.Core.Managers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

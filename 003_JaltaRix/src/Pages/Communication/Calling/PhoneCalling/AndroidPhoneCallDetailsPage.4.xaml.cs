@@ -1,15 +1,13 @@
 using System;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AndroidPhoneCallDetailsPage : ViewModelContentPage<PhoneCallDetailsPageViewModel>
     {
         async void ContactInfoButton_Clicked(System.Object sender, System.EventArgs e)

@@ -5,9 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using JaltaRix.Data;
 using JaltaRix.Helpers;
+using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Pages.Subscription;
 using JaltaRix.Services.Api;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Extensions;
 using ALRITRA.Core.Models.Calling;
@@ -18,6 +18,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
+using Exponea;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
@@ -25,7 +27,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
     public partial class AndroidPhoneCallDetailsPage : TPControls.ViewModelContentPage<PhoneCallDetailsPageViewModel>
     {
         // FIELDS **********************************************************************************
-        private readonly Subscription _subscriptionInfo;
+        private readonly ALRITRA.Core.Models.Subscription.Subscription _subscriptionInfo;
         private readonly CallingApiService _callingApiService;
 
         // PROPERTIES ******************************************************************************
@@ -355,6 +357,28 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             }
         }
 
+        // ConversationAction OnClick
+        private async void ConversationActionTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                // A call already in a conversation opens it; otherwise a new message about this
+                // call starts.
+                if (ViewModel.Call.ThreadID != null)
+                {
+                    SetRootNavigationPage(new MessagesPage(new MessagesPageParams { NavigateToThreadItemID = ViewModel.Call.ThreadID }));
+                }
+                else
+                {
+                    await PushNavigationPage(new NewMessagePage(phoneCallItemId: ViewModel.Call.ItemID));
+                }
+            }
+            catch (Exception exception)
+            {
+                RaygunHelper.SendInBackground(exception);
+            }
+        }
+
         // PlayRecordingButton & MediaElement OnClick & Get Recording
         private async void PlayRecordingButton_Clicked(object sender, EventArgs e)
         {
@@ -674,7 +698,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
         {
             // Only the Stopped state is handled here; pausing goes through SetAudioPaused from the
             // button.
-            if (e.PropertyName == "CurrentState" && BackgroundPlayer.CurrentState == NorteRen.Stopped) SetAudioStopped();
+            if (e.PropertyName == "CurrentState" && BackgroundPlayer.CurrentState == MediaElementState.Stopped) SetAudioStopped();
         }
 
         private void SetAudioLoading()

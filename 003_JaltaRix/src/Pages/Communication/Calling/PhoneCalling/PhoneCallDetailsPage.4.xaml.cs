@@ -3,17 +3,16 @@ using Acr.UserDialogs;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
 using System.Timers;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Controls.Custom;
 using System.Threading.Tasks;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PhoneCallDetailsPage :
     ViewModelContentPage<PhoneCallDetailsPageViewModel>
     {

@@ -7,19 +7,17 @@ using FFImageLoading.Forms;
 using JaltaRix.Data;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.ThirdParty.Rev;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static JaltaRix.Helpers.DownloadHelper;
-using static JaltaRix.UserDialog;
 using JaltaRix.XamarinCore.Controls.Custom;
 using System.Linq;
 using System.Timers;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

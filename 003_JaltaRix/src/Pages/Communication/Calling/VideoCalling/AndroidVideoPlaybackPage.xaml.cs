@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.CommunityToolkit.Core;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
@@ -11,7 +10,6 @@ using JaltaRix.TPControls;
 using Rg.Plugins.Popup.Extensions;
 using JaltaRix.Helpers;
 using JaltaRix.Services;
-using IAppSettingsProvider = JaltaRix.Interfaces.IAppSettingsProvider;
 using JaltaRix.ViewModels.Communication;
 using Xamarin.CommunityToolkit.UI.Views;
 

@@ -5,9 +5,7 @@ using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.Managers.Communication;
 using JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling;
-using JaltaRix.Rebrand.Pages.Launch;
 using Acr.UserDialogs;
-using LD = JaltaRix.Resources.Localizations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,16 +1,284 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
+using JaltaRix.Data;
+using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.TPControls;
-using JaltaRix.ViewModels.Communication.VideoCalling;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.Communication.VideoCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.VideoCalling.Requests;
 using ALRITRA.Core.DTOs.VideoCalling.Results;
+using ALRITRA.Core.Models.Calling;
+using ALRITRA.Core.ThirdParty.Rev;
+using Xamarin.Forms;
 
 namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 {
     public partial class VideoCallingDetailsPage : ViewModelContentPage<VideoCallingDetailsPageViewModel>
     {
+        private readonly VideoCallingApiService _videoCallingApiService;
+
+        /// <summary>
+        /// Details of one video call (CallType.VideoCall) or video voicemail (CallType.Voicemail).
+        /// </summary>
+        public VideoCallingDetailsPage(int itemId, CallType callType) : base(false, false, false)
+        {
+            try
+            {
+                _videoCallingApiService = Startup.ServiceProvider.GetService<VideoCallingApiService>();
+
+                // The item is known only here, so the view model is made here and not in
+                // InitViewModel.
+                ViewModel = new VideoCallingDetailsPageViewModel
+                {
+                    ItemId = itemId,
+                    CallType = callType
+                };
+
+                InitializeComponent();
+                GetViewModelData();
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+
+        #region BaseMethodOverrides
+
+        /// <summary>
+        /// The item itself must load; a missing recording or transcript only shows as such.
+        /// </summary>
+        public override async Task<bool> GetViewModelDataFromApi_Async()
+        {
+            try
+            {
+                if (ViewModel.CallType == CallType.Voicemail)
+                {
+                    if (!await GetVideoVoicemail().ConfigureAwait(false))
+                        return false;
+
+                    await GetVideoVoicemailRecording().ConfigureAwait(false);
+                    await GetVideoVoicemailTranscript().ConfigureAwait(false);
+                    return true;
+                }
+
+                var callResult = await _videoCallingApiService.GetVideoCallAsync(new GetItemIDRequest { ItemID = ViewModel.ItemId }).ConfigureAwait(false);
+                if (!callResult.Success)
+                    return false;
+
+                ViewModel.VideoCall = callResult.Value;
+
+                await GetVideoCallRecording().ConfigureAwait(false);
+                await GetVideoCallTranscript().ConfigureAwait(false);
+                return true;
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+                return false;
+            }
+        }
+
+        public override Task ProcessViewModelData_Async(bool isUpdate = false, bool isReset = false)
+        {
+            return Task.CompletedTask;
+        }
+
+        public override void SetOrUpdateView_UI(bool isUpdate)
+        {
+            try
+            {
+                var isVoicemail = ViewModel.CallType == CallType.Voicemail;
+                var created = isVoicemail ? ViewModel.VideoVoicemail?.CreatedWhen : ViewModel.VideoCall?.CreatedWhen;
+                var status = isVoicemail ? ViewModel.VideoVoicemail?.Status : ViewModel.VideoCall?.Status;
+                var start = isVoicemail ? ViewModel.VideoVoicemail?.StartTime : ViewModel.VideoCall?.StartTime;
+                var end = isVoicemail ? ViewModel.VideoVoicemail?.EndTime : ViewModel.VideoCall?.EndTime;
+
+                DebugCallIDLabel.Text = $"ID: {ViewModel.ItemId}";
+                CoparentNameLabel.Text = UserData.CoparentName;
+                CallStatusLabel.Text = isVoicemail ? "Video Voicemail" : status?.ToString();
+                CreatedDateLabel.Text = created?.LocalDateTime.ToString("MMM d, yyyy");
+                CreatedTimeLabel.Text = created?.LocalDateTime.ToString("h:mm tt");
+
+                // A voicemail keeps its length; a call has it from its start and end.
+                TimeSpan? duration = isVoicemail && ViewModel.VideoVoicemail?.Duration != null
+                    ? TimeSpan.FromSeconds(ViewModel.VideoVoicemail.Duration.Value)
+                    : end - start;
+                RecordingDurationLabel.Text = duration.HasValue ? duration.Value.ToString(@"mm\:ss") : string.Empty;
+
+                // Without a recording yet, the call is still being processed on the server.
+                var hasRecording = ViewModel.Recording != null;
+                RecordingDetails.IsVisible = hasRecording;
+                ProcessingLayout.IsVisible = !hasRecording;
+
+                var hasTranscript = ViewModel.Transcript != null && ViewModel.Transcript.Count > 0;
+                TranscriptView.IsVisible = hasTranscript;
+                TranscriptErrorView.IsVisible = !hasTranscript && hasRecording;
+                TranscriptErrorTitle.Text = "No Transcript";
+                TranscriptErrorSubtitle.Text = "There is no transcript for this recording.";
+                if (hasTranscript)
+                {
+                    TranscriptCollectionView.ItemsSource = ViewModel.Transcript;
+                }
+
+                // A voicemail left in a conversation links back to it.
+                ConversationActionButton.IsVisible = ViewModel.VideoVoicemail?.ThreadID != null;
+                ConversationActionLabel.Text = "View Conversation";
+
+                LoadingIndicator.IsVisible = false;
+                FailedToLoadView.IsVisible = false;
+                CallDetailsView.IsVisible = true;
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+
+        public override void GetViewModelDataFromApiFailed_UI()
+        {
+            LoadingIndicator.IsVisible = false;
+            CallDetailsView.IsVisible = false;
+            FailedToLoadView.IsVisible = true;
+        }
+
+        #endregion
+
+        #region Events
+
+        private void RetryButton_Clicked(object sender, EventArgs e)
+        {
+            FailedToLoadView.IsVisible = false;
+            LoadingIndicator.IsVisible = true;
+            GetViewModelData();
+        }
+
+        private void SearchEntry_CompletedAsync(object sender, EventArgs e)
+        {
+            FilterTranscript(SearchEntry.Text);
+        }
+
+        private void SearchEntry_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            ClearSearch.IsVisible = !string.IsNullOrEmpty(e.NewTextValue);
+
+            // Emptying the field shows the whole transcript again.
+            if (string.IsNullOrEmpty(e.NewTextValue))
+            {
+                FilterTranscript(null);
+            }
+        }
+
+        private void ClearSearchTapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+            SearchEntry.Text = string.Empty;
+            FilterTranscript(null);
+        }
+
+        private void TranscriptCollectionView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Rows are not selectable; the selection is cleared so the highlight goes away.
+            TranscriptCollectionView.SelectedItem = null;
+        }
+
+        private void ConversationActionTapped(object sender, EventArgs e)
+        {
+            try
+            {
+                var threadID = ViewModel.VideoVoicemail?.ThreadID;
+                if (threadID == null)
+                    return;
+
+                SetRootNavigationPage(new MessagesPage(new MessagesPageParams { NavigateToThreadItemID = threadID }));
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private async void PlayVideoButton_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                var url = await GetPlaybackUrlAsync();
+                if (url == null)
+                    return;
+
+                await PushNavigationPage(new VideoPlaybackPage(url));
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private async void DownloadVideoButton_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                var url = await GetPlaybackUrlAsync();
+                if (url == null)
+                    return;
+
+                await Xamarin.Essentials.Launcher.OpenAsync(new Uri(url));
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private async void SendRecordButton_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                await ShowPopupPageAsync(new SendRecordPopup(ViewModel.CallType, ViewModel.ItemId, ViewModel.Transcript?.Count > 0));
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private async void Status_Tapped(object sender, EventArgs e)
+        {
+            await DisplayAlert("Call Status", CallStatusLabel.Text ?? string.Empty, "OK");
+        }
+
+        #endregion
+
+        private void FilterTranscript(string term)
+        {
+            if (ViewModel.Transcript == null)
+                return;
+
+            TranscriptCollectionView.ItemsSource = string.IsNullOrWhiteSpace(term)
+                ? ViewModel.Transcript
+                : new ObservableCollection<Segment>(ViewModel.Transcript.Where(x => x.SegmentText.ContainsIgnoreCase(term)));
+        }
+
+        /// <summary>
+        /// The address is fetched once and kept; a failed fetch tells the user.
+        /// </summary>
+        private async Task<string> GetPlaybackUrlAsync()
+        {
+            if (!string.IsNullOrEmpty(ViewModel.VideoBlobUrl))
+                return ViewModel.VideoBlobUrl;
+
+            var result = await GetRecordingUrl();
+            if (!result.Success || string.IsNullOrEmpty(ViewModel.VideoBlobUrl))
+            {
+                await DisplayAlert("Video Unavailable", "The video for this call could not be loaded. Please try again.", "OK");
+                return null;
+            }
+
+            return ViewModel.VideoBlobUrl;
+        }
+
         //GET VIDEOCALL VOICEMAIL
         public async Task<bool> GetVideoVoicemail()
         {

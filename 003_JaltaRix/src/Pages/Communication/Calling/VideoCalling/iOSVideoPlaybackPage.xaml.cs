@@ -19,7 +19,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
         private TimeSpan? SeekToTime { get; set; }
 
         public iOSVideoPlaybackPage(string playbackUrl, float? startTime = null)
-        : base(showSearchBar: false, hideNavigationBarOverride: true)
+        : base(false, true)
         {
             InitializeComponent();
             PlaybackUrl = playbackUrl;

@@ -2,8 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using Acr.UserDialogs;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using ALRITRA.Core.Repositories.RepositoryORM;
-using ALRITRA.Core.Repositories.SS.Unauthorized;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using TP.Models.MoneyTransfer;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,12 +1,9 @@
 using FFImageLoading;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
-using JaltaRix.Common;
-using JaltaRix.Common.Exceptions;
 using JaltaRix.Helpers;
 using JaltaRix.Models;
 using JaltaRix.Models.MoneyTransfer;
-using JaltaRix.Resources.Styles;
 using JaltaRix.Services;
 using ALRITRA.Core;
 using ALRITRA.Core.DTOs.MoneyTransfer;

@@ -8,7 +8,6 @@ using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 
 namespace JaltaRix.Pages.Templates.MoneyTransfer.ScheduledPayments
 {
-	[XamlFilePath ("Pages\\Templates\\MoneyTransfer\\ScheduledPayments\\CanceledName.xaml")]
 	[global::Xamarin.Forms.Xaml.XamlCompilation (global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class CanceledName : StackLayout 
 	{

@@ -12,7 +12,6 @@ using JaltaRix.Services.Api;
 using ALRITRA.Core.Models.Calling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using RestoreMinutesPopup = JaltaRix.Rebrand.Xaml.Controls.RestoreMinutesPopup;
 
 namespace JaltaRix.Rebrand.Pages.Account.Calling
 {
@@ -74,7 +73,7 @@ namespace JaltaRix.Rebrand.Pages.Account.Calling
             try
             {
                 // Subscriptions below Premium are sent back out of this page.
-                if (UserData.ActiveSubscription.Tier < SubscriptionTierEnum.Premium)
+                if (UserData.ActiveSubscription.Tier < (int)ALRITRA.Core.Models.Subscription.SubscriptionLevels.Premium)
                 {
                     await PopPageAsync();
                 }
@@ -291,7 +290,7 @@ namespace JaltaRix.Rebrand.Pages.Account.Calling
                     
                     // The handler is registered only after Connect completes. A PurchaseProcessed
                     // message that arrives before this point does not reach this page.
-                    _signalRService?.OnMessageReceived<string>("PurchaseProcessed",
+                    _signalRService?.OnMessageReceived("PurchaseProcessed",
                         MinutesProcessed);
                 }
             }

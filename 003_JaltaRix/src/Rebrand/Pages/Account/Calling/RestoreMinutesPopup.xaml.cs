@@ -1,6 +1,5 @@
 using System;
 using JaltaRix.Controls.Pages;
-using JaltaRix.Utilities.Services.Exceptions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Services.Api;
-using JaltaRix.Rebrand.Resources.Popups;
 using Acr.UserDialogs;
 
 namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo

@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using System;
-using JaltaRix.Core.Enums;
-using JaltaRix.Core.Helpers;
 using JaltaRix.Data;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;

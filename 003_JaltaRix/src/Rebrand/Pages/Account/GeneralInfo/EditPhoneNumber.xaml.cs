@@ -9,21 +9,13 @@ using JaltaRix.Data;
 using JaltaRix.Models.Calling;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Helpers;
-using JaltaRix.Rebrand.Services;
-using JaltaRix.Rebrand.Services.Storage;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Renders;
-using JaltaRix.Rebrand.Xaml.Fragments;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.Media;
-using ALRITRA.Core.DTOs.Messages.Requests;
-using ALRITRA.Core.DTOs.Messages.Results;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.UserAccount.Results;
-using ALRITRA.Core.DTOs.V2;
 using ALRITRA.Core.Extensions;
 using ALRITRA.Core.Helpers;
 using Xamarin.Essentials;
@@ -41,8 +33,6 @@ using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Buttons;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Separators;
-using JaltaRix.Rebrand.Pages.Communication.QuickMessages.Account;
-using JaltaRix.Data.Account;
 
 namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
 {

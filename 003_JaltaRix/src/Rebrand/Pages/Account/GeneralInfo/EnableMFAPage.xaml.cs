@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using PhoneNumbers;
 using JaltaRix.Data;
 using JaltaRix.Models.Calling;
-using JaltaRix.Rebrand.Pages.Account.PersonalInfo.MobileNumber;
 using JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup;
 using JaltaRix.Rebrand.Pages.Navigation;
 using JaltaRix.Rebrand.Pages.Payments;

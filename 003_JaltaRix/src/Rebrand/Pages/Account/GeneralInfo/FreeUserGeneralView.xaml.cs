@@ -9,15 +9,12 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
     using JaltaRix.Helpers;
     using JaltaRix.Managers;
     using JaltaRix.Managers.Communication;
-    using JaltaRix.Pages.Communication.Chat;
     using JaltaRix.Rebrand.Enums;
     using JaltaRix.Rebrand.ViewModels.Features.Account.GeneralInfo;
     using JaltaRix.Services.Api;
     using ALRITRA.Core.DTOs;
-    using ALRITRA.Core.DTOs.Api.Comm;
     using ALRITRA.Core.DTOs.Signup.Results;
     using ALRITRA.Core.Enums;
-    using ALRITRA.Core.Handlers;
     using ALRITRA.Core.Helpers;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using System;
 using JaltaRix.Controls.Pages;
-using Xamarin.CommunityToolkit.Animations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ComparePlansPage : BaseSubPage
     {
         private DataTemplate CreateFeatureItemTemplate()
@@ -21,7 +20,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
                 row.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
                 row.SetValue(StackLayout.SpacingProperty, 12d);
                 // Bottom padding provides the gap between feature rows instead of list spacing.
-                row.SetValue(Layout.PaddingProperty, new Thickness(0, 0, 0, 16));
+                row.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 0, 0, 16));
 
                 // The fixed 20x20 box, with matching minimums, keeps the icon from shrinking when
                 // a long feature text wraps, so every checkmark lines up.
@@ -73,6 +72,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
         public string PriceText { get; set; }
         public string PriceSubText { get; set; }
         public string AccessPillText { get; set; }
+        public Color AccessPillColor { get; set; }
         public ObservableCollection<PaywallCardFeature> FeatureItems { get; set; }
         public string ActionButtonText { get; set; }
         public bool ShowActionButton { get; set; } = false;

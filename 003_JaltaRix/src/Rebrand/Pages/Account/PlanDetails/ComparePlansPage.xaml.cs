@@ -11,7 +11,6 @@ using JaltaRix.Managers;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services.Api;
-using JaltaRix.TypeConverters;
 using ALRITRA.Core.DTOs.Purchases.Results;
 using ALRITRA.Core.DTOs.Subscription.Results;
 using Xamarin.Essentials;

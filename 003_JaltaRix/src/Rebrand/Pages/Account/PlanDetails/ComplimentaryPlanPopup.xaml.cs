@@ -1,6 +1,5 @@
 using System;
 using Rg.Plugins.Popup.Enums;
-using JaltaRix.Common;
 using JaltaRix.Controls.Pages;
 using Xamarin.Forms.Xaml;
 

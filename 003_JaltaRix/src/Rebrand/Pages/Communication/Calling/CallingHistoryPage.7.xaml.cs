@@ -1,7 +1,6 @@
 using AutoMapper;
 using Microsoft.Extensions.DependencyInjection;
 using JaltaRix.Models.Calling;
-using JaltaRix.Rebrand.Services;
 using JaltaRix.Rebrand.ViewModels;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;

@@ -1,4 +1,3 @@
-using JaltaRix.Enums;
 using JaltaRix.Models;
 using JaltaRix.Models.Calling;
 using JaltaRix.Rebrand.Enums;
@@ -13,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CallingHistoryPage : BasePage<CallingHistoryPageViewModel>
     {
         /// <summary>

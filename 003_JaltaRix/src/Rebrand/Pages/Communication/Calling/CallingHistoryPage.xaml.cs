@@ -7,7 +7,6 @@ using JaltaRix.Classes.Navigation;
 using JaltaRix.Pages.Communication;
 using JaltaRix.Pages.Communication.Calling.VideoCalling;
 using JaltaRix.Resx;
-using JaltaRix.Rebrand.Managers;
 using JaltaRix.Rebrand.Pages.Account;
 using JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup;
 using JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling;

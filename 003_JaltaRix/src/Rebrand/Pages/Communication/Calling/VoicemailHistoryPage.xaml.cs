@@ -7,7 +7,6 @@ using JaltaRix.Models.Calling;
 using JaltaRix.Rebrand.ViewModels;
 using JaltaRix.Resx;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Auth;
 using JaltaRix.Rebrand.Pages.Account;
 using JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
@@ -16,7 +15,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Microsoft.Extensions.DependencyInjection;
-using JaltaRix.Rebrand.Xaml.BindableProperties;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.Models.Calling;
 

@@ -17,8 +17,6 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
     using JaltaRix.Models;
     using JaltaRix.Models.Messaging;
     using JaltaRix.Pages.Communication.Messaging;
-    using JaltaRix.Pages.Communication.PhoneCalling;
-    using JaltaRix.Pages.Communication.VideoCalling;
     using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
     using JaltaRix.Rebrand.Xaml.Components;
     using JaltaRix.Rebrand.Xaml.Controls;
@@ -30,7 +28,6 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
     using ALRITRA.Core.DTOs.Messaging.Requests;
     using ALRITRA.Core.DTOs.Messaging.Results;
     using ALRITRA.Core.Models.Messaging;
-    using ALRITRA.Core.Models.Settings;
     using ALRITRA.Core.Models.Storage;
     using Xamarin.Essentials;
     using Xamarin.Forms;
@@ -270,13 +267,13 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
                 await Device.InvokeOnMainThreadAsync(() =>
                 {
                     this.ViewModel.ProcessThreadItems(false);
-                    this.ViewModel.ProcessListViewModel(false, jumpToItemID: this.PageParams.JumpToReplyItemID);
+                    this.ViewModel.ProcessListViewModel(false, highlightItemID: this.PageParams.JumpToReplyItemID);
                 });
             }
             else
             {
                 this.ViewModel.ProcessThreadItems(false);
-                this.ViewModel.ProcessListViewModel(false, jumpToItemID: this.PageParams.JumpToReplyItemID);
+                this.ViewModel.ProcessListViewModel(false, highlightItemID: this.PageParams.JumpToReplyItemID);
             }
         }
 

@@ -5,7 +5,6 @@ using Acr.UserDialogs;
 using JaltaRix.Data;
 using JaltaRix.Models;
 using JaltaRix.Models.Attachments;
-using JaltaRix.Models.ViewModels;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Resx;
@@ -170,7 +169,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
                         //ensures we dont have a grossly oversized attachment.
                         if (await _attachmentService.ValidateAttachmentAsync(attachment))
                         {
-                            var upload = await _attachmentService.UploadAttachmentAsync(attachment, ContainerNames.UserAttachments);
+                            (bool success, MobileAttachment result) upload = await _attachmentService.UploadAttachmentAsync(attachment, ContainerNames.UserAttachments);
 
                             // An upload stops the whole send only when it reports failure and
                             // still returns a result. The alert is shown, no conversation is

@@ -13,37 +13,25 @@ using JaltaRix.Interfaces;
 using JaltaRix.Managers;
 using JaltaRix.Managers.Communication;
 using JaltaRix.Models.Messaging;
-using JaltaRix.Models.Search;
 using JaltaRix.Rebrand.Helpers;
 using JaltaRix.Rebrand.Pages.IntroPopups;
-using JaltaRix.Rebrand.Pages.Legal;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
-using JaltaRix.Rebrand.Xaml.Controls.Simples.TextBlocks;
-using JaltaRix.Rebrand.Xaml.Popups;
 using JaltaRix.Rebrand.Xaml.Templates;
 using ALRITRA.Core.Models;
-using ALRITRA.Core.Models.Enums;
 using ALRITRA.Core.Models.Messaging;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.Enums;
 using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.DTOs.Messaging.Results;
-using ALRITRA.Core.Models.Profile;
 using JaltaRix.Rebrand.Xaml.Components;
 using Span = Xamarin.Forms.Span;
 using SearchBar = JaltaRix.Rebrand.Xaml.Components.SearchBar;
 using JaltaRix.Rebrand.Enums;
 using Acr.UserDialogs;
-using JaltaRix.Rebrand.ViewModels.Features.BulletinBoard;
-using JaltaRix.Rebrand.Pages.Menu.Settings.NotificationSettings;
 using Application = Xamarin.Forms.Application;
-using JaltaRix.Rebrand.Pages.Menu;
-using JaltaRix.Rebrand.Pages.Children;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
-using JaltaRix.Startups;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Messaging
 {

@@ -15,11 +15,9 @@ using JaltaRix.Models.Calling;
 using PhoneNumbers;
 using JaltaRix.Services;
 using JaltaRix.Biometrics;
-using JaltaRix.Biometrics.BiometricService;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.UserAccount.Results;
 using JaltaRix.Managers;
-using JaltaRix.Features.AppVersionControl.Services;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.Signup.Results;
 
@@ -65,7 +63,7 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
                         // The switch is set from AppSettings.BiometricsEnabled after this call,
                         // not from the requested value. If the user cancels or enrollment fails,
                         // the switch falls back to off.
-                        await biometricService.InitiateBiometricsProcessAsync(AppSettings.UserID, BiometricSender.AccountSettings);
+                        await biometricService.InitiateBiometricsProcessAsync(AppSettings.UserID, BiometricService.BiometricSender.AccountSettings);
 
                         if (AppSettings.BiometricsEnabled)
                         {

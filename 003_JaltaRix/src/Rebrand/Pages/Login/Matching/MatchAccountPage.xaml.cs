@@ -1,18 +1,14 @@
 using Acr.UserDialogs;
 using Plugin.Fingerprint.Abstractions;
 using PhoneNumbers;
-using Rg.Plugins.Popup.Events;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using JaltaRix.Biometrics;
-using JaltaRix.CustomAttributes;
-using JaltaRix.CustomAttributes.Navigation;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;
 using JaltaRix.Models.Calling;
-using JaltaRix.Models.UserAccount.MFA;
 using JaltaRix.Pages.Signup.Matching;
 using JaltaRix.Rebrand.Pages.Account.GeneralInfo;
 using JaltaRix.Rebrand.Pages.Account.PlanDetails;
@@ -337,7 +333,7 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
 
         private async void SignOut_Clicked(object sender, EventArgs e)
         {
-            await _mainNavigationService.ExitApplicationAsync(keepOpen: true);
+            await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: true);
         }
 
         private async void EditPersonalInfoButton_Clicked(object sender, EventArgs e)
@@ -436,8 +432,8 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
                     await UserDialogs.Instance.AlertAsync(deleteSuccessConfig);
 
                     // After a successful delete, leaves the app in the same way as the first
-                    // sign-out handler, with keepOpen set to true.
-                    await _mainNavigationService.ExitApplicationAsync(keepOpen: true);
+                    // sign-out handler, with skipLoggedInCheck set to true.
+                    await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: true);
                 }
             }
         }
@@ -468,9 +464,9 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
 
         private async void SignOut_Tapped(object sender, EventArgs e)
         {
-            // This sign-out passes keepOpen false, unlike SignOut_Clicked and the post-delete
+            // This sign-out passes skipLoggedInCheck false, unlike SignOut_Clicked and the post-delete
             // exit, which pass true.
-            await _mainNavigationService.ExitApplicationAsync(keepOpen: false);
+            await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: false);
         }
 
         private async void PrivacyPolicy_Tapped(object sender, EventArgs e)

@@ -1,7 +1,4 @@
-using JaltaRix.Common.Storage.Auth.Interface;
-using JaltaRix.Common.Tracking;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Services.Payments;
 using JaltaRix.Rebrand.ViewModels;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml;
@@ -16,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BankAccountsPage : BasePage<BankAccountsPageViewModel>
     {
         #region Fields

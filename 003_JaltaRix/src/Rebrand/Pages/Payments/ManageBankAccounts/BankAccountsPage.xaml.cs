@@ -8,7 +8,6 @@ using JaltaRix.Rebrand.Pages.Payments.PaymentRequests;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services.Api;
-using JaltaRix.Utility;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;

@@ -8,8 +8,6 @@ using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services.Api;
-using JaltaRix.Services.Router;
-using JaltaRix.Services.Router.Enums;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using ALRITRA.Core.Helpers;
@@ -19,11 +17,8 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BankAccountsPage : BasePage<BankAccountsPageViewModel>
     {
-        readonly MoneyTransferApiService _moneyTransferApiService;
-
         public BankAccountsPage(MoneyTransferManager moneyTransferManager, bool fromPaymentsPage = false) : base(true, true, true)
         {
             _moneyTransferApiService = Startup.ServiceProvider.GetService<MoneyTransferApiService>();

@@ -3,7 +3,6 @@ using Acr.UserDialogs;
 using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Pages.Navigation;
-using JaltaRix.Rebrand.Pages.Payments.DwollaOnboarding;
 using JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance;
 using JaltaRix.Rebrand.Xaml.Controls;
 using Xamarin.Forms;

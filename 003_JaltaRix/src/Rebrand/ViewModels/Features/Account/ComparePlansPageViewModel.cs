@@ -7,24 +7,15 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Account
 
     using Newtonsoft.Json;
 
-    using JaltaRix.AppResources;
     using JaltaRix.Interfaces;
     using JaltaRix.Services;
-    using JaltaRix.Services.Dialog.Interface;
 
     using ALRITRA.Core.DTOs.Subscription.Results;
-    using ALRITRA.Core.Models.DTOs.Authorization;
-    using ALRITRA.Core.Models.Subscriptions;
 
     using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.PlatformConfiguration;
     using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-
-    using PurchaseService = JaltaRix.Services.PurchaseService;
-    using SignupService = JaltaRix.Services.SignupService;
-    using UiDialogService = JaltaRix.Services.NativeIOS.UiDialogService;
-    using UserAccountService = JaltaRix.Services.UserAccountService;
 
     using Microsoft.Extensions.Configuration;
 

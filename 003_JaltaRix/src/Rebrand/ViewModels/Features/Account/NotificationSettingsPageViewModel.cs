@@ -1,6 +1,5 @@
 namespace JaltaRix.Rebrand.ViewModels.Features.Account
 {
-    using AppResources;
 
     using AutoMapper;
 
@@ -12,17 +11,10 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Account
     using PhoneNumbers;
 
     using Services;
-    using Services.Dialog.Interface;
 
     using ALRITRA.Core.DTOs.Signup.Results;
     using ALRITRA.Core.Enums;
-    using ALRITRA.Core.Models.Credentials;
-    using ALRITRA.Core.Models.DTOs.Authorization;
-    using ALRITRA.Core.Models.DTOs.Version;
-    using ALRITRA.Core.Models.Features.Order;
-    using ALRITRA.Core.Models.Messaging.Outgoing;
     using ALRITRA.Core.Models.UserAccount;
-    using ALRITRA.Core.Resources;
 
     using Xamarin.Forms;
 

@@ -11,7 +11,6 @@ using JaltaRix.Rebrand.Helpers;
 using TimeZoneNames;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Calendar;
-using JaltaRix.Data.ApiClient;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Calendar
 {

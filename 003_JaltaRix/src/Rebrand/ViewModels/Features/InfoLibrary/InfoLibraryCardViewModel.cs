@@ -1,18 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Extensions.DependencyInjection;
-using PanCardView.Processors;
-using JaltaRix.bindings.Commands;
-using JaltaRix.Views.ViewContainers.Rebrand.Main;
 using ALRITRA.Core.Models.InfoLibrary;
-using JaltaRix.bindings;
 using JaltaRix.Resx;
-using ALRITRA.Core.Auth;
-using JaltaRix.Logic.ServiceLogic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ALRITRA.Core.DTOs.Common.Enum;
-using ALRITRA.Core.Logger;
-using XFRightNavComponent;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.InfoLibrary
 {

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
-using JaltaRix.bindings.Commands;
 using JaltaRix.Data;
-using JaltaRix.Logic.ServiceLogic;
 using JaltaRix.Resx;
-using ALRITRA.Core.DTOs.Common.Enum;
 using ALRITRA.Core.DTOs.InfoLibrary;
 using ALRITRA.Core.Models.InfoLibrary;
-using ALRITRA.Core.Auth;
-using ALRITRA.Core.Logger;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.InfoLibrary
 {

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using JaltaRix.bindings;
 using JaltaRix.Data;
 using JaltaRix.Managers;
 using JaltaRix.Models.Attachments;
-using ALRITRA.Core.Logger;
-using ALRITRA.Core.Auth;
 using ALRITRA.Core.Models.Journal;
 using ALRITRA.Core.Models.Vault;
-using ALRITRA.Core.Tools.TimeTools;
 using Xamarin.Essentials;
 using NativeMedia;
 

@@ -1,15 +1,9 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using JaltaRix.bindings;
 using JaltaRix.Data;
-using JaltaRix.Logic.ServiceLogic;
-using JaltaRix.Logic.ServiceLogic.Vault;
 using JaltaRix.Managers;
 using JaltaRix.Models.Attachments;
-using ALRITRA.Core.Auth;
-using ALRITRA.Core.Logger;
 using ALRITRA.Core.Models.Journal;
-using ALRITRA.Core.Processing;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Journal
 {

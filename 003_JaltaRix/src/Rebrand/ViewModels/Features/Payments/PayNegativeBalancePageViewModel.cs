@@ -2,7 +2,6 @@ using JaltaRix.Data;
 using JaltaRix.Managers.MoneyTransfer;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using ALRITRA.Core.Logger;
 using ALRITRA.Core.Models.Vault;
 using Xamarin.Essentials;
 

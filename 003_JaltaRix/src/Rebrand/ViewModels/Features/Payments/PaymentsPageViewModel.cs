@@ -6,7 +6,6 @@ using JaltaRix.Data;
 using JaltaRix.Managers.MoneyTransfer;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using ALRITRA.Core.Extensions;
-using JaltaRix.bindings;
 using JaltaRix.Resx;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Payments
@@ -143,9 +142,9 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Payments
                 convertedList = ApplySearchFilter(convertedList);
             }
 
-            // Newest puts the latest SortByDate first; every other SortDirection value sorts
+            // Descending puts the latest SortByDate first; every other SortDirection value sorts
             // oldest first.
-            convertedList = SortDirection == PaymentSortDirection.Newest ? convertedList.OrderByDescending(x => x.SortByDate).ToList() : convertedList.OrderBy(x => x.SortByDate).ToList();
+            convertedList = SortDirection == PaymentSortDirection.Descending ? convertedList.OrderByDescending(x => x.SortByDate).ToList() : convertedList.OrderBy(x => x.SortByDate).ToList();
 
             // A new collection is returned each time, so the caller must assign it to
             // CollectionViewSource for the view to see the change.

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using JaltaRix.Data;
-using JaltaRix.ListItemViewModels;
 using JaltaRix.Managers.MoneyTransfer;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using ALRITRA.Core.Logger;
 using JaltaRix.Resx;
 using JaltaRix.Models.Attachments;
 using System.Net.Http;
-using ALRITRA.Core.Auth;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Payments
 {

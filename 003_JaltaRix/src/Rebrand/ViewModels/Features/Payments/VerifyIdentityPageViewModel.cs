@@ -5,7 +5,6 @@ using JaltaRix.Models.Calling;
 using JaltaRix.Resx;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
-using ALRITRA.Core.Logger;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Payments
 {
@@ -37,6 +36,8 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Payments
             get => _moneyTransferManager;
             set => SetProperty(ref _moneyTransferManager, value);
         }
+
+        public bool IsPageSetup { get; set; }
 
         public bool IsRetryState
         {

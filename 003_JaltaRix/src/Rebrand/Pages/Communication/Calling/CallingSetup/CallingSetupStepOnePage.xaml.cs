@@ -13,13 +13,11 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.Calling.Requests;
-using ALRITRA.Core.DTOs.Calling.Responses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
 {
-    [XamlFilePath("Rebrand\\Pages\\Communication\\Calling\\CallingSetup\\CallingSetupStepOnePage.xaml")]
     public partial class CallingSetupStepOnePage : BaseSubPage
     {
         

@@ -9,10 +9,8 @@ using JaltaRix.Rebrand.Pages.Account.PlanDetails;
 using JaltaRix.Resx;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Services;
-using JaltaRix.Services.EventTracking;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.Models.Subscription;
-using TP.Mobile.Services.Profile;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -59,7 +57,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
             // non-standard. This check runs on every appearance, so the upgrade offer is hidden
             // after an upgrade made from the plans page. It only ever hides the offer and never
             // shows it again.
-            if (sub.Tier >= SubscriptionLevels.TPSelect)
+            if (sub.Tier >= (int)SubscriptionLevels.TPSelect)
             {
                 UpgradeView.IsVisible = false;
             }
@@ -71,7 +69,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
             // defaults apply.
             if (UserData.ActiveSubscription != null)
             {
-                IsStandardUser = UserData.ActiveSubscription.Tier < SubscriptionLevels.TPSelect;
+                IsStandardUser = UserData.ActiveSubscription.Tier < (int)SubscriptionLevels.TPSelect;
 
                 UpgradeView.IsVisible = IsStandardUser;
                 PremiumReminderButton.IsVisible = !IsStandardUser;

@@ -6,16 +6,13 @@ using System.Runtime.CompilerServices;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services;
-using JaltaRix.Services.Messages;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
-using ALRITRA.Core.Helpers.String;
-using ALRITRA.Core.Models.Communication.PhoneCalling;
-using ALRITRA.Core.Models.ObjectMappers;
 using ALRITRA.Core.Models.Subscription;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using Exponea;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

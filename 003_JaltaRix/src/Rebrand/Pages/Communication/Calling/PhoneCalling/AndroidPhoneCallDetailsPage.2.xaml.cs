@@ -4,9 +4,10 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
+using JaltaRix.Rebrand.Xaml.Components;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {
@@ -18,7 +19,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
         /// </summary>
         private void InitializeComponent()
         {
-            TranscriptSegmentTemplateSelector = new TranscriptTemplateSelector
+            TranscriptSegmentTemplateSelector = new JaltaRix.Rebrand.Xaml.TemplateSelectors.TranscriptTemplateSelector
             {
                 LeftSegment = (DataTemplate)Application.Current.Resources["LeftTranscriptSegment"],
                 RightSegment = (DataTemplate)Application.Current.Resources["RightTranscriptSegment"],

@@ -7,17 +7,16 @@ using JaltaRix.Rebrand.Pages.Communication.Messaging;
 using JaltaRix.Rebrand.Pages.Navigation;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.Rebrand.Xaml.Controls.Popups;
 using JaltaRix.Resx;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
 using ALRITRA.Core.ThirdParty.Rev;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -4,32 +4,20 @@ using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using JaltaRix.Data;
 using JaltaRix.Resx;
-using JaltaRix.Rebrand.Pages.NavigationEvents;
-using JaltaRix.Rebrand.Services.Firebase;
 using JaltaRix.Rebrand.Xaml.Controls;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.XamarinCore.Controls.Custom;
-using JaltaRix.XamarinCore.Pages;
-using JaltaRix.XamarinCore.Pages.Templates;
-using JaltaRix.XamarinCore.Utilities;
 using ALRITRA.Core.Models;
-using ALRITRA.Core.Models.Communication.MessageThread;
 using ALRITRA.Core.Models.Subscription;
 using ALRITRA.Core.ThirdParty.Rev;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Device = Xamarin.Forms.Device;
-using DeviceOrientation = JaltaRix.XamarinCore.Utilities.DeviceOrientation;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Helpers;
-using JaltaRix.Rebrand.Pages.Communication.Messaging.Conversation;
-using ALRITRA.Core.Models.Communication.PhoneCalling;
-using ALRITRA.Core.Utilities.Communication;
 using JaltaRix.Services;
-using JaltaRix.ThirdPartyIntegration.RaygunIoC;
-using Message = ALRITRA.Core.Models.Communication.MessageThread.Message;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using JaltaRix.Data;
-using JaltaRix.Dependencies;
 using JaltaRix.Helpers;
 using JaltaRix.Resx;
 using JaltaRix.Rebrand.Pages.Navigation;
@@ -14,7 +13,6 @@ using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Services.Api;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.XamarinCore.Controls.Custom;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
@@ -24,7 +22,7 @@ using Xamarin.Forms.Xaml;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.ThirdParty.Rev;
 using JaltaRix.Rebrand.Pages.Communication.Messaging;
-using ALRITRA.Core.Models.PushNotifications;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

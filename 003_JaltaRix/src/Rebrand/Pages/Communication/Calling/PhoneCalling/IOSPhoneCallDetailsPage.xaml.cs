@@ -3,10 +3,7 @@ using System.Timers;
 
 using Acr.UserDialogs;
 
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.Rebrand.Enums;
-using JaltaRix.Rebrand.Services.AudioPlayerService;
-using JaltaRix.Rebrand.Services.Config;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
@@ -14,22 +11,13 @@ using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Resx;
-using JaltaRix.XamarinCore.Common;
 using JaltaRix.XamarinCore.Controls.Custom;
-using JaltaRix.XamarinCore.General.Configuration;
-using JaltaRix.Rebrand.Popups;
 
-using PrideTor.Events;
-using PrideTor.Exceptions;
-using PrideTor.Extensions;
-using PrideTor.Constants;
-using PrideTor.Managers;
-using PrideTor.Models.Communication.PhoneCalling;
-using PrideTor.ViewModels.Configuration;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 using CollectionView = Xamarin.Forms.CollectionView;
 using Label = Xamarin.Forms.Label;
@@ -61,7 +49,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
         {
             var grayIconColor = Color.FromRgb(147, 148, 159);
 
-            TranscriptSegmentTemplateSelector = new TranscriptTemplateSelector
+            TranscriptSegmentTemplateSelector = new JaltaRix.Rebrand.Xaml.TemplateSelectors.TranscriptTemplateSelector
             {
                 LeftSegment = (DataTemplate)Application.Current.Resources["LeftTranscriptSegment"],
                 RightSegment = (DataTemplate)Application.Current.Resources["RightTranscriptSegment"],

@@ -6,6 +6,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Rebrand.Enums;
+using JaltaRix.Rebrand.Xaml.Controls;
 using Device = Xamarin.Forms.Device;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling

@@ -10,7 +10,6 @@ using ALRITRA.Core.Models;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.VideoCalling;
 using ALRITRA.Core.ThirdParty.Rev;
-using JaltaRix.Logging;
 using JaltaRix.Rebrand.Pages.Navigation;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Resx;

@@ -1,3 +1,4 @@
+using JaltaRix.Rebrand.Xaml.Components;
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
 {
     public partial class VideoCallDetailsPage : JaltaRix.Rebrand.Xaml.Controls.BaseSubPage<JaltaRix.ViewModels.Communication.VideoCalling.VideoCallingDetailsPageViewModel>

@@ -15,6 +15,7 @@ using ALRITRA.Core.Models.Messaging;
 using ALRITRA.Core.Models.VideoCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Rebrand.Xaml.Components;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
 {

@@ -1,6 +1,5 @@
 namespace JaltaRix.Rebrand.ViewModels.Features.Account.GeneralInfo
 {
-    using AppResources;
 
     using AutoMapper;
 
@@ -9,9 +8,6 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Account.GeneralInfo
     using PhoneNumbers;
 
     using JaltaRix.Constants;
-    using JaltaRix.Services.Dialog.Interface;
-    using JaltaRix.Services.NativeAndroid;
-    using JaltaRix.Services.NativeIOS;
 
     using ALRITRA.Core.DTOs.Signup.Results;
     using ALRITRA.Core.Models.UserAccount;

@@ -7,10 +7,8 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Account.GeneralInfo
     using JaltaRix.Constants;
     using JaltaRix.Helpers;
     using JaltaRix.Services;
-    using JaltaRix.Services.Dialog.Interface;
 
     using ALRITRA.Core.Enums;
-    using ALRITRA.Core.Models.DTOs.Authorization;
     using ALRITRA.Core.Models.UserAccount;
 
     using Xamarin.Forms;

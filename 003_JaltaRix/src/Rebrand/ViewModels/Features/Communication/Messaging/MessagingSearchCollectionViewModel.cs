@@ -3,7 +3,6 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging
     using System;
     using System.Linq;
 
-    using JaltaRix.AppResources;
     using JaltaRix.Services;
 
     using ALRITRA.Core.Models.Messaging;

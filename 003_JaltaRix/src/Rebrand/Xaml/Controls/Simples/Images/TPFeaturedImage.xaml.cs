@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using JaltaRix.Featured;
 using JaltaRix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using JaltaRix.Services.Users;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

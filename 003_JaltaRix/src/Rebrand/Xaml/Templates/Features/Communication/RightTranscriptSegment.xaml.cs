@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Xaml.Templates.Features.Communication
 {
-    [XamlFilePath("Rebrand\\Xaml\\Templates\\Features\\Communication\\RightTranscriptSegment.xaml")]
     public partial class RightTranscriptSegment : ContentView
     {
         /// <summary>

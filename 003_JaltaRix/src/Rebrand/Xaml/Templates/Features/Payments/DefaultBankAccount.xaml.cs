@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Xamarin.Forms;
 using Acr.UserDialogs;
-using JaltaRix.EventArguments;
 using Xamarin.Forms.Xaml;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 

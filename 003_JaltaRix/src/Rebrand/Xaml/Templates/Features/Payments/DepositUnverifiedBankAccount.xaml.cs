@@ -6,7 +6,6 @@ using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using JaltaRix.Rebrand.Xaml.Controls.Buttons;
 using JaltaRix.Rebrand.Xaml.Controls.Simples;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 

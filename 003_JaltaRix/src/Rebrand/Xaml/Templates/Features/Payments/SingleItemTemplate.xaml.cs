@@ -4,7 +4,6 @@ using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
-using Xamarin.CommunityToolkit.Extensions;
 
 namespace JaltaRix.Rebrand.Xaml.Templates.Features.Payments
 {

@@ -1,8 +1,6 @@
 using Acr.UserDialogs;
 using FFImageLoading.Transformations;
 using System;
-using JaltaRix.Rebrand.Helpers.Extensions;
-using JaltaRix.Rebrand.Helpers.Services;
 using JaltaRix.Rebrand.Pages.Vault;
 using ALRITRA.Core.Models.Vault;
 using Xamarin.CommunityToolkit.Effects;

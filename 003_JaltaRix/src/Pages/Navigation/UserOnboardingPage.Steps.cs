@@ -1,0 +1,36 @@
+namespace JaltaRix.Pages.Navigation
+{
+    /// <summary>
+    /// The loaders behind the three carousel templates of InitializeComponent: step one is the
+    /// video slide (LoadOnboardingSlide), step two the matching step (CreateMatchingStepView),
+    /// step three the plan selection (PlanSelectionTemplate).
+    /// </summary>
+    public partial class UserOnboardingPage
+    {
+        private sealed partial class civ
+        {
+            internal object LoadDataTemplate() => root.LoadOnboardingSlide();
+        }
+
+        private sealed partial class ciw
+        {
+            internal object[] parentValues;
+            internal UserOnboardingPage root;
+
+            internal object LoadDataTemplate() => root.CreateMatchingStepView();
+        }
+
+        private sealed partial class cix
+        {
+            internal object[] parentValues;
+            internal UserOnboardingPage root;
+
+            internal object LoadDataTemplate() => new PlanSelectionTemplate { root = root }.LoadDataTemplate();
+        }
+
+        private sealed partial class PlanSelectionTemplate
+        {
+            internal UserOnboardingPage root;
+        }
+    }
+}

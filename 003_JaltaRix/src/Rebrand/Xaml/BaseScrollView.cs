@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace JaltaRix.Rebrand.Xaml
+{
+    /// <summary>
+    /// The scroll view that holds a page's scrolling body.
+    /// </summary>
+    public class BaseScrollView : ScrollView
+    {
+        public BaseScrollView()
+        {
+        }
+    }
+}

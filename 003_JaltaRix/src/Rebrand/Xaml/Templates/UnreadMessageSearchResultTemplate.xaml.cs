@@ -1,0 +1,17 @@
+using JaltaRix.Rebrand.Xaml.Controls.Simples.Separators;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JaltaRix.Rebrand.Xaml.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class UnreadMessageSearchResultTemplate : ViewCell
+    {
+        public UnreadMessageSearchResultTemplate()
+        {
+            // Loads the XAML layout; its compiled bindings expect a
+            // MessagingSearchCollectionViewModel context.
+            InitializeComponent();
+        }
+    }
+}
