@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Util;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.AlertDialogAndroid))]
 namespace JaltaRix.Droid
 {
     /// <summary>

@@ -3,6 +3,7 @@ using Android.Content;
 using ME.Leolin.Shortcutbadger;
 using JaltaRix.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.AppBadgeAndroid))]
 namespace JaltaRix.Droid
 {
     /// <summary>

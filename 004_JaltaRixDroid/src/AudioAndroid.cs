@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Media;
 using JaltaRix.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.AudioAndroid))]
 namespace JaltaRix.Droid
 {
     /// <summary>

@@ -5,7 +5,9 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Util;
 using WindowsAzure.Messaging;
+using JaltaRix.Data;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.AzureHubRegister))]
 namespace JaltaRix.Droid
 {
     /// <summary>
@@ -28,7 +30,7 @@ namespace JaltaRix.Droid
             try
             {
                 await Task.Run(() => {
-                    if (!String.IsNullOrEmpty(AppSettings.FirebaseToken))
+                    if (!String.IsNullOrEmpty(AppSettings.PushToken))
                     {
                         Hub = new NotificationHub(AppSettings.NotificationHubName, AppSettings.NotificationHubConnectionString, Application.Context);
 
@@ -38,8 +40,8 @@ namespace JaltaRix.Droid
 
                         // Clearing every registration for the token first leaves only the new tag,
                         // so an earlier user's tag stops receiving pushes.
-                        Hub.UnregisterAll(AppSettings.FirebaseToken);
-                        var regID = Hub.Register(AppSettings.FirebaseToken, tags.ToArray()).RegistrationId;
+                        Hub.UnregisterAll(AppSettings.PushToken);
+                        var regID = Hub.Register(AppSettings.PushToken, tags.ToArray()).RegistrationId;
 
                         Log.Debug("AzureHubRegister", "Successful registration of ID " + regID);
                         // A non-empty stored ID is what later makes UnregisterAsync and
@@ -91,7 +93,7 @@ namespace JaltaRix.Droid
             {
                 await Task.Run(() => {
                     Hub = new NotificationHub(AppSettings.NotificationHubName, AppSettings.NotificationHubConnectionString, Application.Context);
-                    Hub.UnregisterAll(AppSettings.FirebaseToken);
+                    Hub.UnregisterAll(AppSettings.PushToken);
                     Log.Debug("AzureHubRegister", "Unregistered");
 
                     AppSettings.HubRegistrationID = string.Empty;
@@ -133,7 +135,7 @@ namespace JaltaRix.Droid
         {
             try
             {
-                if (!String.IsNullOrEmpty(AppSettings.FirebaseToken))
+                if (!String.IsNullOrEmpty(AppSettings.PushToken))
                 {
                     Hub = new NotificationHub(AppSettings.NotificationHubName, AppSettings.NotificationHubConnectionString, Application.Context);
 
@@ -141,8 +143,8 @@ namespace JaltaRix.Droid
                     List<string> tags = new List<string>();
                     tags.Add(tag);
 
-                    Hub.UnregisterAll(AppSettings.FirebaseToken);
-                    var regID = Hub.Register(AppSettings.FirebaseToken, tags.ToArray()).RegistrationId;
+                    Hub.UnregisterAll(AppSettings.PushToken);
+                    var regID = Hub.Register(AppSettings.PushToken, tags.ToArray()).RegistrationId;
 
                     Log.Debug("AzureHubRegister", "Successful registration of ID " + regID);
                     AppSettings.HubRegistrationID = regID;

@@ -9,6 +9,7 @@ using AndroidX.Core.Content;
 using JaltaRix.Interfaces;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.DownloadManagerAndroid))]
 namespace JaltaRix.Droid
 {
     public class DownloadManagerAndroid : IAttachmentDownloader

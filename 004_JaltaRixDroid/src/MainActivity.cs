@@ -94,7 +94,7 @@ namespace JaltaRix.Droid
 
                 base.OnCreate(bundle);
 
-                Platform.Init(this, bundle);
+                Xamarin.Essentials.Platform.Init(this, bundle);
 
                 AppCenter.Start("APPCENTER_APP_SECRET", typeof(Analytics), typeof(Crashes));
 

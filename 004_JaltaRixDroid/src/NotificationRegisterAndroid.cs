@@ -1,6 +1,7 @@
 using Firebase.Iid;
 using Android.Util;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.NotificationRegisterAndroid))]
 namespace JaltaRix.Droid
 {
     /// <summary>

@@ -10,6 +10,7 @@ using JaltaRix.Data;
 using Xamarin.Forms;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.PushNotificationService))]
 namespace JaltaRix.Droid
 {
     public class PushNotificationService : IPushNotificationService

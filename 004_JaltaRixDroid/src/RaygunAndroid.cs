@@ -2,6 +2,7 @@ using System;
 using Mindscape.Raygun4Net;
 using Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.RaygunAndroid))]
 namespace JaltaRix.Droid
 {
     /// <summary>

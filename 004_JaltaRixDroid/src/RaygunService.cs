@@ -2,6 +2,7 @@ using System;
 using Mindscape.Raygun4Net;
 using JaltaRix.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.RaygunService))]
 namespace JaltaRix.Droid
 {
     public class RaygunService : IRaygunService

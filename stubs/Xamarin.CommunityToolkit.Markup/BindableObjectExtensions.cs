@@ -13,5 +13,14 @@ namespace Xamarin.CommunityToolkit.Markup
             bindable.SetBinding(targetProperty, new Binding(path, converter: converter));
             return bindable;
         }
+
+        // Written from VoicemailHistoryPage.4: new UserAvatarNew { ... }.Bind(...).Invoke(avatar => ...) runs the
+        // action on the view and hands the view back, so calls chain.
+        public static TBindable Invoke<TBindable>(this TBindable bindable, System.Action<TBindable> action)
+            where TBindable : BindableObject
+        {
+            action?.Invoke(bindable);
+            return bindable;
+        }
     }
 }

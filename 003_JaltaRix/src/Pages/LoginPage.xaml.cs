@@ -208,7 +208,7 @@ namespace JaltaRix.Pages
 		{
 			// Only the stored username is sent. The password stays null, and the biometric login
 			// call uses AppSettings.BiometricToken instead.
-			var loginRequest = new LoginRequest{Username = AppSettings.Username};
+			var loginRequest = new LoginRequest(AppSettings.Username, null);
 			
 			try
 			{
@@ -398,7 +398,7 @@ namespace JaltaRix.Pages
 		/// </summary>
 		private LoginRequest CreateLoginRequest()
 		{
-			var request = new LoginRequest();
+			var request = new LoginRequest(null, null);
 			if(!String.IsNullOrEmpty(PasswordEntry.Text))
 				request.Password = PasswordEntry.Text;
 			if(!String.IsNullOrEmpty(UsernameEntry.Text))
@@ -467,7 +467,7 @@ namespace JaltaRix.Pages
 		{
 			try
 			{
-				var mPopup = sender as MFAPopup;
+				var mPopup = sender as Rebrand.Pages.Navigation.VerifyCodePopup;
 				if (mPopup.IsCancelled)
 				{
 					//This indicates they cancelled out of the 2FA screen
@@ -608,7 +608,7 @@ namespace JaltaRix.Pages
 						ClearPopupLoadingSpinner();
 						if (loginResponse.Value.LoginLogId != null)
 						{
-							var popupCode = new MFAPopup(loginResponse.Value.LoginLogId.Value, loginRequest, loginResponse.ErrorMessage)
+							var popupCode = new Rebrand.Pages.Navigation.VerifyCodePopup(loginResponse.Value.LoginLogId.Value, loginRequest, loginResponse.ErrorMessage)
 							{
 								ShouldUseBiometricLogin = useBiometric
 							};
@@ -673,7 +673,7 @@ namespace JaltaRix.Pages
 						ClearPopupLoadingSpinner();
 						if (loginResponseInternal.LoginLogId != null)
 						{
-							var popupCode = new MFAPopup(loginResponseInternal.LoginLogId.Value, loginRequest, loginResponseInternal.ErrorMessage)
+							var popupCode = new Rebrand.Pages.Navigation.VerifyCodePopup(loginResponseInternal.LoginLogId.Value, loginRequest, loginResponseInternal.ErrorMessage)
 							{
 								ShouldUseBiometricLogin = useBiometric
 							};
@@ -715,7 +715,7 @@ namespace JaltaRix.Pages
 		{
 			AppSettings.Username = loginRequest.Username;
 			AppSettings.UserID = loginPayload.UserID;
-			AppSettings.AccountType = (int) AccountTypeEnum.Unmatched;
+			AppSettings.AccountType = (int) LoginResultAccountType.Unmatched;
 			RaygunHelper.SetRaygunUser(AppSettings.UserID);
 			Startup.ServiceProvider.GetService<Services.Interfaces.IEventTrackingService>().Identify(false);
 
@@ -728,11 +728,11 @@ namespace JaltaRix.Pages
 			{
 				AppSettings.Username = loginRequest.Username;
 				AppSettings.UserID = loginPayload.UserID;
-				AppSettings.AccountType = (int)AccountTypeEnum.MatchedFreeAccount;
+				AppSettings.AccountType = (int)LoginResultAccountType.MatchedAndFree;
 				RaygunHelper.SetRaygunUser(AppSettings.UserID);
 				Startup.ServiceProvider.GetService<Services.Interfaces.IEventTrackingService>().Identify(true);
 
-				var result = await _appVersionApiService.VersionCheckAsync();
+				var result = await _appVersionApiService.VersionCheckAsync(true);
 				// A null result (version unknown) lets sign-in continue. Only an explicit false
 				// sends the user to the outdated page and stops navigation.
 				if (result.HasValue && !result.Value)
@@ -755,11 +755,11 @@ namespace JaltaRix.Pages
 			{
 				AppSettings.Username = loginRequest.Username;
 				AppSettings.UserID = loginPayload.UserID;
-				AppSettings.AccountType = (int)AccountTypeEnum.MatchedSubscribedAccount;
+				AppSettings.AccountType = (int)LoginResultAccountType.MatchedAndSubscribed;
 				RaygunHelper.SetRaygunUser(AppSettings.UserID);
 				Startup.ServiceProvider.GetService<Services.Interfaces.IEventTrackingService>().Identify(true);
 
-				var result = await _appVersionApiService.VersionCheckAsync();
+				var result = await _appVersionApiService.VersionCheckAsync(true);
 				if (result.HasValue && !result.Value)
 				{
 					App.ShowOutdatedPage();
@@ -791,7 +791,9 @@ namespace JaltaRix.Pages
 		{
 			try
 			{
-				return await _tokenApiService.LoginAsync(request.Username, request.Password);
+				// The LegacyLogin call returns the result itself; the page reads it through ApiRequestResult.
+				var result = await _tokenApiService.LegacyLoginAsyncV4(request.Username, request.Password);
+				return new ApiRequestResult<LoginResultV3, LoginResultError>(result, result.Success, result.ErrorCode, result.ErrorMessage);
 			}
 			catch (Exception err)
 			{
@@ -804,7 +806,8 @@ namespace JaltaRix.Pages
 		{
 			try
 			{
-				return await _tokenApiService.MfaLoginAsync(request.Username, request.Password, mfaToken);
+				var result = await _tokenApiService.MfaLegacyLoginAsync(request.Username, request.Password, mfaToken);
+				return new ApiRequestResult<LoginResultV3, LoginResultError>(result, result.Success, result.ErrorCode, result.ErrorMessage);
 			}
 			catch (Exception err)
 			{

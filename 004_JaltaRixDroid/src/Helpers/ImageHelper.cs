@@ -1,7 +1,6 @@
 using System;
 using Android.Content;
 using Android.Database;
-using Android.Database.Sqlite;
 using Android.Graphics;
 using Android.Media;
 using Android.Net;
@@ -10,7 +9,6 @@ using Android.Provider;
 using Android.Util;
 using System.IO;
 using System.Text;
-using Android.Graphics.Drawables;
 using JaltaRix.Data;
 using Xamarin.Essentials;
 using AndroidImage = Android.Media.Image;

@@ -1,5 +1,6 @@
 using JaltaRix.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Helpers.NativeAndroidActivity))]
 namespace JaltaRix.Droid.Helpers
 {
     /// <summary>

@@ -12,7 +12,7 @@ public static class RevenueCatCustomerInfoHelper
     /// <summary>
     /// Returns null after reporting to Raygun if any part fails, for example a null customerInfo.
     /// </summary>
-    public static UsefulCustomerInfo ConvertToUsefulCustomerInfo(CustomerInfo customerInfo)
+    public static UsefulCustomerInfo ConvertToUsefulCustomerInfo(this CustomerInfo customerInfo)
     {
         try
         {

@@ -1,6 +1,7 @@
 using Com.Adjust.Sdk;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.AdjustService))]
 namespace JaltaRix.Droid.Implementations
 {
     public class AdjustService : Interfaces.IAdjustService

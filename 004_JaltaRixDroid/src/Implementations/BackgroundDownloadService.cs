@@ -15,10 +15,11 @@ using Android.App;
 using Android.Webkit;
 using Android.Content.PM;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.BackgroundDownloadService))]
 namespace JaltaRix.Droid.Implementations
 {
     /// <summary>
-    /// Allows one tracked download at a time: while _hasDownloadTask is set, both start methods
+    /// Allows one tracked download at a time: while _hasDownloadTask is set, the start methods
     /// return false without enqueuing, and only SetDownloadTaskComplete clears it.
     /// </summary>
     public class BackgroundDownloadService : IBackgroundDownloadService
@@ -121,6 +122,78 @@ namespace JaltaRix.Droid.Implementations
                 RaygunHelper.SendInBackground(ex);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The synchronous start (the form the iOS head serves; Android callers await the async
+        /// one). Same one-at-a-time rule and request as StartDownloadFileFromUrlAsync, without the
+        /// media-permission prompt, which can only be awaited.
+        /// </summary>
+        public bool StartDownloadFileFromUrl(string url, string fileName)
+        {
+            try
+            {
+                if (_hasDownloadTask)
+                {
+                    return false;
+                }
+
+                ClearAttachmentMetadata();
+                EnqueueDownload(url, fileName);
+
+                _hasDownloadTask = true;
+                return _hasDownloadTask;
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The synchronous form of StartDownloadAttachmentAsync, without the media-permission prompt.
+        /// </summary>
+        public bool StartDownloadAttachment(string url, string fileName, int? attachmentItemID = null, int? attachmentThreadID = null, bool? isFromLibrary = null)
+        {
+            try
+            {
+                if (_hasDownloadTask)
+                {
+                    return false;
+                }
+
+                _attachmentItemID = attachmentItemID;
+                _attachmentThreadID = attachmentThreadID;
+                _isFromLibrary = isFromLibrary;
+                EnqueueDownload(url, fileName);
+
+                _hasDownloadTask = true;
+                return _hasDownloadTask;
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The request the start methods hand to the system DownloadManager ('#' removed from the name).
+        /// </summary>
+        private static void EnqueueDownload(string url, string fileName)
+        {
+            fileName = fileName.Replace("#", "");
+            Android.Net.Uri fileUri = Android.Net.Uri.Parse(url);
+
+            DownloadManager downloadManager = (DownloadManager)Platform.CurrentActivity.GetSystemService(Context.DownloadService);
+            DownloadManager.Request downloadRequest = new DownloadManager.Request(fileUri);
+            downloadRequest.SetAllowedNetworkTypes(DownloadNetwork.Mobile | DownloadNetwork.Wifi);
+            downloadRequest.SetNotificationVisibility(DownloadVisibility.VisibleNotifyCompleted);
+            downloadRequest.SetDestinationInExternalPublicDir(Android.OS.Environment.DirectoryDownloads, fileName);
+            downloadRequest.SetMimeType(GetMimeTypeFromFileName(fileName));
+            downloadRequest.SetDescription("DraneVel Download.");
+            downloadManager.Enqueue(downloadRequest);
         }
 
         /// <summary>

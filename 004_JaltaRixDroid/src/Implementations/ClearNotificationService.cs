@@ -4,6 +4,7 @@ using Android.Content;
 using JaltaRix.Interfaces;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.ClearNotificationService))]
 namespace JaltaRix.Droid.Implementations
 {
     /// <summary>

@@ -3,6 +3,7 @@ using JaltaRix.XamarinCore.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.DeviceSettingsService))]
 namespace JaltaRix.Droid.Implementations
 {
     public class DeviceSettingsService : IDeviceSettingsService

@@ -5,13 +5,13 @@ using Android.Content;
 using Android.Net;
 using Android.Provider;
 using Android.Runtime;
-using Android.Support.V4.Content;
 using Android.Util;
 using Android.Webkit;
 using Plugin.CurrentActivity;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.MultiMediaPickerService))]
 namespace JaltaRix.Droid.Implementations
 {
     public class MultiMediaPickerService : IMultiMediaPickerService

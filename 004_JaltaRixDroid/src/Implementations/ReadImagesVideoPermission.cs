@@ -3,6 +3,7 @@ using System.Linq;
 using JaltaRix.XamarinCore.Interfaces;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.ReadImagesVideoPermission))]
 namespace JaltaRix.Droid.Implementations
 {
     public class ReadImagesVideoPermission : Permissions.BasePlatformPermission, IReadImagesVideoPermission

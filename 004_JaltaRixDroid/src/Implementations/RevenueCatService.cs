@@ -20,6 +20,7 @@ using Xamarin.Forms;
 using JaltaRix.Data;
 using JaltaRix.Droid.Helpers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.RevenueCatService))]
 namespace JaltaRix.Droid.Implementations
 {
     /// <summary>

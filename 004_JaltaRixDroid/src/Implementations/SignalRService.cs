@@ -4,10 +4,10 @@ using Microsoft.AspNetCore.SignalR.Client;
 using ALRITRA.Core.Models.Messaging;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
-using Towel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.SignalRService))]
 namespace JaltaRix.Droid.Implementations
 {
     public class SignalRService : ISignalRService

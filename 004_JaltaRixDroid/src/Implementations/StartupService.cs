@@ -1,8 +1,8 @@
-using Towel;
 using JaltaRix.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.StartupService))]
 namespace JaltaRix.Droid.Implementations
 {
     public class StartupService : IStartupService

@@ -6,6 +6,7 @@ using JaltaRix.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.StoragePathService))]
 namespace JaltaRix.Droid.Implementations
 {
     /// <summary>

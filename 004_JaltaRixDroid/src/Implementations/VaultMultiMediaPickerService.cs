@@ -8,6 +8,7 @@ using JaltaRix.XamarinCore.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Implementations.VaultMultiMediaPickerService))]
 namespace JaltaRix.Droid.Implementations
 {
     /// <summary>

@@ -4,6 +4,7 @@ using Android.Net;
 using Android.Runtime;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.SelmeVan.BuildInfoAndroid))]
 namespace JaltaRix.Droid.SelmeVan
 {
     /// <summary>

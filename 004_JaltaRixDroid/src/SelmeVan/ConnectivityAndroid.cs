@@ -1,5 +1,6 @@
 using JaltaRix.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.SelmeVan.ConnectivityAndroid))]
 namespace JaltaRix.Droid.SelmeVan
 {
     public class ConnectivityAndroid : IConnectivity

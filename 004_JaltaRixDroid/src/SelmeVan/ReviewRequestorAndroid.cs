@@ -7,6 +7,7 @@ using Android.Widget;
 using JaltaRix.Interfaces;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.SelmeVan.ReviewRequestorAndroid))]
 namespace JaltaRix.Droid.SelmeVan
 {
     public class ReviewRequestorAndroid : IReviewRequestor

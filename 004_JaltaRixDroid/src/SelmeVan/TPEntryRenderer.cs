@@ -7,7 +7,7 @@ using JaltaRix.Droid.SelmeVan;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(TPEntry), typeof(TPEntryRenderer))]
+[assembly: ExportRenderer(typeof(JaltaRix.TPEntry), typeof(TPEntryRenderer))]
 namespace JaltaRix.Droid.SelmeVan
 {
     public class TPEntryRenderer : EntryRenderer

@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using Android.Content;
-using Android.Gms.Extensions;
 using Android.Graphics;
 using Android.Media;
 using Android.OS;

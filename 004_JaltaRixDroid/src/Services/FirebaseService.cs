@@ -2,6 +2,7 @@ using System;
 using Android.App;
 using Android.Util;
 using Firebase.Iid;
+using JaltaRix.Data;
 
 namespace JaltaRix.Droid.Services
 {
@@ -15,22 +16,22 @@ namespace JaltaRix.Droid.Services
             try
             {
                 string refreshedToken = FirebaseInstanceId.Instance.Token;
-                if (String.IsNullOrEmpty(AppSettings.FirebaseToken))
+                if (String.IsNullOrEmpty(AppSettings.PushToken))
                 {
-                    AppSettings.FirebaseToken = refreshedToken;
+                    AppSettings.PushToken = refreshedToken;
                 }
                 else
                 {
                     // Repeated callbacks with the same token cause no hub traffic.
-                    if (refreshedToken != AppSettings.FirebaseToken)
+                    if (refreshedToken != AppSettings.PushToken)
                     {
                         // The old token's registrations are cleared before the new token is
                         // stored, because UnregisterWithToken needs the old value.
                         var azure = new AzureHubRegister();
                         //To fix Existing Azure Hub tags not updated with a firebase token
-                        azure.UnregisterWithToken(AppSettings.FirebaseToken);
+                        azure.UnregisterWithToken(AppSettings.PushToken);
 
-                        AppSettings.FirebaseToken = refreshedToken;
+                        AppSettings.PushToken = refreshedToken;
                         // Re-registers only for a signed-in user with a non-zero ID, e.g. UserID
                         // 42 gives tag "tpuser42".
                         if (!String.IsNullOrEmpty(AppSettings.AuthToken))

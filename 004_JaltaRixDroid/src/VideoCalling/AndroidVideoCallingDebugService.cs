@@ -4,6 +4,7 @@ using AndroidX.Core.App;
 using JaltaRix.Interfaces.VideoCalling;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.VideoCalling.AndroidVideoCallingDebugService))]
 namespace JaltaRix.Droid.VideoCalling
 {
     public class AndroidVideoCallingDebugService : IVideoCallingDebugService

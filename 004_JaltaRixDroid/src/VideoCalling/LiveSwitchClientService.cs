@@ -7,6 +7,7 @@ using JaltaRix.Interfaces.VideoCalling;
 using JaltaRix.VideoCalling;
 using JaltaRix.XamarinCore.Interfaces.VideoCalling;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.VideoCalling.LiveSwitchClientService))]
 namespace JaltaRix.Droid.VideoCalling
 {
 	/// <summary>

@@ -16,11 +16,11 @@ namespace JaltaRix.Pages.CalendarV2
         /// </summary>
         private void InitializeComponent()
         {
-            Resources.Add("MyAppointmentTemplate", new DataTemplate(LoadMyAppointmentTemplate));
-            Resources.Add("MyCanceledAppointmentTemplate", new DataTemplate(LoadMyCanceledAppointmentTemplate));
-            Resources.Add("CoparentAppointmentTemplate", new DataTemplate(LoadCoparentAppointmentTemplate));
-            Resources.Add("CoparentCanceledAppointmentTemplate", new DataTemplate(LoadCoparentCanceledAppointmentTemplate));
-            Resources.Add("UnseenAppointmentTemplate", new DataTemplate(LoadUnseenAppointmentTemplate));
+            Resources.Add("MyAppointmentTemplate", new DataTemplate(LoadAgendaItemTemplate));
+            Resources.Add("MyCanceledAppointmentTemplate", new DataTemplate(new AgendaItemTemplateLoader().LoadDataTemplate));
+            Resources.Add("CoparentAppointmentTemplate", new DataTemplate(LoadAgendaItemTemplate));
+            Resources.Add("CoparentCanceledAppointmentTemplate", new DataTemplate(new AgendaItemTemplateLoader().LoadDataTemplate));
+            Resources.Add("UnseenAppointmentTemplate", LoadDataTemplate());
             Resources.Add("AppointmentTemplateSelector", new AppointmentTemplateSelector
             {
                 MyAppointment = (DataTemplate)Resources["MyAppointmentTemplate"],

@@ -273,7 +273,7 @@ namespace JaltaRix.Pages.MoneyTransfer
             } 
             else
             {                
-                SetRootNavigationPage(new CustomerFormPage());
+                SetRootNavigationPage(new Rebrand.Pages.Payments.VerifyIdentityPage());
             }
         }
 
@@ -430,7 +430,7 @@ namespace JaltaRix.Pages.MoneyTransfer
                                 // customer form with this same manager.
                                 if (MoneyTransferManager.Customer.Status == MoneyTransferCustomerStatus.WaitingForData || MoneyTransferManager.Customer.Status == MoneyTransferCustomerStatus.Unverified)
                                 {
-                                    SetRootNavigationPage(new CustomerFormPage(MoneyTransferManager));
+                                    SetRootNavigationPage(new Rebrand.Pages.Payments.VerifyIdentityPage(MoneyTransferManager));
 
                                     return MoneyTransferUiPath.Success;
                                 }
@@ -536,7 +536,7 @@ namespace JaltaRix.Pages.MoneyTransfer
             
             if (accepted)
             {
-                SetRootNavigationPage(new CustomerFormPage());
+                SetRootNavigationPage(new Rebrand.Pages.Payments.VerifyIdentityPage());
             }
         }
 

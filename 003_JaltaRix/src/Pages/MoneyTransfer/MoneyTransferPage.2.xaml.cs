@@ -81,13 +81,13 @@ namespace JaltaRix.Pages.MoneyTransfer
                     case MoneyTransferType.SingleRequest:
                         if (selected.IsRequestSource)
                         {
-                            await PushNavigationPage(new RequestDetailsPage(selected, MtManager), false);
+                            await PushNavigationPage(new RequestAndTransferDetailsPage(selected, MtManager, null), false);
                         }
                         else
                         {
                             if (selected.Request.ViewedWhen.HasValue)
                             {
-                                await PushNavigationPage(new RequestDetailsPage(selected, MtManager, false), false);
+                                await PushNavigationPage(new RequestAndTransferDetailsPage(selected, MtManager, null), false);
                             }
                             else
                             {
@@ -386,7 +386,7 @@ namespace JaltaRix.Pages.MoneyTransfer
                 {
                     var listViewModel = new ListViewModel(createListViewModelsDto.UpcomingScheduledPayment,
                                                           false,
-                                                          upcomingPayment: true)
+                                                          isUpcoming: true)
                     {
                         HasMultipleUpcomingPayments = createListViewModelsDto.UpcomingScheduledPaymentCount > 1
                     };

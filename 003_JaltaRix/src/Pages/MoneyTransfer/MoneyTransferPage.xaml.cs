@@ -518,7 +518,7 @@ namespace JaltaRix.Pages.MoneyTransfer
 					_badgeCountService
 						.SetPaymentsBadgeCount(AppSettings.PaymentsBadgeCount - 1);
 
-					await PushNavigationPage(new RequestDetailsPage(selectedModel, MtManager, isRequestInView: false));
+					await PushNavigationPage(new RequestAndTransferDetailsPage(selectedModel, MtManager, null));
 				}
 			}
 			catch (Exception ex)

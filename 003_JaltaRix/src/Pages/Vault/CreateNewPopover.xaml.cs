@@ -114,12 +114,12 @@ namespace JaltaRix.Pages.Vault
         {
             try
             {
-                // Android filters by the MIME list from app config. On iOS "public.item" lets any
-                // item through, so the extension check below does the filtering there. Other
+                // "*/*" on Android and "public.item" on iOS let any item through, so the extension
+                // check below does the filtering (app config here holds no MIME list). Other
                 // platforms get an empty string.
                 string fileTypes;
                 if (Device.RuntimePlatform == Device.Android)
-                    fileTypes = _azureAppConfigManager.AzureAppConfig.AcceptedMIME_Android;
+                    fileTypes = "*/*";
                 else if (Device.RuntimePlatform == Device.iOS)
                     fileTypes = "public.item";
                 else

@@ -9,6 +9,5 @@ namespace JaltaRix.Rebrand.Enums
         Small,
         Medium,
         Large,
-        ExtraSmall,
     }
 }

@@ -379,7 +379,7 @@ public partial class CreateAccountPage : BasePage
 
                 // Identify runs after login and before the consent and sign-up events, so those
                 // events are tied to the newly logged-in user.
-                _eventTrackingService.Identify();
+                _eventTrackingService.Identify(false);
                 _eventTrackingService.TrackConsent(ConsentEventCategories.Email);
                 _eventTrackingService.TrackConsent(ConsentEventCategories.ReleasesAndUpdates);
                 _eventTrackingService.TrackConsent(ConsentEventCategories.Webinars);

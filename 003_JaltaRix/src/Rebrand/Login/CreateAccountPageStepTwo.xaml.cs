@@ -61,7 +61,7 @@ namespace JaltaRix.Rebrand.Login
             };
             private bool _phoneNumberTracked = false;
 
-            public CreateAccountPageStepTwo(string verifiedPhoneNumber = "") : base(showTopBar: true, showBottomBar: true, addContentCornerRadius: false, showRoundedContentViewBackground: false)
+            public CreateAccountPageStepTwo(string verifiedPhoneNumber = "") : base()
             {
                 InitializeComponent();
 

@@ -325,7 +325,7 @@ namespace JaltaRix.Rebrand.Pages
         {
             try
             {
-                var tosAcceptanceResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(JaltaRix.Models.Api.TermsOfService.TermsOfServiceType.Calling);
+                var tosAcceptanceResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
                 // Value.Value is read with no HasValue check, so a failed or empty acceptance
                 // lookup throws here and ends up in the catch below as a generic error alert.
                 var tosAcceptanceAppeared = tosAcceptanceResult.Value.Value;
@@ -352,8 +352,8 @@ namespace JaltaRix.Rebrand.Pages
 
                     // Only these two error codes have messages meant for the user, so their server
                     // text is shown as-is; every other failure gets the generic alert.
-                    if (errorCode == (int)ApiErrorCode.NoMinutesAvailable
-                        || errorCode == (int)ApiErrorCode.UserCannotStartCall)
+                    if (errorCode == (int)JaltaRix.Models.ApiErrorCode.NoMinutesAvailable
+                        || errorCode == (int)JaltaRix.Models.ApiErrorCode.UserCannotStartCall)
                     {
                         await AlertHelper.DisplayAlertAsync(this, "Could not place call", result.ErrorMessage, "OK");
                         return;

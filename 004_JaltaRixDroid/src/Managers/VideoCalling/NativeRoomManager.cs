@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using JaltaRix.Data;
 using JaltaRix.Droid.Clients;
 using JaltaRix.Droid.Models.VideoCalling;
-using JaltaRix.PageModels.VideoCalling.ViewModels;
-using JaltaRix.VideoCalling.Utils;
 using JaltaRix.XamarinCore.Classes.VideoCalling.Results;
 using JaltaRix.XamarinCore.Interfaces.VideoCallingV2;
 using LorlaRio;
@@ -57,7 +55,7 @@ namespace JaltaRix.Droid.Managers.VideoCalling
             if (!ConnectedRoom.RemoteParticipants.Any())
             {
                 result.Success = false;
-                result.ErrorCode = GetRemoteMediaError.NoParticipantsAvailable;
+                result.ErrorCode = GetRemoteMediaError.NoRemoteParticipants;
                 return result;
             }
 
@@ -66,7 +64,7 @@ namespace JaltaRix.Droid.Managers.VideoCalling
             if (remoteParticipant == null)
             {
                 result.Success = false;
-                result.ErrorCode = GetRemoteMediaError.RemoteParticipantIsNull;
+                result.ErrorCode = GetRemoteMediaError.InvalidRemoteParticipants;
                 return result;
             }
 
@@ -74,7 +72,7 @@ namespace JaltaRix.Droid.Managers.VideoCalling
             if (!remoteParticipant.RemoteAudioTracks.Any() || !remoteParticipant.RemoteVideoTracks.Any())
             {
                 result.Success = false;
-                result.ErrorCode = GetRemoteMediaError.MissingVideoAndAudioTracks;
+                result.ErrorCode = GetRemoteMediaError.MissingTracks;
                 return result;
             }
 

@@ -3,6 +3,7 @@ using JaltaRix.Droid.Models.VideoCalling;
 using JaltaRix.VideoCalling;
 using JaltaRix.XamarinCore.Interfaces.VideoCallingV2;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JaltaRix.Droid.Managers.VideoCalling.NativeVideoCallManager))]
 namespace JaltaRix.Droid.Managers.VideoCalling
 {
     public class NativeVideoCallManager : INativeVideoCallManager

@@ -25,6 +25,19 @@ namespace Android.Net
             }
         }
 
+        /// <summary>The authority of a hierarchical URI (content://media/... gives "media"), else null.</summary>
+        public string Authority
+        {
+            get
+            {
+                int scheme = text.IndexOf("://", StringComparison.Ordinal);
+                if (scheme < 0) return null;
+                string rest = text.Substring(scheme + 3);
+                int end = rest.IndexOfAny(new[] { '/', '?', '#' });
+                return end >= 0 ? rest.Substring(0, end) : rest;
+            }
+        }
+
         /// <summary>The decoded path segments (after the authority, without query or fragment).</summary>
         public IList<string> PathSegments
         {

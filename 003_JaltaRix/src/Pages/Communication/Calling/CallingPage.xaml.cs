@@ -543,6 +543,11 @@ namespace JaltaRix.Pages.Communication.Calling
             }
         }
 
+        // A row's Transcript/Play action opens the call's details page as selecting the row does.
+        private void HandleTranscriptTapped(object sender, EventArgs e) => CallsCollectionView.SelectedItem = sender;
+
+        private void HandleVoicemailTapped(object sender, EventArgs e) => CallsCollectionView.SelectedItem = sender;
+
         private void CallsCollectionView_ShouldLazyLoad()
         {
             try

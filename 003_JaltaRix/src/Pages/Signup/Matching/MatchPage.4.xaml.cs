@@ -20,6 +20,8 @@ namespace JaltaRix.Pages.Signup.Matching
 {
     public partial class MatchPage : BaseContentPage, IMatchInterruptPage
     {
+        private void CopyInviteCodeButton_Clicked(object sender, EventArgs e) => CopyInviteCode();
+
         /// <summary>
         /// Runs as async void, so no caller can await it or see its exceptions; the catch sends any
         /// failure to Raygun instead.

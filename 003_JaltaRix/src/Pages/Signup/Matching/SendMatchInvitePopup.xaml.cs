@@ -14,6 +14,16 @@ namespace JaltaRix.Pages.Signup.Matching
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendMatchInvitePopup : BasePopupPage
     {
+        private StackLayout BackgroundBlur, CodeInviteBody, EmailInviteBody, PhoneInviteBody, PromptLayout, SendMatchInviteBody;
+        private InverseBrandButton CancelButton, CopyInviteButton, SkipButton;
+        private BrandButton ConfirmButton, SendEmailInviteButton, SendTextInviteButton;
+        private ActivityIndicator CheckingCodeIndicator;
+        private Image CheckingCodeStatusIndicator, CodeButtonImage, EmailButtonImage, TextButtonImage;
+        private Frame CodeButtonFrame, EmailButtonFrame, TextButtonFrame, CoparentEmailAddressFrame, CoparentPhoneNumberFrame;
+        private Label CodeButtonLabel, CountryCodeDisplay, EmailAddressLabel, EmailButtonLabel, InvitationCodeLabel, TextButtonLabel, VerificationCodeErrorLabel;
+        private TPEntry CoparentEmailAddressEntry, CoparentPhoneNumberEntry;
+        private Picker CountryCodePicker;
+
         /// <summary>
         /// Builds the whole popup in code; PromptLayout and SendMatchInviteBody share the same
         /// full-size slot, so only one should be visible at a time.
@@ -426,7 +436,7 @@ namespace JaltaRix.Pages.Signup.Matching
                 BackgroundColor = Color.Transparent,
                 Padding = new Thickness(10, 0, 10, 0)
             };
-            CopyInviteButton.Clicked += CopyInviteButton_Clicked;
+            CopyInviteButton.Clicked += CopyInvite_Tapped;
             CodeInviteBody.Children.Add(CopyInviteButton);
             inviteContent.Children.Add(CodeInviteBody);
 

@@ -37,7 +37,7 @@ namespace JaltaRix.Rebrand.Pages.Account
         private bool _fromCalling;
 
         // Constructors
-        public CallingSettingsPage() : base(wantsViewModelRefresh: true, shouldResetViewModel: true)
+        public CallingSettingsPage() : base(usePageState: true)
         {
             // Init API
             _myAccountApiService = Startup.ServiceProvider.GetService<MyAccountApiService>();
@@ -59,7 +59,7 @@ namespace JaltaRix.Rebrand.Pages.Account
         /// Records whether the page was opened from the calling flow; this only changes which
         /// tracking events are sent.
         /// </summary>
-        public CallingSettingsPage(bool fromCalling) : base(wantsViewModelRefresh: true, shouldResetViewModel: true)
+        public CallingSettingsPage(bool fromCalling) : base(usePageState: true)
         {
             // Variables
             _fromCalling = fromCalling;
@@ -543,7 +543,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                 if (value == true)
                 {
                     //Show Toast
-                    await ToastBar.ShowAsync("Success! Recorded video calls are enabled.", isDecaying: true);
+                    await ToastBar.ShowAsync("Success! Recorded video calls are enabled.");
                 }
 
                 // Tracking events are split by where the page was opened from: the calling flow or
@@ -596,7 +596,7 @@ namespace JaltaRix.Rebrand.Pages.Account
                     if (allowCalls)
                     {
                         //Show Toast
-                        await ToastBar.ShowAsync("Success! Recorded phone calls are enabled.", isDecaying: true);
+                        await ToastBar.ShowAsync("Success! Recorded phone calls are enabled.");
                     }
 
                     if (_fromCalling == true)

@@ -34,9 +34,9 @@ namespace JaltaRix.Rebrand.Pages.Account
         private readonly IBiometricService _biometricService;
 
         /// <summary>
-        /// The base class is asked to add a refresh view and to drive loading itself.
+        /// The base class drives the loading through the page state.
         /// </summary>
-        public GeneralInfoPage() : base(addRefreshView: true, shouldLoadFromBaseClass: true)
+        public GeneralInfoPage() : base(usePageState: true)
         {
             _myAccountApiService = Startup.ServiceProvider.GetService<MyAccountApiService>();
             _tokenApiService = Startup.ServiceProvider.GetService<TokenApiService>();

@@ -32,7 +32,7 @@ namespace JaltaRix.Rebrand.Pages.AttachmentLibrary
     {
         private readonly MyAttachmentApiService _attachmentApiService;
 
-        public AttachmentLibraryPage() : base(enableAutomaticNetworkHandling: true, enableConnectivityChanged: true, enableAutomaticApiRequestHandling: true)
+        public AttachmentLibraryPage() : base(usePageState: true)
         {
             // Resolved before InitPage runs, because InitPage may start the fetch that uses this
             // service.

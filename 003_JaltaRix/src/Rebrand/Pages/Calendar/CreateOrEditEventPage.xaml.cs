@@ -28,7 +28,7 @@ public partial class CreateOrEditEventPage : BaseSubPage<CreateOrEditEventPageVi
     /// Only constructor that takes a callback; the form starts in whatever mode the default view
     /// model sets, and _createCallback is invoked only after a successful create.
     /// </summary>
-    public CreateOrEditEventPage(Action createCallback) : base(withFooter: true, isModal: false)
+    public CreateOrEditEventPage(Action createCallback) : base()
     {
         _calendarApiService = Startup.ServiceProvider.GetService<CalendarApiService>();
         _createCallback = createCallback;
@@ -41,7 +41,7 @@ public partial class CreateOrEditEventPage : BaseSubPage<CreateOrEditEventPageVi
     /// Edit entry point: the view model is built from the existing event and the chosen edit type,
     /// so InitPage later picks the matching form. Footer is off for this path.
     /// </summary>
-    public CreateOrEditEventPage(CalendarEventViewModel calendarEvent, CreateOrEditEventType createOrEditEventType) : base(withFooter: false, isModal: false)
+    public CreateOrEditEventPage(CalendarEventViewModel calendarEvent, CreateOrEditEventType createOrEditEventType) : base()
     {
         _calendarApiService = Startup.ServiceProvider.GetService<CalendarApiService>();
         ViewModel = new CreateOrEditEventPageViewModel(calendarEvent, createOrEditEventType);

@@ -170,32 +170,32 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     switch (field.Type)
                     {
                         case InfoLibraryFieldType.Name:
-                            AddOrRemoveNameField(isAdding: true, field.Content);
+                            AddOrRemoveNameField(added: true, field.Content);
                             break;
                         case InfoLibraryFieldType.Phone:
-                            AddOrRemovePhoneField(isAdding: true, field.Content);
+                            AddOrRemovePhoneField(added: true, field.Content);
                             break;
                         case InfoLibraryFieldType.Email:
-                            AddOrRemoveEmailField(isAdding: true, field.Content);
+                            AddOrRemoveEmailField(added: true, field.Content);
                             break;
                         case InfoLibraryFieldType.Address:
                             // Each address part sets its own entry and then opens the address
                             // block. A card holding only some of the four parts still shows the
                             // block, and the block may be opened up to four times for one card.
                             CardAddressEntry.Text = field.Content;
-                            AddOrRemoveAddressField(isAdding: true);
+                            AddOrRemoveAddressField(added: true);
                             break;
                         case InfoLibraryFieldType.City:
                             CardCityEntry.Text = field.Content;
-                            AddOrRemoveAddressField(isAdding: true);
+                            AddOrRemoveAddressField(added: true);
                             break;
                         case InfoLibraryFieldType.State:
                             CardStateEntry.Text = field.Content;
-                            AddOrRemoveAddressField(isAdding: true);
+                            AddOrRemoveAddressField(added: true);
                             break;
                         case InfoLibraryFieldType.Zip:
                             CardZipCodeEntry.Text = field.Content;
-                            AddOrRemoveAddressField(isAdding: true);
+                            AddOrRemoveAddressField(added: true);
                             break;
                     }
                 }

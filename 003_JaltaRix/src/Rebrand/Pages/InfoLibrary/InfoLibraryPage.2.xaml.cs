@@ -216,7 +216,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 AddNewTabPopup page = sender as AddNewTabPopup;
                 if (page.TabCreatedSuccessfully)
                 {
-                    await ToastBar.ShowAsync("Tab created successfully", duration: 3000);
+                    await ToastBar.ShowAsync("Tab created successfully", millisecondsDuration: 3000);
                     await RefreshPageAndSelectTabAsync(true, page.TabName);
                 }
             }
@@ -282,7 +282,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             {
                 if (result.Success)
                 {
-                    await ToastBar.ShowAsync("Tab deleted successfully", duration: 3000);
+                    await ToastBar.ShowAsync("Tab deleted successfully", millisecondsDuration: 3000);
                     SetPageState(PageState.Loading, true);
                     // After a deletion the view returns to All Cards with a new request for that
                     // tab and an empty search term, because the deleted tab can no longer be
@@ -359,7 +359,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 RenameTabPopup page = sender as RenameTabPopup;
                 if (page.TabRenamedSuccessfully)
                 {
-                    await ToastBar.ShowAsync("Tab renamed successfully", duration: 3000);
+                    await ToastBar.ShowAsync("Tab renamed successfully", millisecondsDuration: 3000);
                     // The rename is applied locally with the popup's new name instead of reloading
                     // the tabs.
                     RenameTab(page.NewTabName, page.Tab);

@@ -30,7 +30,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         private bool SearchActive { get; set; }
         private bool FilterActive { get; set; }
 
-        public InfoLibraryPage() : base(showNavBar: false, hasActionButton: true, showHeader: true)
+        public InfoLibraryPage() : base(usePageState: true)
         {
             _infoLibraryApiService = Startup.ServiceProvider.GetService<InfoLibraryApiService>();
 

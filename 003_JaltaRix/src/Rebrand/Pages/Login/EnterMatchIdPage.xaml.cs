@@ -204,7 +204,7 @@ namespace JaltaRix.Rebrand.Pages.Login
         {
             try
             {
-                await PushPageAsync(new MatchAccountPage(), true, false);
+                await PushPageAsync(new MatchAccountPage(false, false), true, false);
             }
             catch (Exception ex)
             {

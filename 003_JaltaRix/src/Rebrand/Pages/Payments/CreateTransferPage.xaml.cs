@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
+using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
@@ -21,6 +23,84 @@ namespace JaltaRix.Rebrand.Pages.Payments
         {
             InitializeComponent();
         }
+
+        public CreateTransferPage(MoneyTransferManager moneyTransferManager) : base(true, true)
+        {
+            InitializeComponent();
+            ViewModel.MoneyTransferManager = moneyTransferManager;
+
+            AttachNavigation(PageHeader, PageFooter);
+        }
+
+        protected override void InitViewModel()
+        {
+            ViewModel = new CreateTransferPageViewModel();
+            BindingContext = ViewModel;
+        }
+
+        protected override void InitPage()
+        {
+            UpdatePageUIFromState();
+            GetDataFromAPI();
+        }
+
+        /// <summary>
+        /// The manager passed in already holds the customer and funding sources, so there is
+        /// nothing to fetch before the form shows.
+        /// </summary>
+        public override Task<bool> GetViewModelDataFromApi_Async()
+        {
+            return Task.FromResult(true);
+        }
+
+        protected override void OnAppearing()
+        {
+            try
+            {
+                InitPage();
+                base.OnAppearing();
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+
+        #region Set Page State
+
+        protected override void SetLoadingState()
+        {
+            LoadingView.IsVisible = true;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = false;
+            FeatureView.IsVisible = false;
+        }
+
+        protected override void SetLoadedState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = false;
+            FeatureView.IsVisible = true;
+        }
+
+        protected override void SetDisconnectedState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = true;
+            FeatureView.IsVisible = false;
+        }
+
+        protected override void SetErrorState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = true;
+            DisconnectedView.IsVisible = false;
+            FeatureView.IsVisible = false;
+        }
+
+        #endregion
 
         /// <summary>
         /// Builds the whole page in code; every control is created hidden except the loading view,
@@ -473,9 +553,63 @@ namespace JaltaRix.Rebrand.Pages.Payments
             return BindingContext as CreateTransferPageViewModel;
         }
 
-        private void PageHeader_BackButtonEvent(object sender, EventArgs e)
+        private async void PageHeader_BackButtonEvent(object sender, EventArgs e)
         {
-
+            try
+            {
+                await PopPageAsync();
+            }
+            catch (Exception exception)
+            {
+                RaygunHelper.SendInBackground(exception);
+            }
         }
+
+        #region Event Handlers
+
+        private void NoteEntry_Unfocused()
+        {
+            PageFooter.IsVisible = true;
+        }
+
+        private void DepositSourcePicker_OnItemSelected()
+        {
+            ViewModel.SelectedFundingSource = DepositSourcePicker.PickerSelectedItem as ALRITRA.Core.DTOs.MoneyTransfer.Response.GetMoneyTransferFundingSourceResponse;
+        }
+
+        private void DepositSourcePicker_Unfocused()
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                PageFooter.IsVisible = true;
+            });
+        }
+
+        private void DepositSourcePicker_OnFrameTapped()
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                PageFooter.IsVisible = false;
+            });
+        }
+
+        private async void ServiceFeePopup_Tapped(object sender, EventArgs e)
+        {
+            await ShowPopupPageAsync(new FeePopup());
+        }
+
+        private async void ReviewPaymentButton_Clicked(object sender, EventArgs e)
+        {
+            try
+            {
+                await ShowPopupPageAsync(new ConfirmTransferPopup(ViewModel));
+            }
+            catch (Exception exception)
+            {
+                RaygunHelper.SendInBackground(exception);
+            }
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using Xamarin.Forms.Xaml;
+using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
 
@@ -6,5 +7,10 @@ namespace JaltaRix.Rebrand.Pages.Payments
 {
     public partial class PaymentDetailsPage : BaseSubPage<PaymentDetailsPageViewModel>
     {
+        public PaymentDetailsPage(MoneyTransferManager moneyTransferManager, PaymentsCollectionViewModel selectedPayment) : base(true, true)
+        {
+            ViewModel = new PaymentDetailsPageViewModel(moneyTransferManager, selectedPayment);
+            BindingContext = ViewModel;
+        }
     }
 }

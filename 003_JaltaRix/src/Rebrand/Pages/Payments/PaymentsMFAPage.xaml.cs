@@ -299,7 +299,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
         {
             try
             {
-                await PushPageAsync(new AccountSettingsPage(), animated: false);
+                await PushPageAsync(new AccountSettingsPage());
             }
             catch (Exception ex)
             {

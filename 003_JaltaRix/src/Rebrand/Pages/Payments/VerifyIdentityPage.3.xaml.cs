@@ -12,8 +12,9 @@ namespace JaltaRix.Rebrand.Pages.Payments
     {
         #region Protected Methods
 
-        protected async override void OnPageStateChanged()
+        private async void OnPageStateChanged()
         {
+            // SetLoadedState calls this.
             // Because this method is async void, an exception escaping it reaches no caller, so
             // every failure is reported to Raygun instead.
             try

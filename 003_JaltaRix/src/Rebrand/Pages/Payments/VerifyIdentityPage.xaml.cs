@@ -197,6 +197,8 @@ namespace JaltaRix.Rebrand.Pages.Payments
             ErrorView.IsVisible = false;
             DisconnectedView.IsVisible = false;
             FeatureView.IsVisible = true;
+
+            OnPageStateChanged();
         }
 
         protected override void SetWelcomeState()

@@ -105,93 +105,16 @@ namespace JaltaRix.Rebrand.Pages.Vault
         }
 
         /// <summary>
-        /// With refresh set, the item is first reloaded from local storage by ItemID, and the
-        /// fields are then redrawn from _vaultItem. Any exception is reported and swallowed, so the
-        /// page stays on whatever was already drawn.
+        /// Redraws the fields from _vaultItem through SetupTileLayout. With refresh set, only the
+        /// fields that can change are rewritten; callers that pass refresh set _vaultItem first
+        /// (UpdateLocalVaultItem) or refetch the preview info (after a move). Any exception is
+        /// reported and swallowed, so the page stays on whatever was already drawn.
         /// </summary>
         public async Task UpdateDetailPageAsync(bool refresh = false)
         {
             try
             {
-                if (refresh)
-                {
-                    await this.UpdateLocalVaultItemAsync(this._vaultItem.ItemID);
-                }
-
-                // With no thumbnail, both the image and its placeholder are hidden and only the
-                // "no preview" layout remains.
-                if (!this._vaultItem.HasThumbnail)
-                {
-                    this.PreviewImage.IsVisible = false;
-                    this.PreviewPlaceholderLayout.IsVisible = false;
-                    this.PreviewLayout.BackgroundColor = Color.FromHex(DraneVelHexColor.StormyGrey);
-                    this.NoPreviewLayout.IsVisible = true;
-                }
-
-                // Show the filled icon if the file is starred
-                this.PageHeader.FavoriteIcon = this._vaultItem.IsStarred ? "Star" : "StarOutline";
-
-                // Cannot download data file
-                if (this._vaultItem.DocumentType == VaultItemDocumentType.Data)
-                {
-                    this.DownloadPill.IsVisible = false;
-                    this.DownloadPillIcon.IsVisible = false;
-                }
-
-                // Document is not a message attachment, hide download button
-                if (this._vaultItem.DocumentType != VaultItemDocumentType.MessageAttachment)
-                {
-                    this.DownloadPill.IsVisible = false;
-                    this.DownloadPillIcon.IsVisible = false;
-                }
-
-                // The null fallback keeps the label text from being null. The layout itself is
-                // hidden when Description is null.
-                this.labelFileDescription.Text = this._vaultItem.Description ?? "";
-                this.labelFileDetails.Text = this._vaultItem.Details;
-                // Trashed items have no location to show, so the removal date is shown in its
-                // place below.
-                this.LocationLayout.IsVisible = this._vaultItem.IsTrashed == false;
-                this.DescriptionLayout.IsVisible = this._vaultItem.Description != null;
-
-                if (this._vaultItem.IsTrashed)
-                {
-                    this.labelFileDateRemoved.Text = $"{AppResources.VaultItemDetailsLabelDateRemoved} {this._vaultItem.DateRemovedText}";
-                    this.DateRemovedLayout.IsVisible = true;
-                }
-                else
-                {
-                    this.DateRemovedLayout.IsVisible = false;
-                }
-
-                if (!string.IsNullOrEmpty(this._vaultItem.Description))
-                {
-                    this.labelFileDescription.Text = this._vaultItem.Description;
-                }
-
-                // This shows an abbreviated month, a two-digit day and a four-digit year.
-                this.labelFileDate.Text = this._vaultItem.UploadedDateTimeOffset.ToString("MMM dd, yyyy");
-                this.labelFileLocation.Text = this._vaultItem.Location;
-                this.labelFileType.Text = this._vaultItem.DocumentTypeDescription;
-
-                // A null _previewInfo means the fetch was skipped (offline) or failed. In that
-                // case this check alone does not switch to "no preview"; only an empty PreviewUrl
-                // from a successful fetch does.
-                if (!this._vaultItem.IsImage
-                    || (this._previewInfo != null
-                        && string.IsNullOrWhiteSpace(this._previewInfo.PreviewUrl)))
-                {
-                    this.PreviewLayout.BackgroundColor = Color.FromHex(DraneVelHexColor.StormyGrey);
-                    this.NoPreviewLayout.IsVisible = true;
-                    this.TapToLoadLayout.IsVisible = false;
-                }
-                else
-                {
-                    this.PreviewLayout.BackgroundColor = Color.White;
-                }
-
-                // Gallery actions appear only for items that allow it.
-                this.VaultItemActions.IsVisible = this._vaultItem.ShowInGalleryAllowed;
+                await this.SetupTileLayout(refresh);
             }
             catch (Exception ex)
             {

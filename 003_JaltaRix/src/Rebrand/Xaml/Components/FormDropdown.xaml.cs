@@ -89,6 +89,20 @@ namespace JaltaRix.Rebrand.Xaml.Components
         }
 
         /// <summary>
+        /// The state form's name for the picked option (e.g. "FL"); empty while nothing is picked.
+        /// Setting it also shows it in the field.
+        /// </summary>
+        public string PickedStatePlaceholder
+        {
+            get => PickedOption;
+            set
+            {
+                PickedOption = value;
+                PlaceholderLabelText = value;
+            }
+        }
+
+        /// <summary>
         /// Get or set the string value to use as placeholder for the FormDropdown field
         /// </summary>
         public string PlaceholderLabelText

@@ -5,7 +5,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
 {
     /// <summary>
     /// A rounded status notice: a bold status line, optional decorated and secondary lines, and
-    /// an optional action button (ActionButtonVisible) that raises ActionButtonClicked.
+    /// an optional action button (ActionButtonVisible) that raises ActionButtonTapped.
     /// </summary>
     public class StatusFrame : ContentView
     {
@@ -21,7 +21,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
         public string ActionButtonText { get => (string)GetValue(ActionButtonTextProperty); set => SetValue(ActionButtonTextProperty, value); }
         public bool ActionButtonVisible { get => (bool)GetValue(ActionButtonVisibleProperty); set => SetValue(ActionButtonVisibleProperty, value); }
 
-        public event EventHandler ActionButtonClicked;
+        public event Action ActionButtonTapped;
 
         public StatusFrame()
         {
@@ -41,7 +41,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
             var actionButton = new PrimaryButton { HorizontalOptions = LayoutOptions.Start, Margin = new Thickness(0, 8, 0, 0) };
             actionButton.SetBinding(Button.TextProperty, new Binding(nameof(ActionButtonText), source: this));
             actionButton.SetBinding(IsVisibleProperty, new Binding(nameof(ActionButtonVisible), source: this));
-            actionButton.Clicked += (sender, e) => ActionButtonClicked?.Invoke(this, e);
+            actionButton.Clicked += (sender, e) => ActionButtonTapped?.Invoke();
 
             var frame = new Frame
             {

@@ -288,7 +288,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
             Dispose(false);
         }
 
-        protected void ShowPopupLoadingSpinner(string message)
+        protected void ShowPopupLoadingSpinner(string message = null)
         {
             try
             {
@@ -473,7 +473,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
         /// Loaded is set before processing, so the queued UpdatePageUIFromState shows the loaded
         /// state. This method does not take the semaphore itself.
         /// </summary>
-        public async Task ProcessViewModelAndUpdateUI_Async(bool isUpdate, bool isReset)
+        public async Task ProcessViewModelAndUpdateUI_Async(bool isUpdate = false, bool isReset = false)
         {
             SetPageState(PageState.Loaded);
             

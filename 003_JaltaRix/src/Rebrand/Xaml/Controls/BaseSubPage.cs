@@ -364,7 +364,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
             Dispose(false);
         }
 
-        protected void ShowPopupLoadingSpinner(string message)
+        protected void ShowPopupLoadingSpinner(string message = null)
         {
             try
             {

@@ -38,5 +38,23 @@ namespace JaltaRix.ViewModels.Communication.VideoCalling
         /// The recording's channel names it for the playback address; a voicemail also carries it.
         /// </summary>
         public string Channel => Recording?.Channel ?? VideoVoicemail?.Channel;
+
+        /// <summary>
+        /// The message thread the item belongs to; only a voicemail carries one.
+        /// </summary>
+        public int? ThreadId => VideoVoicemail?.ThreadID;
+
+        public VideoCallStatus? CallStatus => CallType == CallType.Voicemail ? VideoVoicemail?.Status : VideoCall?.Status;
+
+        public bool HasRecording => Recording != null;
+
+        /// <summary>
+        /// The recording's files have been joined into the one video that plays.
+        /// </summary>
+        public bool HasProcessedRecording => Recording?.MuxStatus == VideoCallRecordingMuxStatus.Complete;
+
+        public bool HasTranscript => Transcript != null;
+
+        public bool HasProcessedTranscript => Recording?.TranscriptCreatedDate != null;
     }
 }

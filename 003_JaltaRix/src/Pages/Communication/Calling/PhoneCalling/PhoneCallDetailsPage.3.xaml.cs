@@ -4,6 +4,7 @@ using FFImageLoading.Cache;
 using FFImageLoading.Forms;
 using JaltaRix.TPControls;
 using JaltaRix.XamarinCore.Controls.Custom;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
@@ -15,7 +16,6 @@ using Image = Xamarin.Forms.Image;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class iOSPhoneCallDetailsPage : ViewModelContentPage<PhoneCallDetailsPageViewModel>
     {
         /// <summary>
@@ -425,7 +425,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 Children = { ConversationActionIcon, ConversationActionLabel }
             };
             var conversationActionTap = new TapGestureRecognizer();
-            conversationActionTap.Tapped += ConversationActionTapped;
+            conversationActionTap.Tapped += GotoConversation_Clicked;
             conversationActionLayout.GestureRecognizers.Add(conversationActionTap);
 
             ConversationActionButton = new Frame

@@ -30,7 +30,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 }
                 else if (Device.RuntimePlatform == Device.iOS)
                 {
-                    recordingDownloaded = DependencyService.Get<Interfaces.IBackgroundDownloadService>().StartDownloadFileFromUrl(url);
+                    recordingDownloaded = DependencyService.Get<Interfaces.IBackgroundDownloadService>().StartDownloadFileFromUrl(url, fileName);
                 }
 
                 // A false result is shown to the user as another download still running, so the

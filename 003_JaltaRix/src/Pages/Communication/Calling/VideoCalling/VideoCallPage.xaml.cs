@@ -12,7 +12,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
     /// <summary>
     /// The video call screen of the older layout: it starts the call the manager holds when it
     /// first appears and shows what the manager reports (waiting room, timer, media state, errors).
-    /// When the call ends or fails it goes back to the calls list.
+    /// When the call ends or fails it leaves the page.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VideoCallPage : BaseContentPage, IVideoCallUIManager
@@ -180,9 +180,19 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
             Device.BeginInvokeOnMainThread(() => StatusLabel.Text = text);
         }
 
+        /// <summary>
+        /// Back to the page the call was opened from; a call page shown as the main page opens the
+        /// conversations list.
+        /// </summary>
         private void LeavePage()
         {
-            SetRootNavigationPage(new CallingPage());
+            if (Navigation.NavigationStack.Count > 1)
+            {
+                _ = Navigation.PopAsync();
+                return;
+            }
+
+            _mainNavigationService.Flyout_NavToMessages();
         }
     }
 }

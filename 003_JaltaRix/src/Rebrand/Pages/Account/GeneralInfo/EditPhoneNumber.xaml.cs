@@ -62,7 +62,7 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
         /// The generalInfoPage is used after verify or remove to refresh its view model. The
         /// parameterless constructor leaves it null and attaches no navigation.
         /// </summary>
-        public EditPhoneNumber(GeneralInfoPage generalInfoPage) : base(useHeaderAddSpace: true, useFooterAddSpace: false)
+        public EditPhoneNumber(GeneralInfoPage generalInfoPage) : base()
         {
             _myAccountApiService = Startup.ServiceProvider.GetService<MyAccountApiService>();
             _generalInfoPage = generalInfoPage;
@@ -71,7 +71,7 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
 
             Setup();
         }
-        public EditPhoneNumber() : base(useHeaderAddSpace: true, useFooterAddSpace: false)
+        public EditPhoneNumber() : base()
         {
             _myAccountApiService = Startup.ServiceProvider.GetService<MyAccountApiService>();
             InitializeComponent();

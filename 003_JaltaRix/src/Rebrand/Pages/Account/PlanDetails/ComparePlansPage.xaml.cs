@@ -49,7 +49,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
         /// PurchasesManager is bound to this page before InitUI, so its callbacks reach this
         /// instance. InitUI builds the cards from the UserData read at construction time.
         /// </summary>
-        public ComparePlansPage(GetUserSubscriptionResponse subscriptionInfo, bool performingUpgrade = false, bool isModal = false, bool fromNewFlow = false, bool hideFooter = false) : base(navBarReqd: true, subnavBarReqd: false)
+        public ComparePlansPage(GetUserSubscriptionResponse subscriptionInfo, bool performingUpgrade = false, bool isModal = false, bool fromNewFlow = false, bool hideFooter = false) : base()
         {
             InitializeComponent();
 

@@ -695,46 +695,12 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         {
             try
             {
-                var completeCallingLogItem = new CallingLogItem();
-
-                // The coparent is matched on UserID. If none matches, the next line throws, the
-                // catch below reports it, and this call is not added to either list.
-                var matchingParent = UserData.CoparentConsents.Result.Coparents.Where(c => c.UserID == convertedCall.UserId).FirstOrDefault();
-
-                completeCallingLogItem.ParentPhotoLocation = matchingParent.PhotoLocation;
-                completeCallingLogItem.PanUserId = matchingParent.ExternalUserID;
-
-                var name3 = JaltaRixExtensions.GenerateFullName(matchingParent.FirstName, matchingParent.Initial, matchingParent.LastName);
-                var name1 = JaltaRixExtensions.GenerateAcronym(name3);
-                string name2 = "Unknown";
-
-                // When no full name can be built, the callee shows as "Unknown". An acronym that
-                // equals "Unknown" is shown as "?" instead.
-                completeCallingLogItem.Callee = name3 ?? name2;
-                completeCallingLogItem.AcronymName = !name1.Equals(name2) ? name1 : "?";
-                completeCallingLogItem.IsAppToAppCall = name3 != name2;
-                completeCallingLogItem.IsAppCallOut = convertedCall.CallInfo.DestType == 3;
-                completeCallingLogItem.IsVideoCall = convertedCall.CallInfo.isVideo;
-                completeCallingLogItem.SubscribedToActivityAlerts = true;
-                completeCallingLogItem.VoicemailUnseen = ViewModel.Calls.Select(c => c.CallId == convertedCall.CallInfo.Id && c.SeenDateUtc == null).FirstOrDefault();
-                completeCallingLogItem.CallInfo = convertedCall.CallInfo;
-                // The start time is used first and the end time only when there is no start. A UTC
-                // value is converted to device local time; any other Kind is used as it is. For
-                // example, a StartTime of 14:00 UTC on a device at UTC-5 shows as 09:00. With
-                // neither time set, the value is null.
-                completeCallingLogItem.FormattedDate = convertedCall.CallInfo.StartTime != null && convertedCall.CallInfo.StartTime.HasValue
-                    ? convertedCall.CallInfo.StartTime.Value.Kind == DateTimeKind.Utc ? convertedCall.CallInfo.StartTime.Value.ToLocalTime() : convertedCall.CallInfo.StartTime.Value
-                    : convertedCall.CallInfo.EndTime != null && convertedCall.CallInfo.EndTime.HasValue
-                        ? convertedCall.CallInfo.EndTime.Value.Kind == DateTimeKind.Utc ? convertedCall.CallInfo.EndTime.Value.ToLocalTime() : convertedCall.CallInfo.EndTime.Value
-                        : null;
-
-                completeCallingLogItem.FormattedTime = convertedCall.CallInfo.StartTime != null && convertedCall.CallInfo.StartTime.HasValue
-                    ? convertedCall.CallInfo.StartTime.Value.Kind == DateTimeKind.Utc ? convertedCall.CallInfo.StartTime.Value.ToLocalTime() : convertedCall.CallInfo.StartTime.Value
-                    : convertedCall.CallInfo.EndTime != null && convertedCall.CallInfo.EndTime.HasValue
-                        ? convertedCall.CallInfo.EndTime.Value.Kind == DateTimeKind.Utc ? convertedCall.CallInfo.EndTime.Value.ToLocalTime() : convertedCall.CallInfo.EndTime.Value
-                        : null;
-
-                completeCallingLogItem.DetermineCallIcon();
+                // The row is filled from the call itself. The missed-call and unseen flags depend
+                // on the current user's ID, so the same call shows differently for each parent.
+                var completeCallingLogItem = convertedCall;
+                completeCallingLogItem.SetMissedFlags(AppSettings.UserID);
+                completeCallingLogItem.FillItemValues();
+                completeCallingLogItem.SetVoicemailIsUnseen(AppSettings.UserID);
                 // Every inserted row waits 600 ms, so a page of 20 calls takes about 12 seconds to
                 // fill.
                 await Task.Delay(600);
@@ -742,7 +708,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
                 // Both voicemail types go to the voicemail list and every other type goes to the
                 // call history list. DetermineView and the empty states look only at
                 // ListViewSource.
-                if (completeCallingLogItem.CallInfo.Type == CallType.VideoVoicemail || completeCallingLogItem.CallInfo.Type == CallType.Voicemail)
+                if (completeCallingLogItem.CallType == CallType.VideoVoicemail || completeCallingLogItem.CallType == CallType.Voicemail)
                 {
                     ViewModel.VoicemailListViewSource.Add(completeCallingLogItem);
                 }

@@ -56,10 +56,10 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         /// </summary>
         private void InitializeComponent()
         {
-            var voicemailTemplate = new DataTemplate(LoadVoicemailTemplate);
+            var voicemailTemplate = LoadVoicemailTemplate();
             Resources.Add("VoicemailTemplate", voicemailTemplate);
 
-            var coparentVoicemailTemplate = new DataTemplate(LoadCoparentVoicemailTemplate);
+            var coparentVoicemailTemplate = LoadCoparentVoicemailTemplate();
             Resources.Add("CoparentVoicemailTemplate", coparentVoicemailTemplate);
 
             var voicemailHistoryTemplateSelector = new VoicemailHistoryTemplateSelector

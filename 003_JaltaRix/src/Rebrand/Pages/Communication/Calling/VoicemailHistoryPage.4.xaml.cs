@@ -29,7 +29,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         /// The factory runs once for each cell the list creates, so every row gets its own view
         /// instances. That is why the grid is built inside the lambda and not shared.
         /// </summary>
-        private DataTemplate LoadDataTemplate() => new DataTemplate(() =>
+        private DataTemplate LoadVoicemailTemplate() => new DataTemplate(() =>
         {
             // The dot and the avatar share a single grid cell. Hiding the dot through IsUnseen
             // therefore never shifts the avatar or the text beside it.

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VoicemailHistoryPage : BaseSubPage<CallingHistoryPageViewModel>
     {
         /// <summary>
@@ -31,7 +30,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         /// Builds the row template in code; the factory runs once per realized cell, so every view
         /// and trigger below is created anew for each row.
         /// </summary>
-        private DataTemplate LoadDataTemplate()
+        private DataTemplate LoadCoparentVoicemailTemplate()
         {
             return new DataTemplate(() =>
             {

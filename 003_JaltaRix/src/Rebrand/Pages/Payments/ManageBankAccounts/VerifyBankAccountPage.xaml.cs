@@ -10,8 +10,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VerifyBankAccountPage
     {
-        public VerifyBankAccountPage() : base(includeBasePageContent: true, includeProcessingView: true,
-            includeErrorView: true, includeOverlayView: false)
+        public VerifyBankAccountPage() : base()
         {
             InitializeComponent();
         }

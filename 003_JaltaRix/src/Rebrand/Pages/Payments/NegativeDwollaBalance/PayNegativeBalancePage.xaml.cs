@@ -29,7 +29,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance
         private readonly MoneyTransferApiService _moneyTransferApiService;
 
         private AccountSuspendedPage _accountSuspendedPage;
-        public PayNegativeBalancePage(MoneyTransferManager mtManager, decimal amountNegative, AccountSuspendedPage accountSuspendedPage) : base(hideNavigationBar: true, hideStatusBar: true)
+        public PayNegativeBalancePage(MoneyTransferManager mtManager, decimal amountNegative, AccountSuspendedPage accountSuspendedPage) : base(usePageState: true)
         {
             _moneyTransferApiService = Startup.ServiceProvider.GetService<MoneyTransferApiService>();
             _accountSuspendedPage = accountSuspendedPage;

@@ -25,7 +25,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
         /// The footer stays visible here so the Calling tab shown in the XAML remains selected
         /// while the terms are read.
         /// </summary>
-        public CallingSetupCallingConsentPage() : base(displayContactUsButton:true, hideTpFooter:false)
+        public CallingSetupCallingConsentPage() : base()
         {
             InitializeComponent();
             AttachNavigation(PageHeader, PageFooter);

@@ -36,7 +36,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
         {
             if (e.PropertyName == nameof(BackgroundPlayer.CurrentState))
             {
-                if (BackgroundPlayer.CurrentState == NorteRen.Stopped)
+                if (BackgroundPlayer.CurrentState == MediaElementState.Stopped)
                 {
                     SetAudioStopped();
                 }

@@ -20,7 +20,6 @@ using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AndroidCallDetailsPage : BaseSubPage<PhoneCallDetailsPageViewModel>
     {
         #region Private Properties

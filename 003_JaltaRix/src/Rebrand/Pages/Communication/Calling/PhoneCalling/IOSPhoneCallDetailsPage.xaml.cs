@@ -25,7 +25,6 @@ using SearchBar = JaltaRix.Rebrand.Xaml.Components.SearchBar;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class IOSCallDetailsPage : BaseSubPage<PhoneCallDetailsPageViewModel>
     {
         /// <summary>

@@ -1,7 +1,10 @@
 using Acr.UserDialogs;
 using System;
 using System.Threading.Tasks;
+using ALRITRA.Core.DTOs.LorlaRioCalling.Results;
 using JaltaRix.Interfaces.VideoCalling;
+using JaltaRix.Managers.Communication;
+using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,7 +17,141 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewVideoCallPage : BasePage, IVideoCallUIManager
     {
-        protected override async Task HandleUserSignOut()
+        private readonly NewVideoCallViewModel _viewModel;
+        private bool _callStarted;
+
+        public NewVideoCallPage(VideoCallManager callManager) : base(false)
+        {
+            InitializeComponent();
+            _viewModel = callManager == null ? null : new NewVideoCallViewModel(callManager);
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // The page comes back into view after a popup closes; the call starts only once.
+            if (_callStarted || _viewModel == null)
+                return;
+
+            _callStarted = true;
+            _viewModel.CallManager.StartVideoCall(this);
+        }
+
+        #region IVideoCallUIManager
+
+        public void OnCreateRoomError(CreateRoomError error, string errorMessage)
+        {
+            _ = ExitAndShowError("Call Failed", errorMessage);
+        }
+
+        public void OnJoinRoomError(JoinRoomError error, string errorMessage)
+        {
+            _ = ExitAndShowError("Call Failed", errorMessage);
+        }
+
+        public void SetWaitingRoomStarted()
+        {
+            SetStatus("Waiting for your co-parent to join...");
+        }
+
+        public async Task OnWaitingRoomTimedOut()
+        {
+            await ExitAndShowError("No Answer", "Your co-parent did not join the call.");
+        }
+
+        public async Task OnWaitingRoomDeclined()
+        {
+            await ExitAndShowError("Call Declined", "Your co-parent declined the call.");
+        }
+
+        public void OnCallLengthTimerUpdate(string text)
+        {
+            Device.BeginInvokeOnMainThread(() => CallTimerLabel.Text = text);
+        }
+
+        public void OnCallBalanceWarning()
+        {
+            Device.BeginInvokeOnMainThread(async () =>
+                await DisplayAlert("Calling Minutes", "Your calling minutes are almost used up.", "OK"));
+        }
+
+        public void OnMidcallState()
+        {
+            SetStatus("Connected");
+        }
+
+        public void OnUpstreamFailed()
+        {
+            SetStatus("Your video could not be sent.");
+        }
+
+        public void OnDownstreamFailed()
+        {
+            SetStatus("Your co-parent's video could not be received.");
+        }
+
+        public async Task ExitAndShowError(string errorTitle, string errorMessage)
+        {
+            await Device.InvokeOnMainThreadAsync(async () =>
+            {
+                await DisplayAlert(errorTitle, errorMessage, "OK");
+                await HandleUserSignOut();
+            });
+        }
+
+        public async Task OnCompleteCall_Async()
+        {
+            await Device.InvokeOnMainThreadAsync(HandleUserSignOut);
+        }
+
+        public void SetLocalVideoEnabled(bool enabled)
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                MuteVideoCircle.Fill = new SolidColorBrush(enabled ? Color.White : Color.FromHex("#595a63"));
+                DisableVideoLabel.Text = enabled ? "video off" : "video";
+            });
+        }
+
+        public void SetRemoteVideoEnabled(bool enabled)
+        {
+            Device.BeginInvokeOnMainThread(() => RemoteVideoOffLabel.IsVisible = !enabled);
+        }
+
+        public void SetAudioMutedButtonState(bool muted)
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                MuteAudioCircle.Fill = new SolidColorBrush(muted ? Color.White : Color.FromHex("#595a63"));
+                MuteAudioLabel.Text = muted ? "muted" : "mute";
+            });
+        }
+
+        #endregion
+
+        private void SetStatus(string text)
+        {
+            Device.BeginInvokeOnMainThread(() => StatusLabel.Text = text);
+        }
+
+        private async void OnEndCallClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                EndCallButton.IsEnabled = false;
+                await _viewModel.CallManager.EndCall_Async();
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        /// <summary>
+        /// Leaves the call screen for the call history.
+        /// </summary>
+        protected async Task HandleUserSignOut()
         {
             try
             {

@@ -43,7 +43,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             _userDataManager = Startup.ServiceProvider.GetService<UserDataManager>();
             _videoCallingApiService = Startup.ServiceProvider.GetService<VideoCallingApiService>();
 
-            ViewModel.Type = type;
+            ViewModel.CallType = type;
             ViewModel.ItemId = itemId;
 
             GetDataFromAPI();
@@ -124,7 +124,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                switch (ViewModel.Type)
+                switch (ViewModel.CallType)
                 {
                     case CallType.Direct:
                         SetupVideoCall();
@@ -158,7 +158,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             try
             {
                 var dataLoaded = false;
-                switch (ViewModel.Type)
+                switch (ViewModel.CallType)
                 {
                     case CallType.Direct:
                         dataLoaded = await LoadVideoCallDetails();
@@ -344,7 +344,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             {
                 TranscriptView.IsVisible = false;
                 TranscriptInformationLayout.IsVisible = false;
-                UpgradeText.Text = ViewModel.Type == CallType.Voicemail
+                UpgradeText.Text = ViewModel.CallType == CallType.Voicemail
                   ? AppResources.AccountableCallingDetailsVoicemailUpgradeText
                   : AppResources.AccountableCallingDetailsUpgradeText;
                 UpgradeView.IsVisible = true;
@@ -558,13 +558,13 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                CallDetailDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.Type))
+                CallDetailDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.CallType))
                     ? string.Empty
-                    : GetCallDuration(ViewModel.Type) + " minutes";
+                    : GetCallDuration(ViewModel.CallType) + " minutes";
 
-                CallDetailTranscriptDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.Type))
+                CallDetailTranscriptDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.CallType))
                     ? string.Empty
-                    : GetCallDuration(ViewModel.Type);
+                    : GetCallDuration(ViewModel.CallType);
             });
         }
 
@@ -580,7 +580,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 }
                 else
                 {
-                    switch (ViewModel.Type)
+                    switch (ViewModel.CallType)
                     {
                         case CallType.Direct:
                             var callId = new int?(ViewModel.ItemId);
@@ -681,11 +681,11 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             if (Device.RuntimePlatform == Device.iOS)
             {
-                await PushPageAsync(new iOSPlaybackPage(url, startTime), false);
+                await _mainNavigationService.MainPage_PushAsync(new JaltaRix.Pages.Communication.Calling.VideoCalling.iOSVideoPlaybackPage(url, startTime));
             }
             else if (Device.RuntimePlatform == Device.Android)
             {
-                await PushPageAsync(new AndroidPlaybackPage(url, startTime), false);
+                await _mainNavigationService.MainPage_PushAsync(new JaltaRix.Pages.Communication.Calling.VideoCalling.AndroidVideoPlaybackPage(url, startTime));
             }
         }
     }
