@@ -12,7 +12,7 @@ using Xunit;
 namespace JaltaRix.Tests.Droid
 {
     /// <summary>ImageHelper: picked files' content URIs to paths, and the upload copy's scale and EXIF turn.</summary>
-    [Collection("CurrentActivity")]
+    [Collection("Settings")]
     public class ImageHelperTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 namespace JaltaRix.Tests.Droid
 {
     /// <summary>The head's purchase callback on the billing stand-in, which has no store and so sells nothing.</summary>
-    [Collection("PlayStore")]
+    [Collection("Settings")]
     public class PurchaseCallbackTests : IDisposable
     {
         public PurchaseCallbackTests()

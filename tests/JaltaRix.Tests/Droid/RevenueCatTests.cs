@@ -11,7 +11,7 @@ using Xunit;
 namespace JaltaRix.Tests.Droid
 {
     /// <summary>The head's RevenueCat callbacks and customer-info conversion, on the billing stand-in.</summary>
-    [Collection("PlayStore")]
+    [Collection("Settings")]
     public class RevenueCatTests : System.IDisposable
     {
         public RevenueCatTests() => PlayStore.Reset();
