@@ -803,7 +803,7 @@ namespace JaltaRix.Managers
         // Navigate to match account
         await Xamarin.Forms.Device.InvokeOnMainThreadAsync(async () =>
         {
-          await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage(false, false, true));
+          await _mainNavigationService.MainPage_PushAsync(new MatchAccountPage(true, false));
         });
         
         return true;
