@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using ALRITRA.Core.DTOs.Login.Results;
+using JaltaRix.Data;
+using JaltaRix.Interfaces;
+using JaltaRix.Managers;
+using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
+using JaltaRix.Services.Api;
+using PhoneHost;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace JaltaRix.Tests.App
+{
+    /// <summary>The app's API layer against the backend stand-in (stubs/ApiServer), through the services Startup builds.
+    /// In the "Settings" collection, as it shares the stored settings with StartupTests.</summary>
+    [Collection("Settings")]
+    public class ApiJobTests : IClassFixture<ApiJobTests.Server>
+    {
+        /// <summary>The built ApiServer as a child process on a free port; the phone's settings pointed at it.</summary>
+        public class Server : IDisposable
+        {
+            private readonly Process _process;
+
+            public Server()
+            {
+                // tests/JaltaRix.Tests/bin/<Configuration>/net10.0/ -> stubs/ApiServer/bin/<Configuration>/net10.0/ApiServer.dll
+                var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+                var configuration = output.Parent.Name;
+                var root = output.Parent.Parent.Parent.Parent.Parent.FullName;
+                var dll = Path.Combine(root, "stubs", "ApiServer", "bin", configuration, "net10.0", "ApiServer.dll");
+                _process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { dll, "0", "--test-routes" }, RedirectStandardOutput = true });
+                var first = _process.StandardOutput.ReadLine() ?? "";
+                var url = first.Substring(first.IndexOf("http://", StringComparison.Ordinal)).TrimEnd('/');
+                _process.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+
+                Environment.SetEnvironmentVariable(DeviceHost.DataFolderVariable,
+                    Directory.CreateTempSubdirectory("jaltarix-api-").FullName);
+                Phone.InitForms();
+                Preferences.Clear(null);
+                Preferences.Set(PreferenceKeys.ApiBaseUrl, url);
+                // As the phone head starts the app (MainActivity.OnCreate): settings, its crash reporter and connectivity, App.
+                Startup.Init();
+                DependencyService.Register<IConnectivity, PhoneConnectivity>();
+                DependencyService.Register<IRaygunService, PhoneCrashReports>();
+                Startup.ServiceProvider.GetService<JaltaRix.App>();
+            }
+
+            public void Dispose()
+            {
+                _process.Kill(true);
+                _process.WaitForExit();
+                _process.Dispose();
+            }
+        }
+
+        /// <summary>The login steps DoInitialLoginFlowAsync takes up to the account type (the rest is navigation).</summary>
+        private static async Task<LoginManager> LogIn(string password)
+        {
+            var login = Startup.ServiceProvider.GetService<LoginManager>();
+            Assert.True(await login.CreateAndValidateLoginRequestAsync("alex.parent@example.test", password));
+            await login.CreateLoginAttemptAsync();
+            Assert.True(login.HandleLoginResponse(await login.PerformLoginAttemptAsync()));
+            Assert.True(await login.DetermineLoginAccountType());
+            return login;
+        }
+
+        [Fact]
+        public async Task LogIn_StoresTheAuthToken_AndAWrongPasswordGivesInvalidCredential()
+        {
+            var login = await LogIn("Alex-Pass-2026");
+            Assert.NotEqual(LoginResultAccountType.Invalid, login.CurrentLoginAttempt.LoginAccountType);
+            Assert.Equal(login.CurrentLoginAttempt.LoginResult.AuthTokenMobile.AuthToken, AppSettings.AuthToken);
+
+            login = await LogIn("wrong-password");
+            Assert.Equal(LoginResultError.InvalidCredential, login.CurrentLoginAttempt.LoginResultError);
+            Assert.Equal(LoginResultAccountType.Invalid, login.CurrentLoginAttempt.LoginAccountType);
+        }
+
+        [Fact]
+        public async Task AfterLogIn_TheMessageListHoldsTheWelcomeThread()
+        {
+            await LogIn("Alex-Pass-2026");
+
+            var request = new MessagingHistoryPageViewModel().GetThreadsPagedParam;
+            var result = await Startup.ServiceProvider.GetService<MessagingApiService>().GetConversationsPagedAsync(request);
+
+            Assert.True(result.Success);
+            Assert.Contains(result.Value, t => t.Subject == "Welcome");
+        }
+    }
+}
