@@ -19,7 +19,7 @@ namespace JaltaRix.Rebrand.Pages.Calendar
 {
     public partial class CalendarNavigationPage : BasePage<CalendarNavigationPageViewModel>
     {
-        public CalendarNavigationPage()
+        public CalendarNavigationPage() : base(true, true, true)
         {
             InitializeComponent();
         }

@@ -1,4 +1,10 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using ALRITRA.Core.DTOs.Calendar.Requests;
+using Microsoft.Extensions.DependencyInjection;
+using JaltaRix.Services.Api;
 using JaltaRix.Data;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Pages.IntroPopups;
@@ -13,6 +19,147 @@ namespace JaltaRix.Rebrand.Pages.Calendar
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarNavigationPage : BasePage<CalendarNavigationPageViewModel>
     {
+        private readonly CalendarApiService _calendarApiService = Startup.ServiceProvider.GetService<CalendarApiService>();
+
+        protected override void InitViewModel()
+        {
+            ViewModel = new CalendarNavigationPageViewModel(DateTime.Now);
+            BindingContext = ViewModel;
+        }
+
+        protected override void InitPage()
+        {
+            if (!AppSettings.HasViewedCalendarWelcome)
+            {
+                SetPageState(PageState.Welcome, true);
+                return;
+            }
+
+            UpdatePageUIFromState();
+            GetDataFromAPI();
+        }
+
+        protected override void OnAppearing()
+        {
+            if (!FirstOnAppearingComplete)
+            {
+                InitPage();
+            }
+
+            base.OnAppearing();
+        }
+
+        // The range is widened to whole local days and sent as UTC tick strings.
+        public override async Task<bool> GetViewModelDataFromApi_Async()
+        {
+            var result = await _calendarApiService.GetEventsForRangeAsync(new GetEventsForRangeRequest(
+                TimeZoneInfo.ConvertTimeToUtc(ViewModel.NavigationStartDateTime.Date).Ticks.ToString(),
+                TimeZoneInfo.ConvertTimeToUtc(ViewModel.NavigationEndDateTime.Date.Add(new TimeSpan(23, 59, 59))).Ticks.ToString()));
+
+            if (!result.Success)
+                return false;
+
+            ViewModel.ApiCalendarEntries = result.Value.Events ?? new System.Collections.Generic.List<ALRITRA.Core.Models.Calendar.CalendarEntryDTO>();
+            return true;
+        }
+
+        public override Task<bool> ResetViewModelDataFromApi_Async()
+        {
+            return GetViewModelDataFromApi_Async();
+        }
+
+        // One group per day that has events, in date order.
+        public override async Task ProcessViewModelData_Async(bool isUpdate = false, bool isReset = false)
+        {
+            var groups = ViewModel.ApiCalendarEntries
+                .Select(entry => CalendarEventViewModel.CreateViewModelFromDTO(entry))
+                .GroupBy(e => e.DisplayStartDateTime.Date)
+                .OrderBy(g => g.Key)
+                .Select(g => new CalendarEventGroupCollectionViewModel(g.Key, new ObservableCollection<CalendarEventViewModel>(g.OrderBy(e => e.DisplayStartDateTime)), ViewModel.NavigationMode));
+
+            await Device.InvokeOnMainThreadAsync(() =>
+            {
+                ViewModel.CollectionViewItemSource = new ObservableCollection<CalendarEventGroupCollectionViewModel>(groups);
+            });
+        }
+
+        public override void SetOrUpdatePage_UI(bool isUpdate)
+        {
+            EventCollectionViewRefresher.IsRefreshing = false;
+
+            if (PageState == PageState.Loaded)
+            {
+                EventCollectionView.ItemsSource = ViewModel.CollectionViewItemSource;
+                EventCollectionViewRefresher.IsVisible = ViewModel.CollectionViewItemSource.Count > 0;
+                NoEventsLayout.IsVisible = ViewModel.CollectionViewItemSource.Count == 0;
+            }
+        }
+
+        protected override void SetLoadingState()
+        {
+            LoadingView.IsVisible = true;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = false;
+            WelcomeView.IsVisible = false;
+            FeatureView.IsVisible = false;
+        }
+
+        protected override void SetLoadedState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = false;
+            WelcomeView.IsVisible = false;
+            FeatureView.IsVisible = true;
+            PageHeader.InfoIconIsVisible = true;
+            PageHeader.ActionIconsVisible = true;
+        }
+
+        protected override void SetWelcomeState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = false;
+            WelcomeView.IsVisible = true;
+            WelcomeView.SetVideoSource();
+            FeatureView.IsVisible = false;
+            PageHeader.InfoIconIsVisible = false;
+            PageHeader.ActionIconsVisible = false;
+        }
+
+        protected override void SetDisconnectedState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = false;
+            DisconnectedView.IsVisible = true;
+            WelcomeView.IsVisible = false;
+            FeatureView.IsVisible = false;
+        }
+
+        protected override void SetErrorState()
+        {
+            LoadingView.IsVisible = false;
+            ErrorView.IsVisible = true;
+            DisconnectedView.IsVisible = false;
+            WelcomeView.IsVisible = false;
+            FeatureView.IsVisible = false;
+        }
+
+        public override void SubscribeToEvents()
+        {
+            MessagingCenter.Subscribe<Application, DateTime>(this, "NavigateToDateTime", (sender, dateTime) =>
+            {
+                ViewModel.NavigationCurrentDateTime = dateTime;
+                ViewModel.UpdateNavigation();
+                ResetViewModelData();
+            });
+        }
+
+        public override void UnsubscribeFromEvents()
+        {
+            MessagingCenter.Unsubscribe<Application, DateTime>(this, "NavigateToDateTime");
+        }
+
         private async void PageHeader_InfoIconEvent(object sender, EventArgs e)
         {
             try
