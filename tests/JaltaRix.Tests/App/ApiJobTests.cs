@@ -2,10 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using ALRITRA.Core.DTOs.Calendar.Requests;
 using ALRITRA.Core.DTOs.Login.Results;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;
+using JaltaRix.Rebrand.ViewModels.Features.Calendar;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging;
 using JaltaRix.Services.Api;
 using PhoneHost;
@@ -90,6 +92,32 @@ namespace JaltaRix.Tests.App
 
             Assert.True(result.Success);
             Assert.Contains(result.Value, t => t.Subject == "Welcome");
+        }
+
+        [Fact]
+        public async Task AfterLogIn_ACreatedEvent_IsInTheCalendarPagesRange()
+        {
+            await LogIn("Alex-Pass-2026");
+            var calendar = Startup.ServiceProvider.GetService<CalendarApiService>();
+
+            // The new-event form's values, sent as CreateOrEditEventPage.CreateEventRequestFromForm sends them.
+            var form = new CreateOrEditEventPageViewModel().FormEvent;
+            form.Subject = "Dentist";
+            var created = await calendar.CreateEventAsync(new CreateEventRequest
+            {
+                CreatedInTimeZone = TimeZoneInfo.Local.Id, Subject = form.Subject, Notes = form.Notes, Color = form.Color,
+                IsAllDay = form.IsAllDay, StartTimeTicks = form.StartTime.Ticks.ToString(), EndTimeTicks = form.EndTime.Ticks.ToString()
+            });
+            Assert.True(created.Success);
+
+            // The month range CalendarNavigationPage.GetViewModelDataFromApi_Async asks for.
+            var page = new CalendarNavigationPageViewModel(DateTime.Now);
+            var range = await calendar.GetEventsForRangeAsync(new GetEventsForRangeRequest(
+                TimeZoneInfo.ConvertTimeToUtc(page.NavigationStartDateTime.Date).Ticks.ToString(),
+                TimeZoneInfo.ConvertTimeToUtc(page.NavigationEndDateTime.Date.Add(new TimeSpan(23, 59, 59))).Ticks.ToString()));
+
+            Assert.True(range.Success);
+            Assert.Contains(range.Value.Events, e => e.ItemID == created.Value.EventID && e.Subject == "Dentist");
         }
     }
 }
