@@ -2,7 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
+using System.Linq;
 using ALRITRA.Core.DTOs.Calendar.Requests;
+using ALRITRA.Core.DTOs.InfoLibrary.Requests;
+using ALRITRA.Core.DTOs.Messaging.Requests;
+using ALRITRA.Core.Models.InfoLibrary;
 using ALRITRA.Core.DTOs.Login.Results;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
@@ -118,6 +122,59 @@ namespace JaltaRix.Tests.App
 
             Assert.True(range.Success);
             Assert.Contains(range.Value.Events, e => e.ItemID == created.Value.EventID && e.Subject == "Dentist");
+        }
+
+        [Fact]
+        public async Task AfterLogIn_AReplyToTheWelcomeThread_IsInTheChatPagesThreadItems()
+        {
+            await LogIn("Alex-Pass-2026");
+            var messaging = Startup.ServiceProvider.GetService<MessagingApiService>();
+            var threads = await messaging.GetConversationsPagedAsync(new MessagingHistoryPageViewModel().GetThreadsPagedParam);
+            var chat = new ChatPageViewModel { ThreadID = threads.Value.First(t => t.Subject == "Welcome").ThreadID };
+
+            // The reply ChatPage's send builds (no attachments pending), then the reload it does after sending.
+            var reply = await messaging.PostReplyAsync(new NewReplyParam { Message = "See you Friday", ThreadID = chat.ThreadID });
+            Assert.True(reply.Success);
+            var items = await messaging.GetThreadItemsPagedAsync(chat.DefaultPageParams());
+
+            Assert.True(items.Success);
+            Assert.Contains(items.Value, i => i.ItemID == reply.Value.ReplyID && i.Message == "See you Friday");
+        }
+
+        [Fact]
+        public async Task AfterLogIn_ACreatedJournalEntry_IsInTheJournalList()
+        {
+            await LogIn("Alex-Pass-2026");
+            var journal = Startup.ServiceProvider.GetService<JournalApiService>();
+
+            // JournalEditorPage.CreateJournalEntryAsync sends the trimmed text and title; JournalPage lists the entries.
+            var created = await journal.InsertJournalEntryAsync("Pickup went fine.", "Friday pickup");
+            Assert.True(created.Success);
+            var entries = await journal.GetJournalEntriesAsync();
+
+            Assert.True(entries.Success);
+            Assert.Contains(entries.Value, e => e.ItemID == created.Value && e.Title == "Friday pickup" && e.Message == "Pickup went fine.");
+        }
+
+        [Fact]
+        public async Task AfterLogIn_ACardCreatedInANewTab_IsInThatTabsCardList()
+        {
+            await LogIn("Alex-Pass-2026");
+            var library = Startup.ServiceProvider.GetService<InfoLibraryApiService>();
+
+            // AddNewTabPopup's tab, found by name as InfoLibraryPage does; then CreateCardPage.CreateCardRequestFromForm's card.
+            Assert.True((await library.CreateTabAsync(new CreateTabRequest { Name = "School" })).Success);
+            var tab = (await library.GetTabsAsync()).Value.First(t => t.Name == "School");
+            var created = await library.CreateCardAsync(new CreateCardRequest
+            {
+                Title = "Teacher", TabID = tab.ItemID, Shared = false,
+                Fields = new() { new CreateFieldRequest { Type = InfoLibraryFieldType.Name, Content = "Ms. Reyes" } }
+            });
+            Assert.True(created.Success);
+            var cards = await library.GetAllCardsAsync(new GetAllCardsRequest { TabID = tab.ItemID, SearchTerm = string.Empty });
+
+            Assert.True(cards.Success);
+            Assert.Contains(cards.Value, c => c.Title == "Teacher" && c.TabID == tab.ItemID);
         }
     }
 }
