@@ -53,7 +53,7 @@ namespace ApiServer
             VaultRoutes.Map(r);
             CallingRoutes.Map(r);
             MoneyTransferRoutes.Map(r);
-            if (args.Contains("--test-routes")) TestRoutes.Map(r);
+            if (Environment.GetEnvironmentVariable(TestRoutes.Switch) == "1") TestRoutes.Map(r);
 
             app.Start();
             // Port 0 lets the system choose a free port; the address actually bound is printed.

@@ -1,6 +1,7 @@
 // Stand-in for the app's backend API (not in this repository): routes for tests only, mapped only when the
-// server is started with --test-routes. They let a test's own call set what the billing stand-in otherwise
-// answers (no subscription, no calling minutes) and read what the SMS/e-mail stand-ins sent (codes).
+// tests start the server (they set the Switch variable in its environment; no option or setting offers it). They
+// let a test's own call set what the billing stand-in otherwise answers (no subscription, no calling minutes) and
+// read what the SMS/e-mail stand-ins sent (codes).
 using System.Linq;
 using Microsoft.AspNetCore.Http;
 
@@ -8,6 +9,9 @@ namespace ApiServer
 {
     public static class TestRoutes
     {
+        /// <summary>The environment variable that tests/ sets, and nothing else does.</summary>
+        public const string Switch = "JALTARIX_TESTS_API_ROUTES";
+
         public static void Map(Routes r)
         {
             r.Post("/_test/subscription", q =>

@@ -265,38 +265,8 @@ namespace PhoneHost
                     line = line.Trim();
                     if (line.Length == 0) continue;
                     if (Console.IsInputRedirected) Out.Line("> " + line);
-                    var parts = line.Split(' ', 2);
-                    var verb = parts[0].ToLowerInvariant();
-                    var rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
-                    if (verb == "quit" || verb == "exit") break;
-                    if (verb == "wait")
-                    {
-                        Thread.Sleep(TimeSpan.FromSeconds(double.TryParse(rest, out var s) ? s : 2));
-                        Settle(20);
-                        Print(Screen.Show);
-                        continue;
-                    }
-
-                    if (!new[] { "show", "tap", "type", "enter", "back", "answer" }.Contains(verb))
-                    {
-                        Out.Line(Help);
-                        continue;
-                    }
-
-                    string answer = null;
-                    Screen.Busy = true;
-                    try { UiThread.Invoke(() => { answer = Screen.Command(verb, rest); return Task.CompletedTask; }); }
-                    catch (Exception ex) { answer = "[exception from the app] " + ex; }
-                    if (answer != null)
-                    {
-                        Screen.Busy = false;
-                        Out.Line(answer);
-                        continue;
-                    }
-
-                    Settle(20);
-                    Print(Screen.Show);
-                    Screen.Busy = false;
+                    if (line == "quit" || line == "exit") break;
+                    Out.Line(Do(line));
                 }
 
                 UiThread.Stop();
@@ -305,16 +275,50 @@ namespace PhoneHost
             UiThread.Run();
         }
 
-        private static void Print(Func<string> read)
+        /// <summary>One typed command, run on the main thread; gives what the phone then shows: the command's own
+        /// answer, else the screen once the app has settled.</summary>
+        public static string Do(string line)
+        {
+            var parts = line.Trim().Split(' ', 2);
+            var verb = parts[0].ToLowerInvariant();
+            var rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            if (verb == "wait")
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(double.TryParse(rest, out var s) ? s : 2));
+                Settle(20);
+                return Read(Screen.Show);
+            }
+
+            if (!new[] { "show", "tap", "type", "enter", "back", "answer" }.Contains(verb)) return Help;
+
+            string answer = null;
+            Screen.Busy = true;
+            try
+            {
+                try { UiThread.Invoke(() => { answer = Screen.Command(verb, rest); return Task.CompletedTask; }); }
+                catch (Exception ex) { answer = "[exception from the app] " + ex; }
+                if (answer != null) return answer;
+                Settle(20);
+                return Read(Screen.Show);
+            }
+            finally
+            {
+                Screen.Busy = false;
+            }
+        }
+
+        private static string Read(Func<string> read)
         {
             string text = null;
             UiThread.Invoke(() => { text = read(); return Task.CompletedTask; });
-            Out.Line(text);
+            return text;
         }
+
+        private static void Print(Func<string> read) => Out.Line(Read(read));
 
         /// <summary>Waits until the main thread has had nothing to do for half a second and no loading
         /// indicator shows, at most the given seconds.</summary>
-        private static void Settle(double seconds)
+        public static void Settle(double seconds)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < end)

@@ -24,43 +24,17 @@ namespace JaltaRix.Tests.App
     /// <summary>The app's API layer against the backend stand-in (stubs/ApiServer), through the services Startup builds.
     /// In the "Settings" collection, as it shares the stored settings with StartupTests.</summary>
     [Collection("Settings")]
-    public class ApiJobTests : IClassFixture<ApiJobTests.Server>
+    public class ApiJobTests : IClassFixture<Backend>
     {
-        /// <summary>The built ApiServer as a child process on a free port; the phone's settings pointed at it.</summary>
-        public class Server : IDisposable
+        public ApiJobTests(Backend backend)
         {
-            private readonly Process _process;
-
-            public Server()
-            {
-                // tests/JaltaRix.Tests/bin/<Configuration>/net10.0/ -> stubs/ApiServer/bin/<Configuration>/net10.0/ApiServer.dll
-                var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-                var configuration = output.Parent.Name;
-                var root = output.Parent.Parent.Parent.Parent.Parent.FullName;
-                var dll = Path.Combine(root, "stubs", "ApiServer", "bin", configuration, "net10.0", "ApiServer.dll");
-                _process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { dll, "0", "--test-routes" }, RedirectStandardOutput = true });
-                var first = _process.StandardOutput.ReadLine() ?? "";
-                var url = first.Substring(first.IndexOf("http://", StringComparison.Ordinal)).TrimEnd('/');
-                _process.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-
-                Environment.SetEnvironmentVariable(DeviceHost.DataFolderVariable,
-                    Directory.CreateTempSubdirectory("jaltarix-api-").FullName);
-                Phone.InitForms();
-                Preferences.Clear(null);
-                Preferences.Set(PreferenceKeys.ApiBaseUrl, url);
-                // As the phone head starts the app (MainActivity.OnCreate): settings, its crash reporter and connectivity, App.
-                Startup.Init();
-                DependencyService.Register<IConnectivity, PhoneConnectivity>();
-                DependencyService.Register<IRaygunService, PhoneCrashReports>();
-                Startup.ServiceProvider.GetService<JaltaRix.App>();
-            }
-
-            public void Dispose()
-            {
-                _process.Kill(true);
-                _process.WaitForExit();
-                _process.Dispose();
-            }
+            Preferences.Clear(null);
+            Preferences.Set(PreferenceKeys.ApiBaseUrl, backend.Url);
+            // As the phone head starts the app (MainActivity.OnCreate): settings, its crash reporter and connectivity, App.
+            Startup.Init();
+            DependencyService.Register<IConnectivity, PhoneConnectivity>();
+            DependencyService.Register<IRaygunService, PhoneCrashReports>();
+            Startup.ServiceProvider.GetService<JaltaRix.App>();
         }
 
         /// <summary>The login steps DoInitialLoginFlowAsync takes up to the account type (the rest is navigation).</summary>

@@ -22,21 +22,8 @@ namespace JaltaRix.Tests.App
     /// <summary>The app's start as PhoneHost (MainActivity) joins it: StartupPage decides onboarding or login.
     /// Shares the settings with the other tests of the "Settings" collection, so it runs apart from them.</summary>
     [Collection("Settings")]
-    public class StartupTests : IClassFixture<StartupTests.Phone>
+    public class StartupTests
     {
-        /// <summary>The phone, once per process: Forms' platform, the screen and the main thread.</summary>
-        public class Phone
-        {
-            public Phone()
-            {
-                Environment.SetEnvironmentVariable(DeviceHost.DataFolderVariable,
-                    Directory.CreateTempSubdirectory("jaltarix-startup-").FullName);
-                PhoneHost.Phone.InitForms();
-                Screen.Init();
-                new Thread(UiThread.Run) { IsBackground = true }.Start();
-            }
-        }
-
         /// <summary>A fresh install pointed at an unused port here; then Program's Start on the main thread.</summary>
         private static Type Start(bool onboarded)
         {

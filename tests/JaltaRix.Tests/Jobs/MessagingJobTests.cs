@@ -1,0 +1,24 @@
+using JaltaRix.Tests.App;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>Messaging as a user works it on the phone host, against the backend stand-in.</summary>
+    [Collection("Settings")]
+    public class MessagingJobTests : IClassFixture<Backend>
+    {
+        private readonly Backend _backend;
+
+        public MessagingJobTests(Backend backend) => _backend = backend;
+
+        [Fact]
+        public void SignedIn_TheMessageListShowsTheWelcomeThread()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Session.Start(_backend.Url);
+
+            Assert.StartsWith("== MessagingHistoryPage", Session.LogIn("alex.parent@example.test", "Alex-Pass-2026"));
+            Assert.Contains("label \"Welcome\"", Session.Tap("button \"Get started\""));
+        }
+    }
+}
