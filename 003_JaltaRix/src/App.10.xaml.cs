@@ -9,9 +9,20 @@ using FFImageLoading.Svg.Forms;
 using FFImageLoading.Forms;
 
 using JaltaRix.Pages;
+using JaltaRix.Core.Models;
+using JaltaRix.Core.Utils.Logger;
+using JaltaRix.Shared.Utilities;
 using JaltaRix.Services;
+using JaltaRix.Shared.Utils;
 using JaltaRix.Rebrand.Enums;
+using JaltaRix.Utils;
 
+using JaltaRix.Core;
+using JaltaRix.Core.Services.TPApiClient;
+using JaltaRix.Core.Services.TPLanguage;
+using JaltaRix.Core.Services.TPLogger;
+using JaltaRix.HostConfiguration.Configuration;
+using JaltaRix.Shared.Services.Badges;
 
 namespace JaltaRix
 {

@@ -9,6 +9,8 @@ using NorteRen.Services;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Pages;
 using JaltaRix.Pages.Subscription;
+using JaltaRix.Rebrand.Xaml.Converters;
+using JaltaRix.Rebrand.Xaml.Theme;
 
 namespace JaltaRix
 {

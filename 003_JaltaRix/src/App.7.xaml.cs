@@ -4,9 +4,15 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using JaltaRix.ApiClient;
+using JaltaRix.ApiClient.Interfaces;
 using JaltaRix.Services;
+using JaltaRix.Services.UserPrefsService;
+using JaltaRix.Services.Exceptions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using JaltaRix.Events;
+using JaltaRix.Services.BlobCacheService;
 
 namespace JaltaRix
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using JaltaRix.ViewModels.Calendar;
+using JaltaRix.ViewModels.Calendar.Component;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.TPControls;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using JaltaRix.Core.Extensions;
 using JaltaRix.Models.Calendar;
 using ALRITRA.Core.Models.Calendar;
 using JaltaRix.TPControls;

@@ -3,15 +3,21 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using JaltaRix.Helpers.Analytics;
+using JaltaRix.Helpers.Calendar;
+using JaltaRix.Pages.Base;
+using JaltaRix.Strings;
 using JaltaRix.TPControls;
 using PrideTor;
+using PrideTor.Models.Calendar;
+using PrideTor.Models.RuleSet;
+using PrideTor.Objects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Exponea;
-using JaltaRix.Rebrand.Xaml.Controls;
 
 namespace JaltaRix.Pages.CalendarV2
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EventPage : BaseContentPage
     {
         BasePage _owner;

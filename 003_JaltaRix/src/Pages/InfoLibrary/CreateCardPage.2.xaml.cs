@@ -1,5 +1,14 @@
 using Microsoft.Extensions.DependencyInjection;
+using JaltaRix.Helpers.UI;
+using JaltaRix.Helpers.UI.Telerik;
 using JaltaRix.TPControls;
+using JaltaRix.Telerik;
+using JaltaRix.ViewModels.InfoLibrary;
+using ALRITRA.Core.Mobile.BL;
+using ALRITRA.Core.Mobile.BL.Mapping;
+using ALRITRA.Core.Mobile.Caches;
+using ALRITRA.Core.Mobile.DL;
+using ALRITRA.Core.Mobile.DL.Twil;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -1,3 +1,6 @@
+using JaltaRix.Classes.Caching;
+using JaltaRix.Classes.ECCMembers;
+using JaltaRix.Classes.InfoLibrary;
 using JaltaRix.ViewModels.InfoLibrary;
 
 using System;
@@ -5,9 +8,16 @@ using System.Linq;
 using Xamarin.Forms.Xaml;
 using JaltaRix.TPControls;
 using Xamarin.Forms;
+using JaltaRix.Pages.CreateCard.ChildNickname;
+using JaltaRix.ViewModels.CreateCard.ChildNickname;
+using JaltaRix.ViewModels.Subscription;
+using JaltaRix.ViewModels.Subscription.PurchaseConfirmation;
+using JaltaRix.ViewModels.Subscription.PurchaseComplete;
 using Rg.Plugins.Popup.Services;
 
+using JaltaRix.Classes.Enums.TPNavigation;
 using JaltaRix.Classes.TemplateSelectors;
+using JaltaRix.TPCommon;
 
 namespace JaltaRix.Pages.InfoLibrary
 {

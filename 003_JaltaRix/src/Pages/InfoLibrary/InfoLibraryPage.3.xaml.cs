@@ -4,8 +4,11 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.ViewModels.InfoLibrary;
+using JaltaRix.Core;
+using JaltaRix.ViewModels.InfoCard;
 using JaltaRix.Models;
 using JaltaRix.Services;
+using JaltaRix.Pages.InfoLibrary_InfoCard;
 using JaltaRix.TPControls;
 
 namespace JaltaRix.Pages.InfoLibrary

@@ -2,6 +2,7 @@ using FFImageLoading.Forms;
 using JaltaRix.Classes;
 using JaltaRix.Classes.TemplateSelectors;
 using JaltaRix.Services;
+using JaltaRix.Services.AnalyticsTracking;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.InfoLibrary;
 using Xamarin.Forms;

@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.InfoLibrary;
+using JaltaRix.TPControls.InfoLibrary;
 
 namespace JaltaRix.Pages.InfoLibrary
 {

@@ -3,11 +3,12 @@ using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.Markup;
 using JaltaRix.Classes;
 using JaltaRix.TPControls;
-using FFImageLoading.Forms;
 using JaltaRix.ViewModels.InfoLibrary;
+using FFImageLoading.Forms;
 
 namespace JaltaRix.Pages.InfoLibrary
 {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class InfoLibraryPage : ViewModelContentPage<InfoLibraryPageViewModel>
 	{
         #region LoadDataTemplate

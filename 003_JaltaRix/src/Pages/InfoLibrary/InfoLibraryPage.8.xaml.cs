@@ -1,3 +1,4 @@
+using JaltaRix.Pages.CommonPages;
 using JaltaRix.TPControls;
 using JaltaRix.ViewModels.InfoLibrary;
 using Xamarin.Forms;

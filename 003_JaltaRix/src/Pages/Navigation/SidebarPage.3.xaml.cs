@@ -1,7 +1,12 @@
 using System;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
+using JaltaRix.Bases;
+using JaltaRix.Configs;
 using JaltaRix.Models;
+using JaltaRix.Pages.Dashboard;
+using JaltaRix.Pages.Items;
+using JaltaRix.PopUpPages;
 using JaltaRix.Services;
 using ALRITRA.Core;
 using ALRITRA.Core.Models.Shared;

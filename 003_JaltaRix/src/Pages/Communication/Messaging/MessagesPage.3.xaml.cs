@@ -9,6 +9,7 @@ using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.Communication.Messaging
 {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MessagesPage : ViewModelContentPage<MessagesPageParams, MessagesPageViewModel>
 	{
 		#region Fields

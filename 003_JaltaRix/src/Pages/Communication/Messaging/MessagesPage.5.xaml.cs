@@ -7,8 +7,12 @@ namespace JaltaRix.Pages.Communication.Messaging
     using Polly;
     using JaltaRix.Communication;
     using JaltaRix.Communication.Controls;
+    using JaltaRix.Controls.Navigation.ViewModels;
+    using JaltaRix.Pages.Communication.Interactions;
     using JaltaRix.TPControls;
     using JaltaRix.ViewModels.Communication.Messaging;
+    using ALRITRA.Core.Exception;
+    using ALRITRA.Core.Mobile.Exceptions;
     using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -16,6 +20,7 @@ namespace JaltaRix.Pages.Communication.Messaging
     /// <summary>
     /// Represents the messages page.
     /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MessagesPage : ViewModelContentPage<MessagesPageParams, MessagesPageViewModel>
     {
         /// <summary>

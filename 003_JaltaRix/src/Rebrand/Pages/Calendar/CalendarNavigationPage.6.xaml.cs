@@ -1,4 +1,5 @@
 using JaltaRix.Rebrand.Enums;
+using JaltaRix.Rebrand.Pages.Schedule;
 using JaltaRix.Rebrand.ViewModels.Features.Calendar;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;

@@ -1,11 +1,13 @@
 namespace JaltaRix.Rebrand.Pages.InfoLibrary;
 
 using JaltaRix.Rebrand.Xaml.Controls;
+using JaltaRix.Rebrand.Xaml.PageModels;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 
+[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class CreateCardPage : BaseSubPage
 {
     public CreateCardPage()

@@ -18,6 +18,7 @@ using NativeMedia;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
 
+using JaltaRix.Rebrand.Services;
 using JaltaRix.Rebrand.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;

@@ -4,11 +4,16 @@ using System.Threading.Tasks;
 using System.Web;
 using FFImageLoading.Cache;
 using Newtonsoft.Json;
+using JaltaRix.Native;
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Telerik.XamarinForms.Input;
 using ALRITRA.Core.Api.Responses.Communication.Calling;
 using ALRITRA.Core.Mobile.Exceptions;
 using ALRITRA.Core.Utilities;
+using TP.Sdk.Constants.Enums;
+using TP.Sdk.Logging;
+using TP.Sdk.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,16 +3,17 @@ using Acr.UserDialogs;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
 using System.Timers;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Controls.Custom;
 using System.Threading.Tasks;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PhoneCallDetailsPage :
     ViewModelContentPage<PhoneCallDetailsPageViewModel>
     {
@@ -30,7 +31,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 }
                 else if (Device.RuntimePlatform == Device.iOS)
                 {
-                    recordingDownloaded = DependencyService.Get<Interfaces.IBackgroundDownloadService>().StartDownloadFileFromUrl(url, fileName);
+                    recordingDownloaded = DependencyService.Get<Interfaces.IBackgroundDownloadService>().StartDownloadFileFromUrl(url);
                 }
 
                 // A false result is shown to the user as another download still running, so the

@@ -19,6 +19,8 @@ using FFImageLoading.Forms;
 using JaltaRix.Data;
 using JaltaRix.Pages;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
+using JaltaRix.ViewModels.Communication.Conversations;
 using JaltaRix.TPControls;
 
 using ALRITRA.Core.DTOs;

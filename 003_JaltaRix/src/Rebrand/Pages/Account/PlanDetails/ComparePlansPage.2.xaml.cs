@@ -1,8 +1,13 @@
 using System;
 using JaltaRix.Rebrand.Enums;
+using JaltaRix.Rebrand.Models.NavigationParameters.Account;
+using JaltaRix.Rebrand.Pages.Parent.ManageChildren;
+using JaltaRix.Rebrand.Services;
+using JaltaRix.Rebrand.Utils;
 using PanCardView.EventArgs;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.Controls;
+using JaltaRix.Shared.Trackers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -7,8 +7,14 @@ using JaltaRix.ViewModels;
 using FFImageLoading;
 using JaltaRix.Models.Calling;
 using ALRITRA.Core.Mobile;
+using JaltaRix.Rebrand.Enum;
+using JaltaRix.Rebrand.Services;
 using Rg.Plugins.Popup.Extensions;
+using JaltaRix.Rebrand.Views.Messaging.CreateMessage;
+using JaltaRix.Rebrand.Views.Popups;
 using Essentials = Xamarin.Essentials;
+using JaltaRix.Services.Popup;
+using JaltaRix.Models.Messaging.CreateMessage;
 using Acr.UserDialogs;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling

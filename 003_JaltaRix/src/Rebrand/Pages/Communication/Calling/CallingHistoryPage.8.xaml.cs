@@ -1,4 +1,7 @@
 using JaltaRix.Rebrand.Helpers;
+using JaltaRix.Rebrand.Helpers.Extensions;
+using JaltaRix.Rebrand.Models.AuthenticationStore;
+using JaltaRix.Rebrand.Pages.Communication.Chat;
 using JaltaRix.Rebrand.ViewModels;
 
 using Xamarin.CommunityToolkit.Extensions;
@@ -10,6 +13,8 @@ using ALRITRA.Core.Mobile.Helpers;
 using ALRITRA.Core.Mobile.Models;
 using ALRITRA.Core.Mobile.WebServices.Responses.Accounts;
 
+using JaltaRix.Rebrand.ContentViews.Common;
+using JaltaRix.Rebrand.Models.NavigationData.Chat;
 using static JaltaRix.Rebrand.Xaml.Controls.Avatar;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling

@@ -4,6 +4,8 @@ using PanCardView.Extensions;
 
 using Rg.Plugins.Popup.Extensions;
 
+using JaltaRix.Rebrand.Controls;
+using JaltaRix.Rebrand.Screens;
 using JaltaRix.Rebrand.Xaml.Controls;
 
 using Xamarin.CommunityToolkit.Extensions;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Acr.UserDialogs;
+using JaltaRix.Rebrand.Dtos.Features;
 using JaltaRix.Rebrand.Pages.Payments;
 using JaltaRix.Rebrand.Xaml.Controls;
 using ALRITRA.Core.Mobile.Constants.Analytics;

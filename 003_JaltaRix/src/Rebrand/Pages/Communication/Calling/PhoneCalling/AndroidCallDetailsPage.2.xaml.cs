@@ -1,15 +1,28 @@
 using FFImageLoading.Transformations;
 using System;
 using System.Diagnostics;
+using JaltaRix.Cache;
+using JaltaRix.Dialogs.Simples;
 using JaltaRix.Rebrand.Xaml.Controls;
+using JaltaRix.Services.Connectivity;
+using JaltaRix.ViewModels.Communication.Calling;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
+using JaltaRix.ViewModels.Common.States;
+using JaltaRix.ViewModels.Common;
 using JaltaRix.ViewModels;
+using JaltaRix.ViewModels.Communication.PhoneCalling.Elements;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
+using JaltaRix.ViewModels.Common.Elements;
+using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.Rebrand.Xaml.Components;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
+using Xamarin.CommunityToolkit.Extensions;
+using JaltaRix.ViewModels.Common;
 using Device = Xamarin.Forms.Device;
+using JaltaRix.Dialogs.FullScreenForms;
+using JaltaRix.Services.Permissions;
+using JaltaRix.Utilities.Translations;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

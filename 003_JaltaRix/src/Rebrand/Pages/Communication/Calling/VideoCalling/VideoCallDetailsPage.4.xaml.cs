@@ -2,9 +2,19 @@
 
 using System;
 using System.Threading.Tasks;
+using JaltaRix.CustomControls;
+using JaltaRix.CustomControls.Services;
+using JaltaRix.DataModels;
+using JaltaRix.Rebrand.Extensions;
+using JaltaRix.Rebrand.Observables;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
+using JaltaRix.Shared.Constants;
+using JaltaRix.Shared.Enums;
+using JaltaRix.Shared.Routing;
+using JaltaRix.Utils;
 using JaltaRix.ViewModels.Communication.VideoCalling;
+using JaltaRix.ViewModels.UpgradePlan;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using EventTrackConst = JaltaRix.Shared.Constants.TrackConsts;
