@@ -1,10 +1,14 @@
 namespace PrideTor
 {
     /// <summary>
-    /// Sorting is by Name ascending unless the client supplies other values. It is the same request
-    /// as ALRITRA.Core's GetVaultItemsParam, so a page and the sort popover can share one object.
+    /// Sorting is by Name ascending unless the client supplies other values.
     /// </summary>
-    public class GetVaultItemsParam : ALRITRA.Core.DTOs.Vault.Requests.GetVaultItemsParam
+    public class GetVaultItemsParam
     {
+        public int? ParentItemID { get; set; }
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+        public string SortColumn { get; set; } = "Name";
+        public string SortDirection { get; set; } = "ASC";
     }
 }

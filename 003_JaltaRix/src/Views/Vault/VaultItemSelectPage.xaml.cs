@@ -38,6 +38,7 @@ namespace JaltaRix.Views.Vault
         bool _canLoadMore = true;
         bool _loadMoreEventAttached;
         GetVaultItemsParam _getVaultItemsParam;
+        ALRITRA.Core.DTOs.Vault.Requests.GetVaultItemsParam _sortParam; // the popover's copy of the sort
         bool _isModal;
 
         public VaultItemSelectPage(bool isModal = false)
@@ -368,9 +369,10 @@ namespace JaltaRix.Views.Vault
         {
             try
             {
-                // The popover gets the same parameter object, so the sort it chooses is applied to
-                // this page's requests. It reports back through the UpdateListViewSorting message.
-                await PopupNavigation.Instance.PushAsync(new SortByPopover(_getVaultItemsParam));
+                // The popover gets a copy in its own parameter type; the sort it chooses is applied to
+                // this page's requests when it reports back through the UpdateListViewSorting message.
+                _sortParam = new ALRITRA.Core.DTOs.Vault.Requests.GetVaultItemsParam { SortColumn = _getVaultItemsParam.SortColumn, SortDirection = _getVaultItemsParam.SortDirection };
+                await PopupNavigation.Instance.PushAsync(new SortByPopover(_sortParam));
             }
             catch (Exception ex)
             {
@@ -687,6 +689,7 @@ namespace JaltaRix.Views.Vault
         {
             try
             {
+                if (_sortParam != null) { _getVaultItemsParam.SortColumn = _sortParam.SortColumn; _getVaultItemsParam.SortDirection = _sortParam.SortDirection; }
                 UpdateSortButtonLayout();
 
                 // When every page is already loaded, or the view is search or favorites, which are

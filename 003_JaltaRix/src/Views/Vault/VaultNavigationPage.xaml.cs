@@ -47,6 +47,7 @@ namespace JaltaRix.Views.Vault
 		VaultNavigationPage _parentPage;
 
 		GetVaultItemsParam _getVaultItemsParam;
+		ALRITRA.Core.DTOs.Vault.Requests.GetVaultItemsParam _sortParam; // the popover's copy of the sort
 
 		#endregion
 
@@ -636,7 +637,8 @@ namespace JaltaRix.Views.Vault
 		{
 			try
 			{
-				await PopupNavigation.Instance.PushAsync(new SortByPopover(_getVaultItemsParam));
+				_sortParam = new ALRITRA.Core.DTOs.Vault.Requests.GetVaultItemsParam { SortColumn = _getVaultItemsParam.SortColumn, SortDirection = _getVaultItemsParam.SortDirection };
+				await PopupNavigation.Instance.PushAsync(new SortByPopover(_sortParam));
 			}
 			catch (Exception ex)
 			{
@@ -1443,6 +1445,7 @@ namespace JaltaRix.Views.Vault
 		{
 			try
 			{
+				if (_sortParam != null) { _getVaultItemsParam.SortColumn = _sortParam.SortColumn; _getVaultItemsParam.SortDirection = _sortParam.SortDirection; }
 				UpdateSortButtonLayout();
 
 				// Once every page is held locally (_canLoadMore false), or the view is search,
