@@ -1,8 +1,7 @@
 namespace ALRITRA.Core.Models.MoneyTransfer
 {
     /// <summary>
-    /// Values 1 to 3 are user or active states, 4 to 10 are system cancellations; 8 is unused. The
-    /// statuses from 11 on are those the app's payment pages tell apart.
+    /// Values 1 to 3 are user or active states, 4 and above are system cancellations; 8 is unused.
     /// </summary>
     public enum MoneyTransferScheduledPaymentStatus
     {
@@ -29,37 +28,37 @@ namespace ALRITRA.Core.Models.MoneyTransfer
 
         /// <summary>
         /// The app's pages use these names too. Active and CanceledByUser are the names of Enabled
-        /// and Canceled; the others are statuses of their own after 10, each with its own value
-        /// because the pages test them side by side.
+        /// and Canceled; the others are statuses of their own, each with its own value because the
+        /// pages test them side by side, below 1 so that they stay out of the ranges above.
         /// </summary>
         Active = Enabled,
         CanceledByUser = Canceled,
-        Scheduled = 11,
-        PaidInFull = 12,
-        EndDateReached = 13,
-        IntervalCancelled = 14,
-        Failed = 15,
-        Stopped = 16,
-        StoppedByCreator = 17,
-        StoppedByRecipient = 18,
-        StoppedForNoFundingSource = 19,
-        StoppedInitiationFailure = 20,
-        StoppedStoredInstrumentClosed = 21,
-        CanceledByCoparent = 22,
-        CanceledBySystem = 23,
-        CanceledExpired = 24,
-        CanceledAccountClosed = 25,
-        CanceledFundingSourceRemoved = 26,
-        CanceledPaymentFailed = 27,
-        CanceledFailedPaymentTransfer = 28,
-        CanceledByAchReturn = 29,
-        CoparentBilledScheduleCanceled = 30,
-        SenderBilledScheduleCanceled = 31,
-        SourceInactive = 32,
-        DestinationInactive = 33,
-        FailedRecipientAccount = 34,
-        FailedRecipientBank = 35,
-        FailedSenderBank = 36,
-        FailedSenderDebitCardBin = 37,
+        Scheduled = -1,
+        PaidInFull = -2,
+        EndDateReached = -3,
+        IntervalCancelled = -4,
+        Failed = -5,
+        Stopped = -6,
+        StoppedByCreator = -7,
+        StoppedByRecipient = -8,
+        StoppedForNoFundingSource = -9,
+        StoppedInitiationFailure = -10,
+        StoppedStoredInstrumentClosed = -11,
+        CanceledByCoparent = -12,
+        CanceledBySystem = -13,
+        CanceledExpired = -14,
+        CanceledAccountClosed = -15,
+        CanceledFundingSourceRemoved = -16,
+        CanceledPaymentFailed = -17,
+        CanceledFailedPaymentTransfer = -18,
+        CanceledByAchReturn = -19,
+        CoparentBilledScheduleCanceled = -20,
+        SenderBilledScheduleCanceled = -21,
+        SourceInactive = -22,
+        DestinationInactive = -23,
+        FailedRecipientAccount = -24,
+        FailedRecipientBank = -25,
+        FailedSenderBank = -26,
+        FailedSenderDebitCardBin = -27,
     }
 }

@@ -1,9 +1,7 @@
 namespace ALRITRA.Core.Models.VideoCalling
 {
     /// <summary>
-    /// Values run from 0 to 33 without gaps; add new actions after 33. The app's call managers name
-    /// many of the actions in their own words; those names share the value of the action they
-    /// stand for.
+    /// Values run from 0 to 31 without gaps; add new actions after 31.
     /// </summary>
     public enum VideoCallAction
     {
@@ -47,49 +45,18 @@ namespace ALRITRA.Core.Models.VideoCalling
         FunctionSetStatus = 30,
         FunctionSetDuration = 31,
 
-        /// <summary>
-        /// The remote side completed or left the call, as the app's connection manager reports it.
-        /// </summary>
-        RemoteCompletedCall = 32,
-        RemoteLeaveCall = 33,
-
-        PlaceCall = VideoCallCreated,
-        PlaceVoicemail = VoicemailCreated,
-        JoinCall = VideoCallJoined,
-        RegisterGateway = GatewayRegisterComplete,
-        CallCancelled = VideoCallAbandoned,
+        // The app's call manager names some of the actions in its own words; those names share
+        // the value of the action they stand for.
         abandon = VideoCallAbandoned,
-        CallTimedOut = WaitingRoomTimeout,
         timeout = WaitingRoomTimeout,
-        UpstreamConnectionStarted = UpstreamStarted,
-        DownstreamConnectionStarted = DownstreamStarted,
-        FailedUpstreamStateWithInternet = UpstreamFailed,
-        FailedDownstreamStateWithInternet = DownstreamFailed,
         audioDisabled = AudioMuted,
         audioEnabled = AudioUnmuted,
-        VideoBlocked = VideoDisabled,
         videoDisabled = VideoDisabled,
-        VideoUnblocked = VideoEnabled,
         videoEnabled = VideoEnabled,
-        FlipCameraToFront = FlipToFrontCamera,
         flipfront = FlipToFrontCamera,
-        FlipCameraToBack = FlipToBackCamera,
         flipback = FlipToBackCamera,
-        EndCall = CompleteCall,
         endcall = CompleteCall,
-        LeaveCall = LeavingCall,
         leave = LeavingCall,
-        dropconnection = Disconnected,
-        DisconnectLeaveCall = LeavingFromDisconnect,
-        LeavingCallDisconnect = LeavingFromDisconnect,
-        /// <summary>
-        /// A downstream (or any first) connection that failed and is tried again reads as
-        /// Reconnecting.
-        /// </summary>
-        AttemptAnotherDownstreamConnection = Reconnecting,
-        /// <summary>
-        /// A call that never made its first connection is logged as an FM (media server) error.
-        /// </summary>
-        NoFirstConnection = FMError
+        dropconnection = Disconnected
     }
 }
