@@ -7,5 +7,6 @@ namespace JaltaRix.Models.Calendar
     {
         public int UnseenEventsCount { get; set; }
         public int ItemID { get; set; }
+        public bool IsMultidayEvent { get; set; }
     }
 }

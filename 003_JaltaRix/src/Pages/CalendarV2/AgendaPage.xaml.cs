@@ -234,10 +234,11 @@ namespace JaltaRix.Pages.CalendarV2 {
                     // The agenda rows are pruned only when the user opens the trash. Choosing
                     // Close leaves them until the next refresh.
                     foreach (var group in ViewModel.AgendaDisplayGroups.Where(x => x.Count > 0).ToList()) {
-                        // A multi-day event appears once per day, so its piece is removed from
-                        // each day group by the entry's id. If nothing matches, item is null and
-                        // Remove leaves the group unchanged.
-                        var item = group.FirstOrDefault(x => x.ItemID == param.ItemID);
+                        // A multi-day event appears once per day. Matching on
+                        // IsPartOfMultiDayEvent as well as the id keeps a single-day entry with
+                        // the same id apart from the split pieces. If nothing matches, item is
+                        // null and Remove leaves the group unchanged.
+                        var item = group.FirstOrDefault(x => x.ItemID == param.ItemID && x.IsMultiDay == param.IsMultidayEvent);
                         group.Remove(item);
                     }
 

@@ -24,6 +24,9 @@ namespace JaltaRix.Pages.Navigation
         private readonly UserDataManager _userDataManager;
         private readonly MyAccountApiService _myAccountApiService;
 
+        /// <summary>
+        /// Pull-to-refresh is enabled and page actions are disabled through the base page options.
+        /// </summary>
         public SidebarPage() : base()
         {
             //Get Services

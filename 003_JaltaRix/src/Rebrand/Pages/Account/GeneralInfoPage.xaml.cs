@@ -34,7 +34,7 @@ namespace JaltaRix.Rebrand.Pages.Account
         private readonly IBiometricService _biometricService;
 
         /// <summary>
-        /// The base class drives the loading through the page state.
+        /// The base class is asked to add a refresh view and to drive loading itself.
         /// </summary>
         public GeneralInfoPage() : base(usePageState: true)
         {

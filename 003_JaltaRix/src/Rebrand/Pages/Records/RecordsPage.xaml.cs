@@ -33,8 +33,8 @@ namespace JaltaRix.Rebrand.Pages.Records
         #region - Constructor -
 
         /// <summary>
-        /// Page state is used so that the eligibility checks can be re-run after the user views
-        /// new activity elsewhere.
+        /// Background updates, try-again and pull-to-refresh are enabled so that the eligibility
+        /// checks can be re-run after the user views new activity elsewhere.
         /// </summary>
         public RecordsPage() : base(usePageState: true)
         {

@@ -333,7 +333,7 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
 
         private async void SignOut_Clicked(object sender, EventArgs e)
         {
-            await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: true);
+            await _mainNavigationService.ExitApplicationAsync(true);
         }
 
         private async void EditPersonalInfoButton_Clicked(object sender, EventArgs e)
@@ -432,8 +432,8 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
                     await UserDialogs.Instance.AlertAsync(deleteSuccessConfig);
 
                     // After a successful delete, leaves the app in the same way as the first
-                    // sign-out handler, with skipLoggedInCheck set to true.
-                    await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: true);
+                    // sign-out handler, with keepOpen set to true.
+                    await _mainNavigationService.ExitApplicationAsync(true);
                 }
             }
         }
@@ -464,9 +464,9 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
 
         private async void SignOut_Tapped(object sender, EventArgs e)
         {
-            // This sign-out passes skipLoggedInCheck false, unlike SignOut_Clicked and the post-delete
+            // This sign-out passes keepOpen false, unlike SignOut_Clicked and the post-delete
             // exit, which pass true.
-            await _mainNavigationService.ExitApplicationAsync(skipLoggedInCheck: false);
+            await _mainNavigationService.ExitApplicationAsync(false);
         }
 
         private async void PrivacyPolicy_Tapped(object sender, EventArgs e)
