@@ -230,6 +230,23 @@ namespace JaltaRix.Pages.InfoLibrary
             }
         }
 
+        private void Sort_Clicked(object sender, EventArgs e)
+        {
+            SortByButton_Clicked(sender, e);
+        }
+
+        private async void InfoLPage_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                await PushNavigationPage(new CardPage(this, (InfoLibraryCardViewModel)e.Item));
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
         private async void FilterByButton_Clicked(object sender, EventArgs e)
         {
             try
