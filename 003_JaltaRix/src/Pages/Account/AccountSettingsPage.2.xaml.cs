@@ -211,13 +211,19 @@ namespace JaltaRix.Pages.Account
                     // nothing.
                     switch (UserData.ActiveSubscription.Type)
                     {
-                        case SubscriptionTypes.WebSubscription:
+                        case SubscriptionTypes.VzWirelessCom:
                             await GoToWebsite();
                             break;
-                        case SubscriptionTypes.GooglePlaySubscription:
+                        case SubscriptionTypes.DtcTpCom:
+                            await GoToWebsite();
+                            break;
+                        case SubscriptionTypes.GooglePlayStoreCom:
                             await PushNavigationPage(new ManageGooglePlaySubscriptionPage(UserData.ActiveSubscription));
                             break;
-                        case SubscriptionTypes.AppleSubscription:
+                        case SubscriptionTypes.VzAppStoreCom:
+                            UserDialogs.Instance.Alert(alertConfig);
+                            break;
+                        case SubscriptionTypes.iOSAppStoreCom:
                             UserDialogs.Instance.Alert(alertConfig);
                             break;
                     }
@@ -249,11 +255,11 @@ namespace JaltaRix.Pages.Account
                     // gets an explanatory alert.
                     switch (UserData.ActiveSubscription.Type)
                     {
-                        case SubscriptionTypes.WebSubscription:
+                        case SubscriptionTypes.DtcTpCom:
                             UserDialogs.Instance.Alert(alertConfig);
                             break;
 
-                        case SubscriptionTypes.GooglePlaySubscription:
+                        case SubscriptionTypes.GooglePlayStoreCom:
                             AlertConfig googlePlayAlertConfig = new AlertConfig
                             {
                                 Title = "Non-Apple Subscription",
@@ -262,9 +268,15 @@ namespace JaltaRix.Pages.Account
                             UserDialogs.Instance.Alert(googlePlayAlertConfig);
                             break;
 
+                        case SubscriptionTypes.VzAppStoreCom:
+                            await PushNavigationPage(new ManageAppleSubscriptionPage(UserData.ActiveSubscription));
+                            break;
 
+                        case SubscriptionTypes.VzWirelessCom:
+                            UserDialogs.Instance.Alert(alertConfig);
+                            break;
 
-                        case SubscriptionTypes.AppleSubscription:
+                        case SubscriptionTypes.iOSAppStoreCom:
                             await PushNavigationPage(new ManageAppleSubscriptionPage(UserData.ActiveSubscription));
                             break;
                     }
@@ -524,7 +536,7 @@ namespace JaltaRix.Pages.Account
             {
                 // Only iOS users with more than one App Store subscription see the duplicate page;
                 // everyone else goes to normal management.
-                if (Device.RuntimePlatform == "iOS" && UserData.UserSubscriptionInfo.DuplicateSubscriptionError == DuplicateSubscriptionError.AppleApple)
+                if (Device.RuntimePlatform == "iOS" && UserData.UserSubscriptionInfo.DuplicateSubscriptionError == DuplicateSubscriptionError.MoreThanOneSubscriptionFromAppStore)
                 {
                     await PushNavigationPage(new DoubleAppleSubscriptionPage());
                 }
@@ -562,7 +574,7 @@ namespace JaltaRix.Pages.Account
         {
             try
             {
-                var baseRequestResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2) /* 2 is the calling terms, as CallingAgreementPopover loads */;
+                var baseRequestResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
 
                 // On success this returns the server's answer; on failure it returns the failed
                 // flag, so a failed request counts as "not accepted" rather than throwing.

@@ -16,6 +16,7 @@ namespace ALRITRA.Core.Models.Subscription
         NoError = None,
         WebsiteOnly = BraintreeBraintree,
         AppleAndWebsite = BraintreeApple,
-        AppleOnly = AppleApple
+        AppleOnly = AppleApple,
+        MoreThanOneSubscriptionFromAppStore = AppleApple
     }
 }

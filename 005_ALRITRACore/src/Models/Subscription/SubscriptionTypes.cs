@@ -31,6 +31,16 @@ namespace ALRITRA.Core.Models.Subscription
         AppleDuplicateSubscription = 9,
         Enterprise = 10,
         Sconnect = 11,
-        Professional = 12
+        Professional = 12,
+
+        /// <summary>
+        /// The older account settings page names them by where they were bought: DtcTpCom is the
+        /// website (Braintree) one; the two Verizon ones are kinds of their own after Professional.
+        /// </summary>
+        DtcTpCom = Braintree,
+        GooglePlayStoreCom = PlayStore,
+        iOSAppStoreCom = Apple,
+        VzWirelessCom = 13,
+        VzAppStoreCom = 14
     }
 }
