@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using JaltaRix.TPControls;
-using Xamarin.Forms.Xaml;
 using JaltaRix.ViewModels.InfoLibrary;
+using Xamarin.Forms.Xaml;
 
 namespace JaltaRix.Pages.InfoLibrary;
 

@@ -3,12 +3,12 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using JaltaRix.ViewModels.InfoLibrary;
 using FFImageLoading.Forms;
 using FFImageLoading;
 using JaltaRix.Classes;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Pages.InfoLibrary;
-using JaltaRix.ViewModels.InfoLibrary;
 
 namespace JaltaRix.Pages.InfoLibrary
 {

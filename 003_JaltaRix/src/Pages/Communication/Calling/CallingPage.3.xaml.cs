@@ -1,11 +1,11 @@
 using System;
-using JaltaRix.ViewModels.VideoCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.ViewModels;
 using ALRITRA.Core.Services;
 using JaltaRix.TPControls;
 using ALRITRA.Core.Models.Calling;
+using JaltaRix.ViewModels.VideoCalling;
 
 namespace JaltaRix.Pages.Communication.Calling
 {

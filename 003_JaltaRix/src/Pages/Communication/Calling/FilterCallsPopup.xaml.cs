@@ -1,7 +1,7 @@
 using System;
 using JaltaRix.Controls.Pages;
-using ALRITRA.Core.Models.Calling;
 using JaltaRix.ViewModels.VideoCalling;
+using ALRITRA.Core.Models.Calling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

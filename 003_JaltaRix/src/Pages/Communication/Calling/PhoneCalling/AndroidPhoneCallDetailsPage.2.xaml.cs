@@ -1,8 +1,8 @@
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

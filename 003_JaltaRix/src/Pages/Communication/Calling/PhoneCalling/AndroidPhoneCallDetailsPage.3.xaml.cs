@@ -2,8 +2,8 @@ using System;
 using System.CodeDom.Compiler;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.TPControls;
 using JaltaRix.ViewModels.Communication.PhoneCalling;
+using JaltaRix.TPControls;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {   

@@ -1,10 +1,10 @@
 using System;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

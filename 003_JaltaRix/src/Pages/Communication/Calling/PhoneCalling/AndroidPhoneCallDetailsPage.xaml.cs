@@ -8,6 +8,7 @@ using JaltaRix.Helpers;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Pages.Subscription;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Extensions;
 using ALRITRA.Core.Models.Calling;
@@ -19,7 +20,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
 using Exponea;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

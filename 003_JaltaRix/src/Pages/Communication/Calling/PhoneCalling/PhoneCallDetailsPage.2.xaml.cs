@@ -1,6 +1,6 @@
 using JaltaRix.TPControls;
-using Xamarin.Forms;
 using JaltaRix.ViewModels.Communication.PhoneCalling;
+using Xamarin.Forms;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

@@ -7,6 +7,7 @@ using FFImageLoading.Forms;
 using JaltaRix.Data;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.ThirdParty.Rev;
@@ -17,7 +18,6 @@ using static JaltaRix.Helpers.DownloadHelper;
 using JaltaRix.XamarinCore.Controls.Custom;
 using System.Linq;
 using System.Timers;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

@@ -3,11 +3,11 @@ using System;
 using JaltaRix.Pages.Communication.Messaging;
 using JaltaRix.Services.Interfaces;
 using JaltaRix.TPControls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.XamarinCore.Controls.Custom;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {

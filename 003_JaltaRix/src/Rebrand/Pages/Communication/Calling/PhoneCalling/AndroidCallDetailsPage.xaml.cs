@@ -6,13 +6,13 @@ using System.Runtime.CompilerServices;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.Models.Subscription;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Exponea;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -4,10 +4,10 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using JaltaRix.Rebrand.Xaml.Components;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

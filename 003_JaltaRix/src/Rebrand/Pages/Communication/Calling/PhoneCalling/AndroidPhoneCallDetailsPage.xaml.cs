@@ -10,13 +10,13 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
 using JaltaRix.Services;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
 using ALRITRA.Core.ThirdParty.Rev;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using JaltaRix.Data;
 using JaltaRix.Resx;
 using JaltaRix.Rebrand.Xaml.Controls;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.XamarinCore.Controls.Custom;
 using ALRITRA.Core.Models;
 using ALRITRA.Core.Models.Subscription;
@@ -17,7 +18,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using JaltaRix.Helpers;
 using JaltaRix.Services;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -1,10 +1,10 @@
 using JaltaRix.Rebrand.Helpers;
 using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Resx;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JaltaRix.Rebrand.Xaml.Components;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -13,6 +13,7 @@ using JaltaRix.Rebrand.Xaml.Controls.Simples.Labels;
 using JaltaRix.Rebrand.Xaml.Components;
 using JaltaRix.Rebrand.Xaml.TemplateSelectors;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 using JaltaRix.XamarinCore.Controls.Custom;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
@@ -22,7 +23,6 @@ using Xamarin.Forms.Xaml;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.ThirdParty.Rev;
 using JaltaRix.Rebrand.Pages.Communication.Messaging;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {

@@ -2,6 +2,7 @@ using System;
 using System.Timers;
 
 using Acr.UserDialogs;
+using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml;
@@ -17,7 +18,6 @@ using JaltaRix.XamarinCore.Controls.Custom;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using JaltaRix.ViewModels.Communication.PhoneCalling;
 
 using CollectionView = Xamarin.Forms.CollectionView;
 using Label = Xamarin.Forms.Label;
