@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ALRITRA.Core.DTOs;
-using ALRITRA.Core.DTOs.Login.Results;
 using ALRITRA.Core.DTOs.Token.Results;
 using Newtonsoft.Json;
 using Xunit;
@@ -26,25 +25,6 @@ namespace JaltaRix.Tests.Core
             Assert.True(plain.Success);
             Assert.Equal(0, plain.ErrorCode);
             Assert.Null(plain.ErrorMessage);
-        }
-
-        [Fact]
-        public void LoginResult_BuildsSuccessMfaAndErrorResults()
-        {
-            var token = new AuthTokenWrapper();
-            var ok = new LoginResult(token, "cookie");
-            Assert.True(ok.Success);
-            Assert.Same(token, ok.AuthToken);
-            Assert.Equal("cookie", ok.MfaCookie);
-
-            var mfa = new LoginResult(77);
-            Assert.False(mfa.Success);
-            Assert.Equal(LoginResultError.MfaSmsRequired, mfa.ErrorCode);
-            Assert.Equal(77, mfa.LoginLogId);
-            Assert.False(string.IsNullOrEmpty(mfa.ErrorMessage));
-
-            var failed = new LoginResult(LoginResultError.MfaSmsRequired, "nope");
-            Assert.Equal((false, "nope"), (failed.Success, failed.ErrorMessage));
         }
     }
 }

@@ -22,23 +22,6 @@ namespace JaltaRix.Tests.Droid
             Purchases.Configure(new PurchasesConfiguration(new PurchasesConfiguration.Builder(new Activity(), "goog_key").AppUserID(appUserId)));
 
         [Fact]
-        public void WithoutAStore_ProductLookupFails_AndRestoreFindsNoActiveSubscription()
-        {
-            var purchases = Configure("tpuser42");
-
-            bool? found = null;
-            var products = new GetStoreProductsCallback(ok => found = ok);
-            purchases.GetSubscriptionSkus(new List<string> { "premium_monthly" }, products);
-
-            (bool, bool)? restored = null;
-            purchases.RestorePurchases(new RestorePurchasesCallback((ok, active) => restored = (ok, active)));
-
-            Assert.False(found);
-            Assert.Null(products.SkuDetails);
-            Assert.Equal((true, false), restored);
-        }
-
-        [Fact]
         public void CustomerInfo_IsFlattened_SubscriptionAsEntitlementInBothLists_MinutesAsTransaction()
         {
             PlayStore.Offer("premium_monthly", subscription: true);

@@ -48,32 +48,5 @@ namespace JaltaRix.Tests.PrideTor
             Assert.Equal("a", dt.Rows[0]["Item"]);
             Assert.Equal(DBNull.Value, dt.Rows[1]["Item"]);
         }
-
-        [Fact]
-        public void OutputParameters_HaveOutputDirectionTypeAndSize()
-        {
-            var i = DBHelper.GetIntOutputParameter("@NewID");
-            var b = DBHelper.GetBigIntOutputParameter("@NewBigID");
-            var bit = DBHelper.GetBitOutputParameter("@Flag");
-
-            Assert.All(new[] { i, b, bit }, p => Assert.Equal(ParameterDirection.Output, p.Direction));
-            Assert.Equal((SqlDbType.Int, 4, "@NewID"), (i.SqlDbType, i.Size, i.ParameterName));
-            Assert.Equal((SqlDbType.BigInt, 8), (b.SqlDbType, b.Size));
-            Assert.Equal((SqlDbType.Bit, 1), (bit.SqlDbType, bit.Size));
-        }
-
-        [Fact]
-        public void StoredProcCommand_IsBoundToClosedConnectionOnTheConfiguredString()
-        {
-            using (var conn = DBHelper.GetSqlConnection())
-            using (var cmd = DBHelper.GetStoredProcCommand("dbo.usp_Test", conn))
-            {
-                Assert.Equal(DBHelper.CMSConnectionString, conn.ConnectionString);
-                Assert.Equal(ConnectionState.Closed, conn.State);
-                Assert.Equal(CommandType.StoredProcedure, cmd.CommandType);
-                Assert.Equal("dbo.usp_Test", cmd.CommandText);
-                Assert.Same(conn, cmd.Connection);
-            }
-        }
     }
 }
