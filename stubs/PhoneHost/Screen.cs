@@ -1,13 +1,16 @@
 // Stands in for the phone's screen and touch (Xamarin.Forms.Android's renderers and dialogs): which page shows
 // (popup, modal, navigation/flyout page), Appearing/Disappearing as pages come and go, the page's elements as
-// numbered text lines, typing, taps, the back button, and Forms' alert/action sheet/prompt dialogs answered by
-// typed commands, since there is no phone screen here.
+// numbered text lines, typing, taps, the back button, Forms' alert/action sheet/prompt dialogs and the pickers'
+// dialogs answered by typed commands, since there is no phone screen here.
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Rg.Plugins.Popup.Services;
+using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -17,6 +20,11 @@ namespace PhoneHost
     {
         private static readonly List<object> Dialogs = new List<object>();
         private static List<Page> _shown = new List<Page>();
+
+        // The picker whose dialog is open (Picker, DatePicker or TimePicker), as Android's renderers open one when the
+        // view is tapped or focused by code; and the pickers whose focus requests the screen listens to.
+        private static VisualElement _picker;
+        private static readonly ConditionalWeakTable<VisualElement, object> Hooked = new ConditionalWeakTable<VisualElement, object>();
 
         /// <summary>Set while a command runs: the screen is shown after it, so dialogs are not announced.</summary>
         public static bool Busy { get; set; }
@@ -110,6 +118,44 @@ namespace PhoneHost
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
             }
+
+            foreach (var page in now) Hook(page);
+        }
+
+        /// <summary>Listens to the focus requests of the pickers under element, hidden ones too: a focused picker
+        /// opens its dialog, an unfocused one closes it.</summary>
+        private static void Hook(Element element)
+        {
+            if (element is Picker || element is DatePicker || element is TimePicker)
+            {
+                var picker = (VisualElement)element;
+                if (Hooked.TryGetValue(picker, out _)) return;
+                Hooked.Add(picker, null);
+                picker.FocusChangeRequested += (_, request) =>
+                {
+                    if (request.Focus) OpenPicker(picker);
+                    else if (_picker == picker) ClosePicker();
+                    request.Result = true;
+                };
+                return;
+            }
+
+            foreach (var child in ((IElementController)element).LogicalChildren) Hook(child);
+        }
+
+        private static void OpenPicker(VisualElement picker)
+        {
+            if (_picker == picker || !picker.IsEnabled) return;
+            _picker = picker;
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            if (!Busy) Out.Line(DescribePicker());
+        }
+
+        private static void ClosePicker()
+        {
+            var picker = _picker;
+            _picker = null;
+            ((IElementController)picker).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
         }
 
         /// <summary>The numbered lines of the page on top.</summary>
@@ -170,11 +216,19 @@ namespace PhoneHost
                     items.Add(new Item { Text = "checkbox " + (check.IsChecked ? "checked" : "unchecked"), Element = check, Tap = () => check.IsChecked = !check.IsChecked });
                     return;
                 case Picker picker:
-                    items.Add(new Item
-                    {
-                        Text = "picker \"" + picker.Title + "\" = \"" + (picker.SelectedItem == null ? "" : picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items[picker.SelectedIndex]) + "\" of " + string.Join(" | ", picker.Items),
-                        Element = picker, Type = value => picker.SelectedIndex = picker.Items.IndexOf(value)
-                    });
+                    Hook(picker);
+                    items.Add(new Item { Text = "picker \"" + picker.Title + "\" = \"" + (picker.SelectedIndex < 0 || picker.SelectedIndex >= picker.Items.Count ? "" : picker.Items[picker.SelectedIndex]) + "\"" + (picker.IsEnabled ? "" : " (disabled)"), Element = picker, Tap = () => OpenPicker(picker) });
+                    return;
+                case DatePicker datePicker:
+                    Hook(datePicker);
+                    items.Add(new Item { Text = "date picker = \"" + datePicker.Date.ToString(datePicker.Format) + "\"" + (datePicker.IsEnabled ? "" : " (disabled)"), Element = datePicker, Tap = () => OpenPicker(datePicker) });
+                    return;
+                case TimePicker timePicker:
+                    Hook(timePicker);
+                    items.Add(new Item { Text = "time picker = \"" + DateTime.Today.Add(timePicker.Time).ToString(timePicker.Format) + "\"" + (timePicker.IsEnabled ? "" : " (disabled)"), Element = timePicker, Tap = () => OpenPicker(timePicker) });
+                    return;
+                case RadCalendar calendar:
+                    items.Add(new Item { Text = DescribeCalendar(calendar), Element = calendar });
                     return;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning) items.Add(new Item { Text = "spinner (running)", Element = indicator });
@@ -296,9 +350,37 @@ namespace PhoneHost
             }
 
             if (Acr.UserDialogs.UserDialogs.IsLoading) text.AppendLine("(loading: " + Acr.UserDialogs.UserDialogs.LoadingTitle + ")");
+            if (_picker != null) text.AppendLine(DescribePicker());
             var dialog = TopDialog;
             if (dialog != null) text.AppendLine(Describe(dialog));
             return text.ToString().TrimEnd();
+        }
+
+        private static string DescribePicker()
+        {
+            switch (_picker)
+            {
+                case Picker picker:
+                    return "[picker]" + (string.IsNullOrEmpty(picker.Title) ? " " : " " + picker.Title + ": ") + Buttons(picker.Items.ToArray()) + "  -> pick <item or its number>, back closes";
+                case DatePicker date:
+                    return "[date picker] " + date.Date.ToString("yyyy-MM-dd") + " (" + date.MinimumDate.ToString("yyyy-MM-dd") + " to " + date.MaximumDate.ToString("yyyy-MM-dd") + ")  -> pick yyyy-mm-dd, back closes";
+                case TimePicker time:
+                    return "[time picker] " + time.Time.ToString(@"hh\:mm") + "  -> pick hh:mm, back closes";
+            }
+
+            return string.Empty;
+        }
+
+        /// <summary>The calendar as the month (or day) it shows, its selected days and the days holding appointments.</summary>
+        private static string DescribeCalendar(RadCalendar calendar)
+        {
+            var shown = calendar.DisplayDate;
+            var days = (calendar.AppointmentsSource ?? Enumerable.Empty<IAppointment>())
+                .SelectMany(a => Enumerable.Range(0, Math.Max(0, (a.EndDate.Date - a.StartDate.Date).Days) + 1).Select(d => a.StartDate.Date.AddDays(d)))
+                .Where(d => d.Year == shown.Year && d.Month == shown.Month).Select(d => d.Day).Distinct().OrderBy(d => d);
+            return "calendar " + shown.ToString("MMMM yyyy", CultureInfo.InvariantCulture) + " (" + calendar.ViewMode.ToString().ToLowerInvariant() + " view)"
+                   + (calendar.SelectedRange == null ? "" : " selected " + calendar.SelectedRange.From.ToString("yyyy-MM-dd") + (calendar.SelectedRange.To.Date == calendar.SelectedRange.From.Date ? "" : " to " + calendar.SelectedRange.To.ToString("yyyy-MM-dd")))
+                   + (days.Any() ? "; events on " + string.Join(" ", days) : "") + "  -> pick N yyyy-mm-dd";
         }
 
         private static string Describe(object dialog)
@@ -326,8 +408,16 @@ namespace PhoneHost
             var argument = rest.Length > number.Length ? rest.Substring(number.Length + 1) : string.Empty;
             if (verb == "answer") return Answer(number, argument);
             if (TopDialog != null && verb != "show") return "a dialog is open: answer it first\n" + Describe(TopDialog);
+            if (verb == "back" && _picker != null)
+            {
+                ClosePicker();
+                return null;
+            }
+
             if (verb == "back") return Back();
             if (verb == "show") return Show();
+            if (verb == "pick" && _picker != null) return Pick(rest);
+            if (_picker != null) return "a picker is open: pick from it or go back\n" + DescribePicker();
 
             var items = Read(out _);
             if (!int.TryParse(number, out var n) || n < 1 || n > items.Count) return "no element " + number + " (see show)";
@@ -343,9 +433,47 @@ namespace PhoneHost
                 case "enter" when item.Element is Entry entry:
                     entry.SendCompleted();
                     return null;
+                case "pick" when item.Element is RadCalendar calendar:
+                    // A tap on the day's cell.
+                    if (!DateTime.TryParse(argument, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) return "pick " + n + " yyyy-mm-dd";
+                    if (day.Date < calendar.MinDate.Date || day.Date > calendar.MaxDate.Date) return day.ToString("yyyy-MM-dd") + " is outside the calendar's dates";
+                    calendar.SelectedDate = day.Date;
+                    return null;
+                case "pick" when item.Tap != null && (item.Element is Picker || item.Element is DatePicker || item.Element is TimePicker):
+                    // A tap opens the picker's dialog; a value chooses in it.
+                    item.Tap();
+                    return argument.Length == 0 || _picker == null ? null : Pick(argument);
             }
 
             return "element " + n + " does not take " + verb;
+        }
+
+        /// <summary>Chooses in the open picker's dialog, as its OK button does: the item (by its text, else its number),
+        /// date or time is set, then the dialog closes and the picker loses focus.</summary>
+        private static string Pick(string value)
+        {
+            var controller = (IElementController)_picker;
+            switch (_picker)
+            {
+                case Picker picker:
+                    var index = picker.Items.IndexOf(picker.Items.FirstOrDefault(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase)));
+                    if (index < 0 && int.TryParse(value, out var number) && number >= 1 && number <= picker.Items.Count) index = number - 1;
+                    if (index < 0) return "no item \"" + value + "\"\n" + DescribePicker();
+                    controller.SetValueFromRenderer(Picker.SelectedIndexProperty, index);
+                    break;
+                case DatePicker datePicker:
+                    if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)) return "pick yyyy-mm-dd\n" + DescribePicker();
+                    if (date.Date < datePicker.MinimumDate.Date || date.Date > datePicker.MaximumDate.Date) return date.ToString("yyyy-MM-dd") + " is outside the picker's dates\n" + DescribePicker();
+                    controller.SetValueFromRenderer(DatePicker.DateProperty, date.Date);
+                    break;
+                case TimePicker _:
+                    if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var time)) return "pick hh:mm\n" + DescribePicker();
+                    controller.SetValueFromRenderer(TimePicker.TimeProperty, time.TimeOfDay);
+                    break;
+            }
+
+            ClosePicker();
+            return null;
         }
 
         private static string Back()
