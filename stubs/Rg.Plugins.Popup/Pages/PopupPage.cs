@@ -8,7 +8,8 @@ namespace Rg.Plugins.Popup.Pages
 {
     /// <summary>
     /// A page shown over the main page through PopupNavigation. While it is on the popup stack its Parent is the
-    /// Application (so app resources reach it); it gets Appearing when pushed and Disappearing when it leaves.
+    /// application's main page (so app resources reach it and pages it pushes go on the main page's navigation); it
+    /// gets Appearing when pushed and Disappearing when it leaves.
     /// </summary>
     public class PopupPage : ContentPage
     {
@@ -85,7 +86,7 @@ namespace Rg.Plugins.Popup.Pages
 
         /// <summary>
         /// The back button while this popup is on top: false (the default) lets the popup stack close it, true keeps
-        /// it. (Page's own default would pop a modal page instead, as a popup's Parent is the Application.)
+        /// it.
         /// </summary>
         protected override bool OnBackButtonPressed()
         {

@@ -11,7 +11,8 @@ using Xamarin.Forms;
 namespace Rg.Plugins.Popup.Services
 {
     /// <summary>
-    /// Keeps the popup stack. A pushed page goes on top, gets the Application as Parent and Appearing, then its
+    /// Keeps the popup stack. A pushed page goes on top, gets the application's main page as Parent (as the library
+    /// sets on Android, so the popup's Navigation is the main page's and app resources reach it) and Appearing, then its
     /// animation runs between OnAppearingAnimationBegin and OnAppearingAnimationEnd. A page leaving runs
     /// OnDisappearingAnimationBegin and its animation, gets Disappearing, leaves the stack and loses its Parent.
     /// The phone host shows the top page over the main page.
@@ -52,7 +53,7 @@ namespace Rg.Plugins.Popup.Services
 
             if (Application.Current != null)
             {
-                page.Parent = Application.Current;
+                page.Parent = Application.Current.MainPage;
             }
 
             page.SendAppearing();
