@@ -20,7 +20,7 @@ namespace ApiServer
         public string MobilePhone;
         public bool MobilePhoneVerified;
         public string PendingPhone;
-        public bool AllowCallsFromMatchedUser = true;
+        public bool AllowCallsFromMatchedUser;   // set by calling setup, which needs a verified number
         public bool? AllowsVideoCalls;
         public bool CompletedCallingSetup;
         public bool SendNewMessageEmails = true;

@@ -47,19 +47,13 @@ namespace JaltaRix.Classes.Navigation
         }
 
         /// <summary>
-        /// skipIfAlreadyViewingPage: a page of the same type anywhere on the popup stack is not
-        /// pushed again. allowStacking: without it, a page of the same type as the top one is not
-        /// pushed. Sub pages are screens, so their visit is tracked. justAppear shows the page
-        /// without its animation.
+        /// A page of the same type as the one being viewed (the top popup) is not pushed again,
+        /// unless allowStacking is set or skipIfAlreadyViewingPage is false. Sub pages are
+        /// screens, so their visit is tracked. justAppear shows the page without its animation.
         /// </summary>
         public static async Task PushPopupAsync(PopupPage page, bool allowStacking = false, bool isSubPage = false, bool justAppear = true, bool skipIfAlreadyViewingPage = true)
         {
-            var popupStack = PopupNavigation.Instance.PopupStack;
-
-            if (skipIfAlreadyViewingPage && popupStack.Any(p => IsSameType(p, page)))
-                return;
-
-            if (!allowStacking && IsSameType(popupStack.LastOrDefault(), page))
+            if (!allowStacking && skipIfAlreadyViewingPage && IsSameType(PopupNavigation.Instance.PopupStack.LastOrDefault(), page))
                 return;
 
             if (isSubPage)
