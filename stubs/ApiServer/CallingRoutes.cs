@@ -22,9 +22,10 @@ namespace ApiServer
 
     public partial class Store
     {
-        /// <summary>ApiRequestResult.ErrorCode values of a refused phone session (the app's ApiErrorCode enum is not in this repository).</summary>
-        public const int NoMinutesAvailableCode = 402;
-        public const int UserCannotStartCallCode = 403;
+        /// <summary>ApiRequestResult.ErrorCode values of a refused phone session that the app shows the message of
+        /// (its ApiErrorCode; the older ConfirmPhoneCallPopup checks the same two numbers).</summary>
+        public const int NoMinutesAvailableCode = 80208;
+        public const int UserCannotStartCallCode = 0;
         public Dictionary<int, CallLog> CallLogs = new Dictionary<int, CallLog>();
         public Dictionary<int, VideoCall> VideoCalls = new Dictionary<int, VideoCall>();
         public Dictionary<int, VideoVoicemail> Voicemails = new Dictionary<int, VideoVoicemail>();
