@@ -38,8 +38,20 @@ namespace ApiServer
 
     public static class CallingRoutes
     {
-        static readonly VideoCallStatus[] Active =
-            { VideoCallStatus.WaitingRoom, VideoCallStatus.CoparentAccepted, VideoCallStatus.MidCall, VideoCallStatus.Reconnecting, VideoCallStatus.Connecting };
+        /// <summary>A video call not ended yet: ringing (None), answered, or under way.</summary>
+        static readonly VideoCallStatus[] Active = { VideoCallStatus.None, VideoCallStatus.Accepted, VideoCallStatus.InProgress };
+
+        /// <summary>The app's call managers report a call in progress under their own names; the record keeps the
+        /// name the call details and history read (Rejected, Missed, InProgress, Completed, Dropped, Error).</summary>
+        static VideoCallStatus Recorded(VideoCallStatus reported) => reported switch
+        {
+            VideoCallStatus.Ongoing => VideoCallStatus.InProgress,
+            VideoCallStatus.Declined => VideoCallStatus.Rejected,
+            VideoCallStatus.TimeOut or VideoCallStatus.Abandonned => VideoCallStatus.Missed,
+            VideoCallStatus.Ignored => VideoCallStatus.Completed,
+            VideoCallStatus.RemoteCompleted or VideoCallStatus.RemoteIgnored => VideoCallStatus.Dropped,
+            _ => reported
+        };
 
         public static void Map(Routes r)
         {
@@ -146,7 +158,7 @@ namespace ApiServer
             });
             r.Get("/api/Calling/GetUnseenVoicemails", q => Res.V2<GetCallsResult>(x => x.Calls = AllCalls(q).Where(c => c.CallType == CallType.Voicemail && c.IsUnseen).ToList()));
             r.Get("/api/VideoCalling/GetUnseenVoicemailCount", q => Res.V2<GetUnseenVoicemailCountResult>(x =>
-                x.UnseenVoicemailCount = q.S.Voicemails.Values.Count(v => v.ToUserID == q.User.Id && v.ViewedWhen == null && v.Status != VideoCallStatus.WaitingRoom)));
+                x.UnseenVoicemailCount = q.S.Voicemails.Values.Count(v => v.ToUserID == q.User.Id && v.ViewedWhen == null && v.Status != VideoCallStatus.VoicemailMode)));
 
             // ---- video calls and video voicemail ----
             r.Post("/api/VideoCalling/CreateRoom", q =>
@@ -163,23 +175,23 @@ namespace ApiServer
                     q.S.Voicemails[id] = new VideoVoicemail
                     {
                         ItemID = id, UserID = q.User.Id, CaseID = q.User.CaseId.Value, ToUserID = co.Id, CreatedWhen = q.S.Now,
-                        Status = VideoCallStatus.WaitingRoom, Channel = "vm-" + id, StartTime = q.S.Now, ThreadID = b.ThreadID
+                        Status = VideoCallStatus.VoicemailMode, Channel = "vm-" + id, StartTime = q.S.Now, ThreadID = b.ThreadID
                     };
                     return Res.V2<CreateRoomResult>(x => { x.ItemID = id; x.AccessToken = token; x.RoomName = "vm-" + id; });
                 }
                 if (co.AllowsVideoCalls != true) return Res.V2Fail<CreateRoomResult, CreateRoomError>(default, "Your co-parent does not accept video calls.");
                 if (q.S.VideoCalls.Values.Any(v => v.CaseID == q.User.CaseId && Active.Contains(v.Status)))
                     return Res.V2Fail<CreateRoomResult, CreateRoomError>(default, "A video call is already in progress.");
-                q.S.VideoCalls[id] = new VideoCall { ItemID = id, UserID = q.User.Id, CaseID = q.User.CaseId.Value, ToUserID = co.Id, CreatedWhen = q.S.Now, Status = VideoCallStatus.WaitingRoom };
+                q.S.VideoCalls[id] = new VideoCall { ItemID = id, UserID = q.User.Id, CaseID = q.User.CaseId.Value, ToUserID = co.Id, CreatedWhen = q.S.Now, Status = VideoCallStatus.None };
                 q.S.VideoCallThreads[id] = b.ThreadID;
                 return Res.V2<CreateRoomResult>(x => { x.ItemID = id; x.AccessToken = token; x.RoomName = "room-" + id; });
             });
             r.Get("/api/VideoCalling/JoinRoom", q =>
             {
                 var v = VideoCallOf(q, q.QInt("JoinVideoCallItemID"));
-                if (v.ToUserID != q.User.Id || v.Status != VideoCallStatus.WaitingRoom)
+                if (v.ToUserID != q.User.Id || v.Status != VideoCallStatus.None)
                     return Res.V2Fail<JoinRoomResult, JoinRoomError>(default, "The call can no longer be joined.");
-                v.Status = VideoCallStatus.CoparentAccepted;
+                v.Status = VideoCallStatus.Accepted;
                 v.StartTime = q.S.Now;
                 var token = Store.NewToken(24);
                 q.S.RoomTokens[token] = v.ItemID;
@@ -195,15 +207,14 @@ namespace ApiServer
                     {
                         vm.EndTime = q.S.Now;
                         vm.Duration = (int)(vm.EndTime.Value - vm.StartTime.Value).TotalSeconds;
-                        vm.Status = VideoCallStatus.CreatorCompleted;
+                        vm.Status = VideoCallStatus.Completed;
                     }
                     return Res.V2<CompleteRoomResult>();
                 }
                 var v = VideoCallOf(q, req.ItemID);
                 if (Active.Contains(v.Status))
                 {
-                    v.Status = v.StartTime == null ? VideoCallStatus.WaitingRoomAbandoned
-                        : v.UserID == q.User.Id ? VideoCallStatus.CreatorCompleted : VideoCallStatus.CoparentCompleted;
+                    v.Status = v.StartTime == null ? VideoCallStatus.Missed : VideoCallStatus.Completed;
                     v.EndTime = q.S.Now;
                 }
                 return Res.V2<CompleteRoomResult>();
@@ -230,7 +241,9 @@ namespace ApiServer
                 SetVoicemailStatus(q, vm, req.NewStatus);
                 return Res.V2<UpdateVideoCallStatusResult>(x => x.NewStatus = vm.Status);
             });
-            r.Get("/api/VideoCalling/GetVideoCallStatus", q => Res.V2<GetVideoCallStatusResult>(x => x.Status = VideoCallOf(q, q.QInt("ItemID")).Status));
+            // The caller's call manager polls this for the decline, under its own name.
+            r.Get("/api/VideoCalling/GetVideoCallStatus", q => Res.V2<GetVideoCallStatusResult>(x =>
+                x.Status = VideoCallOf(q, q.QInt("ItemID")).Status is var s && s == VideoCallStatus.Rejected ? VideoCallStatus.Declined : s));
             r.Get("/api/VideoCalling/GetVideoCall", q => Res.V2<GetVideoCallResult>(x => x.Value = VideoCallOf(q, q.QInt("ItemID"))));
             r.Get("/api/VideoCalling/GetActiveVideoCall", q =>
             {
@@ -264,17 +277,18 @@ namespace ApiServer
             });
         }
 
-        static void SetStatus(Req q, VideoCall v, VideoCallStatus s)
+        static void SetStatus(Req q, VideoCall v, VideoCallStatus reported)
         {
-            v.Status = s;
-            if ((s == VideoCallStatus.CoparentAccepted || s == VideoCallStatus.MidCall) && v.StartTime == null) v.StartTime = q.S.Now;
+            if (!Active.Contains(v.Status)) return;   // the first end a side reports stands
+            var s = v.Status = Recorded(reported);
+            if ((s == VideoCallStatus.Accepted || s == VideoCallStatus.InProgress) && v.StartTime == null) v.StartTime = q.S.Now;
             if (!Active.Contains(s) && v.EndTime == null) v.EndTime = q.S.Now;
         }
 
         static void SetVoicemailStatus(Req q, VideoVoicemail vm, VideoCallStatus s)
         {
             vm.Status = s;
-            if (!Active.Contains(s) && vm.EndTime == null)
+            if (s != VideoCallStatus.VoicemailMode && vm.EndTime == null)
             {
                 vm.EndTime = q.S.Now;
                 vm.Duration = (int)(vm.EndTime.Value - (vm.StartTime ?? vm.CreatedWhen)).TotalSeconds;
@@ -305,13 +319,17 @@ namespace ApiServer
                 ThreadID = q.S.VideoCallThreads.TryGetValue(v.ItemID, out var t) ? t : null, ThreadSubject = Subject(q.S.VideoCallThreads.GetValueOrDefault(v.ItemID)),
                 CreatedWhen = v.CreatedWhen, StartTime = v.StartTime, EndTime = v.EndTime, Status = ((int)v.Status).ToString()
             }));
-            list.AddRange(q.S.Voicemails.Values.Where(v => v.CaseID == q.User.CaseId && v.Status != VideoCallStatus.WaitingRoom).Select(v => new GenericCall
+            list.AddRange(q.S.Voicemails.Values.Where(v => v.CaseID == q.User.CaseId && v.Status != VideoCallStatus.VoicemailMode).Select(v => new GenericCall
             {
                 CallType = CallType.Voicemail, ItemID = v.ItemID, CaseID = v.CaseID, UserID = v.UserID, ToUserID = v.ToUserID, ThreadID = v.ThreadID,
                 ThreadSubject = Subject(v.ThreadID), CreatedWhen = v.CreatedWhen, StartTime = v.StartTime, EndTime = v.EndTime, ViewedWhen = v.ViewedWhen,
                 Status = ((int)v.Status).ToString()
             }));
-            foreach (var c in list) c.SetMissedFlags(q.User.Id);
+            foreach (var c in list)
+            {
+                c.Direction = c.UserID == q.User.Id ? CallDirection.Outgoing : CallDirection.Incoming;
+                c.SetMissedFlags(q.User.Id);
+            }
             return list.OrderByDescending(c => c.CreatedWhen);
         }
     }

@@ -46,13 +46,13 @@ namespace ALRITRA.Core.Models.Calling
                         IsMissedCall = false;
                     break;
                 case CallType.Video:
-                    // A video call that never got answered is missed.
+                    // The app's rule (CallingPageCollectionViewModel): these ends count as missed.
                     switch ((VideoCallStatus)int.Parse(Status))
                     {
-                        case VideoCallStatus.WaitingRoomAbandoned:
-                        case VideoCallStatus.WaitingRoomTimedOut:
-                        case VideoCallStatus.CoparentRejected:
-                        case VideoCallStatus.Failed:
+                        case VideoCallStatus.No_Answer:
+                        case VideoCallStatus.Busy:
+                        case VideoCallStatus.Rejected:
+                        case VideoCallStatus.Error:
                             IsMissedCall = true;
                             break;
                     }
