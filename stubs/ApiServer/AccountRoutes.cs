@@ -136,9 +136,9 @@ namespace ApiServer
             {
                 var ok = q.S.PendingCodes.TryGetValue(q.User.Id, out var code) && code == q.Q("verifyCode")?.Trim() && q.User.PendingPhone != null;
                 if (!ok) return new BaseApiResult { Success = false, ErrorCode = 1, ErrorMessage = "The code is not valid." };
-                q.S.PendingCodes.Remove(q.User.Id);
+                // The app confirms the code twice (the code popup, then the page that opened it), so it stays
+                // good for the number it verified until a new code is sent.
                 q.User.MobilePhone = q.User.PendingPhone;
-                q.User.PendingPhone = null;
                 q.User.MobilePhoneVerified = true;
                 return new BaseApiResult { Success = true };
             });
