@@ -46,6 +46,13 @@ namespace ApiServer
             new TermsOfService { ItemID = 2, Type = 2, CreatedWhen = new DateTime(2024, 1, 1), LastModified = new DateTime(2024, 1, 1), TermsOfServiceHtml = "<h1>Calling Terms</h1><p>Calls are recorded and kept in the case record.</p>" },
         };
         public static readonly Version MinimumAppVersion = new Version(1, 0);
+        /// <summary>The calling-minute plans on sale, under the store's product IDs (the app's restore counts these).</summary>
+        public List<CallAddonMinutesPlan> MinutePlans = new List<CallAddonMinutesPlan>
+        {
+            new CallAddonMinutesPlan { Minutes = 100, PriceApple = 4.99m, AppleProductID = "com.dranevel.callminutes.100" },
+            new CallAddonMinutesPlan { Minutes = 300, PriceApple = 12.99m, AppleProductID = "com.dranevel.callminutes.300" },
+            new CallAddonMinutesPlan { Minutes = 1200, PriceApple = 44.99m, AppleProductID = "com.dranevel.callminutes.1200" },
+        };
 
         public TermsOfService LatestTos(int type) => Tos.Where(t => t.Type == type).OrderByDescending(t => t.CreatedWhen).FirstOrDefault();
 
@@ -374,7 +381,7 @@ namespace ApiServer
             r.Post("/api/iTunesReceipt", q => Res.Done(false, "The receipt could not be verified."));
             r.Post("/api/iTunesReceiptRefresh", q => Res.Done(false, "The receipt could not be verified."));
             r.Get("/api/Braintree/GetCustomer", q => new CustomerResult { CustomerID = null, Cards = new List<CreditCardHeader>() });
-            r.Get("/api/BuyMinutes/GetCallAddonMinutesPlans", q => new List<CallAddonMinutesPlan>());
+            r.Get("/api/BuyMinutes/GetCallAddonMinutesPlans", q => q.S.MinutePlans);
             r.Post("/api/BuyMinutes", q => Res.Done(false, "The payment was declined."));
 
             // ---- reports and support: sent by e-mail ----
