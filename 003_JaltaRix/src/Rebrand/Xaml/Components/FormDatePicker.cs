@@ -5,11 +5,12 @@ namespace JaltaRix.Rebrand.Xaml.Components
 {
     /// <summary>
     /// A titled date field with a rounded border, like FormEntry; picking a date sets Date and
-    /// raises OnDateSelected. MinDate and MaxDate bound the dates that can be picked.
+    /// raises OnDateSelected. MinDate and MaxDate bound the dates that can be picked. Date holds
+    /// the date alone (midnight), as the picker it wraps, so callers add a time of day to it.
     /// </summary>
     public class FormDatePicker : ContentView
     {
-        public static readonly BindableProperty DateProperty = BindableProperty.Create(nameof(Date), typeof(DateTime), typeof(FormDatePicker), DateTime.Today, BindingMode.TwoWay);
+        public static readonly BindableProperty DateProperty = BindableProperty.Create(nameof(Date), typeof(DateTime), typeof(FormDatePicker), DateTime.Today, BindingMode.TwoWay, coerceValue: (bindable, value) => ((DateTime)value).Date);
         public static readonly BindableProperty MinDateProperty = BindableProperty.Create(nameof(MinDate), typeof(DateTime), typeof(FormDatePicker), new DateTime(1900, 1, 1));
         public static readonly BindableProperty MaxDateProperty = BindableProperty.Create(nameof(MaxDate), typeof(DateTime), typeof(FormDatePicker), new DateTime(2100, 12, 31));
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(FormDatePicker), string.Empty);
