@@ -22,6 +22,7 @@ namespace JaltaRix.Rebrand.Pages.Calendar
         public CalendarNavigationPage() : base(true, true, true)
         {
             InitializeComponent();
+            EventCollectionView.ItemTemplate = new DataTemplate(new EventItemTemplate().LoadDataTemplate);
         }
 
         private sealed partial class EventItemTemplate
