@@ -49,9 +49,20 @@ namespace JaltaRix.Rebrand.Pages.Calendar
             base.OnAppearing();
         }
 
-        // The range is widened to whole local days and sent as UTC tick strings.
+        // The range is widened to whole local days and sent as UTC tick strings; the Deleted mode loads the
+        // first page of deleted events instead.
         public override async Task<bool> GetViewModelDataFromApi_Async()
         {
+            if (ViewModel.NavigationMode == CalendarNavigationMode.Deleted)
+            {
+                var deleted = await _calendarApiService.GetDeletedEventsAsync(new GetDeletedEventsRequest(ViewModel.GraveyardPageNumber, ViewModel.GraveyardPageSize));
+                if (!deleted.Success)
+                    return false;
+
+                ViewModel.ApiCalendarEntries = deleted.Value.Events ?? new System.Collections.Generic.List<ALRITRA.Core.Models.Calendar.CalendarEntryDTO>();
+                return true;
+            }
+
             var result = await _calendarApiService.GetEventsForRangeAsync(new GetEventsForRangeRequest(
                 TimeZoneInfo.ConvertTimeToUtc(ViewModel.NavigationStartDateTime.Date).Ticks.ToString(),
                 TimeZoneInfo.ConvertTimeToUtc(ViewModel.NavigationEndDateTime.Date.Add(new TimeSpan(23, 59, 59))).Ticks.ToString()));
