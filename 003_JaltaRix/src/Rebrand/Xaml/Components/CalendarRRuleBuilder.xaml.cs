@@ -396,6 +396,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
                         }
                         else
                         {
+                            RRuleUntilDatePicker.Date = untilDateTime.Value;
                             SetUntilType(RRuleUntilType.OnDate);
                         }
                         
