@@ -19,10 +19,10 @@ namespace JaltaRix.Rebrand.Pages.Journal
         internal object LoadJournalEntryTemplate()
         {
             // Color is cast straight from Resources, so NeutralsCharcoal must be present in the
-            // page resources or building the template throws.
+            // app's resources or building the template throws.
             var titleLabel = new BCLabel
             {
-                TextColor = (Color)Resources["NeutralsCharcoal"],
+                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
                 FontSize = 16,
                 FontFamily = "RobotoMedium",
                 HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -38,7 +38,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
             // wraps while the title gives up space and truncates.
             var createdWhenLabel = new BCLabel()
             {
-                TextColor = (Color)Resources["NeutralsCharcoal"],
+                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
                 FontSize = 14,
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.End,
@@ -56,13 +56,13 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 Label.TextProperty,
                 new Binding(
                     nameof(JournalCollectionViewModel.CreatedWhen),
-                    converter: Resources["JournalUtcToLocalDateConverter"] as IValueConverter));
+                    converter: Application.Current.Resources["JournalUtcToLocalDateConverter"] as IValueConverter));
 
             // The 16 side margins line the preview up with the title's left inset, and it is cut
             // to one line with a trailing ellipsis.
             var previewLabel = new BCLabel()
             {
-                TextColor = (Color)Resources["NeutralsGray"],
+                TextColor = (Color)Application.Current.Resources["NeutralsGray"],
                 FontSize = 14,
                 MaxLines = 1,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -95,7 +95,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                         new ListViewSeparator()
                         {
                             Margin = new Thickness(16, 7, 16, 0),
-                            Color = (Color)Resources["NeutralsBorderGray"],
+                            Color = (Color)Application.Current.Resources["NeutralsBorderGray"],
                             HeightRequest = 0.5
                         }
                     }
