@@ -108,7 +108,7 @@ namespace ApiServer
                 if (q.User.CaseId == null) return Res.V2Fail<CreateTabResult, CreateTabError>(default, "The account is not matched with a co-parent.");
                 if (string.IsNullOrEmpty(name) || name.Length > 50) return Res.V2Fail<CreateTabResult, CreateTabError>(default, "A tab name of up to 50 characters is required.");
                 if (q.S.Tabs.Values.Any(t => t.CaseId == q.User.CaseId && string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)))
-                    return Res.V2Fail<CreateTabResult, CreateTabError>(default, "A tab with this name already exists.");
+                    return Res.V2Fail<CreateTabResult, CreateTabError>(CreateTabError.TabExists, "A tab with this name already exists.");
                 var tab = new TabRec { Id = q.S.NextId(), CaseId = q.User.CaseId.Value, Name = name };
                 q.S.Tabs[tab.Id] = tab;
                 return Res.V2<CreateTabResult>();
@@ -119,14 +119,18 @@ namespace ApiServer
                 var tab = q.S.TabOf(q.User, b.ItemID);
                 var name = b.Name?.Trim();
                 if (string.IsNullOrEmpty(name) || name.Length > 50) return Res.V2Fail<EditTabResult, EditTabError>(default, "A tab name of up to 50 characters is required.");
+                if (q.S.Tabs.Values.Any(t => t != tab && t.CaseId == q.User.CaseId && string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)))
+                    return Res.V2Fail<EditTabResult, EditTabError>(EditTabError.DuplicateName, "A tab with this name already exists.");
                 tab.Name = name;
                 return Res.V2<EditTabResult>();
             });
             r.Post("/api/InfoLibrary/DeleteTab", q =>
             {
-                var tab = q.S.TabOf(q.User, q.Body<DeleteTabRequest>().TabID);
+                var id = q.Body<DeleteTabRequest>().TabID;
+                if (id == null || !q.S.Tabs.TryGetValue(id.Value, out var tab) || tab.CaseId != q.User.CaseId)
+                    return Res.V2Fail<DeleteTabResult, DeleteTabError>(DeleteTabError.TabNotFound, "tab not found");
                 if (q.S.Cards.Values.Any(c => c.TabId == tab.Id && c.UserId != q.User.Id))
-                    return Res.V2Fail<DeleteTabResult, DeleteTabError>(default, "The tab holds cards of your co-parent.");
+                    return Res.V2Fail<DeleteTabResult, DeleteTabError>(DeleteTabError.TabNotEmpty, "The tab holds cards of your co-parent.");
                 foreach (var c in q.S.Cards.Values.Where(c => c.TabId == tab.Id).ToList()) q.S.Cards.Remove(c.Id);
                 q.S.Tabs.Remove(tab.Id);
                 return Res.V2<DeleteTabResult>();
@@ -137,11 +141,13 @@ namespace ApiServer
                 if (q.User.CaseId == null) return Res.V2Fail<CreateCardResult, CreateCardError>(default, "The account is not matched with a co-parent.");
                 var error = Check(b.Title, b.Description, b.Fields?.Select(f => f.Content));
                 if (error != null) return Res.V2Fail<CreateCardResult, CreateCardError>(default, error);
-                if (b.TabID == null || !q.S.Tabs.TryGetValue(b.TabID.Value, out var tab) || tab.CaseId != q.User.CaseId)
-                    return Res.V2Fail<CreateCardResult, CreateCardError>(default, "Choose a tab for the card.");
+                // No tab (null from the older UI's "View All", 0 from the newer UI's "All cards"): a card with no tab.
+                TabRec tab = null;
+                if (b.TabID > 0 && (!q.S.Tabs.TryGetValue(b.TabID.Value, out tab) || tab.CaseId != q.User.CaseId))
+                    return Res.V2Fail<CreateCardResult, CreateCardError>(default, "The tab was not found.");
                 var c = new CardRec
                 {
-                    Id = q.S.NextId(), TabId = tab.Id, UserId = q.User.Id, CaseId = q.User.CaseId.Value, Shared = b.Shared ?? false,
+                    Id = q.S.NextId(), TabId = tab?.Id ?? 0, UserId = q.User.Id, CaseId = q.User.CaseId.Value, Shared = b.Shared ?? false,
                     Title = b.Title.Trim(), Description = b.Description, Created = q.S.Now
                 };
                 foreach (var f in b.Fields ?? new List<CreateFieldRequest>())
@@ -157,7 +163,7 @@ namespace ApiServer
                 if (c.UserId != q.User.Id) return Res.V2Fail<EditCardResult, EditCardError>(default, "Only the author can edit a card.");
                 var error = Check(b.Title, b.Description, b.Fields?.Select(f => f.Content));
                 if (error != null) return Res.V2Fail<EditCardResult, EditCardError>(default, error);
-                if (b.TabID != null) c.TabId = q.S.TabOf(q.User, b.TabID).Id;
+                if (b.TabID > 0) c.TabId = q.S.TabOf(q.User, b.TabID).Id;
                 if (b.Shared != null) c.Shared = b.Shared.Value;
                 c.Title = b.Title.Trim();
                 c.Description = b.Description;
