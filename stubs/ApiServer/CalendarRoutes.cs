@@ -39,7 +39,8 @@ namespace ApiServer
         public CalendarEntryDTO Dto(EventRec e, User u, DateTime? start = null, DateTime? end = null)
         {
             e.E.IsNew = IsNewFor(e, u);
-            e.E.LastViewed = e.Viewed.TryGetValue(u.Id, out var v) ? v : null;
+            // The app reads it as the co-parent's view on the user's own event, the user's own on the co-parent's.
+            e.E.LastViewed = e.Viewed.Where(x => x.Key != e.E.OwnerID).Select(x => (DateTime?)x.Value).FirstOrDefault();
             return CalendarEntryDTO.ModifyDtoForUser(new CalendarEntryDTO(e.E, start, end), u.Id);
         }
 
@@ -52,7 +53,8 @@ namespace ApiServer
                 if (e.E.StartTime < to && e.E.EndTime >= from) yield return (e.E.StartTime, e.E.EndTime);
                 yield break;
             }
-            foreach (var s in Expand(e.E.RRule, e.E.DTStart ?? e.E.StartTime, e.E.Until, to))
+            // The app sends DTStart as the start's day at midnight; occurrences keep the start's time of day.
+            foreach (var s in Expand(e.E.RRule, e.E.StartTime, e.E.Until, to))
             {
                 if (e.Exceptions.Contains(s)) continue;
                 if (s + len >= from) yield return (s, s + len);
@@ -144,7 +146,8 @@ namespace ApiServer
             });
             r.Get("/api/Calendar/GetEvent", q =>
             {
-                var e = q.S.EventOf(q.User, q.QInt("ItemId"));
+                if (!q.S.Events.TryGetValue(q.QInt("ItemId"), out var e) || e.E.CaseID != q.User.CaseId || e.E.Deleted)
+                    return Res.Fail<GetEventResult, GetEventError>(GetEventError.NotFound, "event not found");
                 e.Viewed[q.User.Id] = q.S.Now;
                 return Res.Ok<GetEventResult, GetEventError>(new GetEventResult { Event = q.S.Dto(e, q.User) });
             });
