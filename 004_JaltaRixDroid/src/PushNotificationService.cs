@@ -179,9 +179,13 @@ namespace JaltaRix.Droid
             }
         }
 
-        public Task<bool> UnregisterAsync()
+        public async Task<bool> UnregisterAsync()
         {
-            throw new NotImplementedException();
+            // As Unregister, through the head's hub register: UnregisterAll(PushToken), HubRegistrationID cleared.
+            await new AzureHubRegister().UnregisterAllAsync();
+            CurrentHub = null;
+            CurrentRegistration = null;
+            return !AppSettings.VoipRegistered;
         }
 
         public bool RegisterVoip()
