@@ -268,14 +268,17 @@ namespace JaltaRix.Droid.Services
                     if (sEventType == "New")
                     {
                         MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntry", param);
+                        MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntry", iItemID);
                     }
                     else if (sEventType == "Edit")
                     {
                         MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntryEdit", param);
+                        MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntryEdit", iItemID);
                     }
                     else if (sEventType == "Delete")
                     {
                         MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntryDelete", param);
+                        MessagingCenter.Send(Xamarin.Forms.Application.Current, "NewCalendarEntryDelete", iItemID);
                     }
                     else if (sEventType == "Cancel")
                     {
