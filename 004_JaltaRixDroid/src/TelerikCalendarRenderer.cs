@@ -1,6 +1,7 @@
 using Telerik.XamarinForms.InputRenderer.Android;
 using Telerik.XamarinForms.Input;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(JaltaRix.TelerikCalendar), typeof(JaltaRix.Droid.TelerikCalendarRenderer))]
 namespace JaltaRix.Droid
 {
     /// <summary>

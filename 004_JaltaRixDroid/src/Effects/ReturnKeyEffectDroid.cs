@@ -4,6 +4,8 @@ using Android.Views.InputMethods;
 using JaltaRix.Droid.Helpers;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("DraneVel")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(JaltaRix.Droid.Effects.ReturnKeyEffectDroid), "ReturnKeyEffect")]
 namespace JaltaRix.Droid.Effects
 {
     /// <summary>

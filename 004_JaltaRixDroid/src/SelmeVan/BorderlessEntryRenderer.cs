@@ -3,6 +3,7 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(JaltaRix.BorderlessEntry), typeof(JaltaRix.Droid.SelmeVan.BorderlessEntryRenderer))]
 namespace JaltaRix.Droid.SelmeVan
 {
     /// <summary>
