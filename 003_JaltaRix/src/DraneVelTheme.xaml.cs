@@ -13,4 +13,12 @@ namespace JaltaRix
             InitializeComponent();
         }
     }
+
+    /// <summary>
+    /// A theme colour that code reads as a Brush ((Brush) casts) and XAML sets on Color properties.
+    /// </summary>
+    public class ColorBrush : SolidColorBrush
+    {
+        public static implicit operator Color(ColorBrush brush) => brush.Color;
+    }
 }
