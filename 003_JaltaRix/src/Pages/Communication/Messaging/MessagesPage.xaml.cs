@@ -112,6 +112,7 @@ namespace JaltaRix.Pages.Communication.Messaging
                 if (MessagesCollectionView.ItemsSource == null)
                 {
                     MessagesCollectionView.ItemsSource = ViewModel.MessagingThreads;
+                    OpenThreadFromParams();
                 }
 
                 SetBillingIssueAlert();
@@ -125,12 +126,6 @@ namespace JaltaRix.Pages.Communication.Messaging
                 EmptyMessage.IsVisible = isEmpty;
                 MessagesCollectionView.IsVisible = !isEmpty;
                 LoadingIndicator.IsVisible = false;
-
-                if (!FirstLoadComplete)
-                {
-                    FirstLoadComplete = true;
-                    OpenThreadFromParams();
-                }
             }
             catch (Exception e)
             {
