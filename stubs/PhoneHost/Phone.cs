@@ -247,7 +247,7 @@ namespace PhoneHost
     /// has settled (its main thread idle and no loading indicator, or 20 seconds).</summary>
     public static class User
     {
-        private const string Help = "commands: show | tap N | type N <text> | enter N | pick [N] <item|date|time> | back | answer N [text] | wait [seconds] | quit";
+        private const string Help = "commands: show | tap N | type N <text> | enter N | pick [N] <item|date|time> | menu | back | answer N [text] | wait [seconds] | quit";
 
         /// <summary>Runs start on the main thread (as the activity's OnCreate/OnStart), then the typed commands
         /// on a second thread, until quit or the end of the input.</summary>
@@ -289,7 +289,7 @@ namespace PhoneHost
                 return Read(Screen.Show);
             }
 
-            if (!new[] { "show", "tap", "type", "enter", "pick", "back", "answer" }.Contains(verb)) return Help;
+            if (!new[] { "show", "tap", "type", "enter", "pick", "menu", "back", "answer" }.Contains(verb)) return Help;
 
             string answer = null;
             Screen.Busy = true;
@@ -310,7 +310,8 @@ namespace PhoneHost
         private static string Read(Func<string> read)
         {
             string text = null;
-            UiThread.Invoke(() => { text = read(); return Task.CompletedTask; });
+            try { UiThread.Invoke(() => { text = read(); return Task.CompletedTask; }); }
+            catch (Exception ex) { text = "[exception from the app while the screen was drawn; a phone would close the app] " + ex; }
             return text;
         }
 

@@ -236,6 +236,12 @@ namespace PhoneHost
                 case ListView list:
                     ReadList(list, items);
                     return;
+                case TableView table:
+                    ReadTable(table, items);
+                    return;
+                case RadioButton radio:
+                    items.Add(new Item { Text = "radio \"" + radio.ContentAsString() + "\" " + (radio.IsChecked ? "checked" : "unchecked"), Element = radio, Tap = radio.IsEnabled ? () => radio.IsChecked = true : (Action)null });
+                    return;
                 case CarouselView carousel:
                     if (carousel.CurrentItem != null) Walk(ItemView(carousel, carousel.CurrentItem), items, tap);
                     return;
@@ -274,35 +280,75 @@ namespace PhoneHost
         private static void ReadList(ListView list, List<Item> items)
         {
             var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            if (list.IsGroupingEnabled)
+            {
+                // Each group's header, then its rows; a tap on a row taps that row of its group.
+                var number = 0;
+                for (var g = 0; g < cells.Count; g++)
+                {
+                    var group = cells.GetGroup(g);
+                    var groupIndex = g;
+                    ReadCell(group.HeaderContent, "group " + (g + 1), null, list, items);
+                    for (var i = 0; i < group.Count; i++)
+                    {
+                        var cell = group[i];
+                        var inGroup = i;
+                        ReadCell(cell, "row " + ++number, () => list.NotifyRowTapped(groupIndex, inGroup, cell), list, items);
+                    }
+                }
+
+                return;
+            }
+
             var index = 0;
             foreach (var item in list.ItemsSource ?? Array.Empty<object>())
             {
                 var row = index++;
                 var cell = cells[row];
-                Action tap = () => list.NotifyRowTapped(row, cell);
-                switch (cell)
+                ReadCell(cell, "row " + (row + 1), () => list.NotifyRowTapped(row, cell), list, items);
+            }
+        }
+
+        /// <summary>A TableView's sections: each title, then its cells; a tap on a cell selects it, as a touch does.</summary>
+        private static void ReadTable(TableView table, List<Item> items)
+        {
+            var model = ((ITableViewController)table).Model;
+            for (var s = 0; s < model.GetSectionCount(); s++)
+            {
+                items.Add(new Item { Text = "section" + (string.IsNullOrEmpty(model.GetSectionTitle(s)) ? "" : " \"" + model.GetSectionTitle(s) + "\""), Element = table });
+                for (var r = 0; r < model.GetRowCount(s); r++)
                 {
-                    case TextCell textCell:
-                        items.Add(new Item { Text = "row \"" + textCell.Text + (string.IsNullOrEmpty(textCell.Detail) ? "" : " / " + textCell.Detail) + "\"", Element = list, Tap = tap });
-                        break;
-                    case SwitchCell switchCell:
-                        items.Add(new Item { Text = "row \"" + switchCell.Text + "\" switch " + (switchCell.On ? "on" : "off"), Element = list, Tap = () => switchCell.On = !switchCell.On });
-                        break;
-                    case ViewCell viewCell:
-                        items.Add(new Item { Text = "row " + (row + 1), Element = list, Tap = tap });
-                        Walk(viewCell.View, items, null);
-                        break;
+                    var (section, row) = (s, r);
+                    ReadCell(model.GetCell(s, r), "cell", () => model.RowSelected(section, row), table, items);
                 }
+            }
+        }
+
+        /// <summary>One cell of a list or table: its line and what a tap does, then the lines of its view.</summary>
+        private static void ReadCell(Cell cell, string name, Action tap, Element owner, List<Item> items)
+        {
+            switch (cell)
+            {
+                case TextCell textCell:
+                    items.Add(new Item { Text = name + " \"" + textCell.Text + (string.IsNullOrEmpty(textCell.Detail) ? "" : " / " + textCell.Detail) + "\"", Element = owner, Tap = tap });
+                    break;
+                case SwitchCell switchCell:
+                    items.Add(new Item { Text = name + " \"" + switchCell.Text + "\" switch " + (switchCell.On ? "on" : "off"), Element = owner, Tap = () => switchCell.On = !switchCell.On });
+                    break;
+                case ViewCell viewCell:
+                    items.Add(new Item { Text = name, Element = owner, Tap = tap });
+                    Walk(viewCell.View, items, null);
+                    break;
             }
         }
 
         // The views a CollectionView shows for its items, kept so that taps reach the views the page was read from.
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, View> ItemViews = new System.Runtime.CompilerServices.ConditionalWeakTable<object, View>();
 
-        private static View ItemView(ItemsView view, object item)
+        private static View ItemView(ItemsView view, object item, DataTemplate itemTemplate = null)
         {
             if (ItemViews.TryGetValue(item, out var made) && made.Parent == view) return made;
-            var template = view.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, view) : view.ItemTemplate;
+            var template = (itemTemplate ?? view.ItemTemplate) is DataTemplateSelector selector ? selector.SelectTemplate(item, view) : itemTemplate ?? view.ItemTemplate;
             made = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
             made.BindingContext = item;
             made.Parent = view;
@@ -312,9 +358,29 @@ namespace PhoneHost
 
         private static void ReadItems(ItemsView view, List<Item> items)
         {
-            var selectable = view as SelectableItemsView;
             var index = 0;
-            foreach (var item in view.ItemsSource as IEnumerable ?? Array.Empty<object>())
+            var grouped = view as GroupableItemsView;
+            if (grouped != null && grouped.IsGrouped)
+            {
+                // Each group's header, then its items: the items are what a tap selects.
+                var number = 0;
+                foreach (var group in view.ItemsSource as IEnumerable ?? Array.Empty<object>())
+                {
+                    items.Add(new Item { Text = "group " + ++number, Element = view });
+                    if (grouped.GroupHeaderTemplate != null) Walk(ItemView(view, group, grouped.GroupHeaderTemplate), items, null);
+                    ReadItems(view, group as IEnumerable ?? Array.Empty<object>(), ref index, items);
+                }
+
+                return;
+            }
+
+            ReadItems(view, view.ItemsSource as IEnumerable ?? Array.Empty<object>(), ref index, items);
+        }
+
+        private static void ReadItems(ItemsView view, IEnumerable source, ref int index, List<Item> items)
+        {
+            var selectable = view as SelectableItemsView;
+            foreach (var item in source)
             {
                 var row = ++index;
                 var it = item;
@@ -343,6 +409,7 @@ namespace PhoneHost
             var nav = pages.OfType<NavigationPage>().LastOrDefault();
             text.AppendLine("== " + (page == null ? "(no page)" : page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\""))
                             + (page is Rg.Plugins.Popup.Pages.PopupPage ? " (popup)" : "")
+                            + (MenuButton() != null ? " (menu button)" : "")
                             + (nav != null && nav.Navigation.NavigationStack.Count > 1 ? " (back: " + nav.Navigation.NavigationStack.Count + " pages)" : ""));
             for (var i = 0; i < items.Count; i++)
             {
@@ -356,6 +423,17 @@ namespace PhoneHost
             return text.ToString().TrimEnd();
         }
 
+        /// <summary>The flyout page whose menu button the navigation bar shows: its detail is a navigation page at its
+        /// root page with the bar shown, the menu closed and no popup over it.</summary>
+        private static FlyoutPage MenuButton()
+        {
+            var flyout = ShownPages().OfType<FlyoutPage>().LastOrDefault();
+            return flyout != null && !flyout.IsPresented && flyout.ShouldShowToolbarButton() && PopupNavigation.Instance.PopupStack.Count == 0
+                   && flyout.Detail is NavigationPage nav && nav.Navigation.NavigationStack.Count == 1 && NavigationPage.GetHasNavigationBar(nav.CurrentPage)
+                ? flyout
+                : null;
+        }
+
         private static string DescribePicker()
         {
             switch (_picker)
@@ -365,7 +443,7 @@ namespace PhoneHost
                 case DatePicker date:
                     return "[date picker] " + date.Date.ToString("yyyy-MM-dd") + " (" + date.MinimumDate.ToString("yyyy-MM-dd") + " to " + date.MaximumDate.ToString("yyyy-MM-dd") + ")  -> pick yyyy-mm-dd, back closes";
                 case TimePicker time:
-                    return "[time picker] " + time.Time.ToString(@"hh\:mm") + "  -> pick hh:mm, back closes";
+                    return "[time picker] " + time.Time.ToString(@"hh\:mm") + "  -> pick hh:mm (24-hour), back closes";
             }
 
             return string.Empty;
@@ -418,6 +496,13 @@ namespace PhoneHost
             if (verb == "show") return Show();
             if (verb == "pick" && _picker != null) return Pick(rest);
             if (_picker != null) return "a picker is open: pick from it or go back\n" + DescribePicker();
+            if (verb == "menu")
+            {
+                var flyout = MenuButton();
+                if (flyout == null) return "no menu button on this screen";
+                flyout.IsPresented = true;
+                return null;
+            }
 
             var items = Read(out _);
             if (!int.TryParse(number, out var n) || n < 1 || n > items.Count) return "no element " + number + " (see show)";
@@ -435,7 +520,7 @@ namespace PhoneHost
                     return null;
                 case "pick" when item.Element is RadCalendar calendar:
                     // A tap on the day's cell.
-                    if (!DateTime.TryParse(argument, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) return "pick " + n + " yyyy-mm-dd";
+                    if (!DateTime.TryParseExact(argument, "yyyy-M-d", CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)) return "pick " + n + " yyyy-mm-dd";
                     if (day.Date < calendar.MinDate.Date || day.Date > calendar.MaxDate.Date) return day.ToString("yyyy-MM-dd") + " is outside the calendar's dates";
                     calendar.SelectedDate = day.Date;
                     return null;
@@ -462,12 +547,12 @@ namespace PhoneHost
                     controller.SetValueFromRenderer(Picker.SelectedIndexProperty, index);
                     break;
                 case DatePicker datePicker:
-                    if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)) return "pick yyyy-mm-dd\n" + DescribePicker();
+                    if (!DateTime.TryParseExact(value, "yyyy-M-d", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)) return "pick yyyy-mm-dd\n" + DescribePicker();
                     if (date.Date < datePicker.MinimumDate.Date || date.Date > datePicker.MaximumDate.Date) return date.ToString("yyyy-MM-dd") + " is outside the picker's dates\n" + DescribePicker();
                     controller.SetValueFromRenderer(DatePicker.DateProperty, date.Date);
                     break;
                 case TimePicker _:
-                    if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var time)) return "pick hh:mm\n" + DescribePicker();
+                    if (!DateTime.TryParseExact(value, "H:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out var time)) return "pick hh:mm\n" + DescribePicker();
                     controller.SetValueFromRenderer(TimePicker.TimeProperty, time.TimeOfDay);
                     break;
             }
