@@ -1,17 +1,25 @@
 // Stands in for the services the Android head (004_JaltaRixDroid) registers with Xamarin.Forms' DependencyService
 // on a phone, since Android, its SDKs (Raygun, Adjust, Firebase push, RevenueCat/Play billing, WebRTC) and
-// notifications can't be had here: plain stand-ins for what the start path and the login/messaging jobs reach.
+// notifications, the download manager, the gallery and the store app can't be had here: plain stand-ins for what the
+// app's jobs reach.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using JaltaRix;
 using JaltaRix.Data;
 using JaltaRix.Interfaces;
 using JaltaRix.Managers;
+using JaltaRix.Models.Vault.Helpers;
+using JaltaRix.Services.Api;
 using JaltaRix.VideoCalling;
 using JaltaRix.XamarinCore.Interfaces;
 using JaltaRix.XamarinCore.Interfaces.VideoCallingV2;
+using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.Models.VideoCalling;
+using Xamarin.Forms;
 
 namespace PhoneHost
 {
@@ -157,5 +165,159 @@ namespace PhoneHost
         public void OpenTPSettings() => Out.Line("[phone] the app's settings screen opened");
 
         public void OpenNativeDeviceSettings() => Out.Line("[phone] the device's settings opened");
+    }
+
+    /// <summary>As the head's AudioAndroid, whose system sound call is empty: the sent-message sound plays nothing.</summary>
+    public class PhoneAudio : IAudio
+    {
+        public void PlayMessageSentSound()
+        {
+        }
+    }
+
+    /// <summary>The head's BackgroundDownloadService over Android's download manager: one tracked download at a time
+    /// (refused while one runs, until SetDownloadTaskComplete), the file fetched into the phone's Download folder (Download
+    /// in the --data folder), then the download-complete broadcast the head turns into MessagingCenter's
+    /// "DownloadComplete"; a completed attachment download is logged to the API with the IDs it was started with.</summary>
+    public class PhoneDownloads : IBackgroundDownloadService
+    {
+        private static readonly HttpClient Http = new HttpClient();
+        private bool _hasDownloadTask;
+        private int? _attachmentItemID;
+        private int? _attachmentThreadID;
+        private bool? _isFromLibrary;
+
+        /// <summary>The phone's public Download folder.</summary>
+        public static string Folder => Path.Combine(Environment.GetEnvironmentVariable(Xamarin.Essentials.DeviceHost.DataFolderVariable) ?? Path.GetTempPath(), "Download");
+
+        public void SetDownloadTaskComplete() => _hasDownloadTask = false;
+
+        public async Task LogSuccessfulAttachmentRequestAsync(bool complete)
+        {
+            try
+            {
+                if (complete && _attachmentItemID.HasValue && _attachmentThreadID.HasValue)
+                {
+                    await Startup.ServiceProvider.GetService<MyAttachmentApiService>().LogSuccessfulAttachmentRequestAsync(new LogAttachmentDownloadSuccessfulRequest
+                    {
+                        AttachmentItemID = _attachmentItemID.Value,
+                        AttachmentThreadID = _attachmentThreadID.Value,
+                        IsFromLibrary = _isFromLibrary ?? false
+                    });
+                    (_attachmentItemID, _attachmentThreadID, _isFromLibrary) = (null, null, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        public async Task<bool> StartDownloadFileFromUrlAsync(string url, string fileName) =>
+            await PermissionsManager.HasAndroidMediaPermissionsAsync() && StartDownloadFileFromUrl(url, fileName);
+
+        public bool StartDownloadFileFromUrl(string url, string fileName) => StartDownloadAttachment(url, fileName, null, null, false);
+
+        public async Task<bool> StartDownloadAttachmentAsync(string url, string fileName, int? attachmentItemID = null, int? attachmentThreadID = null, bool? isFromLibrary = null) =>
+            await PermissionsManager.HasAndroidMediaPermissionsAsync() && StartDownloadAttachment(url, fileName, attachmentItemID, attachmentThreadID, isFromLibrary);
+
+        public bool StartDownloadAttachment(string url, string fileName, int? attachmentItemID = null, int? attachmentThreadID = null, bool? isFromLibrary = null)
+        {
+            if (_hasDownloadTask) return false;
+            (_attachmentItemID, _attachmentThreadID, _isFromLibrary) = (attachmentItemID, attachmentThreadID, isFromLibrary);
+            var path = Path.Combine(Folder, fileName.Replace("#", ""));
+            _ = Task.Run(async () =>
+            {
+                var success = false;
+                try
+                {
+                    Directory.CreateDirectory(Folder);
+                    await File.WriteAllBytesAsync(path, await Http.GetByteArrayAsync(url));
+                    success = true;
+                    Out.Line("[phone] downloaded " + path);
+                }
+                catch (Exception ex)
+                {
+                    Out.Line("[phone] download failed: " + url + ": " + ex.Message);
+                }
+
+                UiThread.Post(() => MessagingCenter.Send(Application.Current, "DownloadComplete", success));
+            });
+            return _hasDownloadTask = true;
+        }
+    }
+
+    /// <summary>As the head's DownloadManagerAndroid: a file is handed to the phone's viewer (shown by the host);
+    /// OpenUrl does nothing.</summary>
+    public class PhoneAttachmentViewer : IAttachmentDownloader
+    {
+        public Task DownloadFileFromUrl(string url)
+        {
+            Out.Line("[phone] open " + url);
+            return Task.CompletedTask;
+        }
+
+        public Task OpenUrl(string url) => Task.CompletedTask;
+    }
+
+    /// <summary>The phone's Downloads screen, which the host names.</summary>
+    public class PhoneDownloadsScreen : INativeActivity
+    {
+        public void OpenDownloadsFolder() => Out.Line("[phone] the Downloads screen opened: " + PhoneDownloads.Folder);
+    }
+
+    /// <summary>The images and videos permission of Android 13, granted as the phone's other permissions are.</summary>
+    public class PhoneMediaPermission : Xamarin.Essentials.Permissions.BasePlatformPermission, IReadImagesVideoPermission
+    {
+    }
+
+    /// <summary>The store app's page of the app, which the phone opens for a review; the host shows it.</summary>
+    public class PhoneReviews : IReviewRequestor
+    {
+        public void ShowReviewPopup() => Out.Line("[phone] open market://details?id=" + Xamarin.Essentials.AppInfo.PackageName);
+    }
+
+    /// <summary>The vault's upload from the gallery: the gallery opens over the app (here a prompt for the paths of
+    /// files on this machine, several separated by ';') and its result comes back later, as MainActivity.OnActivityResult
+    /// takes it: each file is queued as a vault upload into the folder last given, then the upload queue resumes.</summary>
+    public class PhoneGallery : IVaultMultiMediaPickerService
+    {
+        public Task PickPhotosAsync(int? parentItemID) => Pick("Select Images", parentItemID);
+
+        public Task PickVideosAsync(int? parentItemID) => Pick("Select Videos", parentItemID);
+
+        private static Task Pick(string title, int? parentItemID)
+        {
+            if (parentItemID.HasValue) App.VaultUploadManager.AndroidUploadParentItemID = parentItemID;
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    var answer = await Application.Current.MainPage.DisplayPromptAsync(title, "Paths of the files on this machine (several: separated by ;)", "OK", "Cancel");
+                    var paths = (answer ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Where(File.Exists).ToList();
+                    if (paths.Count == 0) return;
+                    foreach (var path in paths)
+                    {
+                        var guid = Guid.NewGuid().ToString();
+                        TPTempVaultUploadHelper.AddTempLocalFile(new TPTempVaultUpload { Guid = guid, FileName = Path.GetFileName(path), ParentItemID = App.VaultUploadManager.AndroidUploadParentItemID?.ToString() });
+                        File.Copy(path, TPLocalVaultFileHelper.GetOutputPath(guid), true);
+                    }
+
+                    await App.VaultUploadManager.ResumeQueue();
+                }
+                catch (Exception ex)
+                {
+                    RaygunHelper.SendInBackground(ex);
+                }
+            });
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Deletes the "tmp" folder beside the Personal folder, as the head does.</summary>
+        public void Clean()
+        {
+            var tmpPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "..", "tmp");
+            if (Directory.Exists(tmpPath)) Directory.Delete(tmpPath, true);
+        }
     }
 }
