@@ -145,7 +145,7 @@ namespace ApiServer
             r.Post("/api/MyAccount/EnableMfaSms", q =>
             {
                 var phone = q.Body<EnableMfaSmsRequest>().PhoneNumber?.Trim();
-                if (string.IsNullOrEmpty(phone)) return Res.V2Fail<EnableMfaSmsResult, EnableMfaSmsError>(default, "A phone number is required.");
+                if (string.IsNullOrEmpty(phone)) return Res.V2Fail<EnableMfaSmsResult, EnableMfaSmsError>(EnableMfaSmsError.InvalidPhoneNumber, "A phone number is required.");
                 q.S.PendingMfaPhone[q.User.Id] = phone;
                 q.S.PendingCodes[q.User.Id] = q.S.SendSms(phone, q.User.Id, "Your verification code is {0}", Store.NewCode());
                 return Res.V2<EnableMfaSmsResult>();
@@ -154,7 +154,7 @@ namespace ApiServer
             {
                 var body = q.Body<ConfirmEnableMfaSmsRequestV3>();
                 if (!q.S.PendingCodes.TryGetValue(q.User.Id, out var code) || code != body.Code?.Trim() || !q.S.PendingMfaPhone.ContainsKey(q.User.Id))
-                    return Res.V2Fail<ConfirmEnableMfaSmsResultV3, ConfirmEnableMfaSmsError>(default, "The code is not valid.");
+                    return Res.V2Fail<ConfirmEnableMfaSmsResultV3, ConfirmEnableMfaSmsError>(ConfirmEnableMfaSmsError.IncorrectCode, "The code is not valid.");
                 q.S.PendingCodes.Remove(q.User.Id);
                 q.User.MobilePhone = q.S.PendingMfaPhone[q.User.Id];
                 q.S.PendingMfaPhone.Remove(q.User.Id);
@@ -195,9 +195,9 @@ namespace ApiServer
             {
                 var body = q.Body<ChangePasswordParamV3>();
                 if (body.CurrentPassword != q.User.Password)
-                    return Res.V2Fail<ChangePasswordResultV3, ChangePasswordError>(default, "The current password is not correct.");
+                    return Res.V2Fail<ChangePasswordResultV3, ChangePasswordError>(ChangePasswordError.OldPasswordInvaid, "The current password is not correct.");
                 if (string.IsNullOrEmpty(body.NewPassword) || body.NewPassword.Length < 8)
-                    return Res.V2Fail<ChangePasswordResultV3, ChangePasswordError>(default, "The new password must have at least 8 characters.");
+                    return Res.V2Fail<ChangePasswordResultV3, ChangePasswordError>(ChangePasswordError.NewPasswordNotAllowed, "The new password must have at least 8 characters.");
                 q.User.Password = body.NewPassword;
                 var (a, rt, bio) = q.S.ReissueTokens(q.User, body.UsesBiometric);
                 return Res.V2<ChangePasswordResultV3>(x =>
@@ -251,10 +251,10 @@ namespace ApiServer
             {
                 var email = q.Body<CreatePendingSignupRequest>().Email?.Trim();
                 if (string.IsNullOrEmpty(email) || !email.Contains("@"))
-                    return Res.Fail<CreatePendingSignupResult, CreatePendingSignupError>(default, "The e-mail address is not valid.");
+                    return Res.Fail<CreatePendingSignupResult, CreatePendingSignupError>(CreatePendingSignupError.InvalidEmailFormat, "The e-mail address is not valid.");
                 if (q.S.UserByName(email) != null)
-                    return Res.Fail<CreatePendingSignupResult, CreatePendingSignupError>(default, "An account with this e-mail address already exists.");
-                var p = new PendingSignup { Guid = Store.NewToken(9), Email = email, Code = Store.NewCode() };
+                    return Res.Fail<CreatePendingSignupResult, CreatePendingSignupError>(CreatePendingSignupError.EmailAlreadyExists, "An account with this e-mail address already exists.");
+                var p = new PendingSignup { Guid = Store.NewToken(9), Email = email, Code = Store.NewCode(4) };
                 q.S.PendingSignups[p.Guid] = p;
                 q.S.SendEmail(email, $"Your verification code is {p.Code}");
                 return Res.Ok<CreatePendingSignupResult, CreatePendingSignupError>(new CreatePendingSignupResult(p.Guid));
@@ -263,14 +263,15 @@ namespace ApiServer
             {
                 var body = q.Body<VerifyPendingSignupRequest>();
                 var ok = body.ShortGuid != null && q.S.PendingSignups.TryGetValue(body.ShortGuid, out var p) && p.Code == body.Code?.Trim();
-                if (ok) q.S.PendingSignups[body.ShortGuid].Verified = true;
+                if (!ok) return Res.Fail<VerifyPendingSignupResult, VerifyPendingSignupError>(VerifyPendingSignupError.CodeInvalid, "The code is not valid.");
+                q.S.PendingSignups[body.ShortGuid].Verified = true;
                 return Res.Ok<VerifyPendingSignupResult, VerifyPendingSignupError>(new VerifyPendingSignupResult(ok));
             }, anon: true);
             r.Post("/api/SignUp/ResendVerifyCode", q =>
             {
                 var g = q.Body<ResendVerifyCodeRequest>().ShortGuid;
                 if (g == null || !q.S.PendingSignups.TryGetValue(g, out var p)) return new ResendVerifyCodeResult(false, "Unknown sign-up.");
-                p.Code = Store.NewCode();
+                p.Code = Store.NewCode(4);
                 q.S.SendEmail(p.Email, $"Your verification code is {p.Code}");
                 return new ResendVerifyCodeResult(true, null);
             }, anon: true);
@@ -279,8 +280,10 @@ namespace ApiServer
                 var b = q.Body<CreateAccountRequest>();
                 if (b.PendingSignupGuid == null || !q.S.PendingSignups.TryGetValue(b.PendingSignupGuid, out var p) || p.Code != b.Code?.Trim())
                     return Res.V2Fail<CreateAccountResult, CreateAccountError>(default, "The sign-up could not be verified.");
-                if (string.IsNullOrWhiteSpace(b.FirstName) || string.IsNullOrWhiteSpace(b.LastName) || b.Password == null || b.Password.Length < 8 || b.TermsOfServiceAgreed != true)
-                    return Res.V2Fail<CreateAccountResult, CreateAccountError>(default, "Name, a password of 8 or more characters and agreement to the terms are required.");
+                if (b.TermsOfServiceAgreed != true)
+                    return Res.V2Fail<CreateAccountResult, CreateAccountError>(CreateAccountError.TermsOfServiceNotAccepted, "Agreement to the terms is required.");
+                if (string.IsNullOrWhiteSpace(b.FirstName) || string.IsNullOrWhiteSpace(b.LastName) || b.Password == null || b.Password.Length < 8)
+                    return Res.V2Fail<CreateAccountResult, CreateAccountError>(default, "Name and a password of 8 or more characters are required.");
                 q.S.PendingSignups.Remove(p.Guid);
                 var u = q.S.AddUser(p.Email, b.Password, b.FirstName.Trim(), b.LastName.Trim(), p.Email);
                 u.AcceptedTos.Add(q.S.LatestTos(1).ItemID);
@@ -307,18 +310,20 @@ namespace ApiServer
             {
                 var info = UnmatchedOf(q);
                 var b = q.Body<SendMatchCodeRequest>();
-                if (info == null) return Res.Fail<SendMatchCodeResult, SendMatchCodeError>(default, "The account is already matched.");
+                if (info == null) return Res.Fail<SendMatchCodeResult, SendMatchCodeError>(SendMatchCodeError.GenericError, "The account is already matched.");
                 if (!string.IsNullOrEmpty(b.CoParentEmail)) { info.CoparentEmail = b.CoParentEmail; q.S.SendEmail(b.CoParentEmail, $"{q.User.FullName} invites you; match code {info.MatchCode}"); }
                 else if (!string.IsNullOrEmpty(b.CoParentPhone)) q.S.SendSms(b.CoParentPhone, null, $"{q.User.FullName} invites you; match code {info.MatchCode}");
-                else return Res.Fail<SendMatchCodeResult, SendMatchCodeError>(default, "An e-mail address or phone number is required.");
+                else return Res.Fail<SendMatchCodeResult, SendMatchCodeError>(SendMatchCodeError.GenericError, "An e-mail address or phone number is required.");
                 return Res.Ok<SendMatchCodeResult, SendMatchCodeError>(new SendMatchCodeResult());
             });
             r.Post("/api/SignUp/ValidateMatchCode", q =>
             {
                 var code = q.Body<ValidateMatchCodeRequest>().MatchCode?.Trim();
                 var other = q.S.Unmatched.FirstOrDefault(x => x.Key != q.User.Id && x.Value.MatchCode == code);
+                if (UnmatchedOf(q)?.MatchCode == code)
+                    return Res.Fail<ValidateMatchCodeResult, ValidateMatchCodeError>(ValidateMatchCodeError.InvalidFormat, "This is your own Match ID.");
                 if (UnmatchedOf(q) == null || other.Value == null)
-                    return Res.Ok<ValidateMatchCodeResult, ValidateMatchCodeError>(new ValidateMatchCodeResult { Matched = false });
+                    return Res.Fail<ValidateMatchCodeResult, ValidateMatchCodeError>(ValidateMatchCodeError.UnknownCode, "No match was found with this Match ID.");
                 var co = MatchWith(q, other.Key);
                 return Res.Ok<ValidateMatchCodeResult, ValidateMatchCodeError>(new ValidateMatchCodeResult { Matched = true, CoParentName = co.FullName });
             });
@@ -328,7 +333,7 @@ namespace ApiServer
                 var other = q.S.Unmatched.FirstOrDefault(x => x.Key != q.User.Id && string.Equals(q.S.Users[x.Key].Email, email, StringComparison.OrdinalIgnoreCase)
                                                               && string.Equals(x.Value.CoparentEmail, q.User.Email, StringComparison.OrdinalIgnoreCase));
                 if (UnmatchedOf(q) == null || other.Value == null)
-                    return Res.Ok<ValidateEmailMatchResult, ValidateEmailMatchError>(new ValidateEmailMatchResult { Matched = false });
+                    return Res.Fail<ValidateEmailMatchResult, ValidateEmailMatchError>(ValidateEmailMatchError.NotMatched, "No match was found with this e-mail address.");
                 var co = MatchWith(q, other.Key);
                 return Res.Ok<ValidateEmailMatchResult, ValidateEmailMatchError>(new ValidateEmailMatchResult { Matched = true, CoParentName = co.FullName });
             });

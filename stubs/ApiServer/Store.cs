@@ -67,7 +67,8 @@ namespace ApiServer
 
         public static string NewToken(int bytes = 24) =>
             Convert.ToBase64String(RandomNumberGenerator.GetBytes(bytes)).Replace('+', '-').Replace('/', '_').TrimEnd('=');
-        public static string NewCode() => RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6");
+        /// <summary>A code of the length its entry in the app takes: six boxes for SMS and match codes, four for the sign-up e-mail.</summary>
+        public static string NewCode(int digits = 6) => RandomNumberGenerator.GetInt32(0, (int)Math.Pow(10, digits)).ToString("D" + digits);
 
         public User UserByAuthToken(string token)
         {

@@ -4,6 +4,6 @@ namespace ALRITRA.Core.DTOs.Signup.Results
     {
         ServerError,
         TOSAgreeRequired,
-        TermsOfServiceNotAccepted
+        TermsOfServiceNotAccepted = TOSAgreeRequired   // the same error, as the newer sign-up page names it
     }
 }

@@ -7,13 +7,14 @@ namespace ALRITRA.Core.DTOs.Signup.Results
         CodeNotFound,
         MatchNotFound,
         AttemptReachedDay,
-        MatchCodeMissing,
-        InvalidMatchCode,
-        MatchCodeIdNotFound,
-        DailyAttemptsExceeded,
-        InvalidFormat,
-        NoCodeProvided,
-        UnknownCode,
-        TooManyAttempts
+        // The same four errors, under the names the other match-code entries read.
+        MatchCodeMissing = MatchStatusLocked,
+        InvalidMatchCode = CodeNotFound,
+        MatchCodeIdNotFound = MatchNotFound,
+        DailyAttemptsExceeded = AttemptReachedDay,
+        InvalidFormat = MatchStatusLocked,
+        NoCodeProvided = CodeNotFound,
+        UnknownCode = MatchNotFound,
+        TooManyAttempts = AttemptReachedDay
     }
 }

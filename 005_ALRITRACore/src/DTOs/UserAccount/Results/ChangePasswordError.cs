@@ -10,7 +10,8 @@ namespace ALRITRA.Core.DTOs.UserAccount.Results
         Generic,
         IncorrectPassword,
         GenericError,
-        OldPasswordInvaid,
-        NewPasswordNotAllowed
+        // The same errors, under the names the newer password page reads.
+        OldPasswordInvaid = IncorrectPassword,
+        NewPasswordNotAllowed = Generic
     }
 }

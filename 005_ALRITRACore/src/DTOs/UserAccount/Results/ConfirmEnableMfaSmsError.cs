@@ -5,7 +5,8 @@ namespace ALRITRA.Core.DTOs.UserAccount.Results
         ServerError,
         ExceededAttemptLimit,
         MfaSmsCodeExpired,
-        IncorrectCode,
-        CodeExpired
+        // The same errors, under the names the newer code entry reads.
+        IncorrectCode = ExceededAttemptLimit,
+        CodeExpired = MfaSmsCodeExpired
     }
 }
