@@ -238,7 +238,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 				arrowIcon.Rotation = 180.0;
 				// Padding is set through the bindable property so it applies to the icon's own
 				// layout.
-				arrowIcon.SetValue(Layout.PaddingProperty, new Thickness(0.0));
+				arrowIcon.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0.0));
 				arrowIcon.Margin = new Thickness(0.0);
 				fullPriceLabelLayout.Children.Add(arrowIcon);
 				contentLayout.Children.Add(fullPriceLabelLayout);

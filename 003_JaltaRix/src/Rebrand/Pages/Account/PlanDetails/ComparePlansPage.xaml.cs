@@ -207,6 +207,11 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 
         void InitUI()
         {
+            var cardLoader = new bpz { root = this };
+            var cardTemplate = new DataTemplate(cardLoader.LoadDataTemplate);
+            cardLoader.parentValues = new object[] { cardTemplate, PaywallCarousel, this };
+            PaywallCarousel.ItemTemplate = cardTemplate;
+
             Device.BeginInvokeOnMainThread(() =>
             {
                 PaywallCarousel.ItemsSource = BuildPaywallCards(_performingUpgrade);
