@@ -6,10 +6,11 @@ namespace JaltaRix.Rebrand.Xaml.Components
 {
     /// <summary>
     /// A settings row that shows a value: title, description (or masked dots for a password), an
-    /// optional status icon and red status text, a supplemental line with its own button, and on
-    /// the right either the edit icon (edit state) or a call-to-action button (error state, e.g.
-    /// "Verify"). Tapping the row raises ItemTappedEvent, the call-to-action ButtonClickedEvent and
-    /// the supplemental button SupplementalButtonClickedEvent.
+    /// optional status icon and red status text, a supplemental line, a red supplemental error with
+    /// its own button (e.g. "Resolve", shown with the error), and on the right either the edit icon
+    /// (edit state) or a call-to-action button (error state, e.g. "Verify"). Tapping the row raises
+    /// ItemTappedEvent, the call-to-action ButtonClickedEvent and the supplemental button
+    /// SupplementalButtonClickedEvent.
     /// </summary>
     public class DetailsMenuItem : ContentView
     {
@@ -86,13 +87,14 @@ namespace JaltaRix.Rebrand.Xaml.Components
             supplementalButton.SetBinding(Button.TextProperty, new Binding(nameof(SupplementalButtonText), source: this));
             supplementalButton.SetBinding(IsVisibleProperty, new Binding(nameof(SupplementalButtonText), source: this, converter: new StringIsNullOrEmptyConverter()));
             supplementalButton.Clicked += (sender, e) => SupplementalButtonClickedEvent?.Invoke(this, e);
-            var supplementalRow = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { supplementalDescription, supplementalButton } };
+            var supplementalRow = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { supplementalDescription } };
             supplementalRow.SetBinding(IsVisibleProperty, new Binding(nameof(SupplementalDescriptionIsVisible), source: this));
 
-            var supplementalError = new BCLabel { FontSize = 14 };
+            var supplementalError = new BCLabel { FontSize = 14, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.StartAndExpand };
             supplementalError.SetDynamicResource(Label.TextColorProperty, "SecondaryRed");
             supplementalError.SetBinding(Label.TextProperty, new Binding(nameof(SupplementalErrorDescription), source: this));
-            supplementalError.SetBinding(IsVisibleProperty, new Binding(nameof(SupplementalErrorIsVisible), source: this));
+            var supplementalErrorRow = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { supplementalError, supplementalButton } };
+            supplementalErrorRow.SetBinding(IsVisibleProperty, new Binding(nameof(SupplementalErrorIsVisible), source: this));
 
             var editIcon = new SVGIcon { ResourceId = "bc-icons-fa-edit-gray.svg", WidthRequest = 16, HeightRequest = 16, VerticalOptions = LayoutOptions.Center };
             editIcon.SetBinding(IsVisibleProperty, new Binding(nameof(EditIconIsVisible), source: this));
@@ -133,7 +135,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
                         }
                     },
                     supplementalRow,
-                    supplementalError,
+                    supplementalErrorRow,
                     separator
                 }
             };
