@@ -416,9 +416,9 @@ namespace ApiServer
             r.Post("/api/Support/CreateTicket", q =>
             {
                 var id = q.S.NextId();
-                q.S.SendEmail("support@example.test", $"ticket {id} from {q.User.Email}: {q.BodyText}");
+                q.S.SendEmail("support@example.test", $"ticket {id} from {q.User?.Email ?? q.Body<CreateTicketAppRequest>().FromEmail}: {q.BodyText}");
                 return id;
-            });
+            }, anon: true);   // Contact us is also on the sign-in page, before any account
             r.Get("/api/AzureAppConfiguration/GetForbiddenFilenameCharacters", q => "\\/:*?\"<>|");
             r.Get("/api/AzureAppConfiguration/GetForbiddenFileExtentions", q => ".exe,.bat,.cmd,.com,.msi,.scr,.vbs,.js");
         }
