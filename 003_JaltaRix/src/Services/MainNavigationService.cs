@@ -185,6 +185,8 @@ namespace JaltaRix.Services
                 }
                 else
                 {
+                    App.InitVaultManager();
+
                     // Check to see if we should go directly into Video Call instead
                     if(_videoCallingService.CheckForIncomingVideoCall()) {
                         // The call-join flow runs on the main thread because it shows alerts and
