@@ -94,7 +94,8 @@ namespace ApiServer
             r.Get("/api/vault/file/getFileItems", q =>
             {
                 var parent = q.QIntN("ParentItemID");
-                var items = q.S.Vault.Values.Where(v => v.UserId == q.User.Id && !v.IsDeleted && !v.IsTrashed && v.ParentId == parent);
+                // Files only: the app lists a folder's subfolders through getSubfolders.
+                var items = q.S.Vault.Values.Where(v => v.UserId == q.User.Id && !v.IsFolder && !v.IsDeleted && !v.IsTrashed && v.ParentId == parent);
                 var desc = string.Equals(q.Q("SortDirection"), "desc", StringComparison.OrdinalIgnoreCase) || q.Q("SortDirection") == "1";
                 Func<VaultRec, object> key = (q.Q("SortColumn") ?? "").ToLowerInvariant() switch
                 {
@@ -102,8 +103,7 @@ namespace ApiServer
                     "filesize" or "size" => v => v.Bytes?.LongLength ?? 0,
                     _ => v => v.Name?.ToLowerInvariant()
                 };
-                var ordered = items.OrderByDescending(v => v.IsFolder);
-                ordered = desc ? ordered.ThenByDescending(key) : ordered.ThenBy(key);
+                var ordered = desc ? items.OrderByDescending(key) : items.OrderBy(key);
                 return MessagingRoutes.Page(ordered, q.QInt("PageNumber", 1), q.QInt("PageSize", 50)).Select(q.S.ToVaultItem).ToList();
             });
             r.Get("/api/vault/item/getStarredItems", q =>
@@ -120,15 +120,16 @@ namespace ApiServer
             });
             r.Get("/api/vault/item/checkRestoreLocation", q =>
             {
-                // How many folders above the item are trashed or gone: more than 0 means it would be restored to the vault root.
-                var count = 0;
+                // Where the item would be restored: its parent folder, or 0 (the vault root) when a folder above it is
+                // trashed or gone; the app's ItemOptionsPopover asks before restoring to the root on 0.
                 int? id = q.QIntN("parentItemID");
-                while (id != null && q.S.Vault.TryGetValue(id.Value, out var p))
+                var location = id ?? 0;
+                while (id != null)
                 {
-                    if (p.IsTrashed || p.IsDeleted) count++;
+                    if (!q.S.Vault.TryGetValue(id.Value, out var p) || p.IsTrashed || p.IsDeleted) return 0;
                     id = p.ParentId;
                 }
-                return count;
+                return location;
             });
             r.Get("/api/vault/item/getPreviewInfo", q =>
             {
