@@ -63,8 +63,8 @@ namespace JaltaRix.Rebrand.Xaml.Components
                 bullets.Children.Add(bullet);
             }
 
-            var email = new BCLabel { FontSize = 14 };
-            email.SetBinding(Label.TextProperty, new Binding(nameof(EmailText), source: this, stringFormat: "Sent to {0}"));
+            var email = new Entry { FontSize = 14, Keyboard = Keyboard.Email, Placeholder = "Email" };
+            email.SetBinding(Entry.TextProperty, new Binding(nameof(EmailText), BindingMode.TwoWay, source: this));
 
             var warning = new BCLabel { FontSize = 14 };
             warning.SetDynamicResource(Label.TextColorProperty, "SecondaryRed");
