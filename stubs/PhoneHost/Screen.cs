@@ -524,8 +524,8 @@ namespace PhoneHost
                     if (day.Date < calendar.MinDate.Date || day.Date > calendar.MaxDate.Date) return day.ToString("yyyy-MM-dd") + " is outside the calendar's dates";
                     calendar.SelectedDate = day.Date;
                     return null;
-                case "pick" when item.Tap != null && (item.Element is Picker || item.Element is DatePicker || item.Element is TimePicker):
-                    // A tap opens the picker's dialog; a value chooses in it.
+                case "pick" when item.Tap != null:
+                    // A tap opens the picker's dialog (also a dropdown's hidden picker); a value chooses in it.
                     item.Tap();
                     return argument.Length == 0 || _picker == null ? null : Pick(argument);
             }
