@@ -61,18 +61,6 @@ namespace JaltaRix.Tests.App
         }
 
         [Fact]
-        public async Task AfterLogIn_TheMessageListHoldsTheWelcomeThread()
-        {
-            await LogIn("Alex-Pass-2026");
-
-            var request = new MessagingHistoryPageViewModel().GetThreadsPagedParam;
-            var result = await Startup.ServiceProvider.GetService<MessagingApiService>().GetConversationsPagedAsync(request);
-
-            Assert.True(result.Success);
-            Assert.Contains(result.Value, t => t.Subject == "Welcome");
-        }
-
-        [Fact]
         public async Task AfterLogIn_ACreatedEvent_IsInTheCalendarPagesRange()
         {
             await LogIn("Alex-Pass-2026");
@@ -96,23 +84,6 @@ namespace JaltaRix.Tests.App
 
             Assert.True(range.Success);
             Assert.Contains(range.Value.Events, e => e.ItemID == created.Value.EventID && e.Subject == "Dentist");
-        }
-
-        [Fact]
-        public async Task AfterLogIn_AReplyToTheWelcomeThread_IsInTheChatPagesThreadItems()
-        {
-            await LogIn("Alex-Pass-2026");
-            var messaging = Startup.ServiceProvider.GetService<MessagingApiService>();
-            var threads = await messaging.GetConversationsPagedAsync(new MessagingHistoryPageViewModel().GetThreadsPagedParam);
-            var chat = new ChatPageViewModel { ThreadID = threads.Value.First(t => t.Subject == "Welcome").ThreadID };
-
-            // The reply ChatPage's send builds (no attachments pending), then the reload it does after sending.
-            var reply = await messaging.PostReplyAsync(new NewReplyParam { Message = "See you Friday", ThreadID = chat.ThreadID });
-            Assert.True(reply.Success);
-            var items = await messaging.GetThreadItemsPagedAsync(chat.DefaultPageParams());
-
-            Assert.True(items.Success);
-            Assert.Contains(items.Value, i => i.ItemID == reply.Value.ReplyID && i.Message == "See you Friday");
         }
 
         [Fact]

@@ -12,13 +12,18 @@ namespace JaltaRix.Tests.Jobs
         public MessagingJobTests(Backend backend) => _backend = backend;
 
         [Fact]
-        public void SignedIn_TheMessageListShowsTheWelcomeThread()
+        public void SignedIn_TheWelcomeThreadIsListed_AndAReplySentFromItsChatShowsInIt()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
             Session.Start(_backend.Url);
 
             Assert.StartsWith("== MessagingHistoryPage", Session.LogIn("alex.parent@example.test", "Alex-Pass-2026"));
             Assert.Contains("label \"Welcome\"", Session.Tap("button \"Get started\""));
+            var chat = Session.Tap("row 1");
+            Assert.StartsWith("== ChatPage", chat);
+            Session.Do("type " + Session.Find(chat, "editor ") + " See you Friday");
+
+            Assert.Contains("label \"See you Friday\"", Session.Tap("button \"Send\""));
         }
     }
 }
