@@ -302,7 +302,7 @@ namespace JaltaRix.Rebrand.Pages
             {
                 HeightRequest = 13,
                 WidthRequest = 13,
-                Fill = GetStaticResource<Brush>("PrimaryMediumGreen"),
+                Fill = GetStaticResource<Color>("PrimaryMediumGreen"),
                 Margin = new Thickness(0)
             };
             circlesLayout.Children.Add(CircleOne);
@@ -320,7 +320,7 @@ namespace JaltaRix.Rebrand.Pages
             {
                 HeightRequest = 13,
                 WidthRequest = 13,
-                Fill = GetStaticResource<Brush>("PrimaryMediumGreen"),
+                Fill = GetStaticResource<Color>("PrimaryMediumGreen"),
                 Margin = new Thickness(0)
             };
             circlesLayout.Children.Add(CircleThree);
