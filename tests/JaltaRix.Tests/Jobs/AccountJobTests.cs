@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using ALRITRA.Core.DTOs.Signup.Requests;
+using JaltaRix.Services.Api;
+using JaltaRix.Tests.App;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>Sign-up, matching, plans and account settings as a user works them on the phone host, against the
+    /// backend stand-in.</summary>
+    [Collection("Settings")]
+    public class AccountJobTests : IClassFixture<Backend>, IDisposable
+    {
+        private readonly Backend _backend;
+
+        public AccountJobTests(Backend backend) => _backend = backend;
+
+        /// <summary>The popup stack outlives Session.Start in this process: leave none for the next test.</summary>
+        public void Dispose() =>
+            PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+
+        [Fact]
+        public void SignUp_WithTheEmailCode_ThenMatchesWithTheCoparentsMatchId()
+        {
+            Session.Start(_backend.Url);
+            var matchId = CoparentSignedUp("dana.first@example.test");
+
+            Session.Tap("button \"Create an account\"");
+            Session.Type("Enter your email address", "erin.second@example.test");
+            TypeCode(Session.Tap("button \"Next\""), LastCode("erin.second@example.test"));
+            Session.Tap("button \"Verify\"");
+            Session.Type("First name", "Erin");
+            Session.Type("Last name", "Second");
+            Session.Tap("checkbox");
+            var passwords = Session.Tap("Agree and continue");
+            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Erin-Pass-2026");
+            Session.Type("Confirm Password", "Erin-Pass-2026");
+            Session.Tap("button \"Next\"");
+            Session.Tap("skip for now");
+            var popover = Session.Tap("button \"Yes\"");
+
+            Assert.Contains("No match was found with this Match ID.", TypeCode(popover, "999999", "Verify"));
+            Session.Tap("CodeInputBody");
+            TypeCode(Session.Do("show"), matchId, "Verify");
+            Assert.Contains("label \"Matched\"", Session.Do("wait 4"));
+        }
+
+        [Fact]
+        public void FreeAccount_Upgrade_IsAnsweredUnpaidByTheStore()
+        {
+            Session.Start(_backend.Url);
+            Assert.Contains("button \"Upgrade\"", Session.LogIn("alex.parent@example.test", "Alex-Pass-2026"));
+
+            Session.Tap("button \"Upgrade\"");
+            Assert.Contains("Get the most out of Premium", Session.Tap("button \"Upgrade to Premium\""));
+            Assert.Contains("[alert] Purchase Error", Session.Do("answer 1"));
+            Session.Do("answer 1");
+        }
+
+        [Fact]
+        public void SignUp_WithAnEmailThatHasAnAccount_SaysSo()
+        {
+            Session.Start(_backend.Url);
+            Session.Tap("button \"Create an account\"");
+            Session.Type("Enter your email address", "alex.parent@example.test");
+
+            Assert.Contains("An account with this e-mail address already exists.", Session.Tap("button \"Next\""));
+        }
+
+        [Fact]
+        public void ChangePassword_WithAWrongCurrentPassword_MarksTheCurrentPassword()
+        {
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            var passwords = Session.Tap("button \"Change password\"");
+            Session.Type("Current password", "Wrong-Pass-2026");
+            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Alex-Newpass-2027");
+            Session.Type("Confirm new password", "Alex-Newpass-2027");
+
+            Assert.Contains("Current password is incorrect.", Session.Tap("button \"Update\""));
+        }
+
+        [Fact]
+        public void EnableMfa_WithAWrongCode_SaysIncorrectCode()
+        {
+            Session.Start(_backend.Url);
+            var screen = Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.Do("type " + Session.Find(screen, "entry \"123-456-7890\"") + " 2025550143");
+            var popup = Session.Tap("button \"Send code\"");
+
+            Assert.Contains("Incorrect Code", TypeCode(popup, "000000", "Verify"));
+        }
+
+        [Fact]
+        public void PlanDetails_WithoutASubscriptionError_ShowsNoResolveButton()
+        {
+            _backend.Post("/_test/subscription?userName=blair.parent&tier=2");
+            Session.Start(_backend.Url);
+            Session.LogIn("blair.parent@example.test", "Blair-Pass-2026");
+            TypeCode(Session.Do("show"), LastSmsCode(), "Verify");
+            Session.Tap("button \"Get started\"");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("Settings nav menu title");
+
+            var details = Session.Tap("Plan details settings title");
+            Assert.Contains("Complimentary Subscription", details);
+            Assert.DoesNotContain("Resolve", details);
+        }
+
+        /// <summary>Types a code into the code boxes of the screen, one digit a box, then taps the button.</summary>
+        private static string TypeCode(string screen, string code, string button = null)
+        {
+            var first = Session.Find(screen, "entry = ");
+            for (var i = 0; i < code.Length; i++) Session.Do("type " + (first + i) + " " + code[i]);
+            return button == null ? Session.Do("show") : Session.Tap("button \"" + button + "\"");
+        }
+
+        private string LastCode(string email) =>
+            JObject.Parse(_backend.Get("/_test/outbox"))["Email"].Select(m => (string)m)
+                .Last(m => m.StartsWith(email + ": Your verification code")).Split(' ').Last();
+
+        private string LastSmsCode() => (string)JObject.Parse(_backend.Get("/_test/outbox"))["Sms"].Last()["Code"];
+
+        /// <summary>The co-parent's unmatched account, made through the app's own sign-up service; gives its Match ID.</summary>
+        private string CoparentSignedUp(string email)
+        {
+            var signUp = (SignUpApiService)Startup.ServiceProvider.GetService(typeof(SignUpApiService));
+            var pending = signUp.CreatePendingSignUpAsync(new CreatePendingSignupRequest { Email = email }).GetAwaiter().GetResult();
+            return signUp.CreateAccountAsync(new CreateAccountRequest
+            {
+                PendingSignupGuid = pending.Value.SignupGuid, Code = LastCode(email), FirstName = "Dana", LastName = "First",
+                Password = "Dana-Pass-2026", TermsOfServiceAgreed = true
+            }).GetAwaiter().GetResult().MatchCode;
+        }
+    }
+}
