@@ -35,7 +35,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             InitializeComponent();
         }
 
-        public PaymentsPage(MoneyTransferManager moneyTransferManager) : base(true)
+        public PaymentsPage(MoneyTransferManager moneyTransferManager) : base(true, true, true)
         {
             _moneyTransferApiService = Startup.ServiceProvider.GetService<MoneyTransferApiService>();
             InitializeComponent();

@@ -73,7 +73,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             // while the intro is showing.
             if (!AppSettings.HasViewedPaymentsWelcome)
             {
-                SetPageState(PageState.Welcome);
+                SetPageState(PageState.Welcome, true);
             }
             else
             {
