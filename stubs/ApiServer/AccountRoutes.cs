@@ -44,6 +44,7 @@ namespace ApiServer
         {
             new TermsOfService { ItemID = 1, Type = 1, CreatedWhen = new DateTime(2024, 1, 1), LastModified = new DateTime(2024, 1, 1), TermsOfServiceHtml = "<h1>Terms of Service</h1><p>Use of the service is subject to these terms.</p>" },
             new TermsOfService { ItemID = 2, Type = 2, CreatedWhen = new DateTime(2024, 1, 1), LastModified = new DateTime(2024, 1, 1), TermsOfServiceHtml = "<h1>Calling Terms</h1><p>Calls are recorded and kept in the case record.</p>" },
+            new TermsOfService { ItemID = 3, Type = 3, CreatedWhen = new DateTime(2024, 1, 1), LastModified = new DateTime(2024, 1, 1), TermsOfServiceHtml = "<h1>Payments Terms</h1><p>Payments are made through the payment provider's account, subject to its terms and privacy policy.</p>" },
         };
         public static readonly Version MinimumAppVersion = new Version(1, 0);
 

@@ -44,6 +44,26 @@ namespace ApiServer
         public bool IsMine(User u, int fundingSourceId) => FundingSources.TryGetValue(fundingSourceId, out var f) && f.UserId == u.Id && !f.F.Removed;
 
         public IEnumerable<int> FundingIdsOf(User u) => FundingSources.Values.Where(f => f.UserId == u.Id).Select(f => f.F.Id);
+
+        /// <summary>Checks the two micro-deposit amounts (either order); three wrong tries fail the account. Null when verified.</summary>
+        public (string error, VerifyFundingSourceMicroDepositError code) VerifyMicroDeposits(User u, FundingRec rec, decimal amount1, decimal amount2)
+        {
+            var f = rec.F;
+            if (f.Status == MoneyTransferFundingSourceStatus.Verified) return (null, default);
+            if ((f.MicroDepositVerifyAttempts ?? 0) >= 3) return ("Too many attempts.", VerifyFundingSourceMicroDepositError.NumberOfTries);
+            f.MicroDepositVerifyAttempts = (f.MicroDepositVerifyAttempts ?? 0) + 1;
+            if (!new[] { amount1, amount2 }.OrderBy(x => x).SequenceEqual(new[] { rec.Micro1, rec.Micro2 }.OrderBy(x => x)))
+            {
+                f.MicroDepositStatus = f.MicroDepositVerifyAttempts >= 3 ? MoneyTransferMicroDepositStatus.Failed : MoneyTransferMicroDepositStatus.Verify;
+                return f.MicroDepositVerifyAttempts >= 3 ? ("The amounts do not match; no tries are left.", VerifyFundingSourceMicroDepositError.NumberOfTries)
+                                                         : ("The amounts do not match.", VerifyFundingSourceMicroDepositError.ServerError);
+            }
+            f.Status = MoneyTransferFundingSourceStatus.Verified;
+            f.MicroDepositStatus = MoneyTransferMicroDepositStatus.Processed;
+            f.AVStatus = null;
+            if (!FundingOf(u).Any(x => x.F.DefaultDestination)) f.DefaultDestination = true;
+            return (null, default);
+        }
     }
 
     public static class MoneyTransferRoutes
@@ -55,7 +75,7 @@ namespace ApiServer
             r.Get("/api/MoneyTransfer/GetCustomer", q =>
             {
                 var c = q.S.CustomerOf(q.User);
-                if (c == null) return Res.Fail<GetMoneyTransferCustomerResponse, GetCustomerError>(default, "No payments account exists yet.");
+                if (c == null) return Res.Ok<GetMoneyTransferCustomerResponse, GetCustomerError>(null);   // no payments account yet: the app shows its welcome
                 c.LatestDocument = q.S.CustomerDocuments.LastOrDefault(d => d.MoneyTransferCustomerId == c.Id);
                 c.Balance = new GetBalanceResponse { CurrentBalance = new Money { Value = 0m, Currency = "USD" } };
                 c.CanMakePayments = c.Verified && q.S.FundingOf(q.User).Any(f => f.F.Status == MoneyTransferFundingSourceStatus.Verified);
@@ -64,7 +84,7 @@ namespace ApiServer
             r.Post("/api/MoneyTransfer/CreateAndVerifyCustomerForApproval", q =>
             {
                 var b = q.Body<CreateCustomerRequest>();
-                if (q.S.CustomerOf(q.User) != null) return Res.Fail<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(default, "A payments account already exists.");
+                if (q.S.CustomerOf(q.User) != null) return Res.Fail<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(CreateAndVerifyCustomerError.CustomerExists, "A payments account already exists.");
                 var c = new GetMoneyTransferCustomerResponse
                 {
                     Id = q.S.NextId(), UserId = q.User.Id, ExternalId = "cus_" + Store.NewToken(9), CorrelationId = b.CorrelationId, CreatedWhen = q.S.Now
@@ -77,7 +97,7 @@ namespace ApiServer
             {
                 var b = q.Body<MoneyTransferCustomerRetryRequest>();
                 var c = q.S.CustomerOf(q.User);
-                if (c == null || c.Id != b.MoneyTransferCustomerId) return Res.V2Fail<RetryCustomerResult, RetryCustomerError>(default, "Unknown payments account.");
+                if (c == null || c.Id != b.MoneyTransferCustomerId) return Res.V2Fail<RetryCustomerResult, RetryCustomerError>(RetryCustomerError.CustomerNotFound, "Unknown payments account.");
                 var x = b.ExternalRequest ?? new RetryCustomerRequest();
                 Verify(c, x.FirstName, x.LastName, x.Email, x.DateOfBirth, x.Address1, x.City, x.State, x.PostalCode, x.Ssn);
                 return Res.V2<RetryCustomerResult>(v => v.Value = c.Status ?? MoneyTransferCustomerStatus.None);
@@ -163,11 +183,11 @@ namespace ApiServer
             {
                 var b = q.Body<RemoveFundingSourceAndUpdateDependenciesRequest>();
                 var id = b.FundingSourceId?.Id ?? 0;
-                if (!q.S.IsMine(q.User, id)) return Res.V2Fail<RemoveFundingSourceResult, RemoveFundigSourceError>(default, "Unknown funding source.");
+                if (!q.S.IsMine(q.User, id)) return Res.V2Fail<RemoveFundingSourceResult, RemoveFundigSourceError>(RemoveFundigSourceError.UnableToProcessRequest, "Unknown funding source.");
                 var dep = b.DependenciesRequest ?? new UpdateFundingSourceDependenciesRequest { Action = MoneyTransferFundingSourceDependenciesAction.Cancel };
                 var move = dep.Action == MoneyTransferFundingSourceDependenciesAction.AssignToDifferentAccount && dep.NewFundingSourceId != null;
                 if (move && (!q.S.IsMine(q.User, dep.NewFundingSourceId.Value) || dep.NewFundingSourceId == id))
-                    return Res.V2Fail<RemoveFundingSourceResult, RemoveFundigSourceError>(default, "The new funding source is not valid.");
+                    return Res.V2Fail<RemoveFundingSourceResult, RemoveFundigSourceError>(RemoveFundigSourceError.UnableToProcessRequest, "The new funding source is not valid.");
                 foreach (var x in q.S.TransferRequests.Values.Where(x => x.DestinationFundingSourceId == id && x.Status == MoneyTransferRequestStatus.Requested))
                     if (move) x.DestinationFundingSourceId = dep.NewFundingSourceId.Value; else { x.Status = MoneyTransferRequestStatus.Canceled; x.LastUpdatedWhen = q.S.Now; }
                 foreach (var x in q.S.ScheduledPayments.Values.Where(x => x.SourceFundingSourceId == id && x.Status == MoneyTransferScheduledPaymentStatus.Enabled))
@@ -195,23 +215,9 @@ namespace ApiServer
             {
                 var b = q.Body<VerifyMicroDepositRequest>();
                 if (!q.S.IsMine(q.User, b.Id)) return Res.V2Fail<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(default, "Unknown funding source.");
-                var rec = q.S.FundingSources[b.Id];
-                var f = rec.F;
-                if (f.Status == MoneyTransferFundingSourceStatus.Verified) return Res.V2<VerifyFundingSourceMicroDepositResult>(v => v.Value = f);
-                if ((f.MicroDepositVerifyAttempts ?? 0) >= 3)
-                    return Res.V2Fail<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(default, "Too many attempts.");
-                f.MicroDepositVerifyAttempts = (f.MicroDepositVerifyAttempts ?? 0) + 1;
-                var ok = new[] { b.Amount1, b.Amount2 }.OrderBy(x => x).SequenceEqual(new[] { rec.Micro1, rec.Micro2 }.OrderBy(x => x));
-                if (!ok)
-                {
-                    f.MicroDepositStatus = f.MicroDepositVerifyAttempts >= 3 ? MoneyTransferMicroDepositStatus.VerificationFailed : MoneyTransferMicroDepositStatus.ReadyToVerify;
-                    return Res.V2Fail<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(default, "The amounts do not match.");
-                }
-                f.Status = MoneyTransferFundingSourceStatus.Verified;
-                f.MicroDepositStatus = MoneyTransferMicroDepositStatus.Processed;
-                f.AVStatus = null;
-                if (!q.S.FundingOf(q.User).Any(x => x.F.DefaultDestination)) f.DefaultDestination = true;
-                return Res.V2<VerifyFundingSourceMicroDepositResult>(v => v.Value = f);
+                var (error, code) = q.S.VerifyMicroDeposits(q.User, q.S.FundingSources[b.Id], b.Amount1, b.Amount2);
+                return error != null ? Res.V2Fail<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(code, error)
+                                     : Res.V2<VerifyFundingSourceMicroDepositResult>(v => v.Value = q.S.FundingSources[b.Id].F);
             });
             foreach (var name in new[] { "GetLinkToken", "GetLinkTokenForExpressPay", "GetLinkTokenForUpdateMode", "GetLinkTokenForVerifyMicrodeposits" })
                 r.Get("/api/MoneyTransfer/" + name, q =>
@@ -232,20 +238,23 @@ namespace ApiServer
             {
                 var b = q.Body<CreateMoneyTransferRequest>();
                 var error = CheckPayment(q, b.Amount, b.SourceFundingSourceId, out var co);
-                var dest = error == null && q.S.FundingSources.TryGetValue(b.DestinationFundingSourceId, out var d) && d.UserId == co.Id && !d.F.Removed
+                // The app names no destination: the co-parent's default account receives it.
+                var destId = b.DestinationFundingSourceId != 0 || error != null ? b.DestinationFundingSourceId : q.S.FundingOf(co).FirstOrDefault(f => f.F.DefaultDestination)?.F.Id ?? 0;
+                var dest = error == null && q.S.FundingSources.TryGetValue(destId, out var d) && d.UserId == co.Id && !d.F.Removed
                            && d.F.Status == MoneyTransferFundingSourceStatus.Verified ? d : null;
                 if (error == null && dest == null) error = "Your co-parent has no verified account to receive this payment.";
-                if (error != null) return Res.Fail<MoneyTransferIdResponse, CreateTransferError>(default, error);
+                if (error != null) return Res.Fail<MoneyTransferIdResponse, CreateTransferError>(CreateTransferError.BASE_VALIDATION_FAILED, error);
                 if (b.Key != null && q.S.Transfers.Values.FirstOrDefault(t => t.CorrelationId == b.Key.ToString()) is GetMoneyTransferResponse same)
                     return Res.Ok<MoneyTransferIdResponse, CreateTransferError>(new MoneyTransferIdResponse { Id = same.Id, ExternalId = same.ExternalId });
                 if (b.MoneyTransferRequestId != null)
                 {
                     var req = q.S.TransferRequests.TryGetValue(b.MoneyTransferRequestId.Value, out var rq) && rq.CaseID == q.User.CaseId ? rq : null;
                     if (req == null || req.Status != MoneyTransferRequestStatus.Requested || req.SourceCustomerId != q.S.CustomerOf(q.User).Id)
-                        return Res.Fail<MoneyTransferIdResponse, CreateTransferError>(default, "The payment request is no longer open.");
+                        return Res.Fail<MoneyTransferIdResponse, CreateTransferError>(CreateTransferError.BASE_VALIDATION_FAILED, "The payment request is no longer open.");
                 }
                 var t = NewTransfer(q, b.Amount, b.Fee, b.SourceFundingSourceId, dest.F.Id, b.MoneyTransferRequestId, b.MoneyTransferScheduledPaymentId, b.Description, b.ClearingType ?? MoneyTransferClearingType.Standard);
                 if (b.Key != null) t.CorrelationId = b.Key.ToString();
+                if (b.MoneyTransferRequestId != null) Accept(q, q.S.TransferRequests[b.MoneyTransferRequestId.Value]);
                 return Res.Ok<MoneyTransferIdResponse, CreateTransferError>(new MoneyTransferIdResponse { Id = t.Id, ExternalId = t.ExternalId });
             });
             r.Get("/api/MoneyTransfer/GetTransfers", q =>
@@ -278,11 +287,11 @@ namespace ApiServer
                 var b = q.Body<CreateMoneyTransferRequestRequest>();
                 var me = q.S.CustomerOf(q.User);
                 var co = q.S.CustomerOf(q.S.Coparent(q.User));
-                if (me == null || !me.Verified || co == null) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(default, "Both parents need a verified payments account.");
-                if (b.Amount <= 0) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(default, "The amount must be more than zero.");
+                if (me == null || !me.Verified || co == null) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(CreateTransferRequestError.TransferFailed, "Both parents need a verified payments account.");
+                if (b.Amount <= 0) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(CreateTransferRequestError.TransferFailed, "The amount must be more than zero.");
                 if (!q.S.IsMine(q.User, b.DestinationFundingSourceId) || q.S.FundingSources[b.DestinationFundingSourceId].F.Status != MoneyTransferFundingSourceStatus.Verified)
-                    return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(default, "Choose a verified account to receive the payment.");
-                if ((b.Description ?? "").Length > 400) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(default, "The description is too long.");
+                    return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(CreateTransferRequestError.TransferFailed, "Choose a verified account to receive the payment.");
+                if ((b.Description ?? "").Length > 400) return Res.V2Fail<CreateTransferRequestResult, CreateTransferRequestError>(CreateTransferRequestError.TransferFailed, "The description is too long.");
                 var x = new GetMoneyTransferRequestResponse
                 {
                     Id = q.S.NextId(), Amount = b.Amount, SourceCustomerId = co.Id, DestinationCustomerId = me.Id, DestinationFundingSourceId = b.DestinationFundingSourceId,
@@ -327,7 +336,7 @@ namespace ApiServer
                 if (error == null && (coCustomer == null || !q.S.FundingOf(co).Any(f => f.F.Status == MoneyTransferFundingSourceStatus.Verified)))
                     error = "Your co-parent has no verified account to receive payments.";
                 if (error == null && b.ScheduledWhen.UtcDateTime.Date < q.S.Now.Date) error = "The date must not be in the past.";
-                if (error != null) return Res.Fail<int, CreateScheduledPaymentError>(default, error);
+                if (error != null) return Res.Fail<int, CreateScheduledPaymentError>(CreateScheduledPaymentError.BASE_VALIDATION_FAILED, error);
                 var p = new GetMoneyTransferScheduledPaymentResponse
                 {
                     Id = q.S.NextId(), Amount = b.Amount, Fee = b.Fee, FeeType = b.FeeType, SourceCustomerId = q.S.CustomerOf(q.User).Id, SourceFundingSourceId = b.SourceFundingSourceId,
@@ -336,6 +345,7 @@ namespace ApiServer
                     ClearingType = b.ClearingType ?? MoneyTransferClearingType.Standard
                 };
                 q.S.ScheduledPayments[p.Id] = p;
+                if (b.MoneyTransferRequestId != null && q.S.TransferRequests.TryGetValue(b.MoneyTransferRequestId.Value, out var paid)) Accept(q, paid);
                 return Res.Ok<int, CreateScheduledPaymentError>(p.Id);
             });
             r.Get("/api/MoneyTransfer/GetScheduledPayments", q =>
@@ -375,7 +385,7 @@ namespace ApiServer
             var complete = new[] { first, last, email, address, city, state, postal }.All(s => !string.IsNullOrWhiteSpace(s)) && dob != null;
             var adult = dob != null && dob.Value.AddYears(18) <= DateTime.UtcNow.Date;
             var ssnOk = !string.IsNullOrEmpty(ssn) && ssn.Count(char.IsDigit) is 4 or 9;
-            if (complete && adult && ssnOk) { c.Status = MoneyTransferCustomerStatus.Verified; c.VerificationStatus = MoneyTransferCustomerVerificationStatus.Verified; }
+            if (complete && adult && ssnOk) { c.Status = MoneyTransferCustomerStatus.Active; c.VerificationStatus = MoneyTransferCustomerVerificationStatus.Verified; }
             else if (c.Status == MoneyTransferCustomerStatus.Retry) { c.Status = MoneyTransferCustomerStatus.Document; c.VerificationStatus = MoneyTransferCustomerVerificationStatus.PendingIdentityReview; }
             else { c.Status = MoneyTransferCustomerStatus.Retry; c.VerificationStatus = MoneyTransferCustomerVerificationStatus.Unverified; }
         }
@@ -405,6 +415,13 @@ namespace ApiServer
             };
             q.S.Transfers[t.Id] = t;
             return t;
+        }
+
+        /// <summary>A request that a payment pays is no longer open.</summary>
+        static void Accept(Req q, GetMoneyTransferRequestResponse request)
+        {
+            request.Status = MoneyTransferRequestStatus.Accepted;
+            request.LastUpdatedWhen = q.S.Now;
         }
 
         static GetMoneyTransferRequestResponse RequestOf(Req q, int id)
@@ -441,20 +458,24 @@ namespace ApiServer
             return token;
         }
 
-        /// <summary>The bank-linking pages the app opens in a web view ({ApiBaseUrl}/StaticFiles/{iav,piav,vmd,rv}.html?a=AuthToken...):
-        /// a plain form here; posting it adds a funding source that is verified by two micro-deposits (their amounts go to the
-        /// user's e-mail as a bank statement would show them).</summary>
+        /// <summary>The bank-linking pages the app opens in the browser or a web view ({ApiBaseUrl}/StaticFiles/{page}.html?a=AuthToken...),
+        /// a plain form each: iav/piav link an account (piav with u= relinks that account), which is then verified by two
+        /// micro-deposits (their amounts go to the user's e-mail as a bank statement would show them); vmd takes those two
+        /// amounts for the account i=; rv reconnects the account i=.</summary>
         static void MapBankLinkPages(Routes r)
         {
             var s = r.S;
             r.App.MapGet("/StaticFiles/{page}.html", (HttpContext ctx, string page) =>
             {
-                var a = System.Net.WebUtility.HtmlEncode(ctx.Request.Query["a"].ToString());
-                var html = $"<!DOCTYPE html><html><body><h3>Link a bank account</h3><form method=\"post\" action=\"/StaticFiles/{System.Net.WebUtility.HtmlEncode(page)}?a={a}\">" +
-                           "<input name=\"accountHolder\" placeholder=\"Account holder\"/><input name=\"bankName\" placeholder=\"Bank\"/>" +
-                           "<input name=\"name\" placeholder=\"Account nickname\"/><select name=\"type\"><option>Checking</option><option>Savings</option></select>" +
-                           "<button type=\"submit\">Link</button></form></body></html>";
-                return Results.Content(html, "text/html");
+                var action = System.Net.WebUtility.HtmlEncode($"/StaticFiles/{page}{ctx.Request.QueryString}");
+                var fields = page switch
+                {
+                    "vmd" => "<h3>Verify your bank account</h3><input name=\"amount1\" placeholder=\"First deposit (0.00)\"/><input name=\"amount2\" placeholder=\"Second deposit (0.00)\"/><button type=\"submit\">Verify</button>",
+                    "rv" => "<h3>Reconnect your bank account</h3><button type=\"submit\">Reconnect</button>",
+                    _ => "<h3>Link a bank account</h3><input name=\"accountHolder\" placeholder=\"Account holder\"/><input name=\"bankName\" placeholder=\"Bank\"/>" +
+                         "<input name=\"name\" placeholder=\"Account nickname\"/><select name=\"type\"><option>Checking</option><option>Savings</option></select><button type=\"submit\">Link</button>"
+                };
+                return Results.Content($"<!DOCTYPE html><html><body><form method=\"post\" action=\"{action}\">{fields}</form></body></html>", "text/html");
             });
             r.App.MapPost("/StaticFiles/{page}", async (HttpContext ctx, string page) =>
             {
@@ -465,6 +486,24 @@ namespace ApiServer
                     if (u == null) return Results.StatusCode(401);
                     var c = s.CustomerOf(u);
                     if (c == null) return Results.BadRequest("No payments account exists yet.");
+                    var id = int.TryParse(ctx.Request.Query[page == "piav" ? "u" : "i"].ToString(), out var i) ? i : (int?)null;
+                    if (page is "vmd" or "rv" && (id == null || !s.IsMine(u, id.Value))) return Results.NotFound("Unknown bank account.");
+                    if (page == "vmd")
+                    {
+                        var amounts = new[] { "amount1", "amount2" }.Select(k => decimal.TryParse(form[k].ToString(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var m) ? m : -1m).ToArray();
+                        var (error, _) = s.VerifyMicroDeposits(u, s.FundingSources[id.Value], amounts[0], amounts[1]);
+                        return Results.Content($"<!DOCTYPE html><html><body>{System.Net.WebUtility.HtmlEncode(error ?? "Your bank account is verified.")}</body></html>", "text/html");
+                    }
+                    if (page == "rv") return Results.Content("<!DOCTYPE html><html><body>Your bank account is reconnected.</body></html>", "text/html");
+                    if (string.IsNullOrWhiteSpace(form["name"]) || string.IsNullOrWhiteSpace(form["bankName"])) return Results.BadRequest("Bank and account name are required.");
+                    if (id != null && s.IsMine(u, id.Value))
+                    {
+                        var f = s.FundingSources[id.Value].F;
+                        f.Name = form["name"].ToString();
+                        f.BankName = form["bankName"].ToString();
+                        f.AccountHolderName = form["accountHolder"].ToString();
+                        return Results.Content("<!DOCTYPE html><html><body>Account relinked.</body></html>", "text/html");
+                    }
                     var rnd = new Random();
                     var rec = new FundingRec
                     {
@@ -474,11 +513,10 @@ namespace ApiServer
                             Id = s.NextId(), MoneyTransferCustomerId = c.Id, ExternalId = "fs_" + Store.NewToken(9), Name = form["name"].ToString(),
                             BankName = form["bankName"].ToString(), AccountHolderName = form["accountHolder"].ToString(),
                             Type = Enum.TryParse<MoneyTransferBankAccountType>(form["type"].ToString(), true, out var t) ? t : MoneyTransferBankAccountType.Checking,
-                            Status = MoneyTransferFundingSourceStatus.Unverified, MicroDepositStatus = MoneyTransferMicroDepositStatus.ReadyToVerify,
+                            Status = MoneyTransferFundingSourceStatus.Unverified, MicroDepositStatus = MoneyTransferMicroDepositStatus.Verify,
                             AVStatus = MoneyTransferAVStatus.PendingManualVerification, MicroDepositVerifyAttempts = 0, CreatedWhen = s.Now
                         }
                     };
-                    if (string.IsNullOrWhiteSpace(rec.F.Name) || string.IsNullOrWhiteSpace(rec.F.BankName)) return Results.BadRequest("Bank and account name are required.");
                     s.FundingSources[rec.F.Id] = rec;
                     s.SendEmail(u.Email, $"Micro-deposits to {rec.F.BankName} ({rec.F.Name}): {rec.Micro1:0.00} and {rec.Micro2:0.00}");
                     return Results.Content($"<!DOCTYPE html><html><body>Account linked (id {rec.F.Id}). Verify it with the two micro-deposits.</body></html>", "text/html");
