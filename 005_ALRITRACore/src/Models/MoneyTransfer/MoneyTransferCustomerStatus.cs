@@ -2,6 +2,7 @@ namespace ALRITRA.Core.Models.MoneyTransfer
 {
     /// <summary>
     /// Unverified to Deactivated are the provider's customer statuses (parsed from its status text); the rest are the app's own states.
+    /// Active is the newer pages' name for Verified (they continue on Active, the older pages on Verified).
     /// </summary>
     public enum MoneyTransferCustomerStatus
     {
@@ -22,10 +23,10 @@ namespace ALRITRA.Core.Models.MoneyTransfer
         RvTerminated,
         Incomplete,
         Failed,
-        Active,
         MissingCoparent,
         WaitingOnCoparent,
         FailedWithRetry = Retry,
-        Documentrequired = Document
+        Documentrequired = Document,
+        Active = Verified
     }
 }

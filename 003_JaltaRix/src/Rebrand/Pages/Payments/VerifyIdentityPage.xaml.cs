@@ -46,7 +46,18 @@ namespace JaltaRix.Rebrand.Pages.Payments
             new CountryCode() { Code = "+61   ▾", CountryDisplayText = "Australia (+61)", RegionCode = "AU" },
         };
 
-        private Dictionary<string, string> _states = new();
+        private Dictionary<string, string> _states = new()
+        {
+            { "AL", "Alabama" }, { "AK", "Alaska" }, { "AZ", "Arizona" }, { "AR", "Arkansas" }, { "CA", "California" }, { "CO", "Colorado" },
+            { "CT", "Connecticut" }, { "DE", "Delaware" }, { "DC", "District of Columbia" }, { "FL", "Florida" }, { "GA", "Georgia" }, { "HI", "Hawaii" },
+            { "ID", "Idaho" }, { "IL", "Illinois" }, { "IN", "Indiana" }, { "IA", "Iowa" }, { "KS", "Kansas" }, { "KY", "Kentucky" },
+            { "LA", "Louisiana" }, { "ME", "Maine" }, { "MD", "Maryland" }, { "MA", "Massachusetts" }, { "MI", "Michigan" }, { "MN", "Minnesota" },
+            { "MS", "Mississippi" }, { "MO", "Missouri" }, { "MT", "Montana" }, { "NE", "Nebraska" }, { "NV", "Nevada" }, { "NH", "New Hampshire" },
+            { "NJ", "New Jersey" }, { "NM", "New Mexico" }, { "NY", "New York" }, { "NC", "North Carolina" }, { "ND", "North Dakota" }, { "OH", "Ohio" },
+            { "OK", "Oklahoma" }, { "OR", "Oregon" }, { "PA", "Pennsylvania" }, { "RI", "Rhode Island" }, { "SC", "South Carolina" }, { "SD", "South Dakota" },
+            { "TN", "Tennessee" }, { "TX", "Texas" }, { "UT", "Utah" }, { "VT", "Vermont" }, { "VA", "Virginia" }, { "WA", "Washington" },
+            { "WV", "West Virginia" }, { "WI", "Wisconsin" }, { "WY", "Wyoming" },
+        };
 
         /// <summary>
         /// Services are resolved before InitializeComponent and InitPage, which rely on them.
@@ -248,6 +259,9 @@ namespace JaltaRix.Rebrand.Pages.Payments
                     "License",
                     "ID Card"
                 };
+
+                // The form sends the picked state's two-letter code (e.g. "FL").
+                StatePicker.Options = new ObservableCollection<string>(_states.Keys);
             }
             catch (Exception exception)
             {
