@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
+using JaltaRix.Data;
 using JaltaRix.Managers.MoneyTransfer;
 using JaltaRix.Rebrand.Enums;
 using JaltaRix.Rebrand.Xaml;
@@ -11,6 +13,9 @@ using JaltaRix.Rebrand.Xaml.Controls;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Images;
 using JaltaRix.Rebrand.Xaml.Controls.Simples.Separators;
 using JaltaRix.Rebrand.ViewModels.Features.Payments;
+using JaltaRix.Services.Api;
+using ALRITRA.Core.DTOs.MoneyTransfer.Response;
+using ALRITRA.Core.Models.MoneyTransfer;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -24,12 +29,25 @@ namespace JaltaRix.Rebrand.Pages.Payments
             InitializeComponent();
         }
 
+        private readonly MoneyTransferApiService _moneyTransferApiService = Startup.ServiceProvider.GetService<MoneyTransferApiService>();
+
         public CreateTransferPage(MoneyTransferManager moneyTransferManager) : base(true, true)
         {
             InitializeComponent();
             ViewModel.MoneyTransferManager = moneyTransferManager;
 
             AttachNavigation(PageHeader, PageFooter);
+        }
+
+        /// <summary>
+        /// Pays a request: its amount is taken as it is and no note is needed.
+        /// </summary>
+        public CreateTransferPage(MoneyTransferManager moneyTransferManager, PaymentDetailsPageViewModel request) : this(moneyTransferManager)
+        {
+            ViewModel.Request = request;
+            ViewModel.FulfillingRequest = true;
+            ViewModel.Amount = request.Amount;
+            ViewModel.AmountString = request.Amount.ToString("C2", CultureInfo.CurrentCulture);
         }
 
         protected override void InitViewModel()
@@ -45,12 +63,71 @@ namespace JaltaRix.Rebrand.Pages.Payments
         }
 
         /// <summary>
-        /// The manager passed in already holds the customer and funding sources, so there is
-        /// nothing to fetch before the form shows.
+        /// The manager passed in holds the customer; its funding sources are fetched again so the
+        /// valid and default ones are known, and its transfers so the most recent source is.
         /// </summary>
-        public override Task<bool> GetViewModelDataFromApi_Async()
+        public override async Task<bool> GetViewModelDataFromApi_Async()
         {
-            return Task.FromResult(true);
+            try
+            {
+                return await ViewModel.MoneyTransferManager.GetFundingSourcesAsync() && await ViewModel.MoneyTransferManager.GetMoneyTransfers();
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+                return false;
+            }
+        }
+
+        public override void SetOrUpdatePage_UI(bool isUpdate = false)
+        {
+            try
+            {
+                if (PageState == PageState.Loaded)
+                {
+                    ViewModel.RecipientFullName = UserData.CoparentName;
+                    ViewModel.Initials = UserData.CoparentInitials;
+
+                    if (ViewModel.FulfillingRequest)
+                    {
+                        RequesterInitials.Initials = UserData.CoparentInitials;
+                        RequesterMessage.Text = ViewModel.Request.MessageText;
+                    }
+
+                    SetupDefaultPayment();
+                    UpdateFormValidationState();
+                }
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+
+        /// <summary>
+        /// Offers the valid funding sources (not those waiting on MFA) and picks the most recently
+        /// used one, else the default one unless that lookup failed; otherwise the user picks one.
+        /// </summary>
+        private void SetupDefaultPayment()
+        {
+            GetMoneyTransferFundingSourceResponse fundingSource = null;
+
+            if (ViewModel.MoneyTransferManager.GetMostRecentFundingSource())
+            {
+                fundingSource = ViewModel.MoneyTransferManager.MostRecentFundingSource;
+            }
+            else if (!ViewModel.MoneyTransferManager.DefaultFundingSourceError)
+            {
+                fundingSource = ViewModel.MoneyTransferManager.DefaultFundingSource;
+            }
+
+            DepositSourcePicker.ObjectItemSourceDisplayBinding = new Binding("Name");
+            DepositSourcePicker.PickerObjectItemSource = ViewModel.MoneyTransferManager.ValidFundingSources?.Where(x => x.Status != MoneyTransferFundingSourceStatus.Mfa).ToList();
+
+            if (fundingSource != null && ViewModel.SelectedFundingSource == null)
+            {
+                DepositSourcePicker.SetSelectedItem(fundingSource);
+            }
         }
 
         protected override void OnAppearing()
@@ -525,14 +602,104 @@ namespace JaltaRix.Rebrand.Pages.Payments
 
         public void AmountEntry_OnFocused()
         {
+            PageFooter.IsVisible = false;
         }
 
+        /// <summary>
+        /// The entry writes its amount on the main thread after each key, so it is read after that;
+        /// the fee is fetched only when focus leaves the amount.
+        /// </summary>
         public void AmountEntry_OnUnfocused()
         {
+            PageFooter.IsVisible = true;
+
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                ViewModel.Amount = AmountEntry.Amount;
+                UpdateFormValidationState();
+                await UpdateFee();
+            });
         }
 
         public void AmountEntry_OnCompleted()
         {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                ViewModel.Amount = AmountEntry.Amount;
+                UpdateFormValidationState();
+            });
+        }
+
+        /// <summary>
+        /// Does nothing for an amount outside $10-$5000, so the fee keeps its last value.
+        /// </summary>
+        private async Task UpdateFee()
+        {
+            try
+            {
+                if (!ViewModel.IsAmountValid)
+                {
+                    return;
+                }
+
+                var result = await _moneyTransferApiService.GetPaymentTotalAsync(ViewModel.Amount.Value);
+
+                if (result.Success)
+                {
+                    ViewModel.SetPaymentTotal(result.Value);
+                }
+
+                UpdateFormValidationState();
+            }
+            catch (Exception e)
+            {
+                RaygunHelper.SendInBackground(e);
+            }
+        }
+
+        /// <summary>
+        /// Checks run in order and stop at the first failure, so at most one alert shows; an
+        /// amount outside $10-$5000 shows none, the review button just stays off.
+        /// </summary>
+        private bool IsFormValid(bool showErrorMessaging = false)
+        {
+            if (!ViewModel.IsAmountValid)
+            {
+                if (showErrorMessaging && ViewModel.Amount == null)
+                {
+                    ShowErrorAlert("Amount is empty", "Please enter an amount.");
+                }
+
+                return false;
+            }
+
+            // Requests being paid need no note.
+            if (!ViewModel.FulfillingRequest && string.IsNullOrWhiteSpace(PaymentRequestDetailsField.Text))
+            {
+                if (showErrorMessaging)
+                {
+                    ShowErrorAlert("Empty note", "Please enter a note.");
+                }
+
+                return false;
+            }
+
+            if (ViewModel.SelectedFundingSource == null)
+            {
+                if (showErrorMessaging)
+                {
+                    ShowErrorAlert("No selected funding source", "Please select a payment method.");
+                }
+
+                return false;
+            }
+
+            return true;
+        }
+
+        private void UpdateFormValidationState()
+        {
+            ViewModel.CanSendPayment = IsFormValid();
         }
 
         #endregion
@@ -570,11 +737,21 @@ namespace JaltaRix.Rebrand.Pages.Payments
         private void NoteEntry_Unfocused()
         {
             PageFooter.IsVisible = true;
+            UpdateFormValidationState();
         }
 
+        /// <summary>
+        /// Express Pay's shorter timing is shown only for a subscription tier of 2 or above.
+        /// </summary>
         private void DepositSourcePicker_OnItemSelected()
         {
             ViewModel.SelectedFundingSource = DepositSourcePicker.PickerSelectedItem as ALRITRA.Core.DTOs.MoneyTransfer.Response.GetMoneyTransferFundingSourceResponse;
+
+            var expressPay = ViewModel.SelectedFundingSource.HasExpressPay && UserData.ActiveSubscription != null && UserData.ActiveSubscription.Tier >= 2;
+            ExpressPaymentSpeedBlurbLabel.IsVisible = expressPay;
+            PaymentSpeedBlurbLabel.IsVisible = !expressPay;
+
+            UpdateFormValidationState();
         }
 
         private void DepositSourcePicker_Unfocused()
@@ -602,6 +779,23 @@ namespace JaltaRix.Rebrand.Pages.Payments
         {
             try
             {
+                if (!IsFormValid(true))
+                {
+                    return;
+                }
+
+                // The request is built from a fee quote, so one is fetched first if missing.
+                if (ViewModel.Fee == null)
+                {
+                    await UpdateFee();
+                }
+
+                if (!ViewModel.BuildPaymentForReview(PaymentRequestDetailsField.Text))
+                {
+                    ShowErrorAlert("An error has occurred.", "Your transfer could not be created. Please try again.");
+                    return;
+                }
+
                 await ShowPopupPageAsync(new ConfirmTransferPopup(ViewModel));
             }
             catch (Exception exception)

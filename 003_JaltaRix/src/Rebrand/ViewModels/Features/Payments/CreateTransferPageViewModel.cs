@@ -3,6 +3,7 @@ using System.Net.WebSockets;
 using JaltaRix.Managers.MoneyTransfer;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
+using ALRITRA.Core.Models.MoneyTransfer;
 
 namespace JaltaRix.Rebrand.ViewModels.Features.Payments
 {
@@ -148,6 +149,76 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Payments
         {
             get => _fulfillingRequest;
             set => SetProperty(ref _fulfillingRequest, value);
+        }
+
+        #endregion
+
+        #region Payment
+
+        /// <summary>
+        /// The amounts a payment may have: $10 to $5000, as the amount memo says.
+        /// </summary>
+        public bool IsAmountValid => Amount != null && Amount >= 10 && Amount <= 5000;
+
+        /// <summary>
+        /// Takes the fee quote for the amount: the fee and the total the summary shows.
+        /// </summary>
+        public void SetPaymentTotal(GetPaymentTotalResponse paymentTotal)
+        {
+            Fee = paymentTotal.FeeAmount;
+            TotalAmount = paymentTotal.TotalAmount;
+        }
+
+        /// <summary>
+        /// Builds the request the confirm popup sends, from the amount, the fee quote, the selected
+        /// funding source and the customer; false while one of them is missing. Only a same-day,
+        /// one-off payment is sent at once; a later send date or a recurring payment is scheduled
+        /// (the date part only).
+        /// </summary>
+        public bool BuildPaymentForReview(string description)
+        {
+            IsScheduledPayment = SendDateTime.Date > DateTime.Today;
+
+            if (Amount == null || Fee == null || SelectedFundingSource == null || MoneyTransferManager.Customer == null)
+            {
+                return false;
+            }
+
+            var clearingType = SelectedFundingSource.HasExpressPay ? MoneyTransferClearingType.EXPRESS : MoneyTransferClearingType.STANDARD;
+            int? requestId = FulfillingRequest ? Request.ItemID : (int?)null;
+
+            if (IsScheduledPayment || IsRecurringPayment)
+            {
+                ScheduledPaymentForReview = new CreateMoneyTransferScheduledPaymentRequest
+                {
+                    Amount = Amount.Value,
+                    Fee = Fee.Value,
+                    SourceCustomerId = MoneyTransferManager.Customer.Id,
+                    SourceFundingSourceId = SelectedFundingSource.Id,
+                    ClearingType = clearingType,
+                    MoneyTransferRequestId = requestId,
+                    Description = description,
+                    Repeat = IsRecurringPayment,
+                    ScheduledWhen = SendDateTime.Date
+                };
+            }
+            else
+            {
+                PaymentForReview = new CreateMoneyTransferRequest
+                {
+                    Key = TransferKeyGuid,
+                    MoneyTransferRequestId = requestId,
+                    Description = description,
+                    Amount = Amount.Value,
+                    Fee = Fee.Value,
+                    SourceFundingSourceId = SelectedFundingSource.Id,
+                    ExternalSourceFundingSourceId = SelectedFundingSource.ExternalId,
+                    ClearingType = clearingType,
+                    ExternalSourceCustomerId = MoneyTransferManager.Customer.ExternalId
+                };
+            }
+
+            return true;
         }
 
         #endregion
