@@ -226,6 +226,10 @@ namespace JaltaRix.Pages.MoneyTransfer
                     VideoStepPlayer.Source = null;
                 });
 
+                // The customer form (VerifyIdentityPage) waits behind its own welcome until this
+                // one, the payments welcome, has been seen.
+                AppSettings.HasViewedPaymentsWelcome = true;
+
                 if (MoneyTransferManager.MfaEnabled)
                 {
                     await ShowDwollaTosLayout();
