@@ -409,6 +409,7 @@ namespace ApiServer
             });
             r.Get("/api/AzureAppConfiguration/GetForbiddenFilenameCharacters", q => "\\/:*?\"<>|");
             r.Get("/api/AzureAppConfiguration/GetForbiddenFileExtentions", q => ".exe,.bat,.cmd,.com,.msi,.scr,.vbs,.js");
+            r.Get("/api/AzureAppConfiguration/GetAcceptedMIME_Android", q => "*/*");
         }
 
         static UnmatchedInfo UnmatchedOf(Req q) => q.S.Unmatched.TryGetValue(q.User.Id, out var i) && q.User.CaseId == null ? i : null;

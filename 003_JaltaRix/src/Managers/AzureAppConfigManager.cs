@@ -21,6 +21,8 @@ namespace JaltaRix.Managers
             _azureAppConfigurationApiService = azureAppConfigurationApiService;
         }
 
+        public AzureAppConfig AzureAppConfig { get; } = new AzureAppConfig();
+
         public async Task<bool> GetFilenameForbiddenCharacters()
         {
             try
@@ -94,6 +96,40 @@ namespace JaltaRix.Managers
             bool wasSuccess = await GetFileForbiddenExtensions();
 
             return wasSuccess;
+        }
+
+        public async Task<bool> GetAcceptedMIME_Android()
+        {
+            try
+            {
+                ApiRequestResult<object> response = await _azureAppConfigurationApiService.GetAcceptedMIME_Android();
+
+                if (!response.Success)
+                {
+                    return false;
+                }
+
+                AzureAppConfig.AcceptedMIME_Android = response.Value as string;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Fetches only when nothing non-blank is cached yet.
+        /// </summary>
+        public async Task<bool> GetAcceptedMIME_AndroidEmptyCheck()
+        {
+            if (!string.IsNullOrWhiteSpace(AzureAppConfig.AcceptedMIME_Android))
+            {
+                return true;
+            }
+
+            return await GetAcceptedMIME_Android();
         }
     }
 }

@@ -114,12 +114,14 @@ namespace JaltaRix.Pages.Vault
         {
             try
             {
-                // "*/*" on Android and "public.item" on iOS let any item through, so the extension
-                // check below does the filtering (app config here holds no MIME list). Other
+                await _azureAppConfigManager.GetAcceptedMIME_AndroidEmptyCheck();
+
+                // Android filters by the MIME list from app config. On iOS "public.item" lets any
+                // item through, so the extension check below does the filtering there. Other
                 // platforms get an empty string.
                 string fileTypes;
                 if (Device.RuntimePlatform == Device.Android)
-                    fileTypes = "*/*";
+                    fileTypes = _azureAppConfigManager.AzureAppConfig.AcceptedMIME_Android;
                 else if (Device.RuntimePlatform == Device.iOS)
                     fileTypes = "public.item";
                 else

@@ -44,5 +44,17 @@ namespace JaltaRix.Services.Api
                 return ApiServiceExceptionHelper.HandleException<object>(e);
             }
         }
+
+        public async Task<ApiRequestResult<object>> GetAcceptedMIME_Android()
+        {
+            try
+            {
+                return await _baseApiService.GetAsync<object>((int)ApiVersion.V1, "AzureAppConfiguration", "GetAcceptedMIME_Android");
+            }
+            catch (Exception e)
+            {
+                return ApiServiceExceptionHelper.HandleException<object>(e);
+            }
+        }
     }
 }
