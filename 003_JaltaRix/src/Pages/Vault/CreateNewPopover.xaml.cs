@@ -185,6 +185,15 @@ namespace JaltaRix.Pages.Vault
                     await photoContents.CopyToAsync(stream);
                     stream.Close();
                 }
+
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    App.VaultUploadManager.UpdateTempLocalFiles();
+
+                    await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
+
+                    await App.VaultUploadManager.ResumeQueue();
+                });
             }
             catch (Exception ex)
             {
