@@ -993,7 +993,8 @@ namespace JaltaRix.Views.Vault
             {
                 // if another background download is in progress, alert user and return
                 var result = false;
-                // Android uses the async start and iOS the sync one, both with the file name. On any other platform, result stays false and the user sees
+                // Android uses the async start that takes a file name, and iOS the sync one that
+                // takes it too. On any other platform, result stays false and the user sees
                 // the wait message.
                 if (Device.RuntimePlatform == Device.Android)
                 {
