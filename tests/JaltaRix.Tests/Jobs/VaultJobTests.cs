@@ -1,0 +1,105 @@
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using JaltaRix.Tests.App;
+using PhoneHost;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>The vault and records as a user works them on the phone host, against the backend stand-in.</summary>
+    [Collection("Settings")]
+    public class VaultJobTests : IClassFixture<Backend>
+    {
+        private readonly Backend _backend;
+
+        public VaultJobTests(Backend backend) => _backend = backend;
+
+        [Fact]
+        public void AnUploadedFileAndANewFolder_AreListedOnce_AfterARestart()
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("Vault nav menu title");
+            Session.Tap("button \"Continue\"");
+
+            Pick("vault-upload.txt");
+            Session.Tap("button \"Upload\"");
+            Session.Do("answer 1");
+            Session.Tap("button \"New folder\"");
+            Session.Do("type 4 Receipts");
+            Session.Tap("save button");
+            Session.Do("wait 4");
+            Restart();
+            Session.Tap("tap \"Menu\"");
+            var vault = Session.Tap("Vault nav menu title");
+
+            Assert.Single(Lines(vault, "label \"vault-upload.txt\""));
+            Assert.Single(Lines(vault, "label \"Receipts\""));
+        }
+
+        [Fact]
+        public void Records_GoToTheAddressTypedIn_AndABadAddressIsRefused()
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("Records nav menu title");
+            Session.Tap("button \"Get started\"");
+            var screen = Session.Do("show");
+            var email = After(screen, Session.Find(screen, "Calendar feature title"), "entry \"Email\"");
+            var send = After(screen, email, "button \"Send record\"");
+
+            Session.Do($"type {email} not-an-address");
+            Assert.Contains("Invalid Email", Session.Do($"tap {send}"));
+            Session.Do("answer 1");
+            Session.Do($"type {email} lawyer@example.test");
+
+            Assert.Contains("emailed to: lawyer@example.test", Session.Do($"tap {send}"));
+            Assert.Contains("lawyer@example.test: calendarReport", _backend.Get("/_test/outbox"));
+            Session.Tap("button \"Send more PDF Records\"");
+        }
+
+        private void SignIn()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.Tap("button \"Get started\"");
+        }
+
+        /// <summary>The app started again on the same install (settings and saved session kept) in a new process,
+        /// which has no upload manager yet.</summary>
+        private static void Restart()
+        {
+            JaltaRix.App.VaultUploadManager = null;
+            UiThread.Invoke(() =>
+            {
+                Xamarin.Forms.Application.Current = null;
+                Program.Start();
+                return Task.CompletedTask;
+            });
+            User.Settle(20);
+        }
+
+        private static void Pick(string name)
+        {
+            var path = Path.Combine(Path.GetTempPath(), name);
+            File.WriteAllText(path, "vault test file");
+            DeviceHost.NextPickedFile = path;
+        }
+
+        /// <summary>The number of the first element after element n whose line holds text.</summary>
+        private static int After(string screen, int n, string text)
+        {
+            for (var i = n + 1; ; i++)
+            {
+                var line = screen.Split('\n').FirstOrDefault(l => l.StartsWith($"[{i}] "));
+                Assert.True(line != null, $"no \"{text}\" after [{n}]:\n{screen}");
+                if (line.Contains(text)) return i;
+            }
+        }
+
+        private static string[] Lines(string screen, string text) => screen.Split('\n').Where(l => l.Contains(text)).ToArray();
+    }
+}
