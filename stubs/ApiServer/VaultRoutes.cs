@@ -2,6 +2,8 @@
 // star/trash/restore/move, share links, quota) and the blob store the upload/download URLs point at.
 // The blob part answers the Azure Blob REST calls the app's Azure SDKs make on a SAS URL
 // (Put Blob, Put Block, Put Block List, Get Block List, Get Blob); bytes are kept in memory.
+// Every failure answers an HTTP error status, as the app's callers check it: the older pages read the status
+// (RestHelper: not 200 OK; the upload token's 400 is the storage limit), the newer ones Success or ErrorCode.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -155,7 +157,7 @@ namespace ApiServer
             {
                 var b = q.Body<ShareEmailParam>();
                 var v = q.S.VaultOf(q.User, b.VaultItemID);
-                if (string.IsNullOrWhiteSpace(b.Email)) return Res.Done(false, "An e-mail address is required.");
+                if (string.IsNullOrWhiteSpace(b.Email)) throw ApiError.Bad("An e-mail address is required.");
                 q.S.SendEmail(b.Email, $"{q.User.FullName} shared \"{v.Name}\": {ShareLink(q, v, b.ExpiresWhenTicks)} {b.Note}");
                 return Res.Done();
             });
@@ -177,8 +179,8 @@ namespace ApiServer
             r.Post("/api/vault/file", q =>
             {
                 var b = q.Body<FileParam>();
-                if (b.BlobName == null || !q.S.Blobs.TryGetValue(b.BlobName, out var bytes)) return Res.Done(false, "The file was not uploaded.");
-                if (b.ParentItemID != null && !q.S.VaultOf(q.User, b.ParentItemID.Value).IsFolder) return Res.Done(false, "The parent is not a folder.");
+                if (b.BlobName == null || !q.S.Blobs.TryGetValue(b.BlobName, out var bytes)) throw ApiError.Bad("The file was not uploaded.");
+                if (b.ParentItemID != null && !q.S.VaultOf(q.User, b.ParentItemID.Value).IsFolder) throw ApiError.Bad("The parent is not a folder.");
                 var f = new VaultRec
                 {
                     Id = q.S.NextId(), UserId = q.User.Id, ParentId = b.ParentItemID, Name = b.Name, Description = b.Description,
@@ -193,7 +195,7 @@ namespace ApiServer
                 var v = q.S.VaultOf(q.User, b.VaultItemID);
                 var t = q.S.ThreadOf(q.User, b.ThreadID);
                 var reply = b.ReplyID != null ? t.Items.FirstOrDefault(i => i.ItemID == b.ReplyID) : t.LastReply;
-                if (reply == null || v.IsFolder) return Res.Done(false, "The file can't be attached.");
+                if (reply == null || v.IsFolder) throw ApiError.Bad("The file can't be attached.");
                 q.S.AddAttachment(q.User, reply, v.Name, v.Bytes, null);
                 return Res.Done();
             });
@@ -201,7 +203,7 @@ namespace ApiServer
             {
                 var b = q.Body<VaultJournalAttachmentParam>();
                 var v = q.S.VaultOf(q.User, b.VaultItemID);
-                if (v.IsFolder) return Res.Done(false, "A folder can't be attached.");
+                if (v.IsFolder) throw ApiError.Bad("A folder can't be attached.");
                 q.S.AddJournalAttachment(q.User, q.S.JournalOf(q.User, b.JournalEntryID), v.Name, v.Bytes);
                 return Res.Done();
             });
@@ -210,7 +212,7 @@ namespace ApiServer
             r.Put("/api/vault/item/rename", q =>
             {
                 var name = q.Q("newName")?.Trim();
-                if (string.IsNullOrEmpty(name)) return Res.Done(false, "A name is required.");
+                if (string.IsNullOrEmpty(name)) throw ApiError.Bad("A name is required.");
                 q.S.VaultOf(q.User, q.QInt("itemID")).Name = name;
                 return Res.Done();
             });
@@ -222,7 +224,7 @@ namespace ApiServer
                 if (parent != null)
                 {
                     var f = q.S.VaultOf(q.User, parent.Value);
-                    if (!f.IsFolder || f.Id == v.Id || (v.IsFolder && q.S.Descendants(v).Any(d => d.Id == f.Id))) return Res.Done(false, "The item can't be moved there.");
+                    if (!f.IsFolder || f.Id == v.Id || (v.IsFolder && q.S.Descendants(v).Any(d => d.Id == f.Id))) throw ApiError.Bad("The item can't be moved there.");
                 }
                 v.ParentId = parent;
                 return Res.Done();
