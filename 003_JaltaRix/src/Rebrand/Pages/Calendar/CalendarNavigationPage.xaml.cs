@@ -164,11 +164,14 @@ namespace JaltaRix.Rebrand.Pages.Calendar
                 ViewModel.UpdateNavigation();
                 ResetViewModelData();
             });
+            // A saved series changes every occurrence, so the list is loaded again.
+            MessagingCenter.Subscribe<Application, JaltaRix.Models.Calendar.NewCalendarNotificationParam>(this, "NewCalendarEntryEdit", (sender, param) => ResetViewModelData());
         }
 
         public override void UnsubscribeFromEvents()
         {
             MessagingCenter.Unsubscribe<Application, DateTime>(this, "NavigateToDateTime");
+            MessagingCenter.Unsubscribe<Application, JaltaRix.Models.Calendar.NewCalendarNotificationParam>(this, "NewCalendarEntryEdit");
         }
 
         private async void PageHeader_InfoIconEvent(object sender, EventArgs e)
