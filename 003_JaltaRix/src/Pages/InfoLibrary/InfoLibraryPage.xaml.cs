@@ -4,9 +4,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using JaltaRix.Data;
 using JaltaRix.Pages.InfoLibrary.ViewModel;
-using JaltaRix.ViewModels.InfoLibrary;
 using JaltaRix.Pages.Templates;
 using JaltaRix.Services.Api;
+using JaltaRix.ViewModels.InfoLibrary;
 using JaltaRix.TPControls;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
@@ -223,6 +223,23 @@ namespace JaltaRix.Pages.InfoLibrary
                 var sortByPopup = new SortByPopup(this, Request);
                 sortByPopup.Disappearing += SortByPopup_Disappearing;
                 await ShowPopupPageAsync(sortByPopup);
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
+        private void Sort_Clicked(object sender, EventArgs e)
+        {
+            SortByButton_Clicked(sender, e);
+        }
+
+        private async void InfoLPage_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            try
+            {
+                await PushNavigationPage(new CardPage(this, (InfoLibraryCardViewModel)e.Item));
             }
             catch (Exception ex)
             {
