@@ -79,11 +79,12 @@ namespace JaltaRix.Tests.App
             Preferences.Clear(null);
             Preferences.Set(PreferenceKeys.ApiBaseUrl, apiUrl);
             if (onboarded) AppSettings.OnboardingComplete = true;
-            UiThread.Invoke(() =>
+            UiThread.Invoke(async () =>
             {
+                // A new process: no popups left from the app run before.
+                await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 Xamarin.Forms.Application.Current = null;
                 Program.Start();
-                return System.Threading.Tasks.Task.CompletedTask;
             });
             User.Settle(20);
             return Do("show");

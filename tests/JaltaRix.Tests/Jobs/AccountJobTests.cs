@@ -102,9 +102,9 @@ namespace JaltaRix.Tests.Jobs
             TypeCode(Session.Do("show"), LastSmsCode(), "Verify");
             Session.Tap("button \"Get started\"");
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Settings nav menu title");
+            Session.Tap("label \"Account Settings\"");
 
-            var details = Session.Tap("Plan details settings title");
+            var details = Session.Tap("\"Plan details\"");
             Assert.Contains("Complimentary Subscription", details);
             Assert.DoesNotContain("Resolve", details);
         }

@@ -21,7 +21,7 @@ namespace JaltaRix.Tests.Jobs
         {
             SignIn();
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Vault nav menu title");
+            Session.Tap("label \"Vault\"");
             Session.Tap("button \"Continue\"");
 
             Pick("vault-upload.txt");
@@ -33,7 +33,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("wait 4");
             Restart();
             Session.Tap("tap \"Menu\"");
-            var vault = Session.Tap("Vault nav menu title");
+            var vault = Session.Tap("label \"Vault\"");
 
             Assert.Single(Lines(vault, "label \"vault-upload.txt\""));
             Assert.Single(Lines(vault, "label \"Receipts\""));
@@ -44,10 +44,10 @@ namespace JaltaRix.Tests.Jobs
         {
             SignIn();
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Records nav menu title");
+            Session.Tap("label \"Unalterable Records\"");
             Session.Tap("button \"Get started\"");
             var screen = Session.Do("show");
-            var email = After(screen, Session.Find(screen, "Calendar feature title"), "entry \"Email\"");
+            var email = After(screen, Session.Find(screen, "label \"Calendar\""), "entry \"Email\"");
             var send = After(screen, email, "button \"Send record\"");
 
             Session.Do($"type {email} not-an-address");

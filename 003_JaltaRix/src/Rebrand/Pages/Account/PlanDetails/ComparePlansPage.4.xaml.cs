@@ -76,7 +76,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 				cardLayout.VerticalOptions = LayoutOptions.Start;
 				cardLayout.Spacing = 10.0;
 
-				bannerLayout.SetValue(VisualElement.BackgroundColorProperty, FindStaticResource("PrimaryMediumGreen"));
+				bannerLayout.BackgroundColor = (Color)FindStaticResource("PrimaryMediumGreen");
 				bannerLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
 				bannerLayout.VerticalOptions = LayoutOptions.Start;
 				bannerLayout.Padding = new Thickness(5.0);
