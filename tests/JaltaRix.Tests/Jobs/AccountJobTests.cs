@@ -15,9 +15,14 @@ namespace JaltaRix.Tests.Jobs
     {
         private readonly Backend _backend;
 
-        public AccountJobTests(Backend backend) => _backend = backend;
+        public AccountJobTests(Backend backend)
+        {
+            _backend = backend;
+            Dispose();
+        }
 
-        /// <summary>The popup stack outlives Session.Start in this process: leave none for the next test.</summary>
+        /// <summary>The popup stack outlives Session.Start in this process: a fresh install has none, so neither
+        /// takes one from another test.</summary>
         public void Dispose() =>
             PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
