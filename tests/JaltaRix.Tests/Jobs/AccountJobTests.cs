@@ -11,20 +11,11 @@ namespace JaltaRix.Tests.Jobs
     /// <summary>Sign-up, matching, plans and account settings as a user works them on the phone host, against the
     /// backend stand-in.</summary>
     [Collection("Settings")]
-    public class AccountJobTests : IClassFixture<Backend>, IDisposable
+    public class AccountJobTests : IClassFixture<Backend>
     {
         private readonly Backend _backend;
 
-        public AccountJobTests(Backend backend)
-        {
-            _backend = backend;
-            Dispose();
-        }
-
-        /// <summary>The popup stack outlives Session.Start in this process: a fresh install has none, so neither
-        /// takes one from another test.</summary>
-        public void Dispose() =>
-            PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+        public AccountJobTests(Backend backend) => _backend = backend;
 
         [Fact]
         public void SignUp_WithTheEmailCode_ThenMatchesWithTheCoparentsMatchId()
