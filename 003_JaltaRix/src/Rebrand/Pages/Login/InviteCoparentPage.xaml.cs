@@ -532,20 +532,4 @@ namespace JaltaRix.Rebrand.Pages.Login
             RemovePage();
         }
     }
-
-    /// <summary>
-    /// One entry of the invitation picker: the shown text and which layout and action it selects.
-    /// </summary>
-    public class CoparentInvitationType
-    {
-        public string DisplayName { get; set; }
-        public CoparentInvitationTypeEnum InvitationType { get; set; }
-    }
-
-    public enum CoparentInvitationTypeEnum
-    {
-        SendEmail,
-        SendText,
-        CopyMatchId
-    }
 }
