@@ -117,12 +117,12 @@ namespace JaltaRix.Pages.InfoLibrary
 
             InfoLibraryCardCollection.ItemsSource = ViewModel.DisplayLibraryCards;
 
-            // The empty state is queued on the main thread before the loading state is cleared, so
-            // both run in that order and the loading call leaves EmptyView hidden again.
+            SetInfoLibraryLoadingState(false);
+
+            // The empty state is queued on the main thread after the loading state is cleared, so
+            // EmptyView (with its add-card button) stays shown.
             if (ViewModel.DisplayLibraryCards.Count == 0)
                 SetInfoLibraryEmptyState();
-
-            SetInfoLibraryLoadingState(false);
         }
 
         public override void GetViewModelDataFromApiFailed_UI()
