@@ -1,4 +1,7 @@
+using System.Threading.Tasks;
 using JaltaRix.Tests.App;
+using PhoneHost;
+using Xamarin.Forms;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -32,6 +35,20 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("back");
             Session.Do("menu");
             Assert.StartsWith("== MessagingHistoryPage", Session.Tap("switch off"));
+        }
+
+        [Fact]
+        public void InfoLibrary_Empty_OffersANewCard_ThatIsListedOnceCreated()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.InfoLibrary.InfoLibraryPage()); return Task.CompletedTask; });
+            User.Settle(5);
+
+            Session.Tap("button \"Info library new card CTA\"");
+            Session.Type("label \"Title\"", "School contacts");
+            Assert.Contains("label \"School contacts\"", Session.Tap("tap \"Create Card\""));
         }
     }
 }
