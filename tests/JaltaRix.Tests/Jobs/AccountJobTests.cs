@@ -11,15 +11,11 @@ namespace JaltaRix.Tests.Jobs
     /// <summary>Sign-up, matching, plans and account settings as a user works them on the phone host, against the
     /// backend stand-in.</summary>
     [Collection("Settings")]
-    public class AccountJobTests : IClassFixture<Backend>, IDisposable
+    public class AccountJobTests : IClassFixture<Backend>
     {
         private readonly Backend _backend;
 
         public AccountJobTests(Backend backend) => _backend = backend;
-
-        /// <summary>The popup stack outlives Session.Start in this process: leave none for the next test.</summary>
-        public void Dispose() =>
-            PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
         [Fact]
         public void SignUp_WithTheEmailCode_ThenMatchesWithTheCoparentsMatchId()
@@ -102,9 +98,9 @@ namespace JaltaRix.Tests.Jobs
             TypeCode(Session.Do("show"), LastSmsCode(), "Verify");
             Session.Tap("button \"Get started\"");
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Settings nav menu title");
+            Session.Tap("label \"Account Settings\"");
 
-            var details = Session.Tap("Plan details settings title");
+            var details = Session.Tap("\"Plan details\"");
             Assert.Contains("Complimentary Subscription", details);
             Assert.DoesNotContain("Resolve", details);
         }
