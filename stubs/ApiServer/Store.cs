@@ -20,7 +20,7 @@ namespace ApiServer
         public string MobilePhone;
         public bool MobilePhoneVerified;
         public string PendingPhone;
-        public bool AllowCallsFromMatchedUser;   // set by calling setup, which needs a verified number
+        public bool AllowCallsFromMatchedUser;   // off until the parent turns phone calls on (calling setup, settings)
         public bool? AllowsVideoCalls;
         public bool CompletedCallingSetup;
         public bool SendNewMessageEmails = true;
