@@ -7,12 +7,11 @@ using ALRITRA.Core.DTOs.VideoCalling.Requests;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.VideoCalling;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
+using JaltaRix.Resx;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
-using PhoneHost;
-using Rg.Plugins.Popup.Services;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -39,8 +38,6 @@ namespace JaltaRix.Tests.Jobs
         /// <summary>A fresh install signed in as alex, or as blair with the SMS code she is sent.</summary>
         internal static string SignIn(Backend backend, string name)
         {
-            // A fresh install shows no popup: the sub pages an earlier test left on the shared phone go first.
-            UiThread.Invoke(() => PopupNavigation.Instance.PopAllAsync(false));
             Session.Start(backend.Url);
             var screen = Session.LogIn(name + ".parent@example.test", name == "alex" ? "Alex-Pass-2026" : "Blair-Pass-2026");
             if (!screen.StartsWith("== VerifyCodePopup")) return screen;
@@ -77,13 +74,13 @@ namespace JaltaRix.Tests.Jobs
             await SetUpCalling();
             _backend.Post("/_test/minutes?userName=alex.parent&minutes=0");
             CallHistory("alex");
-            var start = Session.Tap("button \"Start phone call CTA\"");
+            var start = Session.Tap(AppResources.StartPhoneCallCTA);
             Assert.Contains("label \"You have 0 Available Minutes\"", start);
             Assert.Contains("button \"Start phone call\" (disabled)", start);
 
             _backend.Post("/_test/minutes?userName=alex.parent&minutes=30");
             Session.Tap("tap (BackButton)");
-            Session.Tap("button \"Start phone call CTA\"");
+            Session.Tap(AppResources.StartPhoneCallCTA);
             Session.Tap("button \"Start phone call\"");
             Session.Tap("button \"I agree\"");
             Assert.Contains("tap \"Waiting room\"", Session.Tap("button \"Start phone call\""));
@@ -95,7 +92,7 @@ namespace JaltaRix.Tests.Jobs
             await SetUpCalling();
             _backend.Post("/_test/minutes?userName=alex.parent&minutes=30");
             CallHistory("alex");
-            Session.Tap("button \"Start video call CTA\"");
+            Session.Tap(AppResources.StartVideoCallCTA);
 
             Assert.Contains("The call could not be started.", Session.Tap("button \"Start video call\""));
             Session.Do("answer 1");
@@ -124,7 +121,7 @@ namespace JaltaRix.Tests.Jobs
             Assert.True((await Api<CallingApiService>().CreateCallingSessionAsync(new NewSessionParam())).Success);
             CallHistory("alex");
             Session.Tap("label \"Unanswered call\"");
-            Assert.Contains("Call details email recording", Session.Do("tap 4"));
+            Assert.Contains("2=\"" + AppResources.CallDetailsEmailRecording, Session.Do("tap 4"));
             Session.Do("answer 2");
 
             Assert.Contains("Success! Email sent.", Session.Tap("button \"Send\""));
@@ -136,8 +133,8 @@ namespace JaltaRix.Tests.Jobs
         {
             await SetUpCalling();
             CallHistory("alex");
-            Session.Tap("button \"Start phone call CTA\"");
-            Assert.Contains("label \"Add 100 minutes for", Session.Tap("tap \"+ Calling add minutes\""));
+            Session.Tap(AppResources.StartPhoneCallCTA);
+            Assert.Contains("label \"Add 100 minutes for", Session.Tap(AppResources.CallingAddMinutes));
 
             Assert.Contains("[alert] Purchase Error", Session.Tap("item 1"));
             Session.Do("answer 1");
@@ -161,7 +158,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("button \"Get started\"");
             Assert.StartsWith("== CallingSetupVerifyPhoneNumber", Session.Tap("switch off"));
             Session.Type("label \"+1\"", "2025550142");
-            Session.Tap("button \"Verify phone number send code button\"");
+            Session.Tap("button \"" + AppResources.VerifyPhoneNumberSendCodeButtonText);
             var code = CallingJobTests.LastCode(_backend);
             for (var i = 0; i < 6; i++) Session.Do($"type {8 + i} {code[i]}");
             Session.Tap("button \"Verify\"");
