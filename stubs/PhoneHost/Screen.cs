@@ -46,6 +46,12 @@ namespace PhoneHost
             MessagingCenter.Subscribe<Page, PromptArguments>(Dialogs, Page.PromptSignalName, (_, a) => AddDialog(a));
         }
 
+        /// <summary>A new start of the app's process: no dialog of the app run before stays open.</summary>
+        public static void CloseDialogs()
+        {
+            lock (Dialogs) Dialogs.Clear();
+        }
+
         private static void AddDialog(object dialog)
         {
             lock (Dialogs) Dialogs.Add(dialog);

@@ -81,8 +81,9 @@ namespace JaltaRix.Tests.App
             if (onboarded) AppSettings.OnboardingComplete = true;
             UiThread.Invoke(async () =>
             {
-                // A new process: no popups left from the app run before.
+                // A new process: no popups or dialogs left from the app run before.
                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
+                Screen.CloseDialogs();
                 Xamarin.Forms.Application.Current = null;
                 Program.Start();
             });
