@@ -185,7 +185,7 @@ namespace JaltaRix.Services
                 }
                 else
                 {
-                    App.InitVaultManager();
+                    PerformedLoggedInUserInit();
 
                     // Check to see if we should go directly into Video Call instead
                     if(_videoCallingService.CheckForIncomingVideoCall()) {
