@@ -1,0 +1,141 @@
+using System;
+using System.Linq;
+using JaltaRix.Tests.App;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>The newer UI's calendar as a user works it on the phone host, against the backend stand-in.</summary>
+    [Collection("Settings")]
+    public class CalendarJobTests : IClassFixture<Backend>, IDisposable
+    {
+        private static readonly DateTime Day = DateTime.Today;
+        private readonly Backend _backend;
+
+        public CalendarJobTests(Backend backend) => _backend = backend;
+
+        public void Dispose() => ClosePopups();
+
+        /// <summary>Closes the popups left open (by this test or one before): a fresh start keeps the popup stack.</summary>
+        private static void ClosePopups() => PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+
+        [Fact]
+        public void NewEvents_AreRowsOnTheirDay_AtTheTimesEntered()
+        {
+            OpenCalendar();
+            NewEvent("Dentist", Day.AddHours(10), Day.AddHours(11));
+            Create();
+            NewEvent("School play", Day.AddHours(9), Day.AddHours(10));
+            Session.Tap("switch off");
+            var list = Create();
+
+            Assert.Contains($"label \"{Day:dddd}, {Day:d}\"", list);
+            Assert.Contains($"label \"{Day.AddHours(10):t} - {Day.AddHours(11):t}\"", list);
+            Assert.Contains("label \"School play\"", list);
+            Assert.Contains("label \"All day\"", list);
+        }
+
+        [Fact]
+        public void EditingASeries_KeepsItsEndDate()
+        {
+            var until = Day.AddDays(14);
+            OpenCalendar();
+            NewEvent("Soccer practice", Day.AddHours(17), Day.AddHours(18));
+            TapNth("switch", 1);
+            Session.Tap("button \"Weekly\"");
+            Session.Tap("button \"On date\"");
+            Pick("date picker", 2, until.ToString("yyyy-MM-dd"));
+            Create();
+
+            Open("Soccer practice");
+            Session.Do("tap 3");
+            var form = Session.Do("answer Edit series");
+            Assert.Contains($"date picker = \"{until:MMMM d, yyyy}\"", form);
+            Pick("time picker", 1, "18:30");
+            Pick("time picker", 0, "17:30");
+            Session.Tap("button \"Save\"");
+
+            var details = Session.Do("wait 2");
+            Assert.Contains($"until {until:dddd, MMMM d, yyyy}\"", details);
+            Session.Do("tap 2");
+            Assert.Contains($"label \"{Day.AddHours(17.5):t} - {Day.AddHours(18.5):t}\"", Session.Do("wait 2"));
+        }
+
+        [Fact]
+        public void AnOpenedEvent_IsEdited()
+        {
+            OpenCalendar();
+            NewEvent("Parent meeting", Day.AddHours(12), Day.AddHours(13));
+            Create();
+
+            Open("Parent meeting");
+            Session.Do("tap 3");
+            Session.Do("answer Edit event");
+            Session.Type("Calendar form event name", "Parent-teacher meeting");
+
+            Assert.Contains("label \"Parent-teacher meeting\"", Session.Tap("button \"Save\""));
+        }
+
+        [Fact]
+        public void ADeletedEvent_IsListedUnderDeleted()
+        {
+            OpenCalendar();
+            NewEvent("Piano lesson", Day.AddHours(15), Day.AddHours(16));
+            Create();
+
+            var details = Open("Piano lesson");
+            Assert.DoesNotContain("Viewed by", details);
+            Session.Do("tap 3");
+            Session.Do("answer Delete event");
+            Session.Tap("button \"Delete event\"");
+            Session.Do("tap 12");
+            Session.Do("answer Deleted");
+            var deleted = Session.Do("wait 2");
+
+            Assert.Contains("label \"Deleted events\"", deleted);
+            Assert.Contains("label \"Piano lesson\"", deleted);
+        }
+
+        /// <summary>Alex, subscribed, signs in and opens the calendar past its welcome.</summary>
+        private void OpenCalendar()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            ClosePopups();
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.Tap("tap \"Calendar\"");
+            Session.Tap("button \"Get started\"");
+        }
+
+        /// <summary>The header's add icon, then the form's name, start date and times, entered in that order.</summary>
+        private static void NewEvent(string name, DateTime start, DateTime end)
+        {
+            Session.Do("tap 3");
+            Session.Type("Calendar form event name", name);
+            Pick("date picker", 0, start.ToString("yyyy-MM-dd"));
+            Pick("time picker", 0, start.ToString("HH:mm"));
+            Pick("time picker", 1, end.ToString("HH:mm"));
+        }
+
+        /// <summary>Creates the event and waits out the toast; gives the calendar's list.</summary>
+        private static string Create()
+        {
+            Session.Tap("button \"Calendar form create event\"");
+            return Session.Do("wait 4");
+        }
+
+        private static string Open(string subject) => Session.Tap("label \"" + subject + "\"");
+
+        private static string Pick(string picker, int nth, string value)
+        {
+            TapNth(picker, nth);
+            return Session.Do("pick " + value);
+        }
+
+        private static void TapNth(string text, int nth)
+        {
+            var line = Session.Do("show").Split('\n').Where(l => l.StartsWith("[") && l.Contains(text)).ElementAt(nth);
+            Session.Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
+        }
+    }
+}

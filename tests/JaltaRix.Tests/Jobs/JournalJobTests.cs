@@ -1,0 +1,98 @@
+using System;
+using JaltaRix.Tests.App;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>The newer UI's journal as a user works it on the phone host, against the backend stand-in.</summary>
+    [Collection("Settings")]
+    public class JournalJobTests : IClassFixture<Backend>, IDisposable
+    {
+        private readonly Backend _backend;
+
+        public JournalJobTests(Backend backend) => _backend = backend;
+
+        public void Dispose() => ClosePopups();
+
+        /// <summary>Closes the popups left open (by this test or one before): a fresh start keeps the popup stack.</summary>
+        private static void ClosePopups() => PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+
+        [Fact]
+        public void WrittenEntries_AreListed()
+        {
+            OpenJournal();
+            Write("Friday pickup", "Pickup went fine.");
+            var list = Write("Doctor visit", "Flu shot done.");
+
+            Assert.Contains("label \"Friday pickup\"", list);
+            Assert.Contains("label \"Doctor visit\"", list);
+        }
+
+        [Fact]
+        public void AnOpenedEntry_IsEdited()
+        {
+            OpenJournal();
+            Write("Swim class", "Went well.");
+
+            Session.Tap("label \"Swim class\"");
+            TypeInto("editor \"Journal details placeholder\"", "Went well, new goggles.");
+            Session.Tap("button \"Save\"");
+            Session.Do("wait 4");
+
+            Assert.Contains("label \"Went well, new goggles.\"", Session.Do("tap 2"));
+        }
+
+        [Fact]
+        public void Search_KeepsTheMatchingEntries()
+        {
+            OpenJournal();
+            Write("Zoo trip", "Saw the lions.");
+            Write("Bake sale", "Sold out by noon.");
+
+            TypeInto("entry \"Journal search placeholder\"", "lions");
+            var found = Session.Do("enter " + Session.Find(Session.Do("show"), "entry \"Journal search placeholder\""));
+
+            Assert.Contains("label \"Zoo trip\"", found);
+            Assert.DoesNotContain("Bake sale", found);
+        }
+
+        [Fact]
+        public void AnOpenedEntry_IsDeleted()
+        {
+            OpenJournal();
+            Write("Lost mitten", "Left at school.");
+
+            Session.Tap("label \"Lost mitten\"");
+            Session.Do("tap 4");
+            Session.Do("answer Delete");
+
+            Assert.DoesNotContain("Lost mitten", Session.Do("wait 4"));
+        }
+
+        /// <summary>Alex, subscribed, signs in and opens the journal from the menu, past its welcome.</summary>
+        private void OpenJournal()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            ClosePopups();
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("Journal nav menu title");
+            Session.Tap("button \"Get started\"");
+        }
+
+        /// <summary>The header's add icon, the title and text, Save; back to the list, which it gives.</summary>
+        private static string Write(string title, string text)
+        {
+            Session.Do("tap 3");
+            TypeInto("entry \"Journal title placeholder\"", title);
+            TypeInto("editor \"Journal details placeholder\"", text);
+            Session.Tap("button \"Save\"");
+            Session.Do("wait 4");
+            return Session.Do("tap 2");
+        }
+
+        private static void TypeInto(string field, string text) =>
+            Session.Do("type " + Session.Find(Session.Do("show"), field) + " " + text);
+    }
+}
