@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using JaltaRix.Resx;
 using JaltaRix.Tests.App;
 using Xunit;
 
@@ -7,17 +8,12 @@ namespace JaltaRix.Tests.Jobs
 {
     /// <summary>The newer UI's calendar as a user works it on the phone host, against the backend stand-in.</summary>
     [Collection("Settings")]
-    public class CalendarJobTests : IClassFixture<Backend>, IDisposable
+    public class CalendarJobTests : IClassFixture<Backend>
     {
         private static readonly DateTime Day = DateTime.Today;
         private readonly Backend _backend;
 
         public CalendarJobTests(Backend backend) => _backend = backend;
-
-        public void Dispose() => ClosePopups();
-
-        /// <summary>Closes the popups left open (by this test or one before): a fresh start keeps the popup stack.</summary>
-        private static void ClosePopups() => PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
         [Fact]
         public void NewEvents_AreRowsOnTheirDay_AtTheTimesEntered()
@@ -71,7 +67,7 @@ namespace JaltaRix.Tests.Jobs
             Open("Parent meeting");
             Session.Do("tap 3");
             Session.Do("answer Edit event");
-            Session.Type("Calendar form event name", "Parent-teacher meeting");
+            Session.Type(AppResources.CalendarFormEventName, "Parent-teacher meeting");
 
             Assert.Contains("label \"Parent-teacher meeting\"", Session.Tap("button \"Save\""));
         }
@@ -100,7 +96,6 @@ namespace JaltaRix.Tests.Jobs
         private void OpenCalendar()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            ClosePopups();
             Session.Start(_backend.Url);
             Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
             Session.Tap("tap \"Calendar\"");
@@ -111,7 +106,7 @@ namespace JaltaRix.Tests.Jobs
         private static void NewEvent(string name, DateTime start, DateTime end)
         {
             Session.Do("tap 3");
-            Session.Type("Calendar form event name", name);
+            Session.Type(AppResources.CalendarFormEventName, name);
             Pick("date picker", 0, start.ToString("yyyy-MM-dd"));
             Pick("time picker", 0, start.ToString("HH:mm"));
             Pick("time picker", 1, end.ToString("HH:mm"));
@@ -120,7 +115,7 @@ namespace JaltaRix.Tests.Jobs
         /// <summary>Creates the event and waits out the toast; gives the calendar's list.</summary>
         private static string Create()
         {
-            Session.Tap("button \"Calendar form create event\"");
+            Session.Tap($"button \"{AppResources.CalendarFormCreateEvent}\"");
             return Session.Do("wait 4");
         }
 

@@ -1,4 +1,4 @@
-using System;
+using JaltaRix.Resx;
 using JaltaRix.Tests.App;
 using Xunit;
 
@@ -6,16 +6,11 @@ namespace JaltaRix.Tests.Jobs
 {
     /// <summary>The newer UI's info library as a user works it on the phone host, against the backend stand-in.</summary>
     [Collection("Settings")]
-    public class InfoLibraryJobTests : IClassFixture<Backend>, IDisposable
+    public class InfoLibraryJobTests : IClassFixture<Backend>
     {
         private readonly Backend _backend;
 
         public InfoLibraryJobTests(Backend backend) => _backend = backend;
-
-        public void Dispose() => ClosePopups();
-
-        /// <summary>Closes the popups left open (by this test or one before): a fresh start keeps the popup stack.</summary>
-        private static void ClosePopups() => PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
         [Fact]
         public void ASharedCardMadeInAllCards_IsListed()
@@ -24,7 +19,7 @@ namespace JaltaRix.Tests.Jobs
 
             var list = NewCard("Pediatrician", shared: true);
 
-            Assert.Contains("label \"Info library all cards tab\"", list);
+            Assert.Contains($"label \"{AppResources.InfoLibraryAllCardsTab}\"", list);
             Assert.Contains("label \"Pediatrician\"", list);
         }
 
@@ -32,15 +27,15 @@ namespace JaltaRix.Tests.Jobs
         public void APrivateCardInATab_IsFilteredBySharing()
         {
             OpenLibrary();
-            Session.Tap("button \"Info library new tab CTA\"");
-            Session.Type("Info library add new tab input", "School");
-            Session.Tap("button \"Info library add new tab create button\"");
+            Session.Tap($"button \"{AppResources.InfoLibraryNewTabCTA}\"");
+            Session.Type(AppResources.InfoLibraryAddNewTabInputLabel, "School");
+            Session.Tap($"button \"{AppResources.InfoLibraryAddNewTabCreateButtonText}\"");
             Session.Do("wait 4");
             NewCard("Teacher", shared: false);
 
-            Filter("Info library card filter shared");
+            Filter(AppResources.InfoLibraryCardFilterSharedText);
             Assert.DoesNotContain("label \"Teacher\"", Session.Do("show"));
-            Filter("Info library card filter private");
+            Filter(AppResources.InfoLibraryCardFilterPrivateText);
             Assert.Contains("label \"Teacher\"", Session.Do("show"));
         }
 
@@ -52,10 +47,10 @@ namespace JaltaRix.Tests.Jobs
 
             Session.Tap("label \"Dentist office\"");
             Session.Do("tap 4");
-            Session.Do("answer Info library card options edit");
-            Session.Type("Info library create card title field", "Dentist office (Dr. Patel)");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsEdit);
+            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", "Dentist office (Dr. Patel)");
 
-            Assert.Contains("label \"Dentist office (Dr. Patel)\"", Session.Tap("button \"Info library edit card button\""));
+            Assert.Contains("label \"Dentist office (Dr. Patel)\"", Session.Tap($"button \"{AppResources.InfoLibraryEditCardButtonText}\""));
         }
 
         [Fact]
@@ -66,7 +61,7 @@ namespace JaltaRix.Tests.Jobs
 
             Session.Tap("label \"Old babysitter\"");
             Session.Do("tap 4");
-            Session.Do("answer Info library card options delete");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsDelete);
 
             Assert.DoesNotContain("Old babysitter", Session.Do("answer Delete"));
         }
@@ -75,28 +70,27 @@ namespace JaltaRix.Tests.Jobs
         private void OpenLibrary()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            ClosePopups();
             Session.Start(_backend.Url);
             Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Info library nav menu title");
+            Session.Tap($"label \"{AppResources.InfoLibraryNavMenuTitle}\"");
             Session.Tap("button \"Get started\"");
         }
 
         /// <summary>"New card" in the tab shown: sharing, title, Create; gives the library's list.</summary>
         private static string NewCard(string title, bool shared)
         {
-            Session.Tap("button \"Info library new card CTA\"");
+            Session.Tap($"button \"{AppResources.InfoLibraryNewCardCTA}\"");
             if (shared) Session.Tap("switch off");
-            Session.Type("Info library create card title field", title);
-            return Session.Tap("button \"Info library create card button\"");
+            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", title);
+            return Session.Tap($"button \"{AppResources.InfoLibraryCreateCardButtonText}\"");
         }
 
         /// <summary>The filter icon beside the search entry, then the filter named.</summary>
         private static void Filter(string filter)
         {
             Session.Do("tap " + (Session.Find(Session.Do("show"), "entry \"Search\"") + 1));
-            Session.Tap(filter);
+            Session.Tap($"button \"{filter}\"");
         }
     }
 }

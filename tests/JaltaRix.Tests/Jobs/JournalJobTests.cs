@@ -1,4 +1,4 @@
-using System;
+using JaltaRix.Resx;
 using JaltaRix.Tests.App;
 using Xunit;
 
@@ -6,16 +6,11 @@ namespace JaltaRix.Tests.Jobs
 {
     /// <summary>The newer UI's journal as a user works it on the phone host, against the backend stand-in.</summary>
     [Collection("Settings")]
-    public class JournalJobTests : IClassFixture<Backend>, IDisposable
+    public class JournalJobTests : IClassFixture<Backend>
     {
         private readonly Backend _backend;
 
         public JournalJobTests(Backend backend) => _backend = backend;
-
-        public void Dispose() => ClosePopups();
-
-        /// <summary>Closes the popups left open (by this test or one before): a fresh start keeps the popup stack.</summary>
-        private static void ClosePopups() => PhoneHost.UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
         [Fact]
         public void WrittenEntries_AreListed()
@@ -35,7 +30,7 @@ namespace JaltaRix.Tests.Jobs
             Write("Swim class", "Went well.");
 
             Session.Tap("label \"Swim class\"");
-            TypeInto("editor \"Journal details placeholder\"", "Went well, new goggles.");
+            TypeInto($"editor \"{AppResources.JournalDetailsPlaceholder}\"", "Went well, new goggles.");
             Session.Tap("button \"Save\"");
             Session.Do("wait 4");
 
@@ -49,8 +44,8 @@ namespace JaltaRix.Tests.Jobs
             Write("Zoo trip", "Saw the lions.");
             Write("Bake sale", "Sold out by noon.");
 
-            TypeInto("entry \"Journal search placeholder\"", "lions");
-            var found = Session.Do("enter " + Session.Find(Session.Do("show"), "entry \"Journal search placeholder\""));
+            TypeInto($"entry \"{AppResources.JournalSearchPlaceholderText}\"", "lions");
+            var found = Session.Do("enter " + Session.Find(Session.Do("show"), $"entry \"{AppResources.JournalSearchPlaceholderText}\""));
 
             Assert.Contains("label \"Zoo trip\"", found);
             Assert.DoesNotContain("Bake sale", found);
@@ -73,11 +68,10 @@ namespace JaltaRix.Tests.Jobs
         private void OpenJournal()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            ClosePopups();
             Session.Start(_backend.Url);
             Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
             Session.Tap("tap \"Menu\"");
-            Session.Tap("Journal nav menu title");
+            Session.Tap($"label \"{AppResources.JournalNavMenuTitle}\"");
             Session.Tap("button \"Get started\"");
         }
 
@@ -85,8 +79,8 @@ namespace JaltaRix.Tests.Jobs
         private static string Write(string title, string text)
         {
             Session.Do("tap 3");
-            TypeInto("entry \"Journal title placeholder\"", title);
-            TypeInto("editor \"Journal details placeholder\"", text);
+            TypeInto($"entry \"{AppResources.JournalTitlePlaceholder}\"", title);
+            TypeInto($"editor \"{AppResources.JournalDetailsPlaceholder}\"", text);
             Session.Tap("button \"Save\"");
             Session.Do("wait 4");
             return Session.Do("tap 2");
