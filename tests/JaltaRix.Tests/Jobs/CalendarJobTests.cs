@@ -102,12 +102,14 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("button \"Get started\"");
         }
 
-        /// <summary>The header's add icon, then the form's name, start date and times, entered in that order.</summary>
+        /// <summary>The header's add icon, then the form's name, start and end dates and times, entered in that order
+        /// (the form's default end, half an hour on, falls on the next day late in the evening).</summary>
         private static void NewEvent(string name, DateTime start, DateTime end)
         {
             Session.Do("tap 3");
             Session.Type(AppResources.CalendarFormEventName, name);
             Pick("date picker", 0, start.ToString("yyyy-MM-dd"));
+            Pick("date picker", 1, end.ToString("yyyy-MM-dd"));
             Pick("time picker", 0, start.ToString("HH:mm"));
             Pick("time picker", 1, end.ToString("HH:mm"));
         }

@@ -29,7 +29,8 @@ namespace JaltaRix.Rebrand.Xaml.Components
 
             var timePicker = new TimePicker { FontSize = 16, Margin = new Thickness(16, 0), VerticalOptions = LayoutOptions.Center };
             timePicker.SetDynamicResource(TimePicker.TextColorProperty, "NeutralsCharcoal");
-            timePicker.SetBinding(TimePicker.TimeProperty, new Binding(nameof(Time), BindingMode.TwoWay, source: this));
+            // The page may set a Time past midnight (now + 30 minutes, added to a date); the picker shows its time of day.
+            timePicker.SetBinding(TimePicker.TimeProperty, new Binding(nameof(Time), BindingMode.TwoWay, new TimeOfDayConverter(), source: this));
             // A time is "selected" when the picker closes with another time than it opened with;
             // times set from code or by the binding raise nothing.
             var timeWhenOpened = TimeSpan.Zero;
@@ -47,6 +48,14 @@ namespace JaltaRix.Rebrand.Xaml.Components
             border.SetBinding(HeightRequestProperty, new Binding(nameof(EntryHeight), source: this));
 
             Content = new StackLayout { Spacing = 8, Children = { title, border } };
+        }
+
+        private class TimeOfDayConverter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) =>
+                TimeSpan.FromTicks(((TimeSpan)value).Ticks % TimeSpan.TicksPerDay);
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => value;
         }
     }
 }
