@@ -1,0 +1,213 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using ALRITRA.Core.DTO.Dwolla.Request;
+using ALRITRA.Core.DTOs.MoneyTransfer.Request;
+using ALRITRA.Core.DTOs.MoneyTransfer.Response;
+using JaltaRix.Data;
+using JaltaRix.Managers.MoneyTransfer;
+using JaltaRix.Rebrand.ViewModels.Features.Payments;
+using JaltaRix.Services.Api;
+using JaltaRix.Tests.App;
+using Microsoft.Extensions.DependencyInjection;
+using PhoneHost;
+using Xamarin.Forms;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>Payments (the newer pages) on the phone host against the backend stand-in. Both co-parents get a
+    /// verified payments account with a verified bank account through the app's own services and the bank-link page
+    /// (posted as the browser posts it); blair, whose MFA payments require, pays and requests.</summary>
+    [Collection("Settings")]
+    public class PaymentsJobTests : IClassFixture<Backend>, IDisposable
+    {
+        private static readonly HttpClient Http = new HttpClient();
+        private static string _accountsOn;
+        private readonly Backend _backend;
+
+        public PaymentsJobTests(Backend backend)
+        {
+            _backend = backend;
+            if (_accountsOn == backend.Url) return;
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            _backend.Post("/_test/subscription?userName=blair.parent&tier=2");
+            SignIn("alex.parent@example.test", "Alex-Pass-2026", mfa: false);
+            SetUpPaymentsAccount("alex.parent@example.test").GetAwaiter().GetResult();
+            SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+            SetUpPaymentsAccount("blair.parent@example.test").GetAwaiter().GetResult();
+            _accountsOn = backend.Url;
+        }
+
+        private void SignIn(string email, string password, bool mfa)
+        {
+            Session.Start(_backend.Url);
+            var screen = Session.LogIn(email, password);
+            if (!mfa) return;
+            var code = JsonDocument.Parse(_backend.Get("/_test/outbox")).RootElement.GetProperty("Sms").EnumerateArray().Last().GetProperty("Code").GetString();
+            var first = Session.Find(screen, "entry");
+            for (var i = 0; i < 6; i++) Session.Do($"type {first + i} {code[i]}");
+            Session.Tap("button \"Verify\"");
+        }
+
+        private async Task SetUpPaymentsAccount(string email)
+        {
+            var api = JaltaRix.Startup.ServiceProvider.GetService<MoneyTransferApiService>();
+            Assert.True((await api.CreateAndVerifyCustomerAsync(new CreateCustomerRequest
+            {
+                FirstName = "Pat", LastName = "Morgan", Email = email, DateOfBirth = new DateTime(1985, 5, 5), Address1 = "100 Main St",
+                City = "Springfield", State = "IL", PostalCode = "62701", Ssn = "1234", Type = "personal"
+            })).Success);
+            await api.UpdateCustomerExpressPayIntroLastViewedAsync();
+            var link = (await api.GetLinkTokenAsync()).Value.LinkToken;
+            var form = new FormUrlEncodedContent(new[] { KeyValuePair("accountHolder", "Pat Morgan"), KeyValuePair("bankName", "First Bank"), KeyValuePair("name", "Checking") });
+            (await Http.PostAsync($"{_backend.Url}/StaticFiles/piav?a={AppSettings.AuthToken}&l={link}", form)).EnsureSuccessStatusCode();
+            var statement = JsonDocument.Parse(_backend.Get("/_test/outbox")).RootElement.GetProperty("Email").EnumerateArray().Last(e => e.GetString().StartsWith(email)).GetString();
+            var amounts = Regex.Matches(statement, @"\d+\.\d\d").Select(m => decimal.Parse(m.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            var bank = (await api.GetFundingSourcesAsync()).Value.Single();
+            Assert.True((await api.VerifyMicroDepositAsync(new VerifyMicroDepositRequest { Id = bank.Id, ExternalId = bank.ExternalId, Amount1 = amounts[0], Amount2 = amounts[1] })).Success);
+        }
+
+        /// <summary>The pages a test opened leave the popup stack (a toast first goes by itself), as the next test
+        /// starts the app afresh.</summary>
+        public void Dispose()
+        {
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0) return;
+            Session.Do("wait 4");
+            UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+        }
+
+        private static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string key, string value) => new(key, value);
+
+        /// <summary>The Payments tab past its welcome: the bank accounts page before any payment, the payments list
+        /// after; either offers paying and requesting.</summary>
+        private static string OpenPayments()
+        {
+            Session.Tap("tap \"Payments\"");
+            return Session.Tap("button \"Get started\"");
+        }
+
+        private static string TapEither(string screen, string first, string second) =>
+            Session.Do("tap " + Math.Max(Session.Find(screen, first), Session.Find(screen, second)));
+
+        /// <summary>The money entry takes one key at a time, as a keyboard sends them.</summary>
+        private static string TypeAmount(string digits)
+        {
+            var entry = Session.Find(Session.Do("show"), "entry = ");
+            var screen = "";
+            foreach (var digit in digits) screen = Session.Do($"type {entry} {digit}");
+            return screen;
+        }
+
+        [Fact]
+        public void SendPayment_AnAmountUnderTheLimitIsRefused_OneInsideIsSent()
+        {
+            SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+            var page = TapEither(OpenPayments(), "button \"Pay\"", "button \"Payments pay\"");
+            Assert.Contains("label \"You can send $10-$5000.\"", page);
+            Session.Do($"type {Session.Find(page, "editor")} School shoes");
+
+            Assert.Contains("button \"Review payment\" (disabled)", TypeAmount("500"));
+            Assert.DoesNotContain("(disabled)", TypeAmount("0").Split('\n').First(l => l.Contains("Review payment")));
+            Assert.Contains("Confirm payment of", Session.Tap("button \"Review payment\""));
+            Assert.Contains("label \"Payment sent!\"", Session.Tap("button \"Confirm payment of"));
+        }
+
+        [Fact]
+        public void RequestPayment_ReachesTheCoparent()
+        {
+            SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+            var page = TapEither(OpenPayments(), "button \"Request\"", "button \"Payments request\"");
+            TypeAmount("3000");
+            Session.Do($"type {Session.Find(page, "editor")} Soccer camp");
+
+            Assert.Contains("button \"Confirm request", Session.Tap("button \"Review request\""));
+            Assert.Contains("label \"Request sent!\"", Session.Tap("button \"Confirm request"));
+            Assert.Contains("alex.parent@example.test: Blair Morgan requests a payment of 30.00.", _backend.Get("/_test/outbox"));
+        }
+
+        [Fact]
+        public async Task ReviewedPayment_TakesTheFeeAndTotalOfGetPaymentTotal()
+        {
+            _backend.Post("/_test/subscription?userName=blair.parent&tier=1");
+            try
+            {
+                SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+                // A first payment is free, so one is made before: the next costs the plan's flat fee, $0.99.
+                var api = JaltaRix.Startup.ServiceProvider.GetService<MoneyTransferApiService>();
+                var bank = (await api.GetFundingSourcesAsync()).Value.Single();
+                await api.CreateTransferAsync(new CreateMoneyTransferRequest { Key = Guid.NewGuid(), Amount = 10m, SourceFundingSourceId = bank.Id, ExternalSourceFundingSourceId = bank.ExternalId, ExternalSourceCustomerId = "cus" });
+
+                var page = TapEither(OpenPayments(), "button \"Pay\"", "button \"Payments pay\"");
+                Session.Do($"type {Session.Find(page, "editor")} Rent share");
+                Assert.Contains("25.99\"", TypeAmount("2500"));
+                Assert.Matches("button \"Confirm payment of \\D?25\\.99\"", Session.Tap("button \"Review payment\""));
+            }
+            finally
+            {
+                _backend.Post("/_test/subscription?userName=blair.parent&tier=2");
+            }
+        }
+
+        [Fact]
+        public void ReviewedPayment_IsSentNow_OrScheduledForALaterDayOrMonthly()
+        {
+            var model = new CreateTransferPageViewModel
+            {
+                MoneyTransferManager = new MoneyTransferManager(new GetMoneyTransferCustomerResponse { Id = 7, ExternalId = "cus_7" }, null),
+                SelectedFundingSource = new GetMoneyTransferFundingSourceResponse { Id = 9, ExternalId = "fs_9" },
+                Amount = 25m, Fee = 0.99m
+            };
+
+            Assert.True(model.BuildPaymentForReview("Rent"));
+            Assert.Equal((false, 9, "cus_7", 0.99m), (model.IsScheduledPayment, model.PaymentForReview.SourceFundingSourceId, model.PaymentForReview.ExternalSourceCustomerId, model.PaymentForReview.Fee));
+            Assert.Null(model.ScheduledPaymentForReview);
+
+            model.SendDateTime = DateTime.Today.AddDays(3).AddHours(15);
+            Assert.True(model.BuildPaymentForReview("Rent"));
+            Assert.Equal((true, DateTime.Today.AddDays(3), false), (model.IsScheduledPayment, model.ScheduledPaymentForReview.ScheduledWhen.DateTime, model.ScheduledPaymentForReview.Repeat));
+
+            model.SendDateTime = DateTime.Now;
+            model.IsRecurringPayment = true;
+            model.ScheduledPaymentForReview = null;
+            Assert.True(model.BuildPaymentForReview("Rent"));
+            Assert.True(model.ScheduledPaymentForReview.Repeat);
+
+            model.Fee = null;
+            Assert.False(model.BuildPaymentForReview("Rent"));
+        }
+
+        [Fact]
+        public void AmountLimits_AreTenToFiveThousandDollars()
+        {
+            var model = new CreateTransferPageViewModel();
+
+            Assert.Equal(new[] { false, true, true, false, false },
+                new decimal?[] { 9.99m, 10m, 5000m, 5000.01m, null }.Select(a => { model.Amount = a; return model.IsAmountValid; }));
+        }
+    }
+
+    /// <summary>The older payments page for a user with no payments account yet (its own backend).</summary>
+    [Collection("Settings")]
+    public class OlderPaymentsJobTests : IClassFixture<Backend>
+    {
+        private readonly Backend _backend;
+
+        public OlderPaymentsJobTests(Backend backend) => _backend = backend;
+
+        [Fact]
+        public void LandingPage_NoPaymentsAccount_ShowsTheWelcome()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+
+            UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.MoneyTransfer.LandingPage()); return Task.CompletedTask; });
+            User.Settle(10);
+            Assert.Contains("label \"Welcome to Accountable Payments\"", Session.Do("show"));
+        }
+    }
+}
