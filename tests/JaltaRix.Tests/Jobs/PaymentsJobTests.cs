@@ -42,8 +42,12 @@ namespace JaltaRix.Tests.Jobs
             _accountsOn = backend.Url;
         }
 
+        /// <summary>No popup another test left open stays over the fresh start.</summary>
+        internal static void ClosePopups() => UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+
         private void SignIn(string email, string password, bool mfa)
         {
+            ClosePopups();
             Session.Start(_backend.Url);
             var screen = Session.LogIn(email, password);
             if (!mfa) return;
@@ -77,7 +81,7 @@ namespace JaltaRix.Tests.Jobs
         {
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0) return;
             Session.Do("wait 4");
-            UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+            ClosePopups();
         }
 
         private static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string key, string value) => new(key, value);
@@ -202,6 +206,7 @@ namespace JaltaRix.Tests.Jobs
         public void LandingPage_NoPaymentsAccount_ShowsTheWelcome()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            PaymentsJobTests.ClosePopups();
             Session.Start(_backend.Url);
             Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
 
