@@ -1,0 +1,96 @@
+using JaltaRix.Resx;
+using JaltaRix.Tests.App;
+using Xunit;
+
+namespace JaltaRix.Tests.Jobs
+{
+    /// <summary>The newer UI's info library as a user works it on the phone host, against the backend stand-in.</summary>
+    [Collection("Settings")]
+    public class InfoLibraryJobTests : IClassFixture<Backend>
+    {
+        private readonly Backend _backend;
+
+        public InfoLibraryJobTests(Backend backend) => _backend = backend;
+
+        [Fact]
+        public void ASharedCardMadeInAllCards_IsListed()
+        {
+            OpenLibrary();
+
+            var list = NewCard("Pediatrician", shared: true);
+
+            Assert.Contains($"label \"{AppResources.InfoLibraryAllCardsTab}\"", list);
+            Assert.Contains("label \"Pediatrician\"", list);
+        }
+
+        [Fact]
+        public void APrivateCardInATab_IsFilteredBySharing()
+        {
+            OpenLibrary();
+            Session.Tap($"button \"{AppResources.InfoLibraryNewTabCTA}\"");
+            Session.Type(AppResources.InfoLibraryAddNewTabInputLabel, "School");
+            Session.Tap($"button \"{AppResources.InfoLibraryAddNewTabCreateButtonText}\"");
+            Session.Do("wait 4");
+            NewCard("Teacher", shared: false);
+
+            Filter(AppResources.InfoLibraryCardFilterSharedText);
+            Assert.DoesNotContain("label \"Teacher\"", Session.Do("show"));
+            Filter(AppResources.InfoLibraryCardFilterPrivateText);
+            Assert.Contains("label \"Teacher\"", Session.Do("show"));
+        }
+
+        [Fact]
+        public void AnOpenedCard_IsEdited()
+        {
+            OpenLibrary();
+            NewCard("Dentist office", shared: false);
+
+            Session.Tap("label \"Dentist office\"");
+            Session.Do("tap 4");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsEdit);
+            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", "Dentist office (Dr. Patel)");
+
+            Assert.Contains("label \"Dentist office (Dr. Patel)\"", Session.Tap($"button \"{AppResources.InfoLibraryEditCardButtonText}\""));
+        }
+
+        [Fact]
+        public void AnOpenedCard_IsDeleted()
+        {
+            OpenLibrary();
+            NewCard("Old babysitter", shared: true);
+
+            Session.Tap("label \"Old babysitter\"");
+            Session.Do("tap 4");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsDelete);
+
+            Assert.DoesNotContain("Old babysitter", Session.Do("answer Delete"));
+        }
+
+        /// <summary>Alex, subscribed, signs in and opens the info library from the menu, past its welcome.</summary>
+        private void OpenLibrary()
+        {
+            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap($"label \"{AppResources.InfoLibraryNavMenuTitle}\"");
+            Session.Tap("button \"Get started\"");
+        }
+
+        /// <summary>"New card" in the tab shown: sharing, title, Create; gives the library's list.</summary>
+        private static string NewCard(string title, bool shared)
+        {
+            Session.Tap($"button \"{AppResources.InfoLibraryNewCardCTA}\"");
+            if (shared) Session.Tap("switch off");
+            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", title);
+            return Session.Tap($"button \"{AppResources.InfoLibraryCreateCardButtonText}\"");
+        }
+
+        /// <summary>The filter icon beside the search entry, then the filter named.</summary>
+        private static void Filter(string filter)
+        {
+            Session.Do("tap " + (Session.Find(Session.Do("show"), "entry \"Search\"") + 1));
+            Session.Tap($"button \"{filter}\"");
+        }
+    }
+}
