@@ -42,12 +42,8 @@ namespace JaltaRix.Tests.Jobs
             _accountsOn = backend.Url;
         }
 
-        /// <summary>No popup another test left open stays over the fresh start.</summary>
-        internal static void ClosePopups() => UiThread.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
-
         private void SignIn(string email, string password, bool mfa)
         {
-            ClosePopups();
             Session.Start(_backend.Url);
             var screen = Session.LogIn(email, password);
             if (!mfa) return;
@@ -75,13 +71,10 @@ namespace JaltaRix.Tests.Jobs
             Assert.True((await api.VerifyMicroDepositAsync(new VerifyMicroDepositRequest { Id = bank.Id, ExternalId = bank.ExternalId, Amount1 = amounts[0], Amount2 = amounts[1] })).Success);
         }
 
-        /// <summary>The pages a test opened leave the popup stack (a toast first goes by itself), as the next test
-        /// starts the app afresh.</summary>
+        /// <summary>A toast a test left goes by itself before the next start empties the popup stack.</summary>
         public void Dispose()
         {
-            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0) return;
-            Session.Do("wait 4");
-            ClosePopups();
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0) Session.Do("wait 4");
         }
 
         private static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string key, string value) => new(key, value);
@@ -206,7 +199,6 @@ namespace JaltaRix.Tests.Jobs
         public void LandingPage_NoPaymentsAccount_ShowsTheWelcome()
         {
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            PaymentsJobTests.ClosePopups();
             Session.Start(_backend.Url);
             Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
 
