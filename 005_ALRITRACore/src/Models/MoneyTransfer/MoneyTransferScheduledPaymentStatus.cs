@@ -27,9 +27,10 @@ namespace ALRITRA.Core.Models.MoneyTransfer
         SystemCanceledInsufficientFunds = 10,
 
         /// <summary>
-        /// The app's pages use these names too. Active and CanceledByUser are the names of Enabled
-        /// and Canceled; the others are statuses of their own, each with its own value because the
-        /// pages test them side by side, below 1 so that they stay out of the ranges above.
+        /// The app's pages use these names too. Active is the name of Enabled; CanceledByUser and
+        /// StoppedByCreator (the newer list's name) are names of Canceled; the others are statuses
+        /// of their own, each with its own value because the pages test them side by side, below 1
+        /// so that they stay out of the ranges above.
         /// </summary>
         Active = Enabled,
         CanceledByUser = Canceled,
@@ -39,7 +40,7 @@ namespace ALRITRA.Core.Models.MoneyTransfer
         IntervalCancelled = -4,
         Failed = -5,
         Stopped = -6,
-        StoppedByCreator = -7,
+        StoppedByCreator = Canceled,
         StoppedByRecipient = -8,
         StoppedForNoFundingSource = -9,
         StoppedInitiationFailure = -10,
