@@ -40,6 +40,28 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void OlderUi_AnUploadedFile_IsListedAfterARestart()
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("switch on");
+            Session.Do("menu");
+            Session.Tap("tap \"Vault\"");
+            Session.Tap("tap \"Skip Intro\"");
+
+            Pick("older-vault.txt");
+            Session.Tap("toolbar \"File: plus.png\"");
+            Session.Tap("tap \"Upload\"");
+            Restart();
+            Session.Do("menu");
+            var vault = Session.Tap("tap \"Vault\"");
+
+            Assert.Single(Lines(vault, "label \"older-vault.txt\""));
+            Session.Do("menu");
+            Session.Tap("switch off");
+        }
+
+        [Fact]
         public void Records_GoToTheAddressTypedIn_AndABadAddressIsRefused()
         {
             SignIn();
