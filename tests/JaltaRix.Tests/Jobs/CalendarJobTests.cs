@@ -58,29 +58,18 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
-        public void AnOpenedEvent_IsEdited()
+        public void AnOpenedEvent_IsEdited_AndOnceDeletedIsListedUnderDeleted()
         {
             OpenCalendar();
             NewEvent("Parent meeting", Day.AddHours(12), Day.AddHours(13));
             Create();
 
-            Open("Parent meeting");
+            Assert.DoesNotContain("Viewed by", Open("Parent meeting"));
             Session.Do("tap 3");
             Session.Do("answer Edit event");
             Session.Type(AppResources.CalendarFormEventName, "Parent-teacher meeting");
-
             Assert.Contains("label \"Parent-teacher meeting\"", Session.Tap("button \"Save\""));
-        }
 
-        [Fact]
-        public void ADeletedEvent_IsListedUnderDeleted()
-        {
-            OpenCalendar();
-            NewEvent("Piano lesson", Day.AddHours(15), Day.AddHours(16));
-            Create();
-
-            var details = Open("Piano lesson");
-            Assert.DoesNotContain("Viewed by", details);
             Session.Do("tap 3");
             Session.Do("answer Delete event");
             Session.Tap("button \"Delete event\"");
@@ -89,7 +78,7 @@ namespace JaltaRix.Tests.Jobs
             var deleted = Session.Do("wait 2");
 
             Assert.Contains("label \"Deleted events\"", deleted);
-            Assert.Contains("label \"Piano lesson\"", deleted);
+            Assert.Contains("label \"Parent-teacher meeting\"", deleted);
         }
 
         /// <summary>Alex, subscribed, signs in and opens the calendar past its welcome.</summary>

@@ -13,14 +13,23 @@ namespace JaltaRix.Tests.Jobs
         public InfoLibraryJobTests(Backend backend) => _backend = backend;
 
         [Fact]
-        public void ASharedCardMadeInAllCards_IsListed()
+        public void ASharedCardMadeInAllCards_IsListed_Edited_AndDeleted()
         {
             OpenLibrary();
 
             var list = NewCard("Pediatrician", shared: true);
-
             Assert.Contains($"label \"{AppResources.InfoLibraryAllCardsTab}\"", list);
             Assert.Contains("label \"Pediatrician\"", list);
+
+            Session.Tap("label \"Pediatrician\"");
+            Session.Do("tap 4");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsEdit);
+            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", "Pediatrician (Dr. Patel)");
+            Assert.Contains("label \"Pediatrician (Dr. Patel)\"", Session.Tap($"button \"{AppResources.InfoLibraryEditCardButtonText}\""));
+
+            Session.Do("tap 4");
+            Session.Do("answer " + AppResources.InfoLibraryCardOptionsDelete);
+            Assert.DoesNotContain("Pediatrician", Session.Do("answer Delete"));
         }
 
         [Fact]
@@ -37,33 +46,6 @@ namespace JaltaRix.Tests.Jobs
             Assert.DoesNotContain("label \"Teacher\"", Session.Do("show"));
             Filter(AppResources.InfoLibraryCardFilterPrivateText);
             Assert.Contains("label \"Teacher\"", Session.Do("show"));
-        }
-
-        [Fact]
-        public void AnOpenedCard_IsEdited()
-        {
-            OpenLibrary();
-            NewCard("Dentist office", shared: false);
-
-            Session.Tap("label \"Dentist office\"");
-            Session.Do("tap 4");
-            Session.Do("answer " + AppResources.InfoLibraryCardOptionsEdit);
-            Session.Type($"label \"{AppResources.InfoLibraryCreateCardTitleField}\"", "Dentist office (Dr. Patel)");
-
-            Assert.Contains("label \"Dentist office (Dr. Patel)\"", Session.Tap($"button \"{AppResources.InfoLibraryEditCardButtonText}\""));
-        }
-
-        [Fact]
-        public void AnOpenedCard_IsDeleted()
-        {
-            OpenLibrary();
-            NewCard("Old babysitter", shared: true);
-
-            Session.Tap("label \"Old babysitter\"");
-            Session.Do("tap 4");
-            Session.Do("answer " + AppResources.InfoLibraryCardOptionsDelete);
-
-            Assert.DoesNotContain("Old babysitter", Session.Do("answer Delete"));
         }
 
         /// <summary>Alex, subscribed, signs in and opens the info library from the menu, past its welcome.</summary>

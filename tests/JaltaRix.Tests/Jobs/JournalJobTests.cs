@@ -13,55 +13,29 @@ namespace JaltaRix.Tests.Jobs
         public JournalJobTests(Backend backend) => _backend = backend;
 
         [Fact]
-        public void WrittenEntries_AreListed()
-        {
-            OpenJournal();
-            Write("Friday pickup", "Pickup went fine.");
-            var list = Write("Doctor visit", "Flu shot done.");
-
-            Assert.Contains("label \"Friday pickup\"", list);
-            Assert.Contains("label \"Doctor visit\"", list);
-        }
-
-        [Fact]
-        public void AnOpenedEntry_IsEdited()
-        {
-            OpenJournal();
-            Write("Swim class", "Went well.");
-
-            Session.Tap("label \"Swim class\"");
-            TypeInto($"editor \"{AppResources.JournalDetailsPlaceholder}\"", "Went well, new goggles.");
-            Session.Tap("button \"Save\"");
-            Session.Do("wait 4");
-
-            Assert.Contains("label \"Went well, new goggles.\"", Session.Do("tap 2"));
-        }
-
-        [Fact]
-        public void Search_KeepsTheMatchingEntries()
+        public void WrittenEntries_AreListed_FoundBySearch_Edited_AndDeleted()
         {
             OpenJournal();
             Write("Zoo trip", "Saw the lions.");
-            Write("Bake sale", "Sold out by noon.");
+            var list = Write("Bake sale", "Sold out by noon.");
+            Assert.Contains("label \"Zoo trip\"", list);
+            Assert.Contains("label \"Bake sale\"", list);
 
             TypeInto($"entry \"{AppResources.JournalSearchPlaceholderText}\"", "lions");
             var found = Session.Do("enter " + Session.Find(Session.Do("show"), $"entry \"{AppResources.JournalSearchPlaceholderText}\""));
-
             Assert.Contains("label \"Zoo trip\"", found);
             Assert.DoesNotContain("Bake sale", found);
-        }
 
-        [Fact]
-        public void AnOpenedEntry_IsDeleted()
-        {
-            OpenJournal();
-            Write("Lost mitten", "Left at school.");
+            Session.Tap("label \"Zoo trip\"");
+            TypeInto($"editor \"{AppResources.JournalDetailsPlaceholder}\"", "Saw the lions and the bears.");
+            Session.Tap("button \"Save\"");
+            Session.Do("wait 4");
+            Assert.Contains("label \"Saw the lions and the bears.\"", Session.Do("tap 2"));
 
-            Session.Tap("label \"Lost mitten\"");
+            Session.Tap("label \"Zoo trip\"");
             Session.Do("tap 4");
             Session.Do("answer Delete");
-
-            Assert.DoesNotContain("Lost mitten", Session.Do("wait 4"));
+            Assert.DoesNotContain("Zoo trip", Session.Do("wait 4"));
         }
 
         /// <summary>Alex, subscribed, signs in and opens the journal from the menu, past its welcome.</summary>
