@@ -119,6 +119,14 @@ namespace JaltaRix.Tests.App
             return Do("type " + (n + 1) + " " + text);
         }
 
+        /// <summary>Alex, given a subscription by the test-only route, signs in on a fresh install; gives the screen.</summary>
+        public static string SignInSubscribed(Backend backend)
+        {
+            backend.Post("/_test/subscription?userName=alex.parent&tier=2");
+            Start(backend.Url);
+            return LogIn("alex.parent@example.test", "Alex-Pass-2026");
+        }
+
         /// <summary>Signs in from the login page as a user does: e-mail, password, "Sign in".</summary>
         public static string LogIn(string email, string password)
         {

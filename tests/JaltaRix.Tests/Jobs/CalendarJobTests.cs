@@ -84,9 +84,7 @@ namespace JaltaRix.Tests.Jobs
         /// <summary>Alex, subscribed, signs in and opens the calendar past its welcome.</summary>
         private void OpenCalendar()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
             Session.Tap("tap \"Calendar\"");
             Session.Tap("button \"Get started\"");
         }

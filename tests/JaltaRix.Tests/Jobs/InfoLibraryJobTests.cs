@@ -51,9 +51,7 @@ namespace JaltaRix.Tests.Jobs
         /// <summary>Alex, subscribed, signs in and opens the info library from the menu, past its welcome.</summary>
         private void OpenLibrary()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
             Session.Tap("tap \"Menu\"");
             Session.Tap($"label \"{AppResources.InfoLibraryNavMenuTitle}\"");
             Session.Tap("button \"Get started\"");

@@ -41,9 +41,7 @@ namespace JaltaRix.Tests.Jobs
         /// <summary>Alex, subscribed, signs in and opens the journal from the menu, past its welcome.</summary>
         private void OpenJournal()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
             Session.Tap("tap \"Menu\"");
             Session.Tap($"label \"{AppResources.JournalNavMenuTitle}\"");
             Session.Tap("button \"Get started\"");

@@ -14,10 +14,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void SignedIn_TheWelcomeThreadIsListed_AndAReplySentFromItsChatShowsInIt()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-
-            Assert.StartsWith("== MessagingHistoryPage", Session.LogIn("alex.parent@example.test", "Alex-Pass-2026"));
+            Assert.StartsWith("== MessagingHistoryPage", Session.SignInSubscribed(_backend));
             Assert.Contains("label \"Welcome\"", Session.Tap("button \"Get started\""));
             var chat = Session.Tap("row 1");
             Assert.StartsWith("== ChatPage", chat);

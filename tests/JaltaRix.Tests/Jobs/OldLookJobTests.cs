@@ -20,13 +20,6 @@ namespace JaltaRix.Tests.Jobs
 
         public OldLookJobTests(Backend backend) => _backend = backend;
 
-        private void SignIn()
-        {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
-        }
-
         private static string Open(System.Func<Page> page)
         {
             UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(page()); return Task.CompletedTask; });
@@ -37,7 +30,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public async Task InfoLibrary_ListsTheUsersCard_AndATapOpensIt()
         {
-            SignIn();
+            Session.SignInSubscribed(_backend);
             var library = JaltaRix.Startup.ServiceProvider.GetService<InfoLibraryApiService>();
             await library.CreateTabAsync(new CreateTabRequest { Name = "Doctors" });
             var tab = (await library.GetTabsAsync()).Value.First(t => t.Name == "Doctors");
@@ -54,7 +47,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void VaultItemSelect_TheSortChosenInThePopover_IsThePagesSort()
         {
-            SignIn();
+            Session.SignInSubscribed(_backend);
             Assert.Contains("tap \"Name\"", Open(() => new JaltaRix.Views.Vault.VaultItemSelectPage()));
             Session.Tap("tap \"Name\"");
 

@@ -17,9 +17,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void BrandSwitch_OpensTheOlderUi_WhereAThreadIsReadAndANewOneOpensOnceSent_AndBack()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
             Session.Tap("button \"Get started\"");
             Session.Tap("tap \"Menu\"");
 
@@ -40,9 +38,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void InfoLibrary_Empty_OffersANewCard_ThatIsListedOnceCreated()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
             UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.InfoLibrary.InfoLibraryPage()); return Task.CompletedTask; });
             User.Settle(5);
 

@@ -198,9 +198,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void LandingPage_NoPaymentsAccount_ShowsTheWelcome()
         {
-            _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
-            Session.Start(_backend.Url);
-            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            Session.SignInSubscribed(_backend);
 
             UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.MoneyTransfer.LandingPage()); return Task.CompletedTask; });
             User.Settle(10);
