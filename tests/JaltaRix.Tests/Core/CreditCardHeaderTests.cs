@@ -14,18 +14,12 @@ namespace JaltaRix.Tests.Core
         }
 
         [Fact]
-        public void SetExpiration_WritesMonthSlashYear()
+        public void SetExpiration_WritesMonthSlashYear_ExpiresOnlyAfterItsMonth()
         {
             var card = new CreditCardHeader();
             card.SetExpiration(3, 2099);
-
             Assert.Equal("3/2099", card.Expiration);
-            Assert.False(card.IsExpired);
-        }
 
-        [Fact]
-        public void SetExpiration_ExpiresOnlyAfterItsMonth()
-        {
             var now = DateTime.UtcNow;
             var thisMonth = new DateTime(now.Year, now.Month, 1);
 
