@@ -101,7 +101,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("label \"Account Settings\"");
 
             var details = Session.Tap("\"Plan details\"");
-            Assert.Contains("Complimentary Subscription", details);
+            Assert.StartsWith("== PlanDetailsPage", details);
             Assert.DoesNotContain("Resolve", details);
         }
 

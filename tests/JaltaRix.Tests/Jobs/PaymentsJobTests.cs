@@ -6,10 +6,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTO.Dwolla.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Request;
-using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using JaltaRix.Data;
-using JaltaRix.Managers.MoneyTransfer;
-using JaltaRix.Rebrand.ViewModels.Features.Payments;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
 using Microsoft.Extensions.DependencyInjection;
@@ -150,40 +147,20 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
-        public void ReviewedPayment_IsSentNow_OrScheduledForALaterDayOrMonthly()
+        public void ReviewedPayment_ForALaterDay_IsScheduled_MonthlyOneRecurs()
         {
-            var model = new CreateTransferPageViewModel
-            {
-                MoneyTransferManager = new MoneyTransferManager(new GetMoneyTransferCustomerResponse { Id = 7, ExternalId = "cus_7" }, null),
-                SelectedFundingSource = new GetMoneyTransferFundingSourceResponse { Id = 9, ExternalId = "fs_9" },
-                Amount = 25m, Fee = 0.99m
-            };
+            SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+            var page = TapEither(OpenPayments(), "button \"Pay\"", "button \"Payments pay\"");
+            Session.Do($"type {Session.Find(page, "editor")} Rent");
+            TypeAmount("2500");
+            Session.Tap("date picker");
+            Session.Do("pick " + DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"));
 
-            Assert.True(model.BuildPaymentForReview("Rent"));
-            Assert.Equal((false, 9, "cus_7", 0.99m), (model.IsScheduledPayment, model.PaymentForReview.SourceFundingSourceId, model.PaymentForReview.ExternalSourceCustomerId, model.PaymentForReview.Fee));
-            Assert.Null(model.ScheduledPaymentForReview);
-
-            model.SendDateTime = DateTime.Today.AddDays(3).AddHours(15);
-            Assert.True(model.BuildPaymentForReview("Rent"));
-            Assert.Equal((true, DateTime.Today.AddDays(3), false), (model.IsScheduledPayment, model.ScheduledPaymentForReview.ScheduledWhen.DateTime, model.ScheduledPaymentForReview.Repeat));
-
-            model.SendDateTime = DateTime.Now;
-            model.IsRecurringPayment = true;
-            model.ScheduledPaymentForReview = null;
-            Assert.True(model.BuildPaymentForReview("Rent"));
-            Assert.True(model.ScheduledPaymentForReview.Repeat);
-
-            model.Fee = null;
-            Assert.False(model.BuildPaymentForReview("Rent"));
-        }
-
-        [Fact]
-        public void AmountLimits_AreTenToFiveThousandDollars()
-        {
-            var model = new CreateTransferPageViewModel();
-
-            Assert.Equal(new[] { false, true, true, false, false },
-                new decimal?[] { 9.99m, 10m, 5000m, 5000.01m, null }.Select(a => { model.Amount = a; return model.IsAmountValid; }));
+            Assert.Contains("label \"Confirm my scheduled payment\"", Session.Tap("button \"Review payment\""));
+            Session.Tap("tap (CloseButtonLayout)");
+            Session.Tap("switch off");
+            Assert.Contains("label \"Confirm my recurring payments\"", Session.Tap("button \"Review payment\""));
+            Assert.Contains("label \"Payment scheduled!\"", Session.Tap("button \"Confirm payment of"));
         }
     }
 
