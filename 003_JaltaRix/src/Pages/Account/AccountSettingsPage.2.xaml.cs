@@ -19,6 +19,8 @@ using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.UserAccount;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.UserAccount.Results;
+using ALRITRA.Core.DTOs.VideoCalling.Requests;
+using ALRITRA.Core.DTOs.VideoCalling.Results;
 using ALRITRA.Core.Models;
 using ALRITRA.Core.Models.Subscription;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -591,17 +593,24 @@ namespace JaltaRix.Pages.Account
 
         public async Task UpdateAllowCallsFromOtherUserAsync(bool allowCalls)
         {
-            await UpdateMatchedUserAllowsCall(allowCalls);
+            await _myAccountApiService.UpdateAllowCallsFromOtherUserAsync(allowCalls);
         }
 
         private async Task UpdateAllowVideoCalls(bool value)
         {
-            await SetAllowsVideoCalls(value);
+            // Remaining minutes and transcription length are not part of this request;
+            // only the video setting changes.
+            SetAllowsVideoCallsRequest tempRequest = new SetAllowsVideoCallsRequest
+            {
+                AllowsVideoCalls = value
+            };
+
+            SetAllowsVideoCallsResult result = await _callingApiService.SetAllowsVideoCallsAsync(tempRequest);
         }
 
         public async Task UpdateSendNewMessageEmailsAsync(bool sendEmails)
         {
-            await UpdateSendNewMessageEmails(sendEmails);
+            await _myAccountApiService.UpdateSendNewMessageEmailsAsync(sendEmails);
         }
     }
 }

@@ -161,8 +161,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				// This is the only V2 call in this class that uses API version 1 and turns
-				// authentication off.
+				// This is the only V2 call in this class that uses API version 1.
 				return await _baseApiService.GetV2Async<GetThreadResult, GetThreadResultError>(
 					apiVersion: 1,
 					controller: "ThreadItems",

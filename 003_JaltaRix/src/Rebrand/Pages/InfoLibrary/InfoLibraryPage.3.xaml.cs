@@ -63,6 +63,10 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         /// </summary>
         private void InitializeComponent()
         {
+            // LoadDataTemplate (InfoLibraryPage.7) reads its colours and converter from the page's own Resources.
+            Resources.MergedDictionaries.Add(new DraneVelTheme());
+            Resources.Add("UserToInitialsConverter", new UserToInitialsConverter());
+
             var sharingCardTemplate = new DataTemplate();
             ((Xamarin.Forms.Internals.IDataTemplate)sharingCardTemplate).LoadTemplate = new SharingCardTemplateLoader
             {

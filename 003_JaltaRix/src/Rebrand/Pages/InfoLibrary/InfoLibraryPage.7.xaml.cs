@@ -9,8 +9,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         /// <summary>
         /// The factory runs once per realized row, so each card gets its own avatar, labels and
         /// icons; sharing one instance across rows would move it between parents. Resources is read
-        /// from the app, so every key used here must be defined in the app's resources, or the
-        /// lookup throws when a row is built.
+        /// from this page, so every key used here must be defined on the page or an ancestor, or
+        /// the lookup throws when a row is built.
         /// </summary>
         public DataTemplate LoadDataTemplate() => new DataTemplate(() =>
         {
@@ -22,16 +22,16 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 HorizontalOptions = LayoutOptions.Start,
                 IsCurrentUser = true
             };
-            // Initials come from UserID through the app's UserToInitialsConverter, not from a
+            // Initials come from UserID through the page's UserToInitialsConverter, not from a
             // name field, so the row needs no extra property to show them.
-            avatar.SetBinding(Xaml.Components.UserAvatarNew.InitialsProperty, new Binding(nameof(InfoLibraryCardViewModel.UserID), converter: (IValueConverter)Application.Current.Resources["UserToInitialsConverter"]));
+            avatar.SetBinding(Xaml.Components.UserAvatarNew.InitialsProperty, new Binding(nameof(InfoLibraryCardViewModel.UserID), converter: (IValueConverter)Resources["UserToInitialsConverter"]));
 
             // FontSizeConverter turns "18" into 18.0 invariant of culture; the cast to double is
             // needed because the converter returns object.
             var title = new Xaml.BCLabelBold
             {
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("18"),
-                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
+                TextColor = (Color)Resources["NeutralsCharcoal"],
                 MaxLines = 1,
                 LineBreakMode = LineBreakMode.TailTruncation,
                 Margin = new Thickness(default)
@@ -41,7 +41,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             var description = new Xaml.BCLabel
             {
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("14"),
-                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
+                TextColor = (Color)Resources["NeutralsCharcoal"],
                 LineBreakMode = LineBreakMode.TailTruncation,
                 MaxLines = 1
             };
@@ -54,7 +54,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 HeightRequest = 80,
                 HorizontalOptions = LayoutOptions.Fill,
                 Padding = new Thickness(16, 4),
-                BackgroundColor = (Color)Application.Current.Resources["DefaultPageBackgroundColor"],
+                BackgroundColor = (Color)Resources["DefaultPageBackgroundColor"],
                 Children =
                 {
                     new Frame
@@ -62,8 +62,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                         // With HasShadow false, the border colour alone separates the card from
                         // the page background.
                         CornerRadius = 5,
-                        BackgroundColor = (Color)Application.Current.Resources["InfoLibraryCardBackgroundColor"],
-                        BorderColor = (Color)Application.Current.Resources["InfoLibraryCardBorderColor"],
+                        BackgroundColor = (Color)Resources["InfoLibraryCardBackgroundColor"],
+                        BorderColor = (Color)Resources["InfoLibraryCardBorderColor"],
                         HasShadow = false,
                         Padding = new Thickness(8, default),
                         HeightRequest = 80,
@@ -120,7 +120,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                                             // Ellipse.Fill takes a Brush, so this resource must
                                             // hold a Brush; a plain Color under this key makes the
                                             // cast throw.
-                                            Fill = (Brush)Application.Current.Resources["InfoLibraryExpandIconCircleColor"],
+                                            Fill = (Brush)Resources["InfoLibraryExpandIconCircleColor"],
                                             HeightRequest = 20,
                                             WidthRequest = 20,
                                             Margin = new Thickness(default)

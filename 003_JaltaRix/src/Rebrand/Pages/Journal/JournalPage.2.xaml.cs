@@ -16,13 +16,13 @@ namespace JaltaRix.Rebrand.Pages.Journal
         /// Generates the view used by the DataTemplate for the list of Journal entries
         /// </summary>
         /// <returns>The view used by the DataTemplate for the list of Journal entries</returns>
-        internal object LoadJournalEntryTemplate()
+        internal object LoadDataTemplate()
         {
             // Color is cast straight from Resources, so NeutralsCharcoal must be present in the
-            // app's resources or building the template throws.
+            // page resources or building the template throws.
             var titleLabel = new BCLabel
             {
-                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
+                TextColor = (Color)Resources[nameof(Resx.StyleResource.NeutralsCharcoal)],
                 FontSize = 16,
                 FontFamily = "RobotoMedium",
                 HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -38,7 +38,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
             // wraps while the title gives up space and truncates.
             var createdWhenLabel = new BCLabel()
             {
-                TextColor = (Color)Application.Current.Resources["NeutralsCharcoal"],
+                TextColor = (Color)Resources[nameof(Resx.StyleResource.NeutralsCharcoal)],
                 FontSize = 14,
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.End,
@@ -56,13 +56,13 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 Label.TextProperty,
                 new Binding(
                     nameof(JournalCollectionViewModel.CreatedWhen),
-                    converter: Application.Current.Resources["JournalUtcToLocalDateConverter"] as IValueConverter));
+                    converter: Resources[nameof(Resx.StyleResource.JournalUtcToLocalDateConverter)] as IValueConverter));
 
             // The 16 side margins line the preview up with the title's left inset, and it is cut
             // to one line with a trailing ellipsis.
             var previewLabel = new BCLabel()
             {
-                TextColor = (Color)Application.Current.Resources["NeutralsGray"],
+                TextColor = (Color)Resources[nameof(Resx.StyleResource.NeutralsGray)],
                 FontSize = 14,
                 MaxLines = 1,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -95,7 +95,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                         new ListViewSeparator()
                         {
                             Margin = new Thickness(16, 7, 16, 0),
-                            Color = (Color)Application.Current.Resources["NeutralsBorderGray"],
+                            Color = (Color)Resources[nameof(Resx.StyleResource.NeutralsBorderGray)],
                             HeightRequest = 0.5
                         }
                     }

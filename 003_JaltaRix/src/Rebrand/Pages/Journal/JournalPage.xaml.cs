@@ -31,7 +31,11 @@ public partial class JournalPage : BasePage<JournalPageViewModel>
 		this.BackgroundColor = (Color) App.Current.Resources["BasePageColor"];
 		NavigationPage.SetHasNavigationBar(this, false);
 		
-		this.Resources.Add("JournalEntryTemplate", new DataTemplate(LoadJournalEntryTemplate));
+		// LoadDataTemplate (JournalPage.2) reads its colours and converter from the page's own Resources.
+		this.Resources.MergedDictionaries.Add(new DraneVelTheme());
+		this.Resources.Add("JournalUtcToLocalDateConverter", new JournalUtcToLocalDateConverter());
+		
+		this.Resources.Add("JournalEntryTemplate", new DataTemplate(LoadDataTemplate));
 		
 		this.Resources.Add("JournalEntryWithAttachmentsTemplate", new DataTemplate(new JournalItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate));
 		

@@ -105,15 +105,15 @@ namespace JaltaRix.Rebrand.Pages.Vault
         }
 
         /// <summary>
-        /// Redraws the fields from _vaultItem through SetupTileLayout. With refresh set, only the
-        /// fields that can change are rewritten; callers that pass refresh set _vaultItem first
-        /// (UpdateLocalVaultItem) or refetch the preview info (after a move). Any exception is
-        /// reported and swallowed, so the page stays on whatever was already drawn.
+        /// With refresh set, the item is first reloaded from local storage by ItemID, and the
+        /// fields are then redrawn from _vaultItem. Any exception is reported and swallowed, so the
+        /// page stays on whatever was already drawn.
         /// </summary>
         public async Task UpdateDetailPageAsync(bool refresh = false)
         {
             try
             {
+                // Delegates: the body named views and a reload this page lacks; SetupTileLayout draws the fields.
                 await this.SetupTileLayout(refresh);
             }
             catch (Exception ex)
