@@ -81,6 +81,22 @@ namespace JaltaRix.Tests.Jobs
             Assert.Contains("label \"Parent-teacher meeting\"", deleted);
         }
 
+        [Fact]
+        public void TheCoparentsNewEvent_IsAnUnseenRowWithoutItsTitle()
+        {
+            OpenCalendar();
+            NewEvent("Pediatrician", Day.AddHours(15), Day.AddHours(16));
+            Create();
+
+            _backend.Post("/_test/subscription?userName=blair.parent&tier=2");
+            CallingJobTests.SignIn(_backend, "blair");
+            Session.Tap("tap \"Calendar\"");
+            var list = Session.Tap("button \"Get started\"");
+
+            Assert.Contains($"label \"{AppResources.CalendarUnseenEvent}\"", list);
+            Assert.DoesNotContain("Pediatrician", list);
+        }
+
         /// <summary>Alex, subscribed, signs in and opens the calendar past its welcome.</summary>
         private void OpenCalendar()
         {

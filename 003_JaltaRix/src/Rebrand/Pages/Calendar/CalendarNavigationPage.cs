@@ -22,7 +22,14 @@ namespace JaltaRix.Rebrand.Pages.Calendar
         public CalendarNavigationPage() : base(true, true, true)
         {
             InitializeComponent();
-            EventCollectionView.ItemTemplate = new DataTemplate(new EventItemTemplate().LoadDataTemplate);
+
+            // The selector's templates are built in code: the unseen row, the canceled row, and the event row for the other kinds.
+            var selector = (CalendarEventTemplateSelector)Resources["CalendarEventTemplateSelector"];
+            var eventTemplate = new DataTemplate(new EventItemTemplate().LoadDataTemplate);
+            selector.EventTemplate = selector.DeletedEventTemplate = selector.CoparentEventTemplate = eventTemplate;
+            selector.DeletedCoparentEventTemplate = selector.CoparentCanceledAppointment = eventTemplate;
+            selector.CanceledEventTemplate = CreateCanceledEventTemplate();
+            selector.UnseenEvent = new DataTemplate(new UnseenEventTemplate().LoadDataTemplate);
         }
 
         private sealed partial class EventItemTemplate
