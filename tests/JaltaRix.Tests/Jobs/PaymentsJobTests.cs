@@ -36,9 +36,9 @@ namespace JaltaRix.Tests.Jobs
             _backend.Post("/_test/subscription?userName=alex.parent&tier=2");
             _backend.Post("/_test/subscription?userName=blair.parent&tier=2");
             SignIn("alex.parent@example.test", "Alex-Pass-2026", mfa: false);
-            SetUpPaymentsAccount("alex.parent@example.test").GetAwaiter().GetResult();
+            SetUpPaymentsAccount("alex.parent@example.test", onTheForm: false).GetAwaiter().GetResult();
             SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
-            SetUpPaymentsAccount("blair.parent@example.test").GetAwaiter().GetResult();
+            SetUpPaymentsAccount("blair.parent@example.test", onTheForm: true).GetAwaiter().GetResult();
             _accountsOn = backend.Url;
         }
 
@@ -53,10 +53,11 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("button \"Verify\"");
         }
 
-        private async Task SetUpPaymentsAccount(string email)
+        private async Task SetUpPaymentsAccount(string email, bool onTheForm)
         {
             var api = JaltaRix.Startup.ServiceProvider.GetService<MoneyTransferApiService>();
-            Assert.True((await api.CreateAndVerifyCustomerAsync(new CreateCustomerRequest
+            if (onTheForm) VerifyIdentity();
+            else Assert.True((await api.CreateAndVerifyCustomerAsync(new CreateCustomerRequest
             {
                 FirstName = "Pat", LastName = "Morgan", Email = email, DateOfBirth = new DateTime(1985, 5, 5), Address1 = "100 Main St",
                 City = "Springfield", State = "IL", PostalCode = "62701", Ssn = "1234", Type = "personal"
@@ -69,6 +70,25 @@ namespace JaltaRix.Tests.Jobs
             var amounts = Regex.Matches(statement, @"\d+\.\d\d").Select(m => decimal.Parse(m.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             var bank = (await api.GetFundingSourcesAsync()).Value.Single();
             Assert.True((await api.VerifyMicroDepositAsync(new VerifyMicroDepositRequest { Id = bank.Id, ExternalId = bank.ExternalId, Amount1 = amounts[0], Amount2 = amounts[1] })).Success);
+        }
+
+        /// <summary>The Payments tab's identity form, the State chosen last; Verify takes the user on to express pay.</summary>
+        private static void VerifyIdentity()
+        {
+            Session.Tap("tap \"Payments\"");
+            Session.Tap("button \"Get started\"");
+            Session.Type("label \"Address\"", "100 Main St");
+            Session.Type("label \"City\"", "Springfield");
+            Session.Type("label \"ZIP code\"", "62701");
+            Session.Tap("date picker");
+            Session.Do("pick 1985-05-05");
+            Session.Do($"type {Session.Find(Session.Do("show"), "entry \"123-456-7890\"")} 5555550123");
+            Session.Type("label \"Last 4 digits", "1234");
+            Session.Tap("checkbox");
+            Session.Tap("tap \"Choose one\"");
+            Assert.Contains("button \"Verify\" (disabled)", Session.Do("show"));
+            Session.Do("pick IL");
+            Assert.Contains("label \"Express pay\"", Session.Tap("button \"Verify\""));
         }
 
         /// <summary>A toast a test left goes by itself before the next start empties the popup stack.</summary>

@@ -416,6 +416,27 @@ namespace JaltaRix.Rebrand.Pages.Payments
             }
         }
 
+        void StatePicker_ItemSelected()
+        {
+            try
+            {
+                if (PerformVerification() == true)
+                {
+                    VerifyButton.IsEnabled = true;
+                    RetryVerifyButton.IsEnabled = true;
+                }
+                else
+                {
+                    VerifyButton.IsEnabled = false;
+                    RetryVerifyButton.IsEnabled = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+        }
+
         void ZipCodeEntry_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
             try
