@@ -38,8 +38,8 @@ namespace ApiServer
 
     public static class CallingRoutes
     {
-        /// <summary>A video call not ended yet: ringing (None), answered, or under way.</summary>
-        static readonly VideoCallStatus[] Active = { VideoCallStatus.None, VideoCallStatus.Accepted, VideoCallStatus.InProgress };
+        /// <summary>A video call not ended yet: ringing in the waiting room, answered, or under way.</summary>
+        static readonly VideoCallStatus[] Active = { VideoCallStatus.WaitingRoom, VideoCallStatus.Accepted, VideoCallStatus.InProgress };
 
         /// <summary>The app's call managers report a call in progress under their own names; the record keeps the
         /// name the call details and history read (Rejected, Missed, InProgress, Completed, Dropped, Error).</summary>
@@ -182,14 +182,14 @@ namespace ApiServer
                 if (co.AllowsVideoCalls != true) return Res.V2Fail<CreateRoomResult, CreateRoomError>(default, "Your co-parent does not accept video calls.");
                 if (q.S.VideoCalls.Values.Any(v => v.CaseID == q.User.CaseId && Active.Contains(v.Status)))
                     return Res.V2Fail<CreateRoomResult, CreateRoomError>(default, "A video call is already in progress.");
-                q.S.VideoCalls[id] = new VideoCall { ItemID = id, UserID = q.User.Id, CaseID = q.User.CaseId.Value, ToUserID = co.Id, CreatedWhen = q.S.Now, Status = VideoCallStatus.None };
+                q.S.VideoCalls[id] = new VideoCall { ItemID = id, UserID = q.User.Id, CaseID = q.User.CaseId.Value, ToUserID = co.Id, CreatedWhen = q.S.Now, Status = VideoCallStatus.WaitingRoom };
                 q.S.VideoCallThreads[id] = b.ThreadID;
                 return Res.V2<CreateRoomResult>(x => { x.ItemID = id; x.AccessToken = token; x.RoomName = "room-" + id; });
             });
             r.Get("/api/VideoCalling/JoinRoom", q =>
             {
                 var v = VideoCallOf(q, q.QInt("JoinVideoCallItemID"));
-                if (v.ToUserID != q.User.Id || v.Status != VideoCallStatus.None)
+                if (v.ToUserID != q.User.Id || v.Status != VideoCallStatus.WaitingRoom)
                     return Res.V2Fail<JoinRoomResult, JoinRoomError>(default, "The call can no longer be joined.");
                 v.Status = VideoCallStatus.Accepted;
                 v.StartTime = q.S.Now;

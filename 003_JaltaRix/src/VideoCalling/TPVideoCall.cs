@@ -43,6 +43,8 @@ namespace JaltaRix.VideoCalling
                 ItemID = callParams.VideoCallID.Value;
             }
 
+            // VideoCallManager reads None as a call nobody has joined or left yet.
+            Status = VideoCallStatus.None;
             if (callParams.CallType == CallType.DraneVelVideoCall)
             {
                 Status = VideoCallStatus.Connecting;
