@@ -17,7 +17,7 @@ namespace JaltaRix.ViewModels.Communication.VideoCalling
         /// <summary>
         /// VideoCall or Voicemail; it decides which requests load the screen.
         /// </summary>
-        public CallType CallType { get; set; }
+        public CallType Type { get; set; }
 
         private VideoCall _videoCall;
         public VideoCall VideoCall { get => _videoCall; set => SetProperty(ref _videoCall, value); }
@@ -44,7 +44,7 @@ namespace JaltaRix.ViewModels.Communication.VideoCalling
         /// </summary>
         public int? ThreadId => VideoVoicemail?.ThreadID;
 
-        public VideoCallStatus? CallStatus => CallType == CallType.Voicemail ? VideoVoicemail?.Status : VideoCall?.Status;
+        public VideoCallStatus? CallStatus => Type == CallType.Voicemail ? VideoVoicemail?.Status : VideoCall?.Status;
 
         public bool HasRecording => Recording != null;
 

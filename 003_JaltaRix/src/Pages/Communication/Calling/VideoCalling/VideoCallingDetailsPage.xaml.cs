@@ -34,7 +34,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
                 ViewModel = new VideoCallingDetailsPageViewModel
                 {
                     ItemId = itemId,
-                    CallType = callType
+                    Type = callType
                 };
 
                 InitializeComponent();
@@ -55,7 +55,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                if (ViewModel.CallType == CallType.Voicemail)
+                if (ViewModel.Type == CallType.Voicemail)
                 {
                     if (!await GetVideoVoicemail().ConfigureAwait(false))
                         return false;
@@ -91,7 +91,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                var isVoicemail = ViewModel.CallType == CallType.Voicemail;
+                var isVoicemail = ViewModel.Type == CallType.Voicemail;
                 var created = isVoicemail ? ViewModel.VideoVoicemail?.CreatedWhen : ViewModel.VideoCall?.CreatedWhen;
                 var status = isVoicemail ? ViewModel.VideoVoicemail?.Status : ViewModel.VideoCall?.Status;
                 var start = isVoicemail ? ViewModel.VideoVoicemail?.StartTime : ViewModel.VideoCall?.StartTime;
@@ -236,7 +236,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                await ShowPopupPageAsync(new SendRecordPopup(ViewModel.CallType, ViewModel.ItemId, ViewModel.Transcript?.Count > 0));
+                await ShowPopupPageAsync(new SendRecordPopup(ViewModel.Type, ViewModel.ItemId, ViewModel.Transcript?.Count > 0));
             }
             catch (Exception ex)
             {

@@ -182,11 +182,11 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
 
                     // Only shown on success, since the popup reads ViewModel.VideoBlobUrl, which
                     // GetRecordingUrl sets only then. A failed lookup shows nothing to the user.
-                    if (result.Success) await ShowPopupPageAsync(new DownloadPopup(ViewModel.CallType, "Downloading recording.", ViewModel.VideoBlobUrl, ViewModel.Channel + ".mp4"));
+                    if (result.Success) await ShowPopupPageAsync(new DownloadPopup(ViewModel.Type, "Downloading recording.", ViewModel.VideoBlobUrl, ViewModel.Channel + ".mp4"));
                 }
                 else
                 {
-                    await ShowPopupPageAsync(new DownloadPopup(ViewModel.CallType, "Downloading recording.", ViewModel.VideoBlobUrl, ViewModel.Channel + ".mp4"));
+                    await ShowPopupPageAsync(new DownloadPopup(ViewModel.Type, "Downloading recording.", ViewModel.VideoBlobUrl, ViewModel.Channel + ".mp4"));
                 }
             }
             catch (Exception ex)
@@ -202,7 +202,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                var page = new EmailSingleCallRecordPopupPage(ViewModel.CallType, ViewModel.ItemId, _hasPremium);
+                var page = new EmailSingleCallRecordPopupPage(ViewModel.Type, ViewModel.ItemId, _hasPremium);
 
                 await ShowPopupPageAsync(page);
             }

@@ -43,7 +43,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             _userDataManager = Startup.ServiceProvider.GetService<UserDataManager>();
             _videoCallingApiService = Startup.ServiceProvider.GetService<VideoCallingApiService>();
 
-            ViewModel.CallType = type;
+            ViewModel.Type = type;
             ViewModel.ItemId = itemId;
 
             GetDataFromAPI();
@@ -124,7 +124,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                switch (ViewModel.CallType)
+                switch (ViewModel.Type)
                 {
                     case CallType.Direct:
                         SetupVideoCall();
@@ -158,7 +158,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             try
             {
                 var dataLoaded = false;
-                switch (ViewModel.CallType)
+                switch (ViewModel.Type)
                 {
                     case CallType.Direct:
                         dataLoaded = await LoadVideoCallDetails();
@@ -344,7 +344,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             {
                 TranscriptView.IsVisible = false;
                 TranscriptInformationLayout.IsVisible = false;
-                UpgradeText.Text = ViewModel.CallType == CallType.Voicemail
+                UpgradeText.Text = ViewModel.Type == CallType.Voicemail
                   ? AppResources.AccountableCallingDetailsVoicemailUpgradeText
                   : AppResources.AccountableCallingDetailsUpgradeText;
                 UpgradeView.IsVisible = true;
@@ -558,13 +558,13 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                CallDetailDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.CallType))
+                CallDetailDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.Type))
                     ? string.Empty
-                    : GetCallDuration(ViewModel.CallType) + " minutes";
+                    : GetCallDuration(ViewModel.Type) + " minutes";
 
-                CallDetailTranscriptDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.CallType))
+                CallDetailTranscriptDuration.Text = string.IsNullOrEmpty(GetCallDuration(ViewModel.Type))
                     ? string.Empty
-                    : GetCallDuration(ViewModel.CallType);
+                    : GetCallDuration(ViewModel.Type);
             });
         }
 
@@ -580,7 +580,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 }
                 else
                 {
-                    switch (ViewModel.CallType)
+                    switch (ViewModel.Type)
                     {
                         case CallType.Direct:
                             var callId = new int?(ViewModel.ItemId);
