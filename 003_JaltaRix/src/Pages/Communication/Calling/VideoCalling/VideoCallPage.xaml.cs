@@ -1,7 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using ALRITRA.Core.DTOs.LorlaRioCalling.Results;
-using JaltaRix.Interfaces.VideoCalling;
 using JaltaRix.Managers.Communication;
 using JaltaRix.TPControls;
 using Xamarin.Forms;
@@ -15,7 +13,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
     /// When the call ends or fails it leaves the page.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class VideoCallPage : BaseContentPage, IVideoCallUIManager
+    public partial class VideoCallPage : BaseContentPage
     {
         private readonly VideoCallManager _callManager;
         private bool _callStarted;
@@ -35,92 +33,19 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
                 return;
 
             _callStarted = true;
-            _callManager.StartVideoCall(this);
+            _callManager.StartVideoCall(new VideoCallPageUIManager(this, StatusLabel, CallTimerLabel, RemoteVideoOffLabel,
+                LeavePage, SetLocalVideoEnabled, SetAudioMutedButtonState));
         }
 
-        #region IVideoCallUIManager
-
-        public void OnCreateRoomError(CreateRoomError error, string errorMessage)
-        {
-            _ = ExitAndShowError("Call Failed", errorMessage);
-        }
-
-        public void OnJoinRoomError(JoinRoomError error, string errorMessage)
-        {
-            _ = ExitAndShowError("Call Failed", errorMessage);
-        }
-
-        public void SetWaitingRoomStarted()
-        {
-            SetStatus("Waiting for your co-parent to join...");
-        }
-
-        public async Task OnWaitingRoomTimedOut()
-        {
-            await ExitAndShowError("No Answer", "Your co-parent did not join the call.");
-        }
-
-        public async Task OnWaitingRoomDeclined()
-        {
-            await ExitAndShowError("Call Declined", "Your co-parent declined the call.");
-        }
-
-        public void OnCallLengthTimerUpdate(string text)
-        {
-            Device.BeginInvokeOnMainThread(() => CallTimerLabel.Text = text);
-        }
-
-        public void OnCallBalanceWarning()
-        {
-            Device.BeginInvokeOnMainThread(async () =>
-                await DisplayAlert("Calling Minutes", "Your calling minutes are almost used up.", "OK"));
-        }
-
-        public void OnMidcallState()
-        {
-            SetStatus("Connected");
-        }
-
-        public void OnUpstreamFailed()
-        {
-            SetStatus("Your video could not be sent.");
-        }
-
-        public void OnDownstreamFailed()
-        {
-            SetStatus("Your co-parent's video could not be received.");
-        }
-
-        public async Task ExitAndShowError(string errorTitle, string errorMessage)
-        {
-            await Device.InvokeOnMainThreadAsync(async () =>
-            {
-                await DisplayAlert(errorTitle, errorMessage, "OK");
-                LeavePage();
-            });
-        }
-
-        public async Task OnCompleteCall_Async()
-        {
-            await Device.InvokeOnMainThreadAsync(LeavePage);
-        }
-
-        public void SetLocalVideoEnabled(bool enabled)
+        private void SetLocalVideoEnabled(bool enabled)
         {
             Device.BeginInvokeOnMainThread(() => VideoButton.Text = enabled ? "Video off" : "Video on");
         }
 
-        public void SetRemoteVideoEnabled(bool enabled)
-        {
-            Device.BeginInvokeOnMainThread(() => RemoteVideoOffLabel.IsVisible = !enabled);
-        }
-
-        public void SetAudioMutedButtonState(bool muted)
+        private void SetAudioMutedButtonState(bool muted)
         {
             Device.BeginInvokeOnMainThread(() => MuteButton.Text = muted ? "Unmute" : "Mute");
         }
-
-        #endregion
 
         #region Buttons
 
@@ -175,24 +100,17 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
         #endregion
 
-        private void SetStatus(string text)
-        {
-            Device.BeginInvokeOnMainThread(() => StatusLabel.Text = text);
-        }
-
         /// <summary>
         /// Back to the page the call was opened from; a call page shown as the main page opens the
         /// conversations list.
         /// </summary>
-        private void LeavePage()
+        private Task LeavePage()
         {
             if (Navigation.NavigationStack.Count > 1)
-            {
-                _ = Navigation.PopAsync();
-                return;
-            }
+                return Navigation.PopAsync();
 
             _mainNavigationService.Flyout_NavToMessages();
+            return Task.CompletedTask;
         }
     }
 }

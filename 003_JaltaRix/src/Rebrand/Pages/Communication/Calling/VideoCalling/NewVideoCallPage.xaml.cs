@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.LorlaRioCalling.Results;
 using JaltaRix.Interfaces.VideoCalling;
 using JaltaRix.Managers.Communication;
+using JaltaRix.Pages.Communication.Calling.VideoCalling;
 using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -18,12 +19,16 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
     public partial class NewVideoCallPage : BasePage, IVideoCallUIManager
     {
         private readonly NewVideoCallViewModel _viewModel;
+        private readonly VideoCallPageUIManager _callUIManager;
         private bool _callStarted;
 
         public NewVideoCallPage(VideoCallManager callManager) : base(false)
         {
             InitializeComponent();
             _viewModel = callManager == null ? null : new NewVideoCallViewModel(callManager);
+            // What the call manager reports shows as on the older layout's call page.
+            _callUIManager = new VideoCallPageUIManager(this, StatusLabel, CallTimerLabel, RemoteVideoOffLabel,
+                HandleUserSignOut, SetLocalVideoEnabled, SetAudioMutedButtonState);
         }
 
         protected override void OnAppearing()
@@ -40,70 +45,19 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
 
         #region IVideoCallUIManager
 
-        public void OnCreateRoomError(CreateRoomError error, string errorMessage)
-        {
-            _ = ExitAndShowError("Call Failed", errorMessage);
-        }
-
-        public void OnJoinRoomError(JoinRoomError error, string errorMessage)
-        {
-            _ = ExitAndShowError("Call Failed", errorMessage);
-        }
-
-        public void SetWaitingRoomStarted()
-        {
-            SetStatus("Waiting for your co-parent to join...");
-        }
-
-        public async Task OnWaitingRoomTimedOut()
-        {
-            await ExitAndShowError("No Answer", "Your co-parent did not join the call.");
-        }
-
-        public async Task OnWaitingRoomDeclined()
-        {
-            await ExitAndShowError("Call Declined", "Your co-parent declined the call.");
-        }
-
-        public void OnCallLengthTimerUpdate(string text)
-        {
-            Device.BeginInvokeOnMainThread(() => CallTimerLabel.Text = text);
-        }
-
-        public void OnCallBalanceWarning()
-        {
-            Device.BeginInvokeOnMainThread(async () =>
-                await DisplayAlert("Calling Minutes", "Your calling minutes are almost used up.", "OK"));
-        }
-
-        public void OnMidcallState()
-        {
-            SetStatus("Connected");
-        }
-
-        public void OnUpstreamFailed()
-        {
-            SetStatus("Your video could not be sent.");
-        }
-
-        public void OnDownstreamFailed()
-        {
-            SetStatus("Your co-parent's video could not be received.");
-        }
-
-        public async Task ExitAndShowError(string errorTitle, string errorMessage)
-        {
-            await Device.InvokeOnMainThreadAsync(async () =>
-            {
-                await DisplayAlert(errorTitle, errorMessage, "OK");
-                await HandleUserSignOut();
-            });
-        }
-
-        public async Task OnCompleteCall_Async()
-        {
-            await Device.InvokeOnMainThreadAsync(HandleUserSignOut);
-        }
+        public void OnCreateRoomError(CreateRoomError error, string errorMessage) => _callUIManager.OnCreateRoomError(error, errorMessage);
+        public void OnJoinRoomError(JoinRoomError error, string errorMessage) => _callUIManager.OnJoinRoomError(error, errorMessage);
+        public void SetWaitingRoomStarted() => _callUIManager.SetWaitingRoomStarted();
+        public Task OnWaitingRoomTimedOut() => _callUIManager.OnWaitingRoomTimedOut();
+        public Task OnWaitingRoomDeclined() => _callUIManager.OnWaitingRoomDeclined();
+        public void OnCallLengthTimerUpdate(string text) => _callUIManager.OnCallLengthTimerUpdate(text);
+        public void OnCallBalanceWarning() => _callUIManager.OnCallBalanceWarning();
+        public void OnMidcallState() => _callUIManager.OnMidcallState();
+        public void OnUpstreamFailed() => _callUIManager.OnUpstreamFailed();
+        public void OnDownstreamFailed() => _callUIManager.OnDownstreamFailed();
+        public Task ExitAndShowError(string errorTitle, string errorMessage) => _callUIManager.ExitAndShowError(errorTitle, errorMessage);
+        public Task OnCompleteCall_Async() => _callUIManager.OnCompleteCall_Async();
+        public void SetRemoteVideoEnabled(bool enabled) => _callUIManager.SetRemoteVideoEnabled(enabled);
 
         public void SetLocalVideoEnabled(bool enabled)
         {
@@ -112,11 +66,6 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 MuteVideoCircle.Fill = new SolidColorBrush(enabled ? Color.White : Color.FromHex("#595a63"));
                 DisableVideoLabel.Text = enabled ? "video off" : "video";
             });
-        }
-
-        public void SetRemoteVideoEnabled(bool enabled)
-        {
-            Device.BeginInvokeOnMainThread(() => RemoteVideoOffLabel.IsVisible = !enabled);
         }
 
         public void SetAudioMutedButtonState(bool muted)
@@ -129,11 +78,6 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         }
 
         #endregion
-
-        private void SetStatus(string text)
-        {
-            Device.BeginInvokeOnMainThread(() => StatusLabel.Text = text);
-        }
 
         private async void OnEndCallClicked(object sender, EventArgs e)
         {
