@@ -1,4 +1,6 @@
 #pragma warning disable 1591
+// XamlC finds the XAML of the class by this attribute, which XamlG now writes first in its output.
+[assembly: global::Xamarin.Forms.Xaml.XamlResourceIdAttribute("JaltaRix.src.Rebrand.Xaml.Components.RoundedDetailsFrame.xaml", "src/Rebrand/Xaml/Components/RoundedDetailsFrame.xaml", typeof(global::JaltaRix.Rebrand.Xaml.Components.RoundedDetailsFrame))]
 
 namespace JaltaRix.Rebrand.Xaml.Components {
     using Xamarin.Forms;
