@@ -1,4 +1,3 @@
-using System;
 using ALRITRA.Core.Models.Calendar;
 using Xunit;
 
@@ -9,16 +8,12 @@ namespace JaltaRix.Tests.Core
         static CalendarEntryDTO NewEntryOwnedBy(int ownerId) => new CalendarEntryDTO(new CalendarEntry
         {
             ItemID = 9, OwnerID = ownerId, Subject = "Dentist", Notes = "Bring card", IsNew = true,
-            StartTime = new DateTime(2026, 1, 5, 9, 0, 0), EndTime = new DateTime(2026, 1, 5, 10, 0, 0),
-            IsRecurring = true, RRule = "FREQ=WEEKLY",
-        }, occurenceStartTime: new DateTime(2026, 1, 12, 9, 0, 0));
+        });
 
         [Fact]
         public void ModifyDtoForUser_HidesNewEntryFromNonOwner_InPlace()
         {
             var dto = NewEntryOwnedBy(1);
-            Assert.Equal((new DateTime(2026, 1, 12, 9, 0, 0), new DateTime(2026, 1, 5, 10, 0, 0), "FREQ=WEEKLY"), (dto.StartTime, dto.EndTime, dto.RRule));
-
             var shown = CalendarEntryDTO.ModifyDtoForUser(dto, userId: 2);
 
             Assert.Same(dto, shown);

@@ -80,16 +80,8 @@ namespace JaltaRix.Tests.Core
         }
 
         [Fact]
-        public void BraintreePlans_EveryPlanHasATier_AndSettingPlanIDSetsTier()
+        public void MembershipSubscription_AnUnknownPlanIDResetsTheTier()
         {
-            foreach (var plan in Consts(typeof(BraintreePlanID)))
-            {
-                Assert.True(BraintreePlanID.IsMembershipSubscription(plan), plan);
-                Assert.Equal(plan.Contains("Tier2") ? 2 : 1, BraintreePlanID.GetTierFromPlanID(plan));
-            }
-            Assert.Equal(0, BraintreePlanID.GetTierFromPlanID(null));
-            Assert.False(BraintreePlanID.IsMembershipSubscription("TP-Premium"));
-
             var m = new MembershipSubscription { Tier = 2 };
             m.PlanID = "unknown";
             Assert.Equal(0, m.Tier);

@@ -1,5 +1,4 @@
 using System;
-using Android.App;
 using Com.Revenuecat.Purchases;
 using JaltaRix.Data;
 using JaltaRix.Droid.Implementations;
@@ -7,31 +6,21 @@ using Xunit;
 
 namespace JaltaRix.Tests.Droid
 {
-    /// <summary>The head's purchase callback on the billing stand-in, which has no store and so sells nothing.</summary>
+    /// <summary>The head's purchase callback: a store error carries the user and offering, a cancel reports none.</summary>
     [Collection("Settings")]
     public class PurchaseCallbackTests : IDisposable
     {
-        public PurchaseCallbackTests()
-        {
-            PlayStore.Reset();
-            AppSettings.UserID = 42;
-        }
+        public PurchaseCallbackTests() => AppSettings.UserID = 42;
 
-        public void Dispose()
-        {
-            PlayStore.Reset();
-            AppSettings.UserID = 0;
-        }
+        public void Dispose() => AppSettings.UserID = 0;
 
         [Fact]
-        public void PurchaseWithoutAStore_ReportsAnErrorWithUserAndOffering_ACancelReportsNoError()
+        public void StoreError_ReportsAnErrorWithUserAndOffering_ACancelReportsNoError()
         {
-            var purchases = Purchases.Configure(new PurchasesConfiguration(new PurchasesConfiguration.Builder(new Activity(), "goog_key").AppUserID("42")));
             (string OrderId, bool Cancelled, Exception Error) outcome = default;
             var callback = new PurchaseCallback((orderId, cancelled, error) => outcome = (orderId, cancelled, error), "premium_monthly");
 
-            purchases.PurchasePackage(new Activity(), new Package("$rc_monthly", PackageType.Monthly, null, "premium_monthly"), callback);
-
+            callback.OnError(new PurchasesError(PurchasesErrorCode.StoreProblemError, null), false);
             Assert.Equal((string.Empty, false), (outcome.OrderId, outcome.Cancelled));
             Assert.Equal((42, "premium_monthly"), ((int)outcome.Error.Data["userId"], (string)outcome.Error.Data["offering"]));
 

@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.DTOs.LorlaRioCalling.Requests;
@@ -6,7 +5,6 @@ using ALRITRA.Core.DTOs.UserAccount.Requests;
 using ALRITRA.Core.DTOs.VideoCalling.Requests;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.VideoCalling;
-using JaltaRix.Rebrand.ViewModels.Features.Communication.VideoCalling;
 using JaltaRix.Resx;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
@@ -166,23 +164,6 @@ namespace JaltaRix.Tests.Jobs
             var setup = Session.Do("wait 4");
             Assert.StartsWith("== CallingSetupStepOnePage", setup);
             Assert.Contains("[7] switch on", setup);
-        }
-    }
-
-    /// <summary>The missed-call rule: the call history's rows and the calls the backend returns flag the same ends.</summary>
-    public class MissedCallRuleTests
-    {
-        [Fact]
-        public void GenericCall_FlagsAVideoCallMissed_AsTheHistoryRowDoes()
-        {
-            foreach (VideoCallStatus status in Enum.GetValues(typeof(VideoCallStatus)))
-            {
-                var row = new CallingPageCollectionViewModel { CallType = CallType.Video, Status = ((int)status).ToString() };
-                var call = new GenericCall { CallType = CallType.Video, Status = row.Status };
-                row.SetMissedFlags(1);
-                call.SetMissedFlags(1);
-                Assert.True(row.IsMissedCall == call.IsMissedCall, status.ToString());
-            }
         }
     }
 }

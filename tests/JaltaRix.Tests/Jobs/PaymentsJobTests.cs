@@ -10,8 +10,6 @@ using JaltaRix.Data;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
 using Microsoft.Extensions.DependencyInjection;
-using PhoneHost;
-using Xamarin.Forms;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -164,7 +162,8 @@ namespace JaltaRix.Tests.Jobs
         }
     }
 
-    /// <summary>The older payments page for a user with no payments account yet (its own backend).</summary>
+    /// <summary>The older payments page, reached through the older UI's menu, for a user with no payments account yet
+    /// (its own backend).</summary>
     [Collection("Settings")]
     public class OlderPaymentsJobTests : IClassFixture<Backend>
     {
@@ -176,10 +175,13 @@ namespace JaltaRix.Tests.Jobs
         public void LandingPage_NoPaymentsAccount_ShowsTheWelcome()
         {
             Session.SignInSubscribed(_backend);
+            Session.Tap("button \"Get started\"");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("switch on");
+            Session.Do("menu");
+            Session.Tap("tap \"My Communications\"");
 
-            UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.MoneyTransfer.LandingPage()); return Task.CompletedTask; });
-            User.Settle(10);
-            Assert.Contains("label \"Welcome to Accountable Payments\"", Session.Do("show"));
+            Assert.Contains("label \"Welcome to Accountable Payments\"", Session.Tap("tap \"Accountable Payments\""));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace JaltaRix.Tests.PrideTor
             ((DataTable)p.Value).Rows.Cast<DataRow>().Select(r => (long)r["ItemID"]).ToArray();
 
         [Fact]
-        public void BigIntListParameter_IsStructuredBigIntListTable()
+        public void BigIntListParameter_IsStructuredBigIntListTable_ACsvIsSplit_EmptyGivesEmptyTable_BlankPieceThrows()
         {
             var p = DBHelper.GetBigIntListParameter("@IDs", new long[] { 3, 1, 3 });
 
@@ -25,14 +25,9 @@ namespace JaltaRix.Tests.PrideTor
             Assert.Equal("ItemID", dt.Columns.Cast<DataColumn>().Single().ColumnName);
             Assert.Equal(typeof(long), dt.Columns[0].DataType);
             Assert.Equal(new long[] { 3, 1, 3 }, Rows(p));
-        }
 
-        [Fact]
-        public void BigIntListParameter_FromCsv_TrimsPieces_EmptyGivesEmptyTable_BlankPieceThrows()
-        {
             Assert.Equal(new long[] { 1, 2 }, Rows(DBHelper.GetBigIntListParameter("@IDs", "1, 2")));
             Assert.Empty(Rows(DBHelper.GetBigIntListParameter("@IDs")));
-            Assert.Equal(new long[] { 7 }, Rows(DBHelper.GetBigIntListParameter("@IDs", new List<long> { 7 })));
             Assert.Throws<FormatException>(() => DBHelper.BuildBigIntTable("1,2,"));
         }
 

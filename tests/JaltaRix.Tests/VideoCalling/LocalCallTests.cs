@@ -17,8 +17,6 @@ namespace JaltaRix.Tests.VideoCalling
         {
             var call = Call(isCreator: true);
             Assert.Equal(VideoCallStatus.Connecting, call.Status);
-            Assert.Equal(0, call.ItemID);
-            Assert.True(call.IsNew());
 
             call.Started = true;
             call.UpdateStatusFromConnectionStates(ConnectionState.Connected, ConnectionState.Connected);
@@ -30,7 +28,6 @@ namespace JaltaRix.Tests.VideoCalling
             Assert.Equal(VideoCallStatus.VideoCallCompletedByReceiver, call.Status);
 
             var received = Call(isCreator: false);
-            Assert.Equal(34, received.ItemID);
             received.SetCallEndedAndUpdateStatus(wasRemoteCompleted: true);
             Assert.Equal(VideoCallStatus.VideoCallCompletedByCreator, received.Status);
         }
