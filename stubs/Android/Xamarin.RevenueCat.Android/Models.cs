@@ -1,6 +1,6 @@
 // Stand-in for the RevenueCat Purchases Android binding (Com.Revenuecat.Purchases): the customer-info, entitlement,
 // product, transaction and error types. No registry here serves it. They carry what the store stand-in (PlayStore)
-// puts in them.
+// puts in them: a customer with no purchases and no entitlements.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,7 +50,6 @@ namespace Com.Revenuecat.Purchases
         public static PurchasesErrorCode PurchaseCancelledError { get; } = new PurchasesErrorCode("PurchaseCancelledError", 1);
         public static PurchasesErrorCode StoreProblemError { get; } = new PurchasesErrorCode("StoreProblemError", 2);
         public static PurchasesErrorCode PurchaseNotAllowedError { get; } = new PurchasesErrorCode("PurchaseNotAllowedError", 3);
-        public static PurchasesErrorCode ProductNotAvailableForPurchaseError { get; } = new PurchasesErrorCode("ProductNotAvailableForPurchaseError", 5);
         public static PurchasesErrorCode ConfigurationError { get; } = new PurchasesErrorCode("ConfigurationError", 23);
     }
 
@@ -71,16 +70,7 @@ namespace Com.Revenuecat.Purchases
     [Register("com/revenuecat/purchases/EntitlementInfo", DoNotGenerateAcw = true)]
     public sealed class EntitlementInfo : Java.Lang.Object
     {
-        public EntitlementInfo(string identifier, bool isActive, bool willRenew, string productIdentifier, Date latestPurchaseDate, Date originalPurchaseDate, Date expirationDate)
-        {
-            Identifier = identifier;
-            IsActive = isActive;
-            WillRenew = willRenew;
-            ProductIdentifier = productIdentifier;
-            LatestPurchaseDate = latestPurchaseDate;
-            OriginalPurchaseDate = originalPurchaseDate;
-            ExpirationDate = expirationDate;
-        }
+        EntitlementInfo() { }
 
         public string Identifier { get; }
         public bool IsActive { get; }
@@ -113,40 +103,25 @@ namespace Com.Revenuecat.Purchases
     [Register("com/revenuecat/purchases/CustomerInfo", DoNotGenerateAcw = true)]
     public sealed class CustomerInfo : Java.Lang.Object
     {
-        internal CustomerInfo(string appUserId, Date firstSeen, IReadOnlyList<PlayStore.Purchase> purchases)
+        internal CustomerInfo(string appUserId, Date firstSeen)
         {
-            var now = DateTimeOffset.UtcNow;
             OriginalAppUserId = appUserId;
             FirstSeen = firstSeen;
-            RequestDate = new Date(now.ToUnixTimeMilliseconds());
-            AllPurchaseDatesByProduct = purchases.ToDictionary(p => p.ProductId, p => new Date(p.PurchasedAt.ToUnixTimeMilliseconds()));
-            AllExpirationDatesByProduct = purchases.Where(p => p.ExpiresAt != null)
-                .ToDictionary(p => p.ProductId, p => new Date(p.ExpiresAt.Value.ToUnixTimeMilliseconds()));
-            AllPurchasedSkus = purchases.Select(p => p.ProductId).ToList();
-            ActiveSubscriptions = purchases.Where(p => p.ExpiresAt > now).Select(p => p.ProductId).ToList();
-            NonSubscriptionTransactions = purchases.Where(p => p.ExpiresAt == null)
-                .Select(p => new Transaction(p.TransactionId, p.ProductId, new Date(p.PurchasedAt.ToUnixTimeMilliseconds()))).ToList();
-            Entitlements = new EntitlementInfos(purchases.Where(p => p.ExpiresAt != null).ToDictionary(
-                p => p.ProductId,
-                p => new EntitlementInfo(p.ProductId, p.ExpiresAt > now, p.ExpiresAt > now, p.ProductId,
-                    new Date(p.PurchasedAt.ToUnixTimeMilliseconds()), new Date(p.PurchasedAt.ToUnixTimeMilliseconds()),
-                    new Date(p.ExpiresAt.Value.ToUnixTimeMilliseconds()))));
-            LatestExpirationDate = AllExpirationDatesByProduct.Values.OrderByDescending(d => d.Time).FirstOrDefault();
-            OriginalPurchaseDate = purchases.Count == 0 ? null : new Date(purchases.Min(p => p.PurchasedAt).ToUnixTimeMilliseconds());
+            RequestDate = new Date(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
         }
 
         public string OriginalAppUserId { get; }
         public Date FirstSeen { get; }
         public Date RequestDate { get; }
-        public Date OriginalPurchaseDate { get; }
-        public Date LatestExpirationDate { get; }
+        public Date OriginalPurchaseDate => null;
+        public Date LatestExpirationDate => null;
         public Android.Net.Uri ManagementURL => null;
-        public ICollection<string> ActiveSubscriptions { get; }
-        public ICollection<string> AllPurchasedSkus { get; }
-        public IDictionary<string, Date> AllExpirationDatesByProduct { get; }
-        public IDictionary<string, Date> AllPurchaseDatesByProduct { get; }
-        public EntitlementInfos Entitlements { get; }
-        public IList<Transaction> NonSubscriptionTransactions { get; }
+        public ICollection<string> ActiveSubscriptions { get; } = new List<string>();
+        public ICollection<string> AllPurchasedSkus { get; } = new List<string>();
+        public IDictionary<string, Date> AllExpirationDatesByProduct { get; } = new Dictionary<string, Date>();
+        public IDictionary<string, Date> AllPurchaseDatesByProduct { get; } = new Dictionary<string, Date>();
+        public EntitlementInfos Entitlements { get; } = new EntitlementInfos(new Dictionary<string, EntitlementInfo>());
+        public IList<Transaction> NonSubscriptionTransactions { get; } = new List<Transaction>();
     }
 
     [Register("com/revenuecat/purchases/Package", DoNotGenerateAcw = true)]
@@ -191,13 +166,7 @@ namespace Com.Revenuecat.Purchases.Models
     [Register("com/revenuecat/purchases/models/StoreTransaction", DoNotGenerateAcw = true)]
     public sealed class StoreTransaction : Java.Lang.Object
     {
-        internal StoreTransaction(string orderId, string purchaseToken, Org.Json.JSONObject originalJson, string signature)
-        {
-            OrderId = orderId;
-            PurchaseToken = purchaseToken;
-            OriginalJson = originalJson;
-            Signature = signature;
-        }
+        StoreTransaction() { }
 
         public string OrderId { get; }
         public string PurchaseToken { get; }
@@ -208,12 +177,7 @@ namespace Com.Revenuecat.Purchases.Models
     [Register("com/revenuecat/purchases/models/Transaction", DoNotGenerateAcw = true)]
     public sealed class Transaction : Java.Lang.Object
     {
-        internal Transaction(string revenuecatId, string productId, Date purchaseDate)
-        {
-            RevenuecatId = revenuecatId;
-            ProductId = productId;
-            PurchaseDate = purchaseDate;
-        }
+        Transaction() { }
 
         public string RevenuecatId { get; }
         public string ProductId { get; }

@@ -1,10 +1,9 @@
 // Stand-in for the RevenueCat Purchases Android binding (Com.Revenuecat.Purchases): Purchases, its configuration and
 // callback interfaces. No registry here serves it. A billing stand-in: the store behind it is PlayStore, which
 // offers no products and holds no purchases, so every customer is unpaid and store lookups and purchases fail with
-// StoreProblemError. Only a test's own call to PlayStore may set otherwise. Callbacks are answered at once.
+// StoreProblemError. Callbacks are answered at once.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Runtime;
@@ -90,46 +89,20 @@ namespace Com.Revenuecat.Purchases
         public void RestorePurchases(IReceiveCustomerInfoCallback callback) =>
             callback.OnReceived(PlayStore.CustomerInfoOf(AppUserID));
 
-        public void GetSubscriptionSkus(IList<string> skus, IGetStoreProductsCallback callback) => GetProducts(skus, true, callback);
+        public void GetSubscriptionSkus(IList<string> skus, IGetStoreProductsCallback callback) =>
+            callback.OnError(PlayStore.Unavailable());
 
-        public void GetNonSubscriptionSkus(IList<string> skus, IGetStoreProductsCallback callback) => GetProducts(skus, false, callback);
+        public void GetNonSubscriptionSkus(IList<string> skus, IGetStoreProductsCallback callback) =>
+            callback.OnError(PlayStore.Unavailable());
 
-        static void GetProducts(IList<string> skus, bool subscriptions, IGetStoreProductsCallback callback)
-        {
-            if (!PlayStore.IsAvailable)
-            {
-                callback.OnError(PlayStore.Unavailable());
-                return;
-            }
-            callback.OnReceived(PlayStore.ProductsOf(skus, subscriptions));
-        }
+        public void PurchasePackage(Activity activity, Package packageToPurchase, IPurchaseCallback listener) =>
+            listener.OnError(PlayStore.Unavailable(), false);
 
-        public void PurchasePackage(Activity activity, Package packageToPurchase, IPurchaseCallback listener)
-        {
-            var result = PlayStore.Buy(AppUserID, packageToPurchase?.Product, out var error);
-            if (result == null)
-                listener.OnError(error, false);
-            else
-                listener.OnCompleted(result, PlayStore.CustomerInfoOf(AppUserID));
-        }
+        public void PurchasePackage(Activity activity, Package packageToPurchase, UpgradeInfo upgradeInfo, IProductChangeCallback listener) =>
+            listener.OnError(PlayStore.Unavailable(), false);
 
-        public void PurchasePackage(Activity activity, Package packageToPurchase, UpgradeInfo upgradeInfo, IProductChangeCallback listener)
-        {
-            var result = PlayStore.Buy(AppUserID, packageToPurchase?.Product, out var error, upgradeInfo?.OldSku);
-            if (result == null)
-                listener.OnError(error, false);
-            else
-                listener.OnCompleted(result, PlayStore.CustomerInfoOf(AppUserID));
-        }
-
-        public void PurchaseProduct(Activity activity, IStoreProduct storeProduct, IPurchaseCallback callback)
-        {
-            var result = PlayStore.Buy(AppUserID, storeProduct, out var error);
-            if (result == null)
-                callback.OnError(error, false);
-            else
-                callback.OnCompleted(result, PlayStore.CustomerInfoOf(AppUserID));
-        }
+        public void PurchaseProduct(Activity activity, IStoreProduct storeProduct, IPurchaseCallback callback) =>
+            callback.OnError(PlayStore.Unavailable(), false);
     }
 }
 
