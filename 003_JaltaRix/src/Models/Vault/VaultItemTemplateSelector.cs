@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms;
 
 using JaltaRix.Pages.Vault.VaultItemTemplates;
@@ -14,12 +15,16 @@ namespace JaltaRix.Models.Vault
         readonly DataTemplate _vaultThumbFileTemplate;
         readonly DataTemplate _vaultFolderTemplate;
 
-        public VaultItemTemplateSelector()
+        public VaultItemTemplateSelector() : this(typeof(FileViewCell), typeof(FolderViewCell), typeof(ThumbFileViewCell))
+        {
+        }
+
+        protected VaultItemTemplateSelector(Type fileCell, Type folderCell, Type thumbFileCell)
         {
             // Retain instances!
-            _vaultFileTemplate = new DataTemplate(typeof(FileViewCell));
-            _vaultFolderTemplate = new DataTemplate(typeof(FolderViewCell));
-            _vaultThumbFileTemplate = new DataTemplate(typeof(ThumbFileViewCell));
+            _vaultFileTemplate = new DataTemplate(fileCell);
+            _vaultFolderTemplate = new DataTemplate(folderCell);
+            _vaultThumbFileTemplate = new DataTemplate(thumbFileCell);
         }
 
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
@@ -37,6 +42,17 @@ namespace JaltaRix.Models.Vault
             {
                 return _vaultFileTemplate;
             }
+        }
+    }
+
+    /// <summary>
+    /// Picks the cell type for the vault picker list of Pages/Vault/VaultItemSelectPage, whose rows are
+    /// ALRITRA.Core VaultItems too: the vault list's choice, with the picker's cells.
+    /// </summary>
+    public class UploadFromVaultItemTemplateSelector : VaultItemTemplateSelector
+    {
+        public UploadFromVaultItemTemplateSelector() : base(typeof(SelectFileViewCell), typeof(SelectFolderViewCell), typeof(SelectThumbFileViewCell))
+        {
         }
     }
 }
