@@ -178,6 +178,20 @@ namespace JaltaRix.TPControls
             }            
         }
 
+        /// <summary>
+        /// Pushes the page over this one even when it is of the same type (a vault subfolder over its
+        /// parent folder); changeTitle gives it this page's title.
+        /// </summary>
+        protected async Task PushNavigationPage(Page page, bool animated, bool changeTitle, bool allowStacking = true)
+        {
+            if(changeTitle)
+            {
+                page.Title = Title;
+            }
+
+            await NavigationHelper.PushPageAsync(Navigation, page, allowStacking, animated);
+        }
+
         protected async Task ShowPopupPageAsync(PopupPage popupPage)
         {
             await NavigationHelper.PushPopupAsync(popupPage, false, false);

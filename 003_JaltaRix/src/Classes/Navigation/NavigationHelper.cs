@@ -17,12 +17,12 @@ namespace JaltaRix.Classes.Navigation
         /// <summary>
         /// Without allowStacking, a page of the same type as the one on top is not pushed again.
         /// </summary>
-        public static async Task PushPageAsync(INavigation navigation, Page page, bool allowStacking = false)
+        public static async Task PushPageAsync(INavigation navigation, Page page, bool allowStacking = false, bool animated = true)
         {
             if (!allowStacking && IsSameType(navigation.NavigationStack.LastOrDefault(), page))
                 return;
 
-            await navigation.PushAsync(page);
+            await navigation.PushAsync(page, animated);
         }
 
         /// <summary>

@@ -753,7 +753,7 @@ namespace JaltaRix.Pages.Vault
 
                     };
                     var nextPage = new VaultNavigationPage(this, getVaultItemsParam, vaultItem.Name);
-                    await PushNavigationPage(nextPage);
+                    await PushNavigationPage(nextPage, animated: false, changeTitle: true);
                 }
                 else
                 {
