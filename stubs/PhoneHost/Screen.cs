@@ -248,6 +248,15 @@ namespace PhoneHost
                 case RadioButton radio:
                     items.Add(new Item { Text = "radio \"" + radio.ContentAsString() + "\" " + (radio.IsChecked ? "checked" : "unchecked"), Element = radio, Tap = radio.IsEnabled ? () => radio.IsChecked = true : (Action)null });
                     return;
+                case SwipeView swipe:
+                    // Its content, then the actions a swipe shows beside it, each taken by a tap.
+                    Walk(swipe.Content, items, tap);
+                    foreach (var action in new[] { swipe.LeftItems, swipe.RightItems, swipe.TopItems, swipe.BottomItems }.SelectMany(s => s ?? Enumerable.Empty<ISwipeItem>()).OfType<SwipeItem>().Where(a => a.IsVisible))
+                    {
+                        items.Add(new Item { Text = "swipe \"" + action.Text + "\"", Element = action, Tap = action.OnInvoked });
+                    }
+
+                    return;
                 case CarouselView carousel:
                     if (carousel.CurrentItem != null) Walk(ItemView(carousel, carousel.CurrentItem), items, tap);
                     return;
