@@ -81,9 +81,10 @@ namespace JaltaRix.Tests.App
             if (onboarded) AppSettings.OnboardingComplete = true;
             UiThread.Invoke(async () =>
             {
-                // A new process: no popups or dialogs left from the app run before.
+                // A new process: no popups or dialogs left from the app run before, and no upload manager.
                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 Screen.CloseDialogs();
+                JaltaRix.App.VaultUploadManager = null;
                 Xamarin.Forms.Application.Current = null;
                 Program.Start();
             });

@@ -1,12 +1,13 @@
-using System.Threading.Tasks;
+using System.IO;
 using JaltaRix.Tests.App;
 using PhoneHost;
-using Xamarin.Forms;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
 {
-    /// <summary>The older UI as a user reaches it on the phone host: the menu's brand switch, there and back.</summary>
+    /// <summary>The older UI as a user reaches it on the phone host: the menu's brand switch, there and back; its messages
+    /// (a file attached from the vault) and its info library, reached through its own menu.</summary>
     [Collection("Settings")]
     public class OlderUiJobTests : IClassFixture<Backend>
     {
@@ -15,20 +16,42 @@ namespace JaltaRix.Tests.Jobs
         public OlderUiJobTests(Backend backend) => _backend = backend;
 
         [Fact]
-        public void BrandSwitch_OpensTheOlderUi_WhereAThreadIsReadAndANewOneOpensOnceSent_AndBack()
+        public void BrandSwitch_OpensTheOlderUi_WhereAThreadIsRead_AndANewOneWithAFileFromTheVaultsPickerOpensOnceSent_AndBack()
         {
-            Session.SignInSubscribed(_backend);
-            Session.Tap("button \"Get started\"");
-            Session.Tap("tap \"Menu\"");
-
-            Assert.StartsWith("== MessagesPage", Session.Tap("switch on"));
+            OpenOlderUi();
+            var messages = Session.Do("show");
+            Assert.StartsWith("== MessagesPage", messages);
+            Assert.Contains("label \"Got it, thanks Alex.\"", messages);
+            Assert.Contains("swipe \"Flag\"", messages);
             Assert.StartsWith("== ViewMessagePage \"Welcome\"", Session.Tap("item 1"));
             Session.Do("back");
+
+            var file = Path.Combine(Path.GetTempPath(), "older-ui-note.txt");
+            File.WriteAllText(file, "older UI test file");
+            DeviceHost.NextPickedFile = file;
+            Session.Do("menu");
+            Session.Tap("tap \"Vault\"");
+            Session.Tap("tap \"Skip Intro\"");
+            Session.Tap("toolbar \"File: plus.png\"");
+            Session.Tap("tap \"Upload\"");
+            Session.Do("menu");
+            Session.Tap("tap \"My Communications\"");
+            Session.Tap("tap \"Messages");
+
             Session.Tap("toolbar \"File: plus_regular.png\"");
             Session.Tap("tap \"Message\"");
+            Session.Tap("toolbar \"File: paperclip.png\"");
+            Session.Tap("tap \"From Vault\"");
+            Session.Tap("tap \"Name\"");
+            var vault = Session.Tap("tap \"Date added\"");
+            Assert.Contains("tap \"Date\"", vault);
+            Session.Do("tap " + (Session.Find(vault, "label \"older-ui-note.txt\"") - 1));
+            Session.Tap("toolbar \"Done\"");
             Session.Type("label \"Subject\"", "Pickup times");
             Session.Type("label \"Message\"", "Friday at 5");
-            Assert.StartsWith("== ViewMessagePage \"Pickup times\"", Session.Tap("tap \"Send Message\""));
+            var sent = Session.Tap("Send Message\"");
+            Assert.StartsWith("== ViewMessagePage \"Pickup times\"", sent);
+            Assert.Contains("older-ui-note.txt", sent);
 
             Session.Do("back");
             Session.Do("menu");
@@ -36,15 +59,33 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
-        public void InfoLibrary_Empty_OffersANewCard_ThatIsListedOnceCreated()
+        public void InfoLibrary_FromTheMenu_ListsTheCardsCreated_AndATapOpensOne()
         {
-            Session.SignInSubscribed(_backend);
-            UiThread.Invoke(() => { Application.Current.MainPage = new NavigationPage(new JaltaRix.Pages.InfoLibrary.InfoLibraryPage()); return Task.CompletedTask; });
-            User.Settle(5);
+            OpenOlderUi();
+            Session.Do("menu");
+            Session.Tap("tap \"Info Library\"");
 
             Session.Tap("button \"Info library new card CTA\"");
             Session.Type("label \"Title\"", "School contacts");
             Assert.Contains("label \"School contacts\"", Session.Tap("tap \"Create Card\""));
+            Assert.StartsWith("== CardPage \"Card Details\"", Session.Tap("label \"School contacts\""));
+            Session.Do("back");
+            Session.Tap("toolbar \"File: plus_regular.png\"");
+            Session.Type("label \"Title\"", "Doctors");
+            var library = Session.Tap("tap \"Create Card\"");
+
+            Assert.Contains("label \"Doctors\"", library);
+            Assert.Contains("label \"School contacts\"", library);
+            Session.Do("menu");
+            Session.Tap("switch off");
+        }
+
+        private void OpenOlderUi()
+        {
+            Session.SignInSubscribed(_backend);
+            Session.Tap("button \"Get started\"");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("switch on");
         }
     }
 }

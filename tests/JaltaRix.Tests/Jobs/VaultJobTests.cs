@@ -40,7 +40,7 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
-        public void OlderUi_AnUploadedFile_IsListedAfterARestart()
+        public void OlderUi_AFolderOpens_AndAnUploadedFile_IsListedAfterARestart()
         {
             SignIn();
             Session.Tap("tap \"Menu\"");
@@ -48,6 +48,13 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("menu");
             Session.Tap("tap \"Vault\"");
             Session.Tap("tap \"Skip Intro\"");
+            Session.Tap("toolbar \"File: plus.png\"");
+            Session.Tap("tap \"Folder\"");
+            var root = Session.Do("answer 1 Report cards");
+            var folder = Session.Do("tap " + (Session.Find(root, "label \"Report cards\"") - 1));
+            Assert.StartsWith("== VaultNavigationPage \"Vault\" (back: 2 pages)", folder);
+            Assert.Contains("label \"Folder is empty.\"", folder);
+            Session.Do("back");
 
             Pick("older-vault.txt");
             Session.Tap("toolbar \"File: plus.png\"");
