@@ -122,16 +122,18 @@ namespace ApiServer
             });
             r.Get("/api/vault/item/checkRestoreLocation", q =>
             {
-                // Where the item would be restored: its parent folder, or 0 (the vault root) when a folder above it is
-                // trashed or gone; the app's ItemOptionsPopover asks before restoring to the root on 0.
+                // How many folders above the item are trashed or gone: more than 0 means it would be restored to the
+                // vault root, and the app asks first (the newer UI's VaultItemActionSheet and ItemOptionsPopover and
+                // Views/Vault's popover read a nonzero answer so; Pages/Vault's popover reads 0 so).
+                var count = 0;
                 int? id = q.QIntN("parentItemID");
-                var location = id ?? 0;
                 while (id != null)
                 {
-                    if (!q.S.Vault.TryGetValue(id.Value, out var p) || p.IsTrashed || p.IsDeleted) return 0;
+                    if (!q.S.Vault.TryGetValue(id.Value, out var p)) return count + 1;
+                    if (p.IsTrashed || p.IsDeleted) count++;
                     id = p.ParentId;
                 }
-                return location;
+                return count;
             });
             r.Get("/api/vault/item/getPreviewInfo", q =>
             {

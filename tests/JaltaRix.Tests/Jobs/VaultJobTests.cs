@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using JaltaRix.Resx;
 using JaltaRix.Tests.App;
 using PhoneHost;
 using Xamarin.Essentials;
@@ -37,6 +38,22 @@ namespace JaltaRix.Tests.Jobs
 
             Assert.Single(Lines(vault, "label \"vault-upload.txt\""));
             Assert.Single(Lines(vault, "label \"Receipts\""));
+
+            // A file trashed from its folder goes back there from the trash, with no "Restore To Vault Home" question.
+            Session.Do("tap " + (Session.Find(vault, "label \"Receipts\"") - 1));
+            Pick("receipt.txt");
+            Session.Tap("button \"Upload\"");
+            Session.Do("answer 1");
+            Session.Do("wait 3");
+            Session.Tap("tap (VaultItemOptionsIcon)");
+            Session.Do("answer " + AppResources.VaultItemActionSheetTrash);
+            Session.Do("answer " + AppResources.VaultTrashPromptButton);
+            Session.Do("wait 4");
+            Session.Tap("label \"Trash\"");
+            Session.Tap("tap (VaultItemOptionsIcon)");
+            Assert.DoesNotContain("Restore To Vault Home", Session.Do("answer Restore"));
+            // As a new process: the next test's start finds no upload manager left from this upload.
+            Restart();
         }
 
         [Fact]
