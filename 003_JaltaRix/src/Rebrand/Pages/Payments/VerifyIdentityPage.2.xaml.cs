@@ -420,16 +420,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
         {
             try
             {
-                if (PerformVerification() == true)
-                {
-                    VerifyButton.IsEnabled = true;
-                    RetryVerifyButton.IsEnabled = true;
-                }
-                else
-                {
-                    VerifyButton.IsEnabled = false;
-                    RetryVerifyButton.IsEnabled = false;
-                }
+                VerifyButton.IsEnabled = RetryVerifyButton.IsEnabled = PerformVerification();
             }
             catch (Exception ex)
             {
