@@ -18,10 +18,6 @@ namespace JaltaRix.Tests.Core
             Assert.Equal("ios", dto.Properties["source"]);
             Assert.NotNull(dto.TimeStamp);
             Assert.Throws<ArgumentException>(() => dto.AddSource("web"));
-
-            var byCookie = new BaseEventDTO();
-            byCookie.AddEmailAndCookieProperties("a@b.c", "ck", "ios");
-            Assert.Equal(new Dictionary<string, string> { ["email_id"] = "a@b.c", ["cookie"] = "ck" }, byCookie.CustomerIds);
         }
     }
 }

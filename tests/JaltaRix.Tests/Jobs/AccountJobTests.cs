@@ -102,6 +102,7 @@ namespace JaltaRix.Tests.Jobs
 
             var details = Session.Tap("\"Plan details\"");
             Assert.StartsWith("== PlanDetailsPage", details);
+            Assert.Contains("Premium Complimentary Subscription", details);
             Assert.DoesNotContain("Resolve", details);
         }
 

@@ -51,9 +51,11 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("wait 4");
             Session.Tap("label \"Trash\"");
             Session.Tap("tap (VaultItemOptionsIcon)");
-            Assert.DoesNotContain("Restore To Vault Home", Session.Do("answer Restore"));
-            // As a new process: the next test's start finds no upload manager left from this upload.
-            Restart();
+            var restored = Session.Do("answer Restore");
+            Assert.DoesNotContain("Restore To Vault Home", restored);
+            Assert.Contains("\"receipt.txt\"" + AppResources.VaultRestoredToast, restored);
+            Session.Do("wait 3");
+            Assert.Contains("label \"receipt.txt\"", Session.Do("back"));
         }
 
         [Fact]
