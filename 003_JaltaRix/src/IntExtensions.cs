@@ -8,21 +8,7 @@ namespace JaltaRix
         /// </summary>
         public static string GetDaySuffix(this int day)
         {
-            switch (day)
-            {
-                case 1:
-                case 21:
-                case 31:
-                    return "st";
-                case 2:
-                case 22:
-                    return "nd";
-                case 3:
-                case 23:
-                    return "rd";
-                default:
-                    return "th";
-            }
+            return Helpers.DateTimeHelpers.GetDaySuffix(day);
         }
     }
 }
