@@ -12,7 +12,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
     {
         #region Protected Methods
 
-        private async void OnPageStateChanged()
+        protected async void OnPageStateChanged()
         {
             // SetLoadedState calls this.
             // Because this method is async void, an exception escaping it reaches no caller, so
