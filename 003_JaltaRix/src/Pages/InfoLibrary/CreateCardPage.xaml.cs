@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.InfoLibrary.Requests;
 using ALRITRA.Core.Models.InfoLibrary;
+using JaltaRix.Resx;
 using JaltaRix.Services.Api;
 using JaltaRix.TPControls;
 using Rg.Plugins.Popup.Services;
@@ -75,7 +76,7 @@ namespace JaltaRix.Pages.InfoLibrary
             _tab = tab;
 
             InitializeComponent();
-            Title = "Create Card";
+            Title = AppResources.InfoLibraryCreateCardNavHeader;
             CardTabTitle.Text = tab?.Name;
             SharedSwitch.Toggled += SharedSwitch_Toggled;
         }
@@ -90,13 +91,13 @@ namespace JaltaRix.Pages.InfoLibrary
             _card = card;
 
             InitializeComponent();
-            Title = "Edit Card";
+            Title = AppResources.InfoLibraryEditCardNavHeader;
             CardTabTitle.Text = card.TabName;
             CardTitleEntry.Text = card.Title;
             DetailsEntry.Text = card.Description;
             SharedSwitch.IsToggled = card.Shared;
             SetSharedStatusText(card.Shared);
-            CreateCardButtonLabel.Text = "Save Card";
+            CreateCardButtonLabel.Text = AppResources.InfoLibraryEditCardButtonText;
 
             foreach (var field in card.Fields ?? new List<InfoLibraryField>())
             {
@@ -265,7 +266,7 @@ namespace JaltaRix.Pages.InfoLibrary
                 var title = CardTitleEntry.Text?.Trim();
                 if (string.IsNullOrEmpty(title))
                 {
-                    await DisplayAlert("Missing Title", "Please enter a title for this card.", "OK");
+                    await DisplayAlert(AppResources.InfoLibraryCreateCardErrorAlertTitle, AppResources.InfoLibraryErrorAlertText, "OK");
                     return;
                 }
 

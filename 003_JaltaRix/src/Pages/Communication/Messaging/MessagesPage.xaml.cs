@@ -118,10 +118,10 @@ namespace JaltaRix.Pages.Communication.Messaging
                 SetBillingIssueAlert();
 
                 var isEmpty = ViewModel.MessagingThreads.Count == 0;
-                EmptyMessageTitleLabel.Text = ViewModel.SearchActive ? "No Results" : "No Conversations";
+                EmptyMessageTitleLabel.Text = ViewModel.SearchActive ? "Search Results Empty" : "Conversations List Empty";
                 EmptyMessageDescriptionLabel.Text = ViewModel.SearchActive
-                    ? "No conversations match your search."
-                    : "Start a new conversation with the plus button above.";
+                    ? "No conversation or replies found that contain the search term."
+                    : "Once you have created or received a conversation, it will show up here.";
                 RefreshMessagesButton.IsVisible = false;
                 EmptyMessage.IsVisible = isEmpty;
                 MessagesCollectionView.IsVisible = !isEmpty;
@@ -141,8 +141,8 @@ namespace JaltaRix.Pages.Communication.Messaging
                 LoadingIndicator.IsVisible = false;
                 MessagesCollectionView.IsVisible = false;
 
-                EmptyMessageTitleLabel.Text = "No Connection";
-                EmptyMessageDescriptionLabel.Text = "Your conversations could not be loaded. Please check your connection and try again.";
+                EmptyMessageTitleLabel.Text = "No Internet Connection";
+                EmptyMessageDescriptionLabel.Text = "Unable to retrieve conversations. Please connect to the internet and try again.";
                 RefreshMessagesButton.IsVisible = true;
                 EmptyMessage.IsVisible = true;
             }

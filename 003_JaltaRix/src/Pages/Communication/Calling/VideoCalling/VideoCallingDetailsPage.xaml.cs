@@ -99,7 +99,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
                 DebugCallIDLabel.Text = $"ID: {ViewModel.ItemId}";
                 CoparentNameLabel.Text = UserData.CoparentName;
-                CallStatusLabel.Text = isVoicemail ? "Video Voicemail" : status?.ToString();
+                CallStatusLabel.Text = isVoicemail ? "Voicemail" : status?.ToString();
                 CreatedDateLabel.Text = created?.LocalDateTime.ToString("MMM d, yyyy");
                 CreatedTimeLabel.Text = created?.LocalDateTime.ToString("h:mm tt");
 
@@ -126,7 +126,7 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
                 // A voicemail left in a conversation links back to it.
                 ConversationActionButton.IsVisible = ViewModel.VideoVoicemail?.ThreadID != null;
-                ConversationActionLabel.Text = "View Conversation";
+                ConversationActionLabel.Text = "View Messages";
 
                 LoadingIndicator.IsVisible = false;
                 FailedToLoadView.IsVisible = false;
