@@ -42,14 +42,17 @@ namespace ApiServer
         static readonly VideoCallStatus[] Active = { VideoCallStatus.WaitingRoom, VideoCallStatus.Accepted, VideoCallStatus.InProgress };
 
         /// <summary>The app's call managers report a call in progress under their own names; the record keeps the
-        /// name the call details and history read (Rejected, Missed, InProgress, Completed, Dropped, Error).</summary>
+        /// name the call details and history read (Rejected, Missed, InProgress, Completed, Dropped, Error), with the
+        /// meaning the details page and its helper texts give it: unanswered (Missed), abandoned by the caller before the
+        /// other joined (Dropped), or ended by the other side's leaving (TimedOut, a "Disconnected video call").</summary>
         static VideoCallStatus Recorded(VideoCallStatus reported) => reported switch
         {
             VideoCallStatus.Ongoing => VideoCallStatus.InProgress,
             VideoCallStatus.Declined => VideoCallStatus.Rejected,
-            VideoCallStatus.TimeOut or VideoCallStatus.Abandonned => VideoCallStatus.Missed,
+            VideoCallStatus.TimeOut => VideoCallStatus.Missed,
+            VideoCallStatus.Abandonned => VideoCallStatus.Dropped,
             VideoCallStatus.Ignored => VideoCallStatus.Completed,
-            VideoCallStatus.RemoteCompleted or VideoCallStatus.RemoteIgnored => VideoCallStatus.Dropped,
+            VideoCallStatus.RemoteCompleted or VideoCallStatus.RemoteIgnored => VideoCallStatus.TimedOut,
             _ => reported
         };
 
@@ -317,7 +320,8 @@ namespace ApiServer
             {
                 CallType = CallType.Video, ItemID = v.ItemID, CaseID = v.CaseID, UserID = v.UserID, ToUserID = v.ToUserID,
                 ThreadID = q.S.VideoCallThreads.TryGetValue(v.ItemID, out var t) ? t : null, ThreadSubject = Subject(q.S.VideoCallThreads.GetValueOrDefault(v.ItemID)),
-                CreatedWhen = v.CreatedWhen, StartTime = v.StartTime, EndTime = v.EndTime, Status = ((int)v.Status).ToString()
+                CreatedWhen = v.CreatedWhen, StartTime = v.StartTime, EndTime = v.EndTime, Status = ((int)v.Status).ToString(),
+                IsMissedCall = v.Status == VideoCallStatus.Missed   // the backend's own flag; the app's rule only adds to it
             }));
             list.AddRange(q.S.Voicemails.Values.Where(v => v.CaseID == q.User.CaseId && v.Status != VideoCallStatus.VoicemailMode).Select(v => new GenericCall
             {
