@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.DTOs.LorlaRioCalling.Requests;
@@ -97,17 +98,38 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
-        public async Task CallHistory_ADeclinedVideoCallIsMissed_AndItsDetailsSayDeclined()
+        public async Task CallHistory_UnansweredAndDeclinedVideoCallsAreMissed_AndEachCallsDetailsSayHowItEnded()
         {
             await SetUpCalling();
+            var video = Api<VideoCallingApiService>();
+            async Task<int> Room() => (await video.CreateRoomAsync(new CreateRoomRequest { Type = CallType.Video })).ItemID;
+            // Each end as VideoCallManager reports it (UpdateCallAsync).
+            Task End(int id, VideoCallStatus status, VideoCallAction action) =>
+                video.UpdateCallAsync(new UpdateCallRequest { ItemID = id, CallType = CallType.Video, NewStatus = status, Action = action });
             SignIn(_backend, "alex");
-            var room = await Api<VideoCallingApiService>().CreateRoomAsync(new CreateRoomRequest { Type = CallType.Video });
+            await End(await Room(), VideoCallStatus.Abandonned, VideoCallAction.abandon);
+            await End(await Room(), VideoCallStatus.TimeOut, VideoCallAction.timeout);
+            var joined = await Room();
+            SignIn(_backend, "blair");
+            await video.JoinRoomAsync(new JoinRoomRequest { JoinVideoCallItemID = joined });
+            // Alex leaves after both joined; blair's manager reports it (OnParticipantDisconnected_Async).
+            await End(joined, VideoCallStatus.RemoteIgnored, VideoCallAction.dropconnection);
+            SignIn(_backend, "alex");
+            var room = await Room();
             SignIn(_backend, "blair");
             // As MainNavigationPage declines a call the phone rang for.
-            await Api<VideoCallingApiService>().UpdateVideoCallStatusAsync(new UpdateVideoCallStatusRequest { VideoCallId = room.ItemID, NewStatus = VideoCallStatus.Declined });
+            await video.UpdateVideoCallStatusAsync(new UpdateVideoCallStatusRequest { VideoCallId = room, NewStatus = VideoCallStatus.Declined });
 
-            Assert.Contains("label \"Unanswered call\"", CallHistory("blair"));
-            Assert.Contains("Declined video call from", Session.Tap("label \"Unanswered call\""));
+            CallHistory("blair");
+            // Newest first, before the other tests' calls.
+            var rows = Session.Do("wait 2").Split('\n').Where(l => l.EndsWith(" call\"")).ToArray();
+            var ends = new[] { ("Unanswered call", "Declined"), ("Incoming call", "Disconnected"), ("Unanswered call", "Unanswered"), ("Incoming call", "Dropped") };
+            for (var i = 0; i < ends.Length; i++)
+            {
+                Assert.EndsWith($"\"{ends[i].Item1}\"", rows[i]);
+                Assert.Contains(ends[i].Item2 + " video call from", Session.Do("tap " + rows[i].Substring(1, rows[i].IndexOf(']') - 1)));
+                Session.Do("back");
+            }
         }
 
         [Fact]
