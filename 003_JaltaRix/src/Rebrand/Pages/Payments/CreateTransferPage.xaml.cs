@@ -92,6 +92,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
                     {
                         RequesterInitials.Initials = UserData.CoparentInitials;
                         RequesterMessage.Text = ViewModel.Request.MessageText;
+                        Device.BeginInvokeOnMainThread(async () => await UpdateFee());
                     }
 
                     SetupDefaultPayment();
@@ -607,7 +608,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
 
         /// <summary>
         /// The entry writes its amount on the main thread after each key, so it is read after that;
-        /// the fee is fetched only when focus leaves the amount.
+        /// the fee is fetched when focus leaves the amount (for a request's amount, once the page has loaded).
         /// </summary>
         public void AmountEntry_OnUnfocused()
         {
