@@ -41,7 +41,12 @@ namespace JaltaRix.Tests.Jobs
         {
             Session.Start(_backend.Url);
             var screen = Session.LogIn(email, password);
-            if (!mfa) return;
+            if (mfa) EnterCode(screen);
+        }
+
+        /// <summary>The last code texted, into the six entries of the code popup shown, then "Verify".</summary>
+        private void EnterCode(string screen)
+        {
             var code = JsonDocument.Parse(_backend.Get("/_test/outbox")).RootElement.GetProperty("Sms").EnumerateArray().Last().GetProperty("Code").GetString();
             var first = Session.Find(screen, "entry");
             for (var i = 0; i < 6; i++) Session.Do($"type {first + i} {code[i]}");
@@ -139,6 +144,13 @@ namespace JaltaRix.Tests.Jobs
             Assert.Contains("button \"Confirm request", Session.Tap("button \"Review request\""));
             Assert.Contains("label \"Request sent!\"", Session.Tap("button \"Confirm request"));
             Assert.Contains("alex.parent@example.test: Blair Morgan requests a payment of 30.00.", _backend.Get("/_test/outbox"));
+
+            // Alex turns on the MFA payments require and pays it: the summary has the fee and total before Review.
+            SignIn("alex.parent@example.test", "Alex-Pass-2026", mfa: false);
+            Session.Do($"type {Session.Find(OpenPayments(), "entry")} 2025550143");
+            EnterCode(Session.Tap("button \"Send code\""));
+            Session.Do($"tap {Session.Find(Session.Do("show"), "Request from Blair Morgan") - 2}");
+            Assert.Matches("\"Service fee:\"\n\\[\\d+\\] label \"\\D?0\\.00\"\n.*\"Total:\"\n\\[\\d+\\] label \"\\D?30\\.00\"", Session.Tap("button \"Pay request\""));
         }
 
         [Fact]
