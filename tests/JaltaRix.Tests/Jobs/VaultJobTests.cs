@@ -30,7 +30,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("answer 1");
             Session.Tap("button \"New folder\"");
             Session.Do("type 4 Receipts");
-            Session.Tap("save button");
+            Session.Tap("button \"Save\"");
             Session.Do("wait 4");
             Restart();
             Session.Tap("tap \"Menu\"");
