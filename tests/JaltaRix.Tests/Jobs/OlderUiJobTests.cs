@@ -65,7 +65,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("menu");
             Session.Tap("tap \"Info Library\"");
 
-            Session.Tap("button \"Info library new card CTA\"");
+            Session.Tap("button \"Add a card\"");
             Session.Type("label \"Title\"", "School contacts");
             Assert.Contains("label \"School contacts\"", Session.Tap("tap \"Create Card\""));
             Assert.StartsWith("== CardPage \"Card Details\"", Session.Tap("label \"School contacts\""));
