@@ -233,7 +233,7 @@ namespace NorteRen
 				// taking ownership of its local reference.
 				return Android.Runtime.JavaDictionary<string, global::Java.Lang.Object>.FromJniHandle (_members.InstanceMethods.InvokeNonvirtualObjectMethod ("getDefaultProperties.()Ljava/util/HashMap;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
 			}
-			[Register ("setDefaultProperties", "(Ljava/util/HashMap;)V", "")]
+			[Register ("setDefaultProperties", "(Ljava/util/Map;)V", "")]
 			set {
 				// The managed dictionary is copied into a Java HashMap for the setter; the local
 				// reference is freed and the dictionary kept alive until the call completes.
@@ -241,7 +241,7 @@ namespace NorteRen
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 					__args [0] = new JniArgumentValue (native_value);
-					_members.InstanceMethods.InvokeNonvirtualVoidMethod ("setDefaultProperties.(Ljava/util/HashMap;)V", this, __args);
+					_members.InstanceMethods.InvokeNonvirtualVoidMethod ("setDefaultProperties.(Ljava/util/Map;)V", this, __args);
 				} finally {
 					JNIEnv.DeleteLocalRef (native_value);
 					GC.KeepAlive (value);
