@@ -112,9 +112,19 @@ namespace JaltaRix
         {
             // The loading dialog blocks the screen while registration runs.
             var dlgLoading = UserDialogs.Instance.Loading("Registering");
-            // Not in a try block, so if Register throws, the loading dialog is never hidden.
-            await HubRegistrationHelper.Register();
-            dlgLoading?.Hide();
+            // The loading dialog is hidden even if Register throws.
+            try
+            {
+                await HubRegistrationHelper.Register();
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
+            finally
+            {
+                dlgLoading?.Hide();
+            }
         }
     }
 }
