@@ -22,6 +22,7 @@ namespace JaltaRix
 	    private ConversationsPage _owner;
 	    private List<PhoneAttachment> _phoneAttachments;
 	    private List<TPVaultItem> _vaultAttachments;
+	    private bool _draftChecked;
 
         public AndroidNewConversationPage (ConversationsPage owner)
         {
@@ -55,8 +56,11 @@ namespace JaltaRix
 	    {
             base.OnAppearing();
             Subject.Focus();
-            // Runs every time the page appears, including on return from the modal attachments
-            // page, so a saved draft may be offered again in that case.
+            // Runs only on the first appearance, so returning from the modal attachments
+            // page does not offer a saved draft again.
+            if (_draftChecked)
+                return;
+            _draftChecked = true;
             await this.CheckForDraftAsync();
 	    }
 
