@@ -105,8 +105,8 @@ namespace JaltaRix
             // Clearing FirstLaunch here lets the check further down in OnStart store a new first
             // launch time, so after an update FirstLaunch holds the first start of the new
             // version.
-            Preferences.Clear("FirstLaunch");
-            Preferences.Clear("StripeMigrateAlertSkipped");
+            Preferences.Remove("FirstLaunchTicks");
+            Preferences.Remove("StripeMigrateAlertSkipped");
         }
 
         protected override void OnSleep()

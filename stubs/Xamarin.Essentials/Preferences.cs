@@ -14,6 +14,8 @@ namespace Xamarin.Essentials
 
         public static bool ContainsKey(string key) => Store.Contains(AppGroup, key);
 
+        public static void Remove(string key) => Store.Set(AppGroup, key, null);
+
         /// <summary>Clears every key of the shared group named sharedName.</summary>
         public static void Clear(string sharedName) => Store.Clear(sharedName ?? AppGroup);
 
