@@ -180,13 +180,12 @@ namespace JaltaRix
 
 				if (e.Appointment.IsAllDay)
 				{
-					// All-day appointments are matched by end time, subject, notes and the
-					// multi-day flag, not by start time. A tap that matches nothing gives null,
+					// All-day appointments are matched by local display end time, subject and
+					// notes, not by start time. A tap that matches nothing gives null,
 					// and that null is still passed to the popup.
-					tpce = _entries.FirstOrDefault(a => a.EndTime.Equals(e.Appointment.EndDate)
+					tpce = _entries.FirstOrDefault(a => a.DisplayEndTime.Equals(e.Appointment.EndDate)
 														&& a.Subject.Equals(e.Appointment.Title)
-														&& a.Notes.Equals(e.Appointment.Detail)
-														&& a.IsMultiDay);
+														&& a.Notes.Equals(e.Appointment.Detail));
 				}
 				else
 				{
@@ -375,7 +374,7 @@ namespace JaltaRix
 					RefreshAllItems(false);
 
 					// If the event was created on the date that this entry page is displaying, alert user.
-					if (entry.StartTime.Date == _fetchEntriesDate.Date && !_viewingPopup)
+					if (entry.StartTime.Date == _fetchEntriesDate.ConvertToLocalTimeFromUTC().Date && !_viewingPopup)
 					{
 						_viewingPopup = true;
 						bool result = await UserDialogs.Instance.ConfirmAsync("An event has been created on this day.", "New Event", "Refresh", "Cancel");
@@ -434,7 +433,7 @@ namespace JaltaRix
 					RefreshAllItems(false);
 
 					// If the edit was made to the calendar day this entry page is displaying, alert the user.
-					if (entry.StartTime.Date == _fetchEntriesDate.Date && !_viewingPopup)
+					if (entry.StartTime.Date == _fetchEntriesDate.ConvertToLocalTimeFromUTC().Date && !_viewingPopup)
 					{
 						_viewingPopup = true;
 						bool result = await UserDialogs.Instance.ConfirmAsync("An event has been edited on this day.", "Event Edited", "Refresh", "Cancel");
@@ -492,7 +491,7 @@ namespace JaltaRix
 					RefreshAllItems(false);
 
 					// If the deletion was made to the calendar day this entry page is displaying, alert user.
-					if (entry.StartTime.Date == _fetchEntriesDate.Date && !_viewingPopup)
+					if (entry.StartTime.Date == _fetchEntriesDate.ConvertToLocalTimeFromUTC().Date && !_viewingPopup)
 					{
 						_viewingPopup = true;
 						bool result = await UserDialogs.Instance.ConfirmAsync("An event has been deleted on this day.", "Event Deleted", "Refresh", "Cancel");
@@ -552,7 +551,7 @@ namespace JaltaRix
 
 				entry = response.Data;
 				// StartTime is changed here to local time, so the date check in the push handlers
-				// compares a local date with the UTC date in _fetchEntriesDate.
+				// compares it with _fetchEntriesDate converted to local time.
 				entry.StartTime = entry.StartTime.ConvertToLocalTimeFromUTC();
 				entry.EndTime = entry.EndTime.ConvertToLocalTimeFromUTC();
 				if (entry.LastViewed != null)
