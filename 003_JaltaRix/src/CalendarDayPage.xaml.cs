@@ -485,7 +485,7 @@ namespace JaltaRix
 				if (entry != null)
 				{
 					// Add to parent collection page items
-					this.DeletedItems.Add(new TPCalendarEntry { ItemID = itemID });
+					this.DeletedItems.Add(new TPCalendarEntry { ItemID = itemID, IsMultiDay = entry.IsMultiDay });
 
 					// Update today's entries, if any
 					RefreshAllItems(false);
@@ -554,6 +554,8 @@ namespace JaltaRix
 				// compares it with _fetchEntriesDate converted to local time.
 				entry.StartTime = entry.StartTime.ConvertToLocalTimeFromUTC();
 				entry.EndTime = entry.EndTime.ConvertToLocalTimeFromUTC();
+				entry.DisplayStartTime = entry.StartTime;
+				entry.DisplayEndTime = entry.IsMultiDay ? entry.EndTime : entry.StartTime;
 				if (entry.LastViewed != null)
 					entry.LastViewed = entry.LastViewed.Value.ConvertToLocalTimeFromUTC();
 				if (entry.LastEdited != null)

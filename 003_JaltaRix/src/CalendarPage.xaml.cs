@@ -393,9 +393,9 @@ namespace JaltaRix
         {
             try
             {
-                // The display date is kept in UTC, and the fetch bounds are converted from local
-                // time to UTC before being sent to the server.
-                _displayDate = TimeZoneInfo.ConvertTimeToUtc(currentDisplayDate.Date);
+                // The display date is kept in local time, and the fetch bounds are converted from
+                // local time to UTC before being sent to the server.
+                _displayDate = currentDisplayDate.Date;
                 // The fetch window is the display date's whole year plus 7 days on each side, so
                 // the leading and trailing cells of January and December views have data. For a
                 // display date in any year, the window runs from 25 December of the year before to
@@ -439,7 +439,8 @@ namespace JaltaRix
                 TPCalendarEntry entry = await FetchCalendarEntry(itemID);
 
                 // first store the thread to the list
-                NewItems.Add(entry);
+                if (entry != null)
+                    NewItems.Add(entry);
 
                 // then ask (the user) to reset the thread
                 if (entry != null && !_viewingPopup)
@@ -474,7 +475,8 @@ namespace JaltaRix
                 TPCalendarEntry entry = await FetchCalendarEntry(itemID);
 
                 // first avail the thread edit to the list
-                EditedItems.Add(entry);
+                if (entry != null)
+                    EditedItems.Add(entry);
 
                 // then ask (the user) to reset the thread
                 if (entry != null && !_viewingPopup)
@@ -507,9 +509,9 @@ namespace JaltaRix
                 TPCalendarEntry entry = await FetchCalendarEntry(itemID);
 
                 // Only an ItemID stub is queued, because removal matches on ItemID alone. Its
-                // IsMultiDay is false by default, so RemoveDeletedItems matches it against
-                // _entries.
-                DeletedItems.Add(new TPCalendarEntry() { ItemID = itemID });
+                // IsMultiDay is taken from the known entry, so RemoveDeletedItems searches the
+                // matching list.
+                DeletedItems.Add(new TPCalendarEntry() { ItemID = itemID, IsMultiDay = (entry != null && entry.IsMultiDay) || (_multiDayEntries != null && _multiDayEntries.Any(m => m.ItemID == itemID)) });
 
                 // then ask (the user) to reset the thread
                 if (entry != null && !_viewingPopup)
@@ -556,6 +558,8 @@ namespace JaltaRix
                 // this throws and the method returns null after the alert.
                 entry.StartTime = TimeZoneInfo.ConvertTimeFromUtc(entry.StartTime, TimeZoneInfo.Local);
                 entry.EndTime = TimeZoneInfo.ConvertTimeFromUtc(entry.EndTime, TimeZoneInfo.Local);
+                entry.DisplayStartTime = entry.StartTime;
+                entry.DisplayEndTime = entry.IsMultiDay ? entry.EndTime : entry.StartTime;
 
                 if (entry.LastViewed != null)
                     entry.LastViewed = TimeZoneInfo.ConvertTimeFromUtc((DateTime)entry.LastViewed, TimeZoneInfo.Local);
@@ -735,9 +739,9 @@ namespace JaltaRix
                         {
                             // A new single-day entry still gets an untitled appointment added
                             // below. The blocking step that follows is what clears its day.
-                            if (!blockedDates.Contains(entry.StartTime.Date))
+                            if (!blockedDates.Contains(entry.DisplayStartTime.Date))
                             {
-                                blockedDates.Add(entry.StartTime.Date);
+                                blockedDates.Add(entry.DisplayStartTime.Date);
                             }
                         }
                     }
