@@ -26,6 +26,7 @@ namespace JaltaRix.Classes
         public event EventHandler OnTopLoadMore;
 
         private bool _isLastItemVisible;
+        private object _visibleLastItem;
 
         private int RemainingItemsThreshold;
 
@@ -92,6 +93,7 @@ namespace JaltaRix.Classes
                 if (e.Item == lastItem)
                 {
                     _isLastItemVisible = true;
+                    _visibleLastItem = e.Item;
                 }
             }
             catch (Exception ex)
@@ -109,7 +111,7 @@ namespace JaltaRix.Classes
             {
                 // Skips scrolling when the end is already on screen, which also avoids moving a
                 // user who is reading there.
-                if (_isLastItemVisible)
+                if (_isLastItemVisible && _visibleLastItem == GetLastItemInListView())
                 {
                     return true;
                 }
