@@ -172,15 +172,15 @@ namespace JaltaRix.Controls.Custom
 
         public void ShowDisconnectedVideoCallSegment()
         {
-            // The visibility check runs on the calling thread before dispatch, so two quick calls
-            // can queue two updates; setting the same value twice is harmless.
-            if (DisconnectedVideoCallSegment != null && !DisconnectedVideoCallSegment.IsVisible)
+            // The visibility check runs on the main thread, in order with other queued updates.
+            if (DisconnectedVideoCallSegment != null)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     try
                     {
-                        DisconnectedVideoCallSegment.IsVisible = true;
+                        if (!DisconnectedVideoCallSegment.IsVisible)
+                            DisconnectedVideoCallSegment.IsVisible = true;
                     }
                     catch (Exception e)
                     {
@@ -192,13 +192,14 @@ namespace JaltaRix.Controls.Custom
 
         public void HideDisconnectedVideoCallSegment()
         {
-            if (DisconnectedVideoCallSegment != null && DisconnectedVideoCallSegment.IsVisible)
+            if (DisconnectedVideoCallSegment != null)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     try
                     {
-                        DisconnectedVideoCallSegment.IsVisible = false;
+                        if (DisconnectedVideoCallSegment.IsVisible)
+                            DisconnectedVideoCallSegment.IsVisible = false;
                     }
                     catch (Exception e)
                     {
