@@ -110,6 +110,7 @@ namespace JaltaRix
             // fetch is cleared along with it.
             if (NeedRefresh)
             {
+                ResetLazyLoadingPaging();
                 await FetchConversationsAsync();
                 NeedRefresh = false;
             }
@@ -463,8 +464,11 @@ namespace JaltaRix
                     var newThread = newConversations.FirstOrDefault();
                     // Any older copy of the thread is removed before inserting the fresh one at
                     // the top, so a thread with a new message appears once and moves to first
-                    // place. If the response is empty, newThread is null and the lambda throws,
-                    // which the catch reports.
+                    // place. If the response is empty, the list is left as it was.
+                    if (newThread == null)
+                    {
+                        return;
+                    }
                     _conversations.RemoveAll(x => x.ThreadID == newThread.ThreadID);
                     _conversations.Insert(0, newThread);
 
