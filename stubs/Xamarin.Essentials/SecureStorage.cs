@@ -20,5 +20,16 @@ namespace Xamarin.Essentials
             Store.Set(Group, key, value);
             return Task.CompletedTask;
         }
+
+        /// <summary>Removes the key; false when there was none.</summary>
+        public static bool Remove(string key)
+        {
+            var had = Store.Contains(Group, key);
+            Store.Set(Group, key, null);
+            return had;
+        }
+
+        /// <summary>Removes every key.</summary>
+        public static void RemoveAll() => Store.Clear(Group);
     }
 }

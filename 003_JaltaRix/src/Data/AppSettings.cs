@@ -273,21 +273,42 @@ namespace JaltaRix.Data
 
         public static string AuthToken
         {
-            get { return Preferences.Get("TPAuthToken", string.Empty); }
-            set { Preferences.Set("TPAuthToken", value); }
+            get { return GetSecureValue("TPAuthToken"); }
+            set { SetSecureValue("TPAuthToken", value); }
         }
 
         public static string RefreshToken
         {
-            get { return Preferences.Get("TPRefreshToken", string.Empty); }
-            set { Preferences.Set("TPRefreshToken", value); }
+            get { return GetSecureValue("TPRefreshToken"); }
+            set { SetSecureValue("TPRefreshToken", value); }
         }
 
         // This is the MFA cookie.
         public static string MfaCookie
         {
-            get { return Preferences.Get("MfaCookie", string.Empty); }
-            set { Preferences.Set("MfaCookie", value); }
+            get { return GetSecureValue("MfaCookie"); }
+            set { SetSecureValue("MfaCookie", value); }
+        }
+
+        private static string GetSecureValue(string key)
+        {
+            var value = SecureStorage.GetAsync(key).Result;
+            if (value == null && Preferences.ContainsKey(key))
+            {
+                value = Preferences.Get(key, string.Empty);
+                SecureStorage.SetAsync(key, value).Wait();
+                Preferences.Remove(key);
+            }
+            return value ?? string.Empty;
+        }
+
+        private static void SetSecureValue(string key, string value)
+        {
+            if (value == null)
+                SecureStorage.Remove(key);
+            else
+                SecureStorage.SetAsync(key, value).Wait();
+            Preferences.Remove(key);
         }
 
         public static string Username

@@ -521,10 +521,10 @@ namespace JaltaRix.Services
 
                 Startup.ServiceProvider.GetService<IEventTrackingService>().Unidentify();
 
-                // These token keys are cleared by name, in addition to whatever
+                // These tokens are cleared too, in addition to whatever
                 // ClearUserSpecificPreferences removes.
-                Preferences.Clear("TPAuthToken");
-                Preferences.Clear("TPRefreshToken");
+                AppSettings.AuthToken = null;
+                AppSettings.RefreshToken = null;
 
                 // New Stuff that means we're logged out
                 UserData.Clear();
@@ -558,8 +558,8 @@ namespace JaltaRix.Services
 
                 Startup.ServiceProvider.GetService<IEventTrackingService>().Unidentify();
 
-                Preferences.Clear("TPAuthToken");
-                Preferences.Clear("TPRefreshToken");
+                AppSettings.AuthToken = null;
+                AppSettings.RefreshToken = null;
 
                 // New Stuff that means we're logged out
                 UserData.Clear();

@@ -77,6 +77,7 @@ namespace JaltaRix.Tests.App
         public static string Start(string apiUrl, bool onboarded = true)
         {
             Preferences.Clear(null);
+            SecureStorage.RemoveAll();
             Preferences.Set(PreferenceKeys.ApiBaseUrl, apiUrl);
             if (onboarded) AppSettings.OnboardingComplete = true;
             UiThread.Invoke(async () =>
