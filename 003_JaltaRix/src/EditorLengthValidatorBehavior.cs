@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace JaltaRix
 {
     /// <summary>
-    /// Caps the Editor's text at MaxLength by dropping the last character whenever the limit is
+    /// Caps the Editor's text at MaxLength by dropping the characters past the limit whenever it is
     /// passed.
     /// </summary>
     public class EditorLengthValidatorBehavior : Behavior<Editor>
@@ -23,19 +23,18 @@ namespace JaltaRix
         }
 
         /// <summary>
-        /// Text.Length is read without a null check, so this relies on Text being non-null when the
-        /// event fires.
+        /// A null Text is left as it is, since it cannot exceed MaxLength.
         /// </summary>
         private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var editor = (Editor)sender;
-            if (editor.Text.Length > MaxLength)
+            if (editor.Text != null && editor.Text.Length > MaxLength)
             {
                 // Editor fires on every new char and when backspace is held, e.NewTextValue won't be reliable, so use .Text instead
                 var text = editor.Text;
-                // Only one character is removed per event. The Text assignment fires TextChanged
-                // again, which repeats the trim until the length is within MaxLength.
-                text = text.Remove(text.Length - 1);
+                // All characters past MaxLength are removed at once, so the TextChanged fired by the
+                // Text assignment finds the length within MaxLength.
+                text = text.Substring(0, MaxLength);
                 editor.Text = text;
             }
         }
