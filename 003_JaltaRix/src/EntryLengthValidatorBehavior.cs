@@ -3,8 +3,8 @@ using Xamarin.Forms;
 namespace JaltaRix
 {
     /// <summary>
-    /// Entry counterpart of EditorLengthValidatorBehavior, with the same
-    /// trim-one-character-per-event rule.
+    /// Entry counterpart of EditorLengthValidatorBehavior, with the same rule of dropping the
+    /// characters past MaxLength.
     /// </summary>
     public class EntryLengthValidatorBehavior : Behavior<Entry>
     {
@@ -25,14 +25,14 @@ namespace JaltaRix
         void OnTextChanged(object sender, TextChangedEventArgs e)
         {
             var entry = (Entry)sender;
-            // Text must be non-null here. With MaxLength 0, any typed character is removed again.
-            if (entry.Text.Length > MaxLength)
+            // Null Text is left as it is. With MaxLength 0, any typed character is removed again.
+            if (entry.Text != null && entry.Text.Length > MaxLength)
             {
                 // Entry fires on every new char and when backspace is held, e.NewTextValue won't be reliable, so use .Text instead
                 var text = entry.Text;
-                // Setting Text raises TextChanged again, so a pasted overlong value shrinks one
-                // character per pass until it fits.
-                text = text.Remove(text.Length - 1);
+                // All characters past MaxLength are removed at once, so the TextChanged fired by the
+                // Text assignment finds the length within MaxLength.
+                text = text.Substring(0, MaxLength);
                 entry.Text = text;
             }
         }
