@@ -99,7 +99,7 @@ namespace JaltaRix
                 // The exception is reported before the user sees the alert, so the report is sent
                 // even if the alert is never dismissed.
                 RaygunHelper.SendInBackground(exception);
-                dlgLoading.Hide();
+                dlgLoading?.Hide();
                  await DisplayAlert("Unexpected Error", "An unexpected error has occurred. Our support team has been notified.", "OK");
             }
             finally
