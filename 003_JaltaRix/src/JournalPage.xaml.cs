@@ -78,10 +78,11 @@ namespace JaltaRix
                 #region Subscribe to Update ListView Message
                 // The int payload is ignored. Any "UpdateJournalListView" message sent on
                 // Application.Current reloads the whole list from the server.
-                MessagingCenter.Subscribe<Application, int>(Application.Current, "UpdateJournalListView", async (sender, param) =>
+                MessagingCenter.Unsubscribe<Application, int>(this, "UpdateJournalListView");
+                MessagingCenter.Subscribe<Application, int>(this, "UpdateJournalListView", async (sender, param) =>
                 {
                     await FetchJournalEntriesAsync();
-                });
+                }, Application.Current);
                 #endregion
             }
             catch (Exception e)
