@@ -33,6 +33,18 @@ namespace JaltaRix
             {
                 var GetCountResponse = await RestHelper.GetJournalEntriesCount(AppSettings.AuthToken);
 
+                if (GetCountResponse.StatusCode == HttpStatusCode.Forbidden)
+                {
+                    AppCommonHelper.SignOutPrompt();
+                    return;
+                }
+
+                if (GetCountResponse.ResponseStatus != ResponseStatus.Completed)
+                {
+                    await AlertHelper.DisplayConnectionErrorAlert(this);
+                    return;
+                }
+
                 if (GetCountResponse.Data > 0)
                 {
                     // A loose check: "a@b." passes, since it only needs an "@" and a "." anywhere.

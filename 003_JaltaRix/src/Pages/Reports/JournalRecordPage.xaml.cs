@@ -65,6 +65,13 @@ namespace JaltaRix.Pages.Reports
             try
             {
                 var result = await _journalApiService.GetJournalEntriesCountAsync();
+                if (!result.Success)
+                {
+                    await AlertHelper.DisplayAlertAsync(this, "Server Error",
+                                                        "Unable to send record. Please try again.");
+                    return;
+                }
+
                 // The entry count is fetched before the email is checked, so an invalid address
                 // still costs one server call. Zero means no entries.
                 if (result.Value > 0)
