@@ -293,6 +293,12 @@ namespace JaltaRix
                         Xamarin.Forms.Application.Current.MainPage = new RootPage();
                     }
                 }
+                else
+                {
+                    dlgLoading?.Hide();
+                    await DisplayAlert("Login Failed",
+                        "The server could not complete the login. Please try again later.", "OK");
+                }
             }
             catch (Exception ex)
             {
@@ -306,7 +312,7 @@ namespace JaltaRix
             finally
             {
                 // Hide may already have been called in a branch above. Calling it again here
-                // covers the exception path and the unmatched status path.
+                // covers the exception path.
                 dlgLoading?.Hide();
             }
         }
