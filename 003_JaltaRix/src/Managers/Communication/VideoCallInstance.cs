@@ -1369,6 +1369,7 @@ namespace JaltaRix.Managers.Communication
             catch (Exception ex)
             {
                 RaygunHelper.SendInBackgroundWithObject(ex, CurrentCall);
+                await StopInstance_Async();
             }
         }
 
