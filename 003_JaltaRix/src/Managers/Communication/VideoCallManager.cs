@@ -1266,6 +1266,10 @@ namespace JaltaRix.Managers.Communication
 			// that have not yet succeeded.
 			try
 			{
+				var uiManager = _uiManager;
+				bool timersWereStopped = _managerTimersStopped;
+				bool roomWasStopped = _remoteCallStopped;
+
 				if (!showVoicemailOption)
 					await StopLocalMediaAsync();
 
@@ -1286,20 +1290,20 @@ namespace JaltaRix.Managers.Communication
 						ClearInstance();
 					}
 				}
-				else
+				else if (_managerTimersStopped != timersWereStopped || _remoteCallStopped != roomWasStopped)
 				{
-					// Recurses with the same arguments until timers, remote media and room all
-					// report success. Steps that already succeeded return true at once through
-					// their flags, so only the failing step repeats. A step that keeps failing
-					// keeps this recursing.
-					await StopCallProcessAsync(showVoicemailOption, showError, errorTitle, errorMessage);
+					// Recurses while a pass newly stops the timers or leaves the room. Steps that
+					// already succeeded return true at once through their flags, so only the
+					// failing step repeats. A pass with no new progress ends the retries, and the
+					// error, if any, is shown once below.
+					await StopCallProcessAsync(showVoicemailOption, false, errorTitle, errorMessage);
 				}
 
 				// The error is shown after the cleanup branch, so it also runs when
-				// showVoicemailOption kept the page open. By then ClearInstance may have nulled
-				// _uiManager, and the resulting exception is caught and reported below.
+				// showVoicemailOption kept the page open. The UI manager captured at the start is
+				// used, since ClearInstance may have nulled _uiManager by then.
 				if(showError)
-					await _uiManager.ExitAndShowError(errorTitle, errorMessage).ConfigureAwait(false);
+					await uiManager.ExitAndShowError(errorTitle, errorMessage).ConfigureAwait(false);
 			}
 			catch (Exception e)
 			{
