@@ -499,6 +499,12 @@ namespace JaltaRix.Managers
       catch (Exception e)
       {
         RaygunHelper.SendInBackground(e);
+        
+        // Log and Remove Spinner
+        ClearPopupLoadingSpinner();
+        
+        // Display Error Message
+        await AlertAsync("Sign in failed", "Please try again.");
         return false;
       }
     }
@@ -533,6 +539,12 @@ namespace JaltaRix.Managers
       catch (Exception e)
       {
         RaygunHelper.SendInBackground(e);
+        
+        // Log and Remove Spinner
+        ClearPopupLoadingSpinner();
+        
+        // Display Error Message
+        await AlertAsync("Sign in failed", "Please try again.");
         return false;
       }
     }
