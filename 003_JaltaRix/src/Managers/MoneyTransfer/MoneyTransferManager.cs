@@ -215,11 +215,16 @@ namespace JaltaRix.Managers.MoneyTransfer
 
                 FundingSources = result.Value;
 
-                // An empty or null list returns success early. In that case ValidFundingSources,
-                // DefaultFundingSource and DefaultFundingSourceError keep whatever they held
-                // before.
+                DefaultFundingSourceError = false;
+
+                // An empty or null list returns success early. In that case ValidFundingSources
+                // is emptied, DefaultFundingSource is cleared and DefaultFundingSourceError is false.
                 if (result.Value == null || result.Value.Count <= 0)
+                {
+                    ValidFundingSources = new List<GetMoneyTransferFundingSourceResponse>();
+                    DefaultFundingSource = null;
                     return true;
+                }
 
                 // Removed sources are filtered out. If, say, 3 sources come back and all 3 are
                 // removed, the valid list is empty and this is flagged as a default-source error.
@@ -227,8 +232,8 @@ namespace JaltaRix.Managers.MoneyTransfer
 
                 if (validFundingSources != null && validFundingSources.Count == 0)
                 {
-                    // This flag is only ever set to true in this method and never reset, so an
-                    // error from an earlier call stays set.
+                    // This flag is reset to false at the start of each successful load, so only
+                    // the current list decides it.
                     DefaultFundingSourceError = true;
                 }
 
