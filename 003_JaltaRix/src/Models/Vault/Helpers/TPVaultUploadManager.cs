@@ -90,12 +90,12 @@ namespace JaltaRix.Models.Vault.Helpers
                     initialUploadNotAttempted = true;
                     var initialResponse = await GetInitialAPIUploadResponse(tempLocalFile);
 
-                    // When GetInitialAPIUploadResponse throws, it returns null, and this line
-                    // throws; the outer catch then logs it with the queue still running. An error
-                    // code of 400 is reported to the user as the storage limit.
-                    if (!initialResponse.Success)
+                    // When GetInitialAPIUploadResponse throws, it returns null, which is treated as
+                    // a failed request. An error code of 400 is reported to the user as the storage
+                    // limit.
+                    if (initialResponse == null || !initialResponse.Success)
                     {
-                        var initialUploadErrorMessage = initialResponse.ErrorCode == 400
+                        var initialUploadErrorMessage = initialResponse?.ErrorCode == 400
                             ? "Uploading this file exceeds your storage limit. Free up space to resume uploading."
                             : "Error uploading file, please try again.";
                         await App.AlertAsync(new AlertConfig { Message = initialUploadErrorMessage, Title = "An error has occurred." });
@@ -246,15 +246,13 @@ namespace JaltaRix.Models.Vault.Helpers
 
         /// <summary>
         /// Async void: exceptions cannot reach the caller, so they are caught and logged here. The
-        /// local temp record is removed before the finalize call, so a finalize failure still drops
-        /// the file from the queue and Processing stays true.
+        /// local temp record is removed after the finalize call, so a finalize failure keeps the
+        /// file in the queue and clears Processing.
         /// </summary>
         protected virtual async void OnUploadCompleted(TPVaultUpload e)
         {
             try
             {
-                TPTempVaultUploadHelper.RemoveTempLocalFileByGuid(e.BaseFile.Guid);
-
                 var apiParameter = new FileParam()
                 {
                     BlobName = e.BaseFile.BlockBlobName,
@@ -264,6 +262,7 @@ namespace JaltaRix.Models.Vault.Helpers
                 };
 
                 await _vaultApiService.VaultUploadFinalizeFileAsync(apiParameter);
+                TPTempVaultUploadHelper.RemoveTempLocalFileByGuid(e.BaseFile.Guid);
 
                 // Cleared only after finalizing, so ProcessQueue below picks the next file and not
                 // this one again.
@@ -277,6 +276,8 @@ namespace JaltaRix.Models.Vault.Helpers
             catch (Exception exc)
             {
                 RaygunHelper.SendInBackground(exc);
+                _currentVaultUpload = null;
+                Processing = false;
             }
         }
     }
