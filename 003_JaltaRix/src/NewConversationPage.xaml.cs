@@ -155,14 +155,15 @@ namespace JaltaRix
                                                                          "No, Delete Draft"
                 );
 
-                // Loading a draft fills the fields but keeps it stored; only the "No" choice
-                // clears the setting.
+                // Loading a draft fills the fields and clears the stored setting, as does the
+                // "No" choice.
                 if( hasDraft )
                 {
                     NewConversationDraft draft = JsonConvert.DeserializeObject<NewConversationDraft>( jsonDraft );
 
                     Subject.Text = draft.Subject;
                     Message.Text = draft.Message;
+                    AppSettings.NewConversationDraft = null;
                 }
                 else
                 {
