@@ -203,6 +203,8 @@ namespace JaltaRix.Pages.Account
                     // is marked verified.
                     if (confirmResult.Success && confirmResult.Value.Success)
                     {
+                        if (UserData.PhoneInfo == null)
+                            UserData.PhoneInfo = new ALRITRA.Core.Models.Calling.UserMobilePhoneInfo();
                         UserData.PhoneInfo.UserMobilePhone = NumberToVerify;
                         UserData.PhoneInfo.IsUserMobilePhoneVerified = true;
                 
