@@ -75,6 +75,14 @@ namespace JaltaRix.Pages
                 ShowEmptyView("Attachments Library Empty",
                     "Once you have sent or received an attachment in a conversation, it will show up here.");
             }
+            else
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    EmptyMessage.IsVisible = false;
+                    AttachmentsCollectionView.IsVisible = true;
+                });
+            }
 
             HideLoadingIndicator();
         }
