@@ -33,6 +33,7 @@ namespace JaltaRix.Pages.CalendarV2
         {
             base.OnAppearing();
             this.AgendaCollection.ItemsSource = null;
+            this.AgendaCollection.SetBinding(CollectionView.ItemsSourceProperty, nameof(ViewModel.Agenda), BindingMode.OneWay);
         }
 
         #endregion
