@@ -89,6 +89,7 @@ namespace JaltaRix.Pages
 
         public override void GetViewModelDataFromApiFailed_UI()
         {
+            ViewRefresher.IsRefreshing = false;
             HideLoadingIndicator();
 
             ShowEmptyView("An Error Has Occurred", "Please make sure you are connected to the Internet and try again.");

@@ -111,6 +111,7 @@ namespace JaltaRix.Pages.CalendarV2 {
         }
 
         public override void GetViewModelDataFromApiFailed_UI() {
+            ViewRefresher.IsRefreshing = false;
             HideLoadingIndicator();
             ShowEmptyView(
                 title: "An Error Has Occurred",

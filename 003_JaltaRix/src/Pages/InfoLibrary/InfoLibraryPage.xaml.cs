@@ -127,6 +127,7 @@ namespace JaltaRix.Pages.InfoLibrary
 
         public override void GetViewModelDataFromApiFailed_UI()
         {
+            ViewRefresher.IsRefreshing = false;
             SetInfoLibraryEmptyState();
         }
 

@@ -251,6 +251,7 @@ namespace JaltaRix.Pages.Communication.Calling
         {
             try
             {
+                CallsCollectionViewRefresher.IsRefreshing = false;
                 SetLoadingIndicatorIsVisible(false);
                 SetNoConnectionViewIsVisible(true);
             }
