@@ -205,8 +205,9 @@ namespace JaltaRix.Pages.CalendarV2
                 {
                     if (GetEndDateTime() < GetStartDateTime())
                     {
-                        EndDatePicker.Date = e.NewDate;
-                        EndTimePicker.Time = StartTimePicker.Time.Add(TimeSpan.FromMinutes(1));
+                        DateTime newEndDateTime = GetStartDateTime().AddMinutes(1);
+                        EndDatePicker.Date = newEndDateTime.Date;
+                        EndTimePicker.Time = newEndDateTime.TimeOfDay;
                     }
 
                     EndDatePicker.MinimumDate = e.NewDate;
@@ -232,8 +233,9 @@ namespace JaltaRix.Pages.CalendarV2
 
             if(GetEndDateTime() < GetStartDateTime())
             {
-                EndDatePicker.Date = GetStartDateTime().Date;
-                EndTimePicker.Time = StartTimePicker.Time.Add(TimeSpan.FromMinutes(1));
+                DateTime newEndDateTime = GetStartDateTime().AddMinutes(1);
+                EndDatePicker.Date = newEndDateTime.Date;
+                EndTimePicker.Time = newEndDateTime.TimeOfDay;
             }
 
             EndDatePicker.MinimumDate = GetStartDateTime().Date;
@@ -426,6 +428,7 @@ namespace JaltaRix.Pages.CalendarV2
                 else
                 {
                     ClearPopupLoadingSpinner();
+                    CreateEventButton.IsEnabled = true;
                     ShowErrorAlert("Error Creating Event", "Please make sure you are connected to the internet and try again.");
                 }
             }
