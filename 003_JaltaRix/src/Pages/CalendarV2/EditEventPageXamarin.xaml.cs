@@ -350,6 +350,7 @@ namespace JaltaRix.Pages.CalendarV2
                 request.OccurenceDateTimeTicks = occurrenceTime.Ticks.ToString();
 
                 DateTime start = StartDatePicker.Date.Add(StartTimePicker.Time);
+                Appointment.AptStartDateTime = start;
 
                 if (!Appointment.IsAllDay)
                 {
@@ -359,6 +360,7 @@ namespace JaltaRix.Pages.CalendarV2
                 request.StartTimeTicks = start.Ticks.ToString();
 
                 DateTime end = EndDatePicker.Date.Add(EndTimePicker.Time);
+                Appointment.AptEndDateTime = end;
 
                 if (!Appointment.IsAllDay)
                 {
@@ -581,12 +583,13 @@ namespace JaltaRix.Pages.CalendarV2
         {
             // If the new start is later than the current end, the end is moved to the new date at
             // the start time plus one minute, which keeps end after start. For example, a start at
-            // 10:00 puts the end at 10:01. Near midnight the added minute can push the TimeSpan
-            // past 24h.
+            // 10:00 puts the end at 10:01. Near midnight the added minute rolls the end onto the
+            // next day.
             if (GetEndDateTime() < GetStartDateTime())
             {
-                EndDatePicker.Date = e.NewDate;
-                EndTimePicker.Time = StartTimePicker.Time.Add(TimeSpan.FromMinutes(1));
+                DateTime newEnd = GetStartDateTime().AddMinutes(1);
+                EndDatePicker.Date = newEnd.Date;
+                EndTimePicker.Time = newEnd.TimeOfDay;
             }
 
             // The end picker can never go earlier than the start date.
@@ -611,8 +614,9 @@ namespace JaltaRix.Pages.CalendarV2
 
             if (GetEndDateTime() < GetStartDateTime())
             {
-                EndDatePicker.Date = GetStartDateTime().Date;
-                EndTimePicker.Time = StartTimePicker.Time.Add(TimeSpan.FromMinutes(1));
+                DateTime newEnd = GetStartDateTime().AddMinutes(1);
+                EndDatePicker.Date = newEnd.Date;
+                EndTimePicker.Time = newEnd.TimeOfDay;
             }
 
             EndDatePicker.MinimumDate = GetStartDateTime().Date;
