@@ -117,8 +117,9 @@ namespace JaltaRix.Pages.CalendarV2
             }
             catch (Exception e)
             {
-                // Unlike the colour handler, this path leaves the spinner up, and a null result
+                // As in the colour handler, this path clears the spinner, and a null result
                 // from DeleteEvent or CancelOccurrence lands here.
+                ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(e);
                 return;
             }
