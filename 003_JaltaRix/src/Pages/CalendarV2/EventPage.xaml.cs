@@ -41,6 +41,7 @@ namespace JaltaRix.Pages.CalendarV2
         private int? FetchEventItemID { get; set; }
         private AgendaPage ParentPage { get; set; }
         private bool ViewingDeletedEvent { get; set; }
+        private bool ViewCounted { get; set; }
 
         #endregion
 
@@ -523,7 +524,7 @@ namespace JaltaRix.Pages.CalendarV2
         {
             try
             {
-                // If this throws, the catch does not clear the spinner, unlike DeleteEvent.
+                // If this throws, the catch clears the spinner, as in DeleteEvent.
                 ShowPopupLoadingSpinner(string.Empty);
 
                 var request = new CancelOccurenceRequest
@@ -556,6 +557,7 @@ namespace JaltaRix.Pages.CalendarV2
             }
             catch (Exception ex)
             {
+                ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(ex);
             }
         }
@@ -620,10 +622,13 @@ namespace JaltaRix.Pages.CalendarV2
                         ParentPage.RefreshEvents = true;
 
                         // Opening an event by ID counts as viewing it, so the calendar badge drops
-                        // by one. This runs every time OnAppearing loads successfully, including
-                        // returns from pushed pages, so the count can fall more than once for the
-                        // same event.
-                        _badgeCountService.SetCalendarBadgeCount(AppSettings.CalendarBadgeCount - 1);
+                        // by one. This runs only on the first successful load, so returns from
+                        // pushed pages do not lower the count again for the same event.
+                        if (!ViewCounted)
+                        {
+                            ViewCounted = true;
+                            _badgeCountService.SetCalendarBadgeCount(AppSettings.CalendarBadgeCount - 1);
+                        }
                     }
 
                     var dbEvent = result.Value.Event;
@@ -652,8 +657,8 @@ namespace JaltaRix.Pages.CalendarV2
                 }
                 else
                 {
-                    // Only NotFound and RecurrenceError show an alert and close the page. Any
-                    // other error leaves the loading indicator showing.
+                    // NotFound and RecurrenceError show an alert and close the page. Any
+                    // other error does the same, so the loading indicator is not left showing.
                     if (result.ErrorCode == GetEventError.NotFound || result.ErrorCode == GetEventError.RecurrenceError)
                     {
                         ShowErrorAlert("Error loading event", "Please check your connection and try again.");
@@ -661,6 +666,13 @@ namespace JaltaRix.Pages.CalendarV2
                         SetLoadingState(false);
                         // The loading state is cleared before popping so the spinner is not left
                         // over while the page closes.
+                        await Navigation.PopAsync();
+                    }
+                    else
+                    {
+                        ShowErrorAlert("Error loading event", "Please check your connection and try again.");
+
+                        SetLoadingState(false);
                         await Navigation.PopAsync();
                     }
                 }
