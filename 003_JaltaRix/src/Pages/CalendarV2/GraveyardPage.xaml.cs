@@ -24,6 +24,7 @@ namespace JaltaRix.Pages.CalendarV2
 
         private GetDeletedEventsRequest Request { get; set; }
         private ObservableCollection<AgendaAppointment> _appointments = new ObservableCollection<AgendaAppointment>();
+        private bool _isLoadingNextPage;
 
         public GraveyardPage() : base()
         {
@@ -207,6 +208,10 @@ namespace JaltaRix.Pages.CalendarV2
         {
             // A new request is built for each page. PageSize must stay 20, the same as the first
             // request, or the page offsets shift.
+            if (_isLoadingNextPage)
+                return;
+            _isLoadingNextPage = true;
+            var previousRequest = Request;
             Request = new GetDeletedEventsRequest
             {
                 PageNumber = Request.PageNumber + 1,
@@ -215,6 +220,9 @@ namespace JaltaRix.Pages.CalendarV2
 
             var result = await GetDeletedEvents(Request);
             HandleGetDeletedEventsResults(result);
+            if (result == null || !result.Success)
+                Request = previousRequest;
+            _isLoadingNextPage = false;
         }
 	}
 }
