@@ -418,7 +418,7 @@ namespace JaltaRix.Pages.CalendarV2
 				case RepeatFrequency.Monthly:
 					Interval = MonthlyIntervalPicker.SelectedIndex + 1;
 					RRule += $"INTERVAL={Interval};";
-					RRule += BuildByDayString();
+					if (MonthlyPositionPicker.SelectedIndex != 0) RRule += BuildByDayString();
 					// BYSETPOS follows BYDAY, so "the second" with Monday toggled gives
 					// BYDAY=MO;BYSETPOS=2;.
 					RRule += BuildBySetPosString();
@@ -432,10 +432,10 @@ namespace JaltaRix.Pages.CalendarV2
 			{
 				if (StopsRepeating)
 				{
-					// The picked local date is converted to UTC. The "s" format
+					// The end of the picked local date is converted to UTC. The "s" format
 					// (yyyy-MM-ddTHH:mm:ss) has its dashes and colons removed, and Z is appended,
 					// giving the iCalendar form yyyyMMddTHHmmssZ.
-					var untilDateString = TimeZoneInfo.ConvertTimeToUtc(UntilDatePicker.Date, TimeZoneInfo.Local).ToString("s", CultureInfo.InvariantCulture).Replace("-", "").Replace(":", "");
+					var untilDateString = TimeZoneInfo.ConvertTimeToUtc(UntilDatePicker.Date.Date.AddDays(1).AddSeconds(-1), TimeZoneInfo.Local).ToString("s", CultureInfo.InvariantCulture).Replace("-", "").Replace(":", "");
 					untilDateString += "Z";
 					
 					RRule += $"UNTIL={untilDateString};";
@@ -458,7 +458,7 @@ namespace JaltaRix.Pages.CalendarV2
 		{
 			// Last day of month is expressed as every weekday with BYSETPOS=-1, which selects the
 			// final day of each month whatever it is.
-			if ((MonthlyPositionPicker.SelectedItem as PickerItem<string, string>)?.Display == LAST_DAY_OF_MONTH)
+			if (Frequency == RepeatFrequency.Monthly && (MonthlyPositionPicker.SelectedItem as PickerItem<string, string>)?.Display == LAST_DAY_OF_MONTH)
 			{
 				return "BYDAY=SU,MO,TU,WE,TH,FR,SA;";
 			}
