@@ -407,6 +407,8 @@ namespace JaltaRix.Pages.Communication.Calling.CallingSetup
             catch(Exception exception)
             {
                 RaygunHelper.SendInBackground(exception);
+                ClearPopupLoadingSpinner();
+                ShowErrorAlert("An error has occurred.", "Please try again.");
             }
         }
 
