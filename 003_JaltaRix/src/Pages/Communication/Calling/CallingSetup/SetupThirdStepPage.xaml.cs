@@ -164,7 +164,15 @@ namespace JaltaRix.Pages.Communication.Calling.CallingSetup
                 // reminders while the request is in flight.
                 ReminderButton.SetIsEnabled(false);
 
-                await SetupManager.SendCoparentReminder(request);
+                if (!await SetupManager.SendCoparentReminder(request))
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        ReminderButton.SetIsEnabled(true);
+                        ShowGenericErrorAlert();
+                    });
+                    return;
+                }
 
                 // This may resume off the UI thread after the await, so the label and alert
                 // updates are marshalled back to the main thread.
@@ -177,6 +185,12 @@ namespace JaltaRix.Pages.Communication.Calling.CallingSetup
             catch (Exception ex)
             {
                 RaygunHelper.SendInBackground(ex);
+
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    ReminderButton.SetIsEnabled(true);
+                    ShowGenericErrorAlert();
+                });
             }
         }
         private async void ContinueButton_Clicked(object sender, EventArgs e)

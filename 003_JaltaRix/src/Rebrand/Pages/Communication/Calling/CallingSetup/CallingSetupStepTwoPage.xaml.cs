@@ -170,9 +170,15 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
                     RequestVideoCalling = _completeCallingSetupRequest.EnableVideoCalling
                 }; 
                 // The button is disabled before the await so a second tap can't send another
-                // reminder. If sending throws, it stays disabled and no sent label appears.
+                // reminder. A failed send enables it again and shows an error; if sending throws,
+                // it stays disabled and no sent label appears.
                 ReminderButton.IsEnabled = false;
-                await this._callingSetupManager.SendCoparentReminder(request);
+                if (!await this._callingSetupManager.SendCoparentReminder(request))
+                {
+                    ReminderButton.IsEnabled = true;
+                    ShowGenericErrorAlert();
+                    return;
+                }
                 // The toast is not awaited, so the lines below run without waiting for it.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
