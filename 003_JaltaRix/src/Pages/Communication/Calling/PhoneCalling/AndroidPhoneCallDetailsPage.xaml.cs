@@ -339,6 +339,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             }
             catch (Exception exception)
             {
+                ShowingPopup = false;
                 RaygunHelper.SendInBackground(exception);
                 await UserDialogs.Instance.AlertAsync("Attachment Download Error", "Unexpected error. Our support team has been notified.", "OK");
             }
