@@ -73,6 +73,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             // on the transcript.
             gestureRecognizer.CommandParameter = TranscriptCollectionView;
             gestureRecognizer.Swiped += TranscriptOverlay_Swiped;
+            ActionButtonArea.GestureRecognizers.Clear();
             ActionButtonArea.GestureRecognizers.Add(gestureRecognizer);
 
             // we need to subscribe to this event so we can auto scroll the transcript collection view on message sent.
@@ -716,6 +717,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 TranscriptLoadingIndicator.IsVisible = true;
 
                 UpdateTranscriptList();
+                TranscriptLoadingIndicator.IsVisible = false;
             }
         }
 
@@ -775,14 +777,14 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 {
                     // Only the keystroke that still matches the entry text searches and then
                     // refreshes the list, so the last keystroke decides what is shown.
-                    AbortTask(await Task.WhenAny(Task.Delay(250), new Task(async () => await ViewModel.SearchTranscriptAsync(SearchEntry.Text.OrEmpty()).ConfigureAwait(false))));
+                    AbortTask(await Task.WhenAny(Task.Delay(250), ViewModel.SearchTranscriptAsync(SearchEntry.Text.OrEmpty())));
                     UpdateTranscriptList();
                 }
             });
 
-            // The task runs off the UI thread, so the search runs in the background for each
-            // keystroke.
-            thisTask.Start();
+            // The task runs on the UI thread's scheduler, and the search itself runs
+            // asynchronously for each keystroke.
+            thisTask.Start(TaskScheduler.FromCurrentSynchronizationContext());
 
             // abort task function that checks if the task thisTask completed before the dismiss task and if not it cancels the action
             void AbortTask(Task t)
@@ -804,10 +806,9 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
         /// </summary>
         private async void SearchEntry_CompletedAsync(object? sender, EventArgs e)
         {
-            // Unfocus is sent to the main thread because the code after the await below may
-            // continue off it.
+            // Unfocus is queued on the main thread before the search starts.
             Device.BeginInvokeOnMainThread(() => SearchEntry.Unfocus());
-            await ViewModel.SearchTranscriptAsync(SearchEntry.Text.OrEmpty()).ConfigureAwait(false);
+            await ViewModel.SearchTranscriptAsync(SearchEntry.Text.OrEmpty());
             UpdateTranscriptList();
         }
 
@@ -830,15 +831,17 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 ConversationActionIcon.IsVisible = false;
 
                 var activityIndicator = ConversationActionButton.GetFirstDescendantOfType<ActivityIndicator>();
-                activityIndicator.IsVisible = true;
+                if (activityIndicator != null)
+                    activityIndicator.IsVisible = true;
 
-                // The label and icon stay hidden, with the indicator showing, until the
+                // The label and icon stay hidden, with any indicator showing, until the
                 // conversation call returns.
-                await ViewModel.CreateOrOpenConversationAsync().ConfigureAwait(false);
+                await ViewModel.CreateOrOpenConversationAsync();
 
                 ConversationActionLabel.IsVisible = true;
                 ConversationActionIcon.IsVisible = true;
-                activityIndicator.IsVisible = false;
+                if (activityIndicator != null)
+                    activityIndicator.IsVisible = false;
             }
         }
 
@@ -860,7 +863,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             }
             else
             {
-                await ViewModel.RequestCallTranscriptAsync().ConfigureAwait(false);
+                await ViewModel.RequestCallTranscriptAsync();
             }
 
             // The action area is hidden after either request, and a swipe on it toggles it back.
