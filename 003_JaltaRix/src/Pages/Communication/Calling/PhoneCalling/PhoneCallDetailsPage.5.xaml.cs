@@ -459,6 +459,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 			}
 			catch (Exception exc)
 			{
+				ShowingPopup = false;
 				RaygunHelper.SendInBackground(exc);
 				await UserDialogs.Instance.AlertAsync("Attachment Download Error", "Unexpected error. Our support team has been notified.");
 			}
