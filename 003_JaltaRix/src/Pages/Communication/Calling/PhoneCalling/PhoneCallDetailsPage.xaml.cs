@@ -387,6 +387,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             }
             catch (Exception ex)
             {
+                ShowingPopup = false;
                 RaygunHelper.SendInBackground(ex);
 
                 await UserDialogs.Instance.AlertAsync(
