@@ -58,6 +58,12 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
                 if (SeekToTime.HasValue)
                 {
+                    if (_cancelTokenSource == null || _cancelTokenSource.IsCancellationRequested)
+                    {
+                        _cancelTokenSource?.Dispose();
+                        _cancelTokenSource = new CancellationTokenSource();
+                    }
+
                     // Runs off the UI thread because TrySeek blocks with Thread.Sleep while
                     // polling; Play is marshalled back to the main thread.
                     Task.Run(async () =>

@@ -59,6 +59,9 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
                     
                 if (SeekToTime != null)
                 {
+                    if (_cancelToken.IsCancellationRequested)
+                        Interlocked.Exchange(ref _cancelToken, new CancellationTokenSource());
+
                     // Runs off the UI thread because the seek retries block while waiting for the
                     // player.
                     Task.Run(async () => { await TrySeek(); });
