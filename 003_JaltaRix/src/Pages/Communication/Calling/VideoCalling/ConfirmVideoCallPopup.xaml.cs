@@ -42,21 +42,21 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
         private void PageSetup()
         {
-            // This runs on the main thread because it changes controls. Balance.Value throws if
-            // Balance is null.
+            // This runs on the main thread because it changes controls. A null Balance shows no
+            // number and no warnings.
             Device.BeginInvokeOnMainThread(() =>
             {
                 StartCallWithLabel.Text = !string.IsNullOrEmpty(UserData.CoparentName) ? $"Video call {UserData.CoparentName}" : $"Video call your Coparent";
-                BalanceLabel.Text = $"{CallingData.Balance.Value} minutes";
+                BalanceLabel.Text = $"{CallingData.Balance} minutes";
                 // At 10 minutes or fewer the popup shows Add Minutes and turns the balance red; at
                 // 0 or fewer it also disables Confirm. A balance of 5 gets both warnings, but
                 // Confirm stays enabled.
-                if (CallingData.Balance.Value <= 10)
+                if (CallingData.Balance <= 10)
                 {
                     AddMinutesButton.IsVisible = true;
                     BalanceLabel.TextColor = Color.FromHex("#d63927");
                 }
-                if (CallingData.Balance.Value <= 0)
+                if (CallingData.Balance <= 0)
                 {
                     ConfirmButton.SetIsEnabled(false);
                 }
