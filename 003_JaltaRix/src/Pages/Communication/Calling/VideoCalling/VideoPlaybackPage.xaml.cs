@@ -64,7 +64,17 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
                     // Runs off the UI thread because the seek retries block while waiting for the
                     // player.
-                    Task.Run(async () => { await TrySeek(); });
+                    Task.Run(async () =>
+                    {
+                        try
+                        {
+                            await TrySeek();
+                        }
+                        catch (Exception ex)
+                        {
+                            RaygunHelper.SendInBackground(ex);
+                        }
+                    });
                 }
                 else
                 {
@@ -109,11 +119,15 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
             // page disappears.
             if (VideoPlayerView.CanSeek)
             {
-                VideoPlayerView.Position = (TimeSpan)SeekToTime;
-                SeekToTime = null;
+                var seekTo = (TimeSpan)SeekToTime;
+                await Device.InvokeOnMainThreadAsync(() =>
+                {
+                    VideoPlayerView.Position = seekTo;
+                    SeekToTime = null;
 
-                VideoPlayerView.Play();
-                StartedPlayback = true;
+                    VideoPlayerView.Play();
+                    StartedPlayback = true;
+                });
             }
             else
             {
