@@ -109,16 +109,17 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
 
             if (SeekToTime == null) return;
 
-            if (VideoPlayerView.CanSeek)
+            if (await Device.InvokeOnMainThreadAsync(() => VideoPlayerView.CanSeek))
             {
-                // Position is set first and SeekToTime cleared, so a later poll or a repeat
+                // SeekToTime is cleared before the position is set, so a later poll or a repeat
                 // OnAppearing cannot seek a second time.
-                VideoPlayerView.Position = SeekToTime.Value;
+                var seekTime = SeekToTime.Value;
                 this.SeekToTime = null;
 
                 // force view to render and play when CanSeek is true....
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    VideoPlayerView.Position = seekTime;
                     this.VideoPlayerView.Play();
                 });
 

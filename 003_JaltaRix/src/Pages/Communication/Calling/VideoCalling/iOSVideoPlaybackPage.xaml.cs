@@ -59,6 +59,12 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
                     return;
                 }
 
+                if (_cancelTokenSource.IsCancellationRequested)
+                {
+                    _cancelTokenSource.Dispose();
+                    _cancelTokenSource = new CancellationTokenSource();
+                }
+
                 //Only try the seeking on another thread so it doesn't freeze the UI
                 Task.Run(async () => await TrySeek(_cancelTokenSource.Token));
             }
@@ -105,16 +111,17 @@ namespace JaltaRix.Pages.Communication.Calling.VideoCalling
                 return;
             }
 
-            if (VideoPlayerView.CanSeek)
+            if (await Device.InvokeOnMainThreadAsync(() => VideoPlayerView.CanSeek))
             {
-                VideoPlayerView.Position = SeekToTime.Value;
+                TimeSpan seekTime = SeekToTime.Value;
                 // Cleared so a later appearance or retry never seeks again.
                 SeekToTime = null;
 
-                //Switch to main thread for playback
+                //Switch to main thread for seeking and playback
                 Device.BeginInvokeOnMainThread(
                 () =>
                 {
+                    VideoPlayerView.Position = seekTime;
                     VideoPlayerView.Play();
                 });
                 StartedPlayback = true;
