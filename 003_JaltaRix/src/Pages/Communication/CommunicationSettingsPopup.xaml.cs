@@ -321,7 +321,7 @@ namespace JaltaRix.Pages.Communication
                     
                     // An unknown (null) verified state counts as unverified and blocks enabling
                     // calls.
-                    if (!(UserData.PhoneInfo.IsUserMobilePhoneVerified == null ? false : UserData.PhoneInfo.IsUserMobilePhoneVerified.Value))
+                    if (!(UserData.PhoneInfo?.IsUserMobilePhoneVerified ?? false))
                     {
                         // Reset and re-attach happen before the dialog, so the switch is already
                         // off whatever the user chooses.
@@ -388,6 +388,9 @@ namespace JaltaRix.Pages.Communication
             {
                 RaygunHelper.SendInBackground(e);
                 ClearPopupLoadingSpinner();
+                AllowPhoneCallsSwitch.IsToggled = !value;
+                SetPhoneEnabledLabel(!value);
+                AllowPhoneCallsSwitch.Toggled += AllowPhoneCallsSwitch_Toggled;
             }
         }
 
