@@ -716,11 +716,12 @@ namespace JaltaRix.Pages.Communication.Messaging
 
                             // Only a failed upload that still returned a file shows this alert.
                             // When UploadAttachment returns null it has already shown its own
-                            // alert, but the null is still added to files and sent.
-                            if (!uploaded && file != null)
+                            // alert, so the send just stops.
+                            if (!uploaded)
                             {
-                                await AlertHelper.DisplayAlertAsync(this, "Attachment Error",
-                                    "Error while uploading attachment to server. Please try again.", "OK");
+                                if (file != null)
+                                    await AlertHelper.DisplayAlertAsync(this, "Attachment Error",
+                                        "Error while uploading attachment to server. Please try again.", "OK");
                                 return;
                             }
 
