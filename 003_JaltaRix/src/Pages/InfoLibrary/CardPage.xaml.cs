@@ -218,7 +218,7 @@ namespace JaltaRix.Pages.InfoLibrary
                         CardFieldsListView.IsVisible = false;
                     }
 
-                    var createdWhen = card.CreatedWhen.ToString(
+                    var createdWhen = (card.UpdatedWhen ?? card.CreatedWhen).ToString(
                         System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat
                             .ShortDatePattern ?? string.Empty);
                     // The prefix is "Edited" whenever UpdatedWhen has a value, and "Created"
