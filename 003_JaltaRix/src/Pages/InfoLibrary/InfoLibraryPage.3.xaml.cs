@@ -130,11 +130,11 @@ namespace JaltaRix.Pages.InfoLibrary
                         null, 
                         ResourceLoader.GetString(ResourceStringsEntries.Delete), 
                         ResourceLoader.GetString(ResourceStringsEntries.Copy));
-                    switch (action)
+                    switch (action == ResourceLoader.GetString(ResourceStringsEntries.Copy) ? "Copy"
+                        : action == ResourceLoader.GetString(ResourceStringsEntries.Delete) ? "Delete" : null)
                     {
-                        // The sheet result is compared with fixed English strings, while the
-                        // buttons show localized text. So under another language neither case
-                        // matches, and the choice falls to the default branch.
+                        // The sheet result is matched against the localized button texts and
+                        // mapped onto the fixed case labels below.
                         case "Copy":
                             SheetButtonText copy = new SheetButtonText();
                             copy = SheetButtonText.Copy;
