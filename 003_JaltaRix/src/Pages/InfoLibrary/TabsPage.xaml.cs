@@ -216,7 +216,7 @@ namespace JaltaRix.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     var tabs = result.Value;
                     if (tabs.Count == 0)
@@ -322,15 +322,15 @@ namespace JaltaRix.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     HandleGetTabsResults(await GetTabs());
                 }
                 else
                 {
                     ShowErrorAlert(
-                        result.ErrorCode == EditTabError.TabExists ? "Tab Exists" : "Error Creating Event",
-                        result.ErrorCode == EditTabError.TabExists
+                        result?.ErrorCode == EditTabError.TabExists ? "Tab Exists" : "Error Creating Event",
+                        result?.ErrorCode == EditTabError.TabExists
                             ? result.ErrorMessage
                             : "Please make sure you are connected to the internet and try again.");
 
@@ -362,7 +362,7 @@ namespace JaltaRix.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     HandleGetTabsResults(await GetTabs());
                 }
@@ -371,8 +371,8 @@ namespace JaltaRix.Pages.InfoLibrary
                     // TabNotEmpty is the only delete error whose service message is shown to the
                     // user.
                     ShowErrorAlert(
-                        result.ErrorCode == DeleteTabError.TabNotEmpty ? "Tab not empty" : "Error Creating Event",
-                        result.ErrorCode == DeleteTabError.TabNotEmpty
+                        result?.ErrorCode == DeleteTabError.TabNotEmpty ? "Tab not empty" : "Error Creating Event",
+                        result?.ErrorCode == DeleteTabError.TabNotEmpty
                             ? result.ErrorMessage
                             : "Please make sure you are connected to the internet and try again.");
 
