@@ -28,6 +28,7 @@ namespace JaltaRix
         private bool _isCreatingNewEntry;
 
         private TPJournalEntry _entry;
+        private bool _entryLoaded;
         
         public JournalEditorPage(TPJournalEntry entry)
         {
@@ -73,9 +74,8 @@ namespace JaltaRix
             {
                 base.OnAppearing();
 
-                // Both subscriptions are added each time the page appears; only
-                // "DoPickVaultFileAsync" is removed on disappearing, so "UpdateAttachmentCount"
-                // handlers can pile up across visits.
+                // Both subscriptions are added each time the page appears and removed on
+                // disappearing.
                 MessagingCenter.Subscribe<Application, int>(Application.Current, "UpdateAttachmentCount", (sender, count) =>
                 {
                     UpdateAttachmentCount(count);
@@ -86,10 +86,11 @@ namespace JaltaRix
                     await DoPickVaultFileAsync();
                 });
 
-                // Text is set here rather than in the constructor, so each appearance resets the
-                // editor to the last saved message.
-                if (null != _entry)
+                // Text is set here rather than in the constructor, on the first appearance only,
+                // so coming back from the vault picker keeps unsaved edits.
+                if (null != _entry && !_entryLoaded)
                 {
+                    _entryLoaded = true;
                     JournalEntryEditor.Text = _entry.Message;
                 }
             }
@@ -106,6 +107,7 @@ namespace JaltaRix
             // Removing this subscription stops a page in the background from opening the vault
             // picker when another page sends the message.
             MessagingCenter.Unsubscribe<Application, int>(Application.Current, "DoPickVaultFileAsync");
+            MessagingCenter.Unsubscribe<Application, int>(Application.Current, "UpdateAttachmentCount");
         }
 
         private void AddDoneTBI()

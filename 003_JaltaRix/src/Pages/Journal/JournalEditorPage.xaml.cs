@@ -31,6 +31,7 @@ namespace JaltaRix.Pages.Journal
         /// </summary>
         private bool _isCreatingNewEntry;
         private JournalEntry _entry;
+        private bool _entryLoaded;
         /// <summary>
         /// Attachments picked before the entry exists are kept here and uploaded only after the
         /// server returns the new entry's id.
@@ -46,7 +47,7 @@ namespace JaltaRix.Pages.Journal
 
         /// <summary>
         /// Opens the page to edit an existing entry. The entry's text and title are loaded in
-        /// OnAppearing, not here, so the controls are filled each time the page appears.
+        /// OnAppearing, not here, so the controls are filled the first time the page appears.
         /// </summary>
         public JournalEditorPage(JournalEntry entry) : base(true, false)
         {
@@ -111,8 +112,9 @@ namespace JaltaRix.Pages.Journal
                     await DoPickVaultFileAsync();
                 });
 
-                if (_entry != null)
+                if (_entry != null && !_entryLoaded)
                 {
+                    _entryLoaded = true;
                     // Setting Text raises the TextChanged handlers. In edit mode the text then
                     // equals the stored value, so the handlers clear the toolbar and no Save
                     // button shows on load.
@@ -133,6 +135,7 @@ namespace JaltaRix.Pages.Journal
                 base.OnDisappearing();
 
                 MessagingCenter.Unsubscribe<Application, int>(Application.Current, "DoPickVaultFileAsync");
+                MessagingCenter.Unsubscribe<Application, int>(Application.Current, "UpdateAttachmentCount");
             }
             catch (Exception ex)
             {
