@@ -60,7 +60,8 @@ namespace JaltaRix.Pages.Journal
 
                 // Any sender can post this message on the Application to make the page refetch.
                 // This lets another page refresh the list without holding a reference to it.
-                MessagingCenter.Subscribe<Application, int>(Application.Current, "UpdateJournalListView", async (sender, param) =>
+                MessagingCenter.Unsubscribe<Application, int>(this, "UpdateJournalListView");
+                MessagingCenter.Subscribe<Application, int>(this, "UpdateJournalListView", async (sender, param) =>
                 {
                     await FetchJournalEntriesAsync();
                 });
