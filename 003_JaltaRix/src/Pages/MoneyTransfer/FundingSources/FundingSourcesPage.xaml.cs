@@ -77,7 +77,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
                 TransferMoneyLayout.IsVisible = false;
             }
 
-            if (!_moneyTransferManager.Coparent.HasValidFundingSource || !_moneyTransferManager.Coparent.HasVerifiedCustomer)
+            if (_moneyTransferManager.Coparent != null && (!_moneyTransferManager.Coparent.HasValidFundingSource || !_moneyTransferManager.Coparent.HasVerifiedCustomer))
             {
                 if (_moneyTransferManager.Coparent.Status != MoneyTransferCustomerStatus.Suspended && 
                     _moneyTransferManager.Coparent.Status != MoneyTransferCustomerStatus.RvTerminated)
