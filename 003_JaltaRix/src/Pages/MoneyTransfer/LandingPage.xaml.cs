@@ -264,7 +264,7 @@ namespace JaltaRix.Pages.MoneyTransfer
                     HtmlWebViewSource source = new HtmlWebViewSource();
                     source.Html = setHtml;
 
-                    TosDisplay.Source = source;
+                    Device.BeginInvokeOnMainThread(() => TosDisplay.Source = source);
 
                     ShowDwollaTos();
                 } 
