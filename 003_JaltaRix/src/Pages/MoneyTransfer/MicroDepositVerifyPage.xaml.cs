@@ -105,6 +105,8 @@ namespace JaltaRix.Pages.MoneyTransfer
                 // Errors are reported rather than rethrown, because an async void handler has no
                 // caller to catch them.
                 RaygunHelper.SendInBackground(ex);
+                ClearPopupLoadingSpinner();
+                ShowErrorAlert("", "We were unable to process your request. Please try again.");
             }
         }
 
