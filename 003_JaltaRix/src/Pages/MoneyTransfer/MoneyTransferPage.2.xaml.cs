@@ -190,10 +190,10 @@ namespace JaltaRix.Pages.MoneyTransfer
                 foreach (var transfer in transfersWithRequests)
                 {
                     var request = MtManager.Requests.FirstOrDefault(x => x.Id == transfer.MoneyTransferRequestId);
-                    // FirstOrDefault can add null when a transfer's request is missing from
-                    // MtManager.Requests; CreateListViewModels later matches on x.Id and would
-                    // throw on that null, which the catch reports and the list is not rebuilt.
-                    requestsWithTransfers.Add(request);
+                    // FirstOrDefault returns null when a transfer's request is missing from
+                    // MtManager.Requests; such a null is not added to the list.
+                    if (request != null)
+                        requestsWithTransfers.Add(request);
                 }
 
                 var requestsWithScheduledPayment = new List<GetMoneyTransferRequestResponse>();
@@ -242,7 +242,6 @@ namespace JaltaRix.Pages.MoneyTransfer
                                                                                       x.Status == MoneyTransferScheduledPaymentStatus.SenderBilledScheduleCanceled ||
                                                                                       x.Status == MoneyTransferScheduledPaymentStatus.IntervalCancelled ||
                                                                                       x.Status == MoneyTransferScheduledPaymentStatus.EndDateReached ||
-                                                                                      x.Status == MoneyTransferScheduledPaymentStatus.Scheduled ||
                                                                                       x.Status == MoneyTransferScheduledPaymentStatus.SourceInactive ||
                                                                                       x.Status == MoneyTransferScheduledPaymentStatus.DestinationInactive)
                                                                                       .ToList();
