@@ -30,9 +30,9 @@ namespace JaltaRix.Pages.MoneyTransfer
                 DateFilterStart = popup.StartDateTime;
                 // The end is stretched to 23:59 of the chosen day so items created that day still
                 // match. For example, an end of 5 March becomes 5 March 23:59. Seconds after
-                // 23:59:00 fall outside the range. If EndDateTime is null, .Value throws and the
-                // catch below leaves both filters unchanged.
-                DateFilterEnd = popup.EndDateTime.Value.Date.AddHours(23).AddMinutes(59);
+                // 23:59:00 fall outside the range. If EndDateTime is null, the end stays null and
+                // the date filter is turned off below.
+                DateFilterEnd = popup.EndDateTime?.Date.AddHours(23).AddMinutes(59);
 
                 // If either bound is missing, the date filter is turned off and both bounds are
                 // cleared, so no half-set range is kept.
