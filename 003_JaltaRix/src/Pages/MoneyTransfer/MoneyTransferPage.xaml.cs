@@ -485,8 +485,11 @@ namespace JaltaRix.Pages.MoneyTransfer
 						// These two methods set view properties directly rather than through
 						// BeginInvokeOnMainThread, while the surrounding helpers marshal to the
 						// main thread themselves.
-						UpdateUpcomingScheduledPaymentsLayout();
-						UpdateUnseenRequestsLayouts();
+						Device.BeginInvokeOnMainThread(() =>
+						{
+							UpdateUpcomingScheduledPaymentsLayout();
+							UpdateUnseenRequestsLayouts();
+						});
 					});
 				}
 				else
@@ -497,8 +500,11 @@ namespace JaltaRix.Pages.MoneyTransfer
 					SetCollectionLoadingIndicatorIsVisible(false);
 					SetCollectionViewIsVisible(true);
 
-					UpdateUpcomingScheduledPaymentsLayout();
-					UpdateUnseenRequestsLayouts();
+					Device.BeginInvokeOnMainThread(() =>
+					{
+						UpdateUpcomingScheduledPaymentsLayout();
+						UpdateUnseenRequestsLayouts();
+					});
 				}
 			}
 			catch (Exception ex)
