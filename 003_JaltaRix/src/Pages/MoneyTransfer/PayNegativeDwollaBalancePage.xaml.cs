@@ -48,7 +48,7 @@ namespace JaltaRix.Pages.MoneyTransfer
             {
                 PageLoadingIndicator.IsVisible = false;
                 DetailsLayout.IsVisible = true;
-                ConfirmPaymentButton.IsVisible = true;
+                SetConfirmPaymentButtonVisibility();
 
                 // The binding context is set only after PaymentTotal is assigned, so the fee and
                 // total labels bind to the final values.
