@@ -65,6 +65,12 @@ namespace JaltaRix.Pages.MoneyTransfer.Requests
         {
             try
             {
+                if (result == null)
+                {
+                    ShowErrorAlert("", "Unable to update this request. Please try again.");
+                    return;
+                }
+
                 if (result.Success)
                 {
                     // Set the refresh flag before popping, so the transfer list sees it when the
