@@ -54,9 +54,10 @@ namespace JaltaRix.Pages.MoneyTransfer.Requests
             HeaderTitle.Text = MoneyTransferData.CoparentName ?? "";
             
             // The default source is set before SetupRequestUi. SetupRequestUi queues its changes
-            // on the main thread, so they can run after this setup and disable the button again.
+            // on the main thread, so the button state is queued again after it.
             SetupDefaultPayment();
             SetupRequestUi();
+            UpdateFormValidationState(IsFormValid());
 
             if (String.IsNullOrEmpty(AmountDisplayLabel.Text))
             {
@@ -592,9 +593,9 @@ namespace JaltaRix.Pages.MoneyTransfer.Requests
             
             try
             {
-                // Parsing uses the current culture, and the currency symbol is allowed in the
+                // Parsing uses the invariant culture, and the currency symbol is allowed in the
                 // input.
-                if (decimal.TryParse(amount, System.Globalization.NumberStyles.Number | System.Globalization.NumberStyles.AllowCurrencySymbol, System.Globalization.CultureInfo.CurrentCulture, out var parsedAmount))
+                if (decimal.TryParse(amount, System.Globalization.NumberStyles.Number | System.Globalization.NumberStyles.AllowCurrencySymbol, System.Globalization.CultureInfo.InvariantCulture, out var parsedAmount))
                 {
                     return parsedAmount;
                 }

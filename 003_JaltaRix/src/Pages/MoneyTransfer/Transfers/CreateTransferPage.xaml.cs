@@ -1055,8 +1055,8 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
         }
 
         /// <summary>
-        /// Returns null on empty or unparsable text. Parsing uses the current culture, so the
-        /// decimal separator follows the device locale.
+        /// Returns null on empty or unparsable text. Parsing uses the invariant culture, so the
+        /// decimal separator is always a period.
         /// </summary>
         private decimal? GetDecimalAmountFromString(string amount)
         {
@@ -1067,7 +1067,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
                 return !decimal.TryParse(amount, NumberStyles.AllowCurrencySymbol |
                     NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite |
                     NumberStyles.AllowThousands | NumberStyles.AllowTrailingSign | NumberStyles.AllowTrailingWhite,
-                    System.Globalization.CultureInfo.CurrentCulture, out var result) ? (decimal?)null : result;
+                    System.Globalization.CultureInfo.InvariantCulture, out var result) ? (decimal?)null : result;
             }
             catch (Exception)
             {
