@@ -141,10 +141,11 @@ namespace JaltaRix.Pages.Navigation
             }
 
             var success = false;
+            IProgressDialog dlgLoading = null;
 
             try
             {
-                var dlgLoading = UserDialogs.Instance.Loading("Registering");
+                dlgLoading = UserDialogs.Instance.Loading("Registering");
                 success = await PushNotificationHelper.Register_Async();
                 // Hide runs only when Register_Async returns; if it throws, this line is skipped
                 // and the loading dialog is not hidden here.
@@ -153,6 +154,7 @@ namespace JaltaRix.Pages.Navigation
             }
             catch (Exception ex)
             {
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(ex);
             }
             finally
