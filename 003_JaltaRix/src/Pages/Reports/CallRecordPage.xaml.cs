@@ -23,6 +23,9 @@ namespace JaltaRix.Pages.Reports
 
         private bool SendTranscript { get; set; }
 
+        // Mirrors the transcript switch, which starts toggled on.
+        private bool _isTranscriptSwitchOn = true;
+
         public CallRecordPage()
         {
             _reportApiService = Startup.ServiceProvider.GetService<ReportApiService>();
@@ -45,10 +48,10 @@ namespace JaltaRix.Pages.Reports
             if (isSubscriptionTierFetchSuccessful)
             {
                 // Tier 2 and above counts as Premium. Only these users see the switch, and it
-                // starts toggled on, so SendTranscript starts true to match it.
+                // starts toggled on, so SendTranscript follows the switch's current state.
                 if (_subscription.Tier >= 2)
                 {
-                    SendTranscript = true;
+                    SendTranscript = _isTranscriptSwitchOn;
                     IncludeTranscriptsLayout.IsVisible = true;
                 }
                 else
@@ -151,6 +154,7 @@ namespace JaltaRix.Pages.Reports
             {
                 // The switch value replaces whatever OnAppearing set.
                 SendTranscript = e.Value;
+                _isTranscriptSwitchOn = e.Value;
             }
             catch (Exception ex)
             {
