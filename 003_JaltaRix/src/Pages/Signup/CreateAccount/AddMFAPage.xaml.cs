@@ -76,11 +76,15 @@ namespace JaltaRix.Pages.Signup.CreateAccount
                 {
                     string verifiedNumberCountryCode = string.Format("+{0}", phoneNumber.CountryCode);
                     // Only the three listed country codes are selectable. A verified number from
-                    // any other country leaves the current selection unchanged.
+                    // any other country falls back to the first entry in the list.
                     var countryCodeHit = _countryCodes.Where(x => x.Code == verifiedNumberCountryCode).FirstOrDefault();
                     if (countryCodeHit != null)
                     {
                         SetSelectedCountryCode(countryCodeHit);
+                    }
+                    else
+                    {
+                        SetSelectedCountryCode(_countryCodes[0]);
                     }
 
                     // NationalNumber is numeric, so the text is digits only, with no country code
