@@ -27,6 +27,7 @@ namespace JaltaRix.Pages.Signup.GuidedMatching
         /// </summary>
         private readonly IMatchInterruptPage _parent;
         private readonly SignUpApiService _signUpApiService;
+        private bool _isVerifying;
 
         /// <summary>
         /// Both layouts fill the whole popup, so exactly one of them is made visible here.
@@ -263,8 +264,9 @@ namespace JaltaRix.Pages.Signup.GuidedMatching
             // PerformEmailValidation rejects null, so Trim is only reached with text present.
             var isEmailValid = PerformEmailValidation(CoparentEmailAddressEntry.Text);
 
-            if (isEmailValid)
+            if (isEmailValid && !_isVerifying)
             {
+                _isVerifying = true;
                 PerformVerification(CoparentEmailAddressEntry.Text.Trim());
             }
         }
