@@ -280,7 +280,9 @@ namespace JaltaRix.Pages.Signup.Matching
 
                 // On a Google device with a store, biometric login cannot be changed here, so the
                 // user's toggle is undone.
+                BiometricSwitch.Toggled -= BiometricSwitch_ToggledAsync;
                 BiometricSwitch.IsToggled = !BiometricSwitch.IsToggled;
+                BiometricSwitch.Toggled += BiometricSwitch_ToggledAsync;
 
                 return;
             }
@@ -311,7 +313,9 @@ namespace JaltaRix.Pages.Signup.Matching
 
                 // Without valid local credentials the toggle is undone before the user is sent to
                 // log in again.
+                BiometricSwitch.Toggled -= BiometricSwitch_ToggledAsync;
                 BiometricSwitch.IsToggled = !BiometricSwitch.IsToggled;
+                BiometricSwitch.Toggled += BiometricSwitch_ToggledAsync;
 
                 await MainNavigationManager.ShowLoginPage();
                 await Device.InvokeOnMainThreadAsync(() => UserDialogs.Instance.Toast("Please login and try again"));
