@@ -87,6 +87,7 @@ namespace JaltaRix.Pages.Signup.Matching {
             _signUpApiService = Startup.ServiceProvider.GetService<SignUpApiService>();
             _myAccountApiService = Startup.ServiceProvider.GetService<MyAccountApiService>();
             _userDataManager = Startup.ServiceProvider.GetService<UserDataManager>();
+            _biometricService = Startup.ServiceProvider.GetService<IBiometricService>();
 
             InitializeComponent();
 
