@@ -546,8 +546,8 @@ namespace JaltaRix.Pages.Signup.Matching
             }
 
             // Any exception from the API call is reported and turned into an unsuccessful result.
-            // Its ErrorCode then matches no case in HandleSendMatchCodeResult, so the user sees no
-            // message.
+            // Its ErrorCode then matches no listed case in HandleSendMatchCodeResult, so the
+            // general message is shown.
             return new ApiRequestResult<SendMatchCodeResult, SendMatchCodeError>(false);
         }
 
@@ -581,8 +581,7 @@ namespace JaltaRix.Pages.Signup.Matching
                 if (!string.IsNullOrEmpty(coParentEmail))
                 {
                     // The busy indicator is turned off only through SetIndicatorStatus or
-                    // SetErrorState. Error codes that are not handled in HandleSendMatchCodeResult
-                    // leave it showing.
+                    // SetErrorState, which HandleSendMatchCodeResult calls for every result.
                     CheckingCodeIndicator.IsVisible = true;
 
                     var request = new SendMatchCodeRequest
@@ -650,6 +649,9 @@ namespace JaltaRix.Pages.Signup.Matching
                         break;
                     case SendMatchCodeError.SendLimitExceededForPhoneType:
                         SetIndicatorStatus(false, "Phone number invite limit for the day has been reached.");
+                        break;
+                    default:
+                        SetErrorState(true, "Unable to send the invitation. Please try again.");
                         break;
                 }
             }
