@@ -192,6 +192,7 @@ namespace JaltaRix.Pages.Signup.Matching
             // Invitation options
             SendMatchInviteBody = new StackLayout
             {
+                IsVisible = false,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Spacing = 0,
