@@ -211,7 +211,7 @@ namespace JaltaRix.Pages.Support
                 // Also runs when the failure happens before the loading dialog is created, where
                 // dlgLoading is still null; the dialog is only assigned once every validation
                 // check has passed.
-                dlgLoading.Hide();
+                dlgLoading?.Hide();
                 UserDialogs.Instance.Alert("Please try again.", "Could not submit ticket.");
                 RaygunHelper.SendInBackground(ex);
             }
