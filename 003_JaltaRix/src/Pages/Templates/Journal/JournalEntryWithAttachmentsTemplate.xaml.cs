@@ -48,14 +48,18 @@ namespace JaltaRix.Pages.Templates.Journal
                         }
                         
                         var loadingDialog = UserDialogs.Instance.Loading("Deleting Journal Entry");
+                        try
+                        {
+                            await _journalApiService.DeleteJournalEntryAsync(entry.ItemID);
 
-                        await _journalApiService.DeleteJournalEntryAsync(entry.ItemID);
-
-                        // Sent after the delete completes so the list reloads without the entry;
-                        // subscribers must listen on Application with this exact message name.
-                        MessagingCenter.Send(Application.Current, "UpdateJournalListView", 0);
-
-                        loadingDialog?.Hide();
+                            // Sent after the delete completes so the list reloads without the entry;
+                            // subscribers must listen on Application with this exact message name.
+                            MessagingCenter.Send(Application.Current, "UpdateJournalListView", 0);
+                        }
+                        finally
+                        {
+                            loadingDialog?.Hide();
+                        }
                     }
                 }
             }
