@@ -78,7 +78,14 @@ namespace JaltaRix.Pages.Templates
                 
                 // The popup is still removed when stopping fails, so a player error never leaves
                 // it stuck on screen.
-                await PopupNavigation.Instance.PopAsync(animate: true);
+                try
+                {
+                    await PopupNavigation.Instance.PopAsync(animate: true);
+                }
+                catch (Exception popExc)
+                {
+                    RaygunHelper.SendInBackground(popExc);
+                }
             }
         }
         private async void VideoCloseButton_Clicked(object sender, EventArgs e)
