@@ -161,10 +161,11 @@ namespace JaltaRix.Pages.Vault
                 await this.UpdateDetailPageAsync();
 
                 base.OnAppearing();
-                // Each time the page appears, another handler is added for "UpdateLocalVaultItem".
+                // Each time the page appears, a handler is added for "UpdateLocalVaultItem" and it
+                // is removed again in OnDisappearing.
                 // The handler replaces _vaultItem with the item carried by the message and
                 // re-renders.
-                MessagingCenter.Subscribe<Application, VaultItem>(Application.Current, "UpdateLocalVaultItem", async (sender, vaultItem) =>
+                MessagingCenter.Subscribe<Application, VaultItem>(this, "UpdateLocalVaultItem", async (sender, vaultItem) =>
                 {
                     await UpdateLocalVaultItem(sender, vaultItem);
                 });
@@ -179,6 +180,7 @@ namespace JaltaRix.Pages.Vault
         {
             try
             {
+                MessagingCenter.Unsubscribe<Application, VaultItem>(this, "UpdateLocalVaultItem");
                 base.OnDisappearing();
             }
             catch (Exception ex)

@@ -144,7 +144,7 @@ namespace JaltaRix.Views.Vault
                 // This subscribes only after the first full render. Later "UpdateLocalVaultItem"
                 // messages replace the item and redraw with refresh set, so the fields filled only
                 // on first load keep their values.
-                MessagingCenter.Subscribe<Xamarin.Forms.Application, TPVaultItem>(Xamarin.Forms.Application.Current, "UpdateLocalVaultItem", async (sender, vaultItem) =>
+                MessagingCenter.Subscribe<Xamarin.Forms.Application, TPVaultItem>(this, "UpdateLocalVaultItem", async (sender, vaultItem) =>
                 {
                     await UpdateLocalVaultItem(sender, vaultItem);
                 });
@@ -159,6 +159,7 @@ namespace JaltaRix.Views.Vault
         {
             try
             {
+                MessagingCenter.Unsubscribe<Xamarin.Forms.Application, TPVaultItem>(this, "UpdateLocalVaultItem");
                 base.OnDisappearing();
             }
             catch (Exception ex)
