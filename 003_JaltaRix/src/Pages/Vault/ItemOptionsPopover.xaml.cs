@@ -327,11 +327,12 @@ namespace JaltaRix.Pages.Vault
 
         private async Task ToggleVaultItemStarAsync()
         {
+            IProgressDialog dlgLoading = null;
             try
             {
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
-                    var dlgLoading = UserDialogs.Instance.Loading("");
+                    dlgLoading = UserDialogs.Instance.Loading("");
 
                     // The request asks for the opposite of the current state, and the local flag
                     // flips only after the server reports success, so a failed call leaves the
@@ -361,17 +362,19 @@ namespace JaltaRix.Pages.Vault
             }
             catch (System.Exception ex)
             {
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(ex);
             }
         }
 
         private async Task<string> GetDownloadUrlAsync()
         {
+            IProgressDialog dlgLoading = null;
             try
             {
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
-                    var dlgLoading = UserDialogs.Instance.Loading("");
+                    dlgLoading = UserDialogs.Instance.Loading("");
 
                     var result = await _vaultApiService.GetVaultItemDownloadUrl(_vaultItem.ItemID);
 
@@ -395,6 +398,7 @@ namespace JaltaRix.Pages.Vault
             }
             catch (System.Exception ex)
             {
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(ex);
                 return string.Empty;
             }
