@@ -163,13 +163,14 @@ namespace JaltaRix.Pages.Vault
         
         private async Task ShareAsync()
         {
+            Acr.UserDialogs.IProgressDialog loading = null;
             try
             {
                 // The check runs before the spinner appears. An offline user gets an alert without
                 // a loading overlay flashing first.
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
-                    var loading = Acr.UserDialogs.UserDialogs.Instance.Loading("");
+                    loading = Acr.UserDialogs.UserDialogs.Instance.Loading("");
 
                     var param = new GetVaultShareLinkParam()
                     {
@@ -217,17 +218,19 @@ namespace JaltaRix.Pages.Vault
             }
             catch (Exception e)
             {
+                loading?.Hide();
                 e.SendInBackground();
             }
         }
 
         private async Task EmailShareAsync()
         {
+            Acr.UserDialogs.IProgressDialog loading = null;
             try
             {
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
-                    var loading = Acr.UserDialogs.UserDialogs.Instance.Loading("");
+                    loading = Acr.UserDialogs.UserDialogs.Instance.Loading("");
 
                     // The expiry ticks are UTC. The note may be null when the editor was left
                     // untouched.
@@ -270,6 +273,7 @@ namespace JaltaRix.Pages.Vault
             }
             catch (Exception e)
             {
+                loading?.Hide();
                 e.SendInBackground();
             }
         }
