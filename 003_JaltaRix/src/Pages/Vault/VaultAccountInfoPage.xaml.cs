@@ -130,11 +130,12 @@ namespace JaltaRix.Pages.Vault
 
         private async Task GetVaultAccountQuotaInfoAsync()
         {
+            IProgressDialog dlgLoading = null;
             try
             {
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
-                    var dlgLoading = UserDialogs.Instance.Loading();
+                    dlgLoading = UserDialogs.Instance.Loading();
 
                     var vaultQuotaInfoResults = await this._vaultApiService.GetVaultAccountQuotaInfoAsync();
 
@@ -169,6 +170,7 @@ namespace JaltaRix.Pages.Vault
             {
                 // Any failure, including a null result or missing page element, is only reported
                 // in the background; the page keeps its earlier text and progress.
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(e);
             }
         }
