@@ -644,6 +644,7 @@ namespace JaltaRix.Pages.Vault
                 {
                     _folders = SortListByGVI(_folders);
 
+                    _getVaultItemsParam.PageNumber = 1;
                     await UpdateVaultItemListAsync(sender, param);
                 }
             }

@@ -720,6 +720,7 @@ namespace JaltaRix.Views.Vault
                 if (_canLoadMore)
                 {
                     _folders = SortListByGVI(_folders);
+                    _getVaultItemsParam.PageNumber = 1;
                     await UpdateVaultItemListAsync(sender, param);
                 }
             }

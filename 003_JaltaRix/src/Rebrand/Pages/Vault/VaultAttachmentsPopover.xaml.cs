@@ -437,6 +437,7 @@ public partial class VaultAttachmentsPopover : BaseBCPopupPage
                 if (_canLoadMore)
                 {
                     _folders = SortListByGVI(_folders);
+                    _vaultItemsPageParam.PageNumber = 1;
                     await FetchFileItemsAsync();
                 }
             }
