@@ -37,9 +37,9 @@ namespace JaltaRix.Views.Vault
 			} else {
 				this.UploadFileNameLabel.TextColor = Color.FromHex("#1E1E1E");
 			}
-            // The action buttons swap only when one of Resume and Remove is hidden, so a progress
-            // message that comes after a pause leaves the paused state showing.
-            if (!this.ResumeUploadLayout.IsVisible || !this.RemoveUploadLayout.IsVisible)
+            // The action buttons swap back only while the queue runs, so a progress message that
+            // comes after a pause leaves the paused state showing, and one after a resume ends it.
+            if (!App.VaultUploadManager.Stopped)
             {
                 this.RemoveUploadLayout.IsVisible = false;
                 this.ResumeUploadLayout.IsVisible = false;

@@ -68,9 +68,14 @@ namespace JaltaRix.Pages.Vault.VaultItemTemplates
                 UploadFileNameLabel.TextColor = Color.FromHex("#1E1E1E");
             }
               
-            RemoveUploadLayout.IsVisible = ResumeUploadLayout.IsVisible && RemoveUploadLayout.IsVisible;
-            ResumeUploadLayout.IsVisible = ResumeUploadLayout.IsVisible && RemoveUploadLayout.IsVisible;
-            PauseUploadLayout.IsVisible = !ResumeUploadLayout.IsVisible || !RemoveUploadLayout.IsVisible;
+            // A chunk already on its way when the queue is paused still reports progress, so the
+            // running state comes back only while the queue runs.
+            if (!App.VaultUploadManager.Stopped)
+            {
+                RemoveUploadLayout.IsVisible = false;
+                ResumeUploadLayout.IsVisible = false;
+                PauseUploadLayout.IsVisible = true;
+            }
            
             // ProgressTo takes a 0–1 fraction: 40 becomes 0.4, animated over 100 ms.
             var progressIncrement = progress / 100.0;
