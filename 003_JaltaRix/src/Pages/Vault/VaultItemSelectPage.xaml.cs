@@ -704,9 +704,8 @@ namespace JaltaRix.Pages.Vault
                 {
                     if (loadNextPage)
                     {
-                        // PageNumber is advanced before the request. A failed request leaves it
-                        // advanced, so the next load-more asks for the page after the one that
-                        // failed.
+                        // PageNumber is advanced before the request. A failed request moves it
+                        // back, so the next load-more asks for the page that failed again.
                         _getVaultItemsParam.PageNumber += 1;
                     }
 
@@ -714,6 +713,11 @@ namespace JaltaRix.Pages.Vault
 
                     if (!result.Success)
                     {
+                        if (loadNextPage)
+                        {
+                            _getVaultItemsParam.PageNumber -= 1;
+                        }
+
                         await AlertHelper.DisplayAlertAsync(this, "Server Error", "Unable to retrieve vault items. Please try again.", "OK");
                         return;
                     }

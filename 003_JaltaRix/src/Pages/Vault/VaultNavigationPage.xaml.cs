@@ -978,6 +978,11 @@ namespace JaltaRix.Pages.Vault
 
                     if (!apiResposne.Success)
                     {
+                        if (loadNextPage)
+                        {
+                            _getVaultItemsParam.PageNumber -= 1;
+                        }
+
                         await AlertHelper.DisplayAlertAsync(this, "Server Error", "Unable to retrieve vault items. Please try again.", "OK");
                         return;
                     }
@@ -1124,11 +1129,13 @@ namespace JaltaRix.Pages.Vault
                     // Update UI... setup empty view
                     if (trashedVaultItems.Count == 0)
                     {
-                        // An empty trash is shown directly here, and the method returns before
-                        // _files or the list is touched.
+                        // An empty trash clears _files and refreshes the list, which shows the
+                        // empty view and disables Delete All.
                         VaultItemsListView.IsVisible = false;
                         EmptyListViewLabel.IsVisible = true;
                         EmptyListViewLabel.Text = "Trash is empty.";
+                        _files = new List<ALRITRA.Core.Models.Vault.VaultItem>();
+                        UpdateVaultNavigationPageListView();
                         return;
                     }
                     else
@@ -1460,6 +1467,7 @@ namespace JaltaRix.Pages.Vault
 
                     _folders = SortListByGVI(_folders);
 
+                    _getVaultItemsParam.PageNumber = 1;
                     await UpdateVaultItemListAsync(sender, param);
                 }
 

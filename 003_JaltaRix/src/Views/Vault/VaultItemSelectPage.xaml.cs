@@ -807,6 +807,11 @@ namespace JaltaRix.Views.Vault
                     }
                     else if (data.StatusCode != HttpStatusCode.OK)
                     {
+                        if (loadNextPage)
+                        {
+                            _getVaultItemsParam.PageNumber -= 1;
+                        }
+
                         await AlertHelper.DisplayAlertAsync(this, "Server Error", "Unable to retrieve vault items. Please try again.", "OK");
                         return;
                     }

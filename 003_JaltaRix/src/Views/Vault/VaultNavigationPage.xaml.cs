@@ -934,6 +934,9 @@ namespace JaltaRix.Views.Vault
 					}
 					else if (response.StatusCode != HttpStatusCode.OK)
 					{
+						if (loadNextPage)
+							_getVaultItemsParam.PageNumber = _getVaultItemsParam.PageNumber - 1;
+
 						await
 							AlertHelper.DisplayAlertAsync(this, "Server Error", "Unable to retrieve vault items. Please try again.", "OK");
 					}
@@ -1474,6 +1477,7 @@ namespace JaltaRix.Views.Vault
 					if (_canLoadMore)
 					{
 						_folders = SortListByGVI(_folders);
+						_getVaultItemsParam.PageNumber = 1;
 						// This reloads files with loadNextPage false, which fetches the current
 						// PageNumber and replaces _files rather than appending.
 						await UpdateVaultItemListAsync(sender, param);
