@@ -105,7 +105,7 @@ namespace JaltaRix
         }
 
         /// <summary>
-        /// Unregistiers the app from VOIP push notification when the user is on IOS. Returns false when in Android
+        /// Unregistiers the app from VOIP push notification when the user is on IOS. Returns true when in Android
         /// </summary>
         /// <returns></returns>
         public static bool UnregisterForVoipNotifications()
@@ -119,7 +119,8 @@ namespace JaltaRix
                     return DependencyService.Get<IPushNotificationService>().UnregisterVoip();
                 }
 
-                return false;
+                // Platforms other than iOS and Android get false.
+                return Device.RuntimePlatform == Device.Android;
             }
             catch (Exception e)
             {
