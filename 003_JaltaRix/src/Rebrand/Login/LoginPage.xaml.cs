@@ -354,12 +354,15 @@ namespace JaltaRix.Rebrand.Login
                 // and the email is kept.
                 if (ViewModel.SignInComplete)
                 {
-                    // These calls run on whatever thread resumes after the await, not inside
-                    // BeginInvokeOnMainThread like the lines above and below.
-                    EmailEntry.DisableTextEntry();
-                    PasswordEntry.DisableTextEntry();
+                    // These calls run inside BeginInvokeOnMainThread, like the lines above and
+                    // below.
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        EmailEntry.DisableTextEntry();
+                        PasswordEntry.DisableTextEntry();
 
-                    SignInButton.IsEnabled = false;
+                        SignInButton.IsEnabled = false;
+                    });
                 }
                 else
                 {
