@@ -711,11 +711,13 @@ namespace JaltaRix.Rebrand.Login
             }
 
             // Runs only after a successful check. It passes the guid and code up to the page that
-            // opened this popup, which assumes the email-signup constructor set _parentPage; the
+            // opened this popup, only when the email-signup constructor set _parentPage; the
             // other constructors leave it null.
-            this._parentPage.SetVerifiedSignupGuid(request.ShortGuid, request.Code);
+            if (this._parentPage != null)
+                this._parentPage.SetVerifiedSignupGuid(request.ShortGuid, request.Code);
             
-            this._eventTrackingService.TrackSignupVerifyEmail();
+            if (this._parentPage != null)
+                this._eventTrackingService.TrackSignupVerifyEmail();
             
             SetErrorState(false);
             // The accepted code is kept in MfaSmsCode so the caller can read it after the popup
@@ -738,6 +740,10 @@ namespace JaltaRix.Rebrand.Login
         /// </summary>
         private async Task<bool> ValidateCodeEntry(VerifyPendingSignupRequest request)
         {
+            // Sign-in and multi-factor codes are checked by the caller through MfaSmsCode.
+            if (_signUpApiService == null)
+                return true;
+
             try
             {
                 var result = await _signUpApiService.VerifyPendingSignUpAsync(request);
