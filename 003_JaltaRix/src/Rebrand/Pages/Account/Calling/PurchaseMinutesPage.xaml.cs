@@ -205,13 +205,19 @@ namespace JaltaRix.Rebrand.Pages.Account.Calling
         }
 
         /// <summary>
-        /// This can be called from the hub's thread, so navigation is marshalled to the main
+        /// This can be called from the hub's thread, so the handler is marshalled to the main
         /// thread. It stops the timer so the timeout path does not also run.
         /// </summary>
         private async void MinutesProcessed(string transactionId)
         {
             try
             {
+                if (Device.IsInvokeRequired)
+                {
+                    Device.BeginInvokeOnMainThread(() => MinutesProcessed(transactionId));
+                    return;
+                }
+
                 _processingTimer?.Stop();
                     
                 ClearPopupLoadingSpinner();
