@@ -521,9 +521,8 @@ namespace JaltaRix.Rebrand.Pages.Account
         }
 
         /// <summary>
-        /// On failure the switch is set back to the previous value and a warning is shown. Setting
-        /// it fires the video handler again; going back to off makes one more server call, and
-        /// going back to on checks the terms first.
+        /// On failure the switch is set back to the previous value and a warning is shown. The
+        /// video handler is detached while it is set, so the revert makes no further server call.
         /// </summary>
         private async Task UpdateAllowVideoCalls(bool value)
         {
@@ -575,7 +574,9 @@ namespace JaltaRix.Rebrand.Pages.Account
             else
             {
                 VideoCallsWarningFrame.IsVisible = true;
+                SwitchAllowVideo.Toggled -= SwitchAllowVideo_ToggledAsync;
                 SwitchAllowVideo.IsToggled = !value;
+                SwitchAllowVideo.Toggled += SwitchAllowVideo_ToggledAsync;
             }
 
             return;
