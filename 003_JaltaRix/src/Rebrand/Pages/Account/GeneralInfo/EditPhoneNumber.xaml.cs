@@ -346,6 +346,8 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
                 {
                     // The local copy is updated before the view model and Setup run, because both
                     // read UserData.PhoneInfo.
+                    if (UserData.PhoneInfo == null)
+                        UserData.PhoneInfo = new ALRITRA.Core.Models.Calling.UserMobilePhoneInfo();
                     UserData.PhoneInfo.UserMobilePhone = NumberToVerify;
                     UserData.PhoneInfo.IsUserMobilePhoneVerified = true;
 
