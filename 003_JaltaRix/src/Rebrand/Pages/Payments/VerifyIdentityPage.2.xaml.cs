@@ -393,6 +393,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             try
             {
                 ViewModel.SelectedCountryCode = selectedCountryCode;
+                PhoneNumberView.AssignPrefix(ViewModel.SelectedCountryCode.Code);
 
                 // The formatter is rebuilt for the new region so later phone input is grouped by
                 // that country's rules.

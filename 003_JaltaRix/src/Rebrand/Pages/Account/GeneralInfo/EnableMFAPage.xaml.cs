@@ -115,6 +115,7 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
             try
             {
                 SelectedCountryCode = selectedCountryCode;
+                PhoneNumberView.AssignPrefix(SelectedCountryCode.Code);
                 // AsYouTypeFormatter is bound to one region, so a new one is needed whenever the
                 // country changes.
                 _phoneNumberFormatter = _phoneNumberUtil.GetAsYouTypeFormatter(SelectedCountryCode.RegionCode);
