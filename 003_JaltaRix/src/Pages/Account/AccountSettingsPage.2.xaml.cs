@@ -152,6 +152,11 @@ namespace JaltaRix.Pages.Account
                             AppSettings.BiometricToken = result.NewBiometricToken.Token;
                         }
                     }
+                    else
+                    {
+                        ShowErrorAlert("An error has occurred", "Please try again or contact support if the issue persists");
+                        await ToggleMFASwitch(true, true);
+                    }
                 }
             }
             catch (Exception e)

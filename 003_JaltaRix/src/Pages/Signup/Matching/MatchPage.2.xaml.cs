@@ -131,6 +131,11 @@ namespace JaltaRix.Pages.Signup.Matching
                                 }
                             }
                         }
+                        else
+                        {
+                            ShowErrorAlert("An error has occurred", "Please try again or contact support if the issue persists");
+                            await ToggleMFASwitch(true, true);
+                        }
                     }
                 }
             }

@@ -405,8 +405,8 @@ namespace JaltaRix.Rebrand.Pages.Account
                     // new sign-in tokens.
                     req.UseBiometrics = AppSettings.BiometricsEnabled;
                     var result = await _myAccountApiService.DisableMfaSmsAsync(req);
-                    // On failure nothing is stored and no message is shown. The switch keeps
-                    // showing off until the next reload.
+                    // On failure nothing is stored; an error is shown and the page reloads, which
+                    // puts the MFA switch back to the server's state.
                     if (result.Success)
                     {
                         // The stored MFA cookie is cleared once MFA is off.
@@ -434,6 +434,11 @@ namespace JaltaRix.Rebrand.Pages.Account
                         }
 
                         await ToastBar.ShowAsync("Success! Multi-factor authentication disabled.");
+                    }
+                    else
+                    {
+                        ShowErrorAlert("An error has occurred", "Please try again or contact support if the issue persists");
+                        UpdateViewModel();
                     }
                 }
             }

@@ -150,6 +150,11 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
                         if (AppSettings.BiometricsEnabled && !string.IsNullOrEmpty(result.NewBiometricToken.Token))
                             AppSettings.BiometricToken = result.NewBiometricToken.Token;
                     }
+                    else
+                    {
+                        ShowErrorAlert("An error has occurred", "Please try again or contact support if the issue persists");
+                        await ToggleMFASwitch(true, true);
+                    }
                 }
             }
             catch (Exception ex)
