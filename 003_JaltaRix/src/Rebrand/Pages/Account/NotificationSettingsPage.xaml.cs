@@ -126,10 +126,11 @@ namespace JaltaRix.Rebrand.Pages.Account
         {
             try
             {
+                // This runs on every SetOrUpdatePage_UI call, so old handlers are removed before
+                // adding them again and each toggle fires its handler only once.
+                DetachSwitchListeners();
                 EmailNotificationsSwitch.SetBinding(SwitchMenuItem.SwitchIsToggledProperty, new Binding("EmailNotificationsEnabled", source: ViewModel));
                 AppNotificationsSwitch.SetBinding(SwitchMenuItem.SwitchIsToggledProperty, new Binding("InAppNotificationsEnabled", source: ViewModel));
-                // This runs on every SetOrUpdatePage_UI call and adds handlers without removing
-                // old ones, so each extra call makes one toggle fire its handler one more time.
                 AttachSwitchListeners();
             }
             catch (Exception ex)
@@ -339,10 +340,11 @@ namespace JaltaRix.Rebrand.Pages.Account
             // overlapping registrations; finally turns it back on whatever the outcome.
             buttonRegisterPushNotifications.IsEnabled = false;
             bool success = false;
+            IProgressDialog dlgLoading = null;
 
             try
             {
-                var dlgLoading = UserDialogs.Instance.Loading("Registering");
+                dlgLoading = UserDialogs.Instance.Loading("Registering");
                 success = await PushNotificationHelper.Register_Async();
                 // If Register_Async throws, this line is skipped and the loading dialog is not
                 // hidden here.
@@ -354,6 +356,7 @@ namespace JaltaRix.Rebrand.Pages.Account
             }
             finally
             {
+                dlgLoading?.Hide();
                 buttonRegisterPushNotifications.IsEnabled = true;
 
                 // success stays false when an exception was thrown, so any failure, returned or
