@@ -298,7 +298,7 @@ namespace JaltaRix.Rebrand.Pages.Account
             {
                 SetNewPasswordErrorState("Password does not meet the requirements.");
             }
-            else if (!AppCommonHelper.ValidateString(NewPassword.HiddenEntryText, 9))
+            else if (!AppCommonHelper.ValidateString(NewPassword.HiddenEntryText, 10))
             {
                 SetNewPasswordErrorState("Password does not meet the requirements.");
             }
