@@ -183,6 +183,12 @@ namespace JaltaRix.Rebrand.Pages.AttachmentLibrary
                     NoMessagesLayout.IsVisible = true;
                     NoActivityView.IsVisible = true;
                 }
+                else
+                {
+                    MainLayout.IsVisible = true;
+                    NoMessagesLayout.IsVisible = false;
+                    NoActivityView.IsVisible = false;
+                }
 
                 // The same collection instance is kept for the page's lifetime, so it is bound
                 // once and later changes flow through it.
