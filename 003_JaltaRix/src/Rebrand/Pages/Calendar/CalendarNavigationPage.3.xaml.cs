@@ -110,6 +110,8 @@ namespace JaltaRix.Rebrand.Pages.Calendar
 
                     etvCalendarMonthCarouselView.PositionChanged -=
                         OnCalendarPanelViewCurrentItemChanged;
+
+                    isInitialized = false;
                 };
 
                 ViewModel.OnScrollToTodayCompleted =
