@@ -669,9 +669,11 @@ public partial class CreateOrEditEventPage : BaseSubPage<CreateOrEditEventPageVi
     {
         try
         {
-            // The result is ignored: an empty name disables the button but saving still goes ahead
-            // on this click.
-            PerformValidation();
+            // An empty name disables the button and stops the save on this click.
+            if (!PerformValidation())
+            {
+                return;
+            }
             // Must run before building any request, since the requests read StartTime, EndTime,
             // DTStart and Until set here.
             UpdateViewModelDateTimes();
