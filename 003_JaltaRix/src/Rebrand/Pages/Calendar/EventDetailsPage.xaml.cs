@@ -318,6 +318,7 @@ namespace JaltaRix.Rebrand.Pages.Calendar
             }
             catch (Exception e)
             {
+                this.ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(e);
             }
         }
