@@ -55,8 +55,7 @@ namespace JaltaRix.Rebrand.Pages.Calendar
             catch (Exception e)
             {
                 RaygunHelper.SendInBackground(e);
-                // Null makes the handler return early, so on any failure the loading indicator
-                // stays visible and the list is never shown.
+                // Null makes the handler hide the loading indicator and show an empty list.
                 return null;
             }
         }
@@ -67,6 +66,12 @@ namespace JaltaRix.Rebrand.Pages.Calendar
             {
                 if (result == null || !result.Success)
                 {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        NotificationsView.IsVisible = true;
+                        LoadingView.IsVisible = false;
+                        BindableLayout.SetItemsSource(NotificationCollection, new ObservableCollection<CalendarEventViewModel>());
+                    });
                     return;
                 }
 
