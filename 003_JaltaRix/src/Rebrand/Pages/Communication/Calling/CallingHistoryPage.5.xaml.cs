@@ -39,7 +39,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
                 // The avatar binds to CallerName, so it works from the whole caller name, not a
                 // precomputed initials field.
                 avatar.SetBinding(JaltaRix.Rebrand.Xaml.Components.UserAvatarNew.InitialsProperty, nameof(CallingLogItem.CallerName));
-                avatar.SetValue(JaltaRix.Rebrand.Xaml.Components.UserAvatarNew.IsCurrentUserProperty, true);
+                avatar.SetValue(JaltaRix.Rebrand.Xaml.Components.UserAvatarNew.IsCurrentUserProperty, false);
                 innerContainer.Children.Add(avatar);
 
                 var detailsContainer = new JaltaRix.Rebrand.Xaml.ListStackLayout();

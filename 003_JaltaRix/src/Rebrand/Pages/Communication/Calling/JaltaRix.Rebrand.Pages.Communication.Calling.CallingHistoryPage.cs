@@ -40,8 +40,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
                     HorizontalOptions = LayoutOptions.Fill
                 };
                 avatar.SetBinding(UserAvatarNew.InitialsProperty, nameof(CallingLogItem.CallerName));
-                // Fixed to true for every row, whatever the caller is.
-                avatar.SetValue(UserAvatarNew.IsCurrentUserProperty, true);
+                // Fixed to false for every row: the avatar is the other party's.
+                avatar.SetValue(UserAvatarNew.IsCurrentUserProperty, false);
                 contentLayout.Children.Add(avatar);
 
                 var detailsLayout = new ListStackLayout

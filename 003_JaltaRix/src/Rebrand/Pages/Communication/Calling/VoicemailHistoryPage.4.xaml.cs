@@ -55,7 +55,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
                         VerticalOptions = LayoutOptions.CenterAndExpand,
                         HorizontalOptions = LayoutOptions.Fill
                     }.Bind(UserAvatarNew.InitialsProperty, nameof(CallingLogItem.CallerName))
-                    .Invoke(avatar => avatar.IsCurrentUser = true)
+                    .Invoke(avatar => avatar.IsCurrentUser = false)
                 }
             };
 
