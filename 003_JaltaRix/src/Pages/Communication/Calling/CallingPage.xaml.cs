@@ -938,6 +938,7 @@ namespace JaltaRix.Pages.Communication.Calling
             }
             catch (Exception ex)
             {
+                ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(ex);
             }
         }

@@ -422,6 +422,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
             }
             catch (Exception ex)
             {
+                ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(ex);
             }
         }
