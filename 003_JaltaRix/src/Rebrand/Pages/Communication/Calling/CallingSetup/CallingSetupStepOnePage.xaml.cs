@@ -470,6 +470,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
             }
            catch(Exception exception)
            {
+               ClearPopupLoadingSpinner();
                RaygunHelper.SendInBackground(exception);
            }
         }
