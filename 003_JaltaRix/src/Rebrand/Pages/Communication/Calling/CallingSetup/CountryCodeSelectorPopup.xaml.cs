@@ -47,8 +47,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
 
         void Close_clicked(object sender, EventArgs e)
         {
-            // Only this path marks the popup as cancelled. Saving leaves IsCancelled false, so
-            // callers can tell the two closes apart.
+            // This path and the header's close mark the popup as cancelled. Saving leaves
+            // IsCancelled false, so callers can tell the two closes apart.
             IsCancelled = true;
             Close();
         }
@@ -63,6 +63,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
         {
             try
             {
+                if (!e.Value) return;
                 var radioBtn = sender as PrimaryRadioButton;
                 // The radio value is compared as a string against each Code. Find yields null when
                 // nothing matches, which clears any earlier selection.
@@ -81,6 +82,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
 
         async void PopupHeader_OnCloseTapped()
         {
+            IsCancelled = true;
             await ClosePopup();
         }
     }
