@@ -86,9 +86,10 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
             FeatureView.IsVisible = true;
             PageHeader.BuildView(ViewModel.Header);
             // A selfie state change re-runs ShowCallDetails, which subscribes
-            // OnUpdateAudioTimeStampListener again for a secured recording; each extra
-            // subscription adds one more seek and pause per position update.
+            // OnUpdateAudioTimeStampListener again for a secured recording; the earlier
+            // subscription is removed first, so each position update seeks and pauses once.
             PageHeader.ListenOn<ViewPhoneCallSelfieStateChanged>(_ => ShowCallDetails());
+            PageHeader.BackButtonClick -= Header_BackButtonClick;
             PageHeader.BackButtonClick += Header_BackButtonClick;
             ErrorView.BuildView(ViewModel.ErrorOverlay);
             LoadingView.BuildView(ViewModel.LoadingOverlay);
@@ -124,6 +125,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
                     // a 1:05:09 call shows "00:05:09".
                     seekBarControl.ControlView.UpdateDuration($"00:{ViewModel.CallingDuration.Minutes.ToString("00")}:{ViewModel.CallingDuration.Seconds.ToString("00")}");
                     seekBarControl.ControlView.UpdateProgess(0m);
+                    seekBarControl.ControlView.OnUpdateCurrentPosition -= OnUpdateAudioTimeStampListener;
                     seekBarControl.ControlView.OnUpdateCurrentPosition += OnUpdateAudioTimeStampListener;
                     
                     ShowActionButtons();
@@ -174,8 +176,13 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
             }
         }
 
+        private bool playTapAdded;
+
         private void ConfigureEngagementComponents()
         {
+            if (playTapAdded)
+                return;
+            playTapAdded = true;
             btnPlay.GestureRecognizers.Add(new TapGestureRecognizer()
             {
                 Command = new Command(() =>
