@@ -63,8 +63,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                MuteVideoCircle.Fill = new SolidColorBrush(enabled ? Color.White : Color.FromHex("#595a63"));
-                DisableVideoLabel.Text = enabled ? "video off" : "video";
+                MuteVideoCircle.Fill = new SolidColorBrush(enabled ? Color.FromHex("#595a63") : Color.White);
+                DisableVideoLabel.Text = enabled ? "video" : "video off";
             });
         }
 
@@ -141,7 +141,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             _viewModel.ToggleVideoCommand.Execute(null);
             // Read after the command runs, so the button reflects the new publishing state rather
             // than the old one.
-            var toggled = _viewModel.Publisher.PublishVideo;
+            var toggled = _viewModel.Publisher.PublishVideo == false;
 
             // Update toggle video button
             Device.BeginInvokeOnMainThread(() =>
