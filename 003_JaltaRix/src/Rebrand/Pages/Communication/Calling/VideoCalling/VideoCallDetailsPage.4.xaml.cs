@@ -237,7 +237,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             // that same order: mapping, conference ongoing, conference completed, transcript
             // complete, transcript failed.
             var visibility = VisiblilityCheck();
-            var isTranscriptCached = DataStoreHelper.IsChatTransheetCachedDynamicSizeCache(
+            var isTranscriptCached = ViewModel.CallingRecord.VideoDetail != null &&
+                                     DataStoreHelper.IsChatTransheetCachedDynamicSizeCache(
                 ViewModel.CallingRecord.VideoDetail.Url);
 
             // In the mapping and transcript-failed actions, a cached transcript is shown in place
@@ -335,7 +336,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 return MAPPING_STATUS;
             }
             
-            if (isMappingSuccess && isConferenceCallStatusOngoing && isConferenceCallStatusCompleted)
+            if (isConferenceCallStatusOngoing)
             {
                 return CONFERENCE_CALL_STATUS_ONGOING;
             }
