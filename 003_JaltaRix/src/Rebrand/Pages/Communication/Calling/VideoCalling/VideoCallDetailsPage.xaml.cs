@@ -607,7 +607,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
         {
             try
             {
-                await LoadDetails();
+                GetDataFromAPI();
             }
             catch (Exception ex)
             {
