@@ -670,8 +670,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
                 };
 
                 // Each pending upload is checked first, and items that fail the check are skipped
-                // without notice. An upload that fails with returned data stops the whole send
-                // before any reply is posted.
+                // without notice. An upload that fails stops the whole send before any reply is
+                // posted.
                 if (this._attachmentService != null && this._attachmentService.PendingUploadAttachments.Count > 0)
                 {
                     var files = new List<MobileAttachment>();
@@ -680,18 +680,20 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
                         if (await this._attachmentService.ValidateAttachmentAsync(attachment))
                         {
                             (bool success, MobileAttachment imageData) = await _attachmentService.UploadAttachmentAsync(attachment, ContainerNames.UserAttachments);
-                            if (!success && imageData != null)
+                            if (!success)
                             {
                                 progressDialog?.Hide();
 
-                                await AlertHelper.DisplayAlertAsync(this, "Attachment Error",
-                                    "Error while uploading attachment to server. Please try again.", "OK");
+                                // A failure with no data has already shown the service's own alert.
+                                if (imageData != null)
+                                    await AlertHelper.DisplayAlertAsync(this, "Attachment Error",
+                                        "Error while uploading attachment to server. Please try again.", "OK");
 
                                 return;
                             }
 
-                            // Whatever the upload returned is added, so with a failure and null
-                            // data the entry added here is null.
+                            // Only a successful upload reaches this point, and the data it
+                            // returned is added.
                             files.Add(imageData);
                         }
                     }
