@@ -171,12 +171,14 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
                         {
                             (bool success, MobileAttachment result) upload = await _attachmentService.UploadAttachmentAsync(attachment, ContainerNames.UserAttachments);
 
-                            // An upload stops the whole send only when it reports failure and
-                            // still returns a result. The alert is shown, no conversation is
-                            // created, and the pending attachments stay in the service.
-                            if (!upload.success && upload.result != null)
+                            // An upload stops the whole send when it reports failure. The alert
+                            // is shown (a failure with no result has shown the service's own), no
+                            // conversation is created, and the pending attachments stay in the
+                            // service.
+                            if (!upload.success)
                             {
-                                await AlertHelper.DisplayAlertAsync(this, "Attachment Error", "Error while uploading attachment to server. Please try again.", "OK");
+                                if (upload.result != null)
+                                    await AlertHelper.DisplayAlertAsync(this, "Attachment Error", "Error while uploading attachment to server. Please try again.", "OK");
                                 return;
                             }
 
