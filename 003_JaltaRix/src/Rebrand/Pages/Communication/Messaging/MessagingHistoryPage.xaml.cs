@@ -505,6 +505,11 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
 						MainLayout.IsVisible = false;
 						NoMessagesLayout.IsVisible = true;
 					}
+					else
+					{
+						MainLayout.IsVisible = true;
+						NoMessagesLayout.IsVisible = false;
+					}
 
 					// ItemsSource is bound once. After that, changes reach the view through the
 					// collection itself rather than by rebinding.
