@@ -130,9 +130,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                         CardID = ViewCardItemId
                     };
                     var viewCardResult = await ViewCard(viewCardRequest);
-                    // ViewCard returns null when the call throws; Success then throws on null, the
-                    // exception reaches the catch below, and the loading view stays up with no
-                    // error state shown.
+                    // ViewCard returns null when the call throws; the handler then shows the
+                    // error state.
                     HandleViewCardResults(viewCardResult);
                 }
 
@@ -173,7 +172,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     var card = result.Value;
                     var refreshCardViewModel = App.Mapper.Map<InfoLibraryCardViewModel>(card);
@@ -190,9 +189,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         {
             try
             {
-                // A failed view result returns without changing state, unlike the get path, which
-                // switches to the error view.
-                if (!result.Success) return;
+                // A failed view result switches to the error view, like the get path.
+                if (result == null || !result.Success) { SetErrorState(); return; }
 
                 // when a card is marked as viewed we want refresh the main cards page as well
                 ParentPage.RefreshCards = true;
@@ -310,7 +308,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         /// </summary>
         void CardDetailsOptionsSelected(object sender, EventArgs e)
         {
-            if (Card.UserID != AppSettings.UserID) return;
+            if (Card == null || Card.UserID != AppSettings.UserID) return;
 
             var editActionLabel = AppResources.InfoLibraryCardOptionsEdit;
             var deleteActionLabel = AppResources.InfoLibraryCardOptionsDelete;
@@ -357,14 +355,13 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         }
 
         /// <summary>
-        /// A null result (the delete call threw) fails on Success and lands in the catch without
-        /// clearing the spinner, so it stays on screen.
+        /// A null result (the delete call threw) is treated as a failure and clears the spinner.
         /// </summary>
         async Task HandleDeleteCardResults(DeleteCardResult result)
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     ClearPopupLoadingSpinner();
                     // The parent list is told to reload before this page is popped, so it no
@@ -465,7 +462,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     var options = new ActionSheetConfig()
                         .SetCancel(cancelActionLabel)
                         .Add(copyToClipboardLabel, () => CopyToClipboard(selectedLabel.Text))
-                        .Add(actionLabel, () => PhoneDialer.Open(phoneNumber));
+                        .Add(actionLabel, () => OpenPhoneDialer(phoneNumber));
                     UserDialogs.Instance.ActionSheet(options);
                 }
             }
@@ -479,6 +476,21 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             { 
                 RaygunHelper.SendInBackground(ex);
                 await DisplayAlert("Unexpected Error", "An unexpected error has occurred", "OK"); 
+            }
+        }
+
+        async void OpenPhoneDialer(string phoneNumber)
+        {
+            try { PhoneDialer.Open(phoneNumber); }
+            catch (FeatureNotSupportedException fnsEx)
+            {
+                RaygunHelper.SendInBackground(fnsEx);
+                await DisplayAlert("Feature not supported", "This feature is not supported on this device", "OK");
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+                await DisplayAlert("Unexpected Error", "An unexpected error has occurred", "OK");
             }
         }
 
