@@ -436,9 +436,9 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         
         private void NavigationHeader_BackButtonEvent(object sender, EventArgs eventArgs)
         {
-            // The page is popped after a 100 ms delay, on a continuation that is not marshalled to
+            // The page is popped after a 100 ms delay, on a continuation that is marshalled to
             // the UI thread.
-            Task.Delay(100).ContinueWith(x => Navigation.PopAsync());
+            Task.Delay(100).ContinueWith(x => Device.BeginInvokeOnMainThread(() => Navigation.PopAsync()));
         }
         #endregion
 
@@ -532,8 +532,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             lblCardNameEntryError.IsVisible = !CardNameEntry.IsValid;
             // The city, state and zip fields are filled in automatically only when the name splits
             // into exactly two space-separated words and the second word is a key in
-            // countryDefinitions. e.NewTextValue must not be null here.
-            var nameList = e.NewTextValue.Split(' ');
+            // countryDefinitions. A null e.NewTextValue is treated as empty.
+            var nameList = (e.NewTextValue ?? string.Empty).Split(' ');
             var determinedCountry = nameList.Length == 2 ? DeterminedCountry(nameList[1]) : null;
             if (determinedCountry != null)
             {
@@ -676,7 +676,18 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             // are never both true in the request.
             var shareCardRequest = new ShareCardRequest { SendToSecretSanta = ShouldSendToSecretSanta, Share = ShouldSendToSecretSanta ? false : CheckboxResult};
             Logger.LogInformation("Success");
-            var contact = SetNewContact(user);
+            NewContact contact;
+            try
+            {
+                contact = SetNewContact(user);
+            }
+            catch (Exception)
+            {
+                Logger.LogError("unable to build contact");
+                await App.Instance.Alert(AppResources.InfoLibraryErrorAlertText, AppResources.InfoLibraryCreateCardErrorAlertTitle);
+                btnCreateCard.IsEnabled = true;
+                return;
+            }
             var apiResult = await UserServices.CreateCard(new NewCard
             {
                 Contact = contact,
@@ -691,11 +702,10 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             CardCreatedResult result = null;
             try
             {
-                // The API result is cut at the first '.' and then at the first ':' before parsing,
-                // so only the text ahead of both characters is handed to the JSON reader; any
+                // The API result text is handed to the JSON reader whole; any
                 // exception here or below is caught and shown as a create-card failure with the
                 // button re-enabled.
-                var apiResultString = apiResult.ToString().Split('.')[0].Split(':')[0].ToString();
+                var apiResultString = apiResult.ToString();
                 result = JsonConvert.DeserializeObject<CardCreatedResult>(apiResultString);
                 if(result == null)
                     result = JsonConvert.DeserializeObject<CardCreatedResult>(apiResultString.Replace("Secret\"", ""));
@@ -800,7 +810,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 Name = CardNameEntry.IsVisible ? CardNameEntry.Text : user.UserName
             };
 
-            if (CardPhoneNumberEntry.IsVisible)
+            if (CardPhoneNumberLayout.IsVisible)
             {
                 PhoneNumber phoneNumber = null;
                 try
@@ -825,14 +835,14 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 else
                     contact.PhoneNumber = $"+{phoneNumber.CountryCode}{phoneNumber.NationalNumber}";
             } 
-            else if (CardAddressEntry.IsVisible)
+            else if (AddressEntryLayout.IsVisible)
             {
                 contact.Address = CardAddressEntry.Text;
                 contact.City = CardCityEntry.Text;
                 contact.State = CardStateEntry.Text;
                 contact.ZipCode = CardZipCodeEntry.Text;
             }
-            else if (CardEmailEntry.IsVisible)
+            else if (CardEmailEntryLayout.IsVisible)
             {
                 contact.Email = CardEmailEntry.Text;
             }
@@ -883,15 +893,18 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             CardPhoneNumberEntry.Entry.Keyboard = Keyboard.Numeric;
             var user = UserServices.UserActivity;
             // The user is refreshed only when the cache is empty and this is not a SecretSanta
-            // flow. Otherwise user can still be null at SetTitle.
+            // flow. Otherwise user can still be null, and the title and contact are then left unset.
             if (user is null && IsSecretSanta == false)
             {
                 await UserServices.UpdateUserActivity();
                 user = UserServices.UserActivity;
             }
 
-            SetTitle(user.DisplayName);
-            SetContact(new NewContact { Name = user.UserName });
+            if (user != null)
+            {
+                SetTitle(user.DisplayName);
+                SetContact(new NewContact { Name = user.UserName });
+            }
             TogglePhoneNumberPill();
             var contactList = SelectedContact;
             
