@@ -27,7 +27,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result?.Success == true)
                 {
                     // The spinner is cleared before the detail page is refreshed and this page is
                     // popped, so it is not left over the page that returns.
@@ -41,14 +41,14 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     ClearPopupLoadingSpinner();
 
                     // A null or empty server message falls back to a connectivity hint.
-                    var errorMessage = string.IsNullOrEmpty(result.ErrorMessage)
+                    var errorMessage = string.IsNullOrEmpty(result?.ErrorMessage)
                             ? "Please make sure you are connected to the internet and try again."
                             : result.ErrorMessage;
 
                     ShowErrorAlert("Error Creating Event", errorMessage);
                     // A title error also marks the title entry, so the user can see which field
                     // the server rejected.
-                    if (result.ErrorCode == EditCardError.TitleEmpty)
+                    if (result?.ErrorCode == EditCardError.TitleEmpty)
                     {
                         ShowTitleErrorState(true, true);
                     }

@@ -371,7 +371,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result?.Success == true)
                 {
                     _eventTrackingService.TrackCreatedCard();
 
@@ -387,7 +387,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                 {
                     ClearPopupLoadingSpinner();
 
-                    switch (result.ErrorCode)
+                    switch (result?.ErrorCode)
                     {
                         // A duplicate title is shown inline on the title entry rather than as a
                         // popup.
@@ -406,7 +406,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
 
                             // An empty ErrorMessage is treated as a connection failure and
                             // replaced with a generic message.
-                            var error = string.IsNullOrEmpty(result.ErrorMessage) ? "Please make sure you are connected to the internet and try again." : result.ErrorMessage;
+                            var error = string.IsNullOrEmpty(result?.ErrorMessage) ? "Please make sure you are connected to the internet and try again." : result.ErrorMessage;
 
                             ShowErrorAlert("Error Creating Event", error);
                             break;
