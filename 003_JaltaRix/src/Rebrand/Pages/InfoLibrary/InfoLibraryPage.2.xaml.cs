@@ -44,12 +44,11 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     // has just placed in the list, so the lookup below can match it.
                     ViewModel.CurrentTab = ViewModel.CurrentTab == null ? AllCardsTab : ViewModel.CurrentTab;
                     
-                    // First throws if no tab has the current tab's ItemID, for example when a
-                    // remembered tab is gone after a reload; the exception is raised on the main
-                    // thread, outside the surrounding try, so it is not reported by the catch
-                    // below.
-                    var index = ViewModel.InfoLibraryTabs.IndexOf(ViewModel.InfoLibraryTabs.First(x =>
-                        x.ItemID == ViewModel.CurrentTab.ItemID));
+                    // If no tab has the current tab's ItemID, for example when a remembered tab is
+                    // gone after a reload, the selection falls back to the All Cards tab.
+                    ViewModel.CurrentTab = ViewModel.InfoLibraryTabs.FirstOrDefault(x =>
+                        x.ItemID == ViewModel.CurrentTab.ItemID) ?? AllCardsTab;
+                    var index = ViewModel.InfoLibraryTabs.IndexOf(ViewModel.CurrentTab);
 
                     InfoLibraryTabDropdown.PickerControl.SelectedIndex = index;
                 });
@@ -332,9 +331,8 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                         OkText = btLabelName
                     };
 
-                    // The confirmation dialog is only shown while the empty view is visible; when
-                    // the tab still shows cards, deletion proceeds without asking here.
-                    var shouldConfimDelete = EmptyView.IsVisible ? await UserDialogs.Instance.ConfirmAsync(config) : true;
+                    // The confirmation dialog is shown before any tab is deleted.
+                    var shouldConfimDelete = await UserDialogs.Instance.ConfirmAsync(config);
 
                     if (!shouldConfimDelete) return;
 
