@@ -400,7 +400,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                     }
                 }
 
-                return (cameraStatus == PermissionStatus.Granted && storageStatus == PermissionStatus.Granted);
+                return true;
             }
             catch (Exception ex)
             {
