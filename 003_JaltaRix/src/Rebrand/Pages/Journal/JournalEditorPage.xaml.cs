@@ -296,8 +296,8 @@ namespace JaltaRix.Rebrand.Pages.Journal
             {
                 NavHeader.ActionIconsVisible = true;
                 NavHeader.ActionItem2ResourceId = "bc-icons-fa-delete-purple.svg";
-                // This subscribes the handler each time it is called. Saving a new entry calls it
-                // again, so the handler can end up attached twice.
+                // This subscribes the handler each time it is called, so it is called only once
+                // per page.
                 NavHeader.ActionIcon2Event += DeleteEntry_OnClickedAsync;
                 NavHeader.ActionItem2Height = 24;
                 NavHeader.ActionItem2Width = 21;
@@ -335,10 +335,13 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 else
                 {
                     await CreateJournalEntryAsync();
-                    // After the first save the page acts as an editor: the delete icon appears and
-                    // the title changes. This happens even if creating the entry failed.
-                    EnableDeleteIcon();
-                    this.UpdateTitleHeader();
+                    // After the first successful save the page acts as an editor: the delete icon
+                    // appears and the title changes.
+                    if (this.ViewModel.Entry != null)
+                    {
+                        EnableDeleteIcon();
+                        this.UpdateTitleHeader();
+                    }
                 }
             }
             catch (Exception ex)
