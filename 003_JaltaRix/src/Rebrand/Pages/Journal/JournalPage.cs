@@ -405,7 +405,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 }
 
                 // With no active search the full list is reloaded from the server; with an active
-                // search no network call is made past the connectivity check.
+                // search the full list is fetched and then filtered below.
                 if (!ViewModel.SearchActive)
                 {
                     ViewModel.Entries.Clear();
@@ -434,10 +434,16 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 }
 
                 var searchTerm = JournalHistorySearchBar.SearchText;
-                // Search filters the entries already loaded rather than calling the API, so
-                // results narrow with each search until a reset clears SearchActive and refetches.
+                // Search filters the full list from the server, so each search starts from all
+                // entries rather than from the previous results.
                 // A null Message or Title throws here and the fetch returns false.
-                var searchResults = ViewModel.Entries.Where(t =>
+                var searchSourceResult = await _journalApiService.GetJournalEntriesAsync();
+                if (!searchSourceResult.Success)
+                {
+                    return false;
+                }
+
+                var searchResults = searchSourceResult.Value.Where(t =>
                     t.Message.ToLower().Contains(searchTerm!.ToLower()) ||
                     t.Title.ToLower().Contains(searchTerm!.ToLower())).ToList();
 
