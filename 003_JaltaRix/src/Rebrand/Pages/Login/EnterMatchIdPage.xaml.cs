@@ -453,6 +453,7 @@ namespace JaltaRix.Rebrand.Pages.Login
             }
             catch (Exception ex)
             {
+                ClearPopupLoadingSpinner();
                 RaygunHelper.SendInBackground(ex);
             }
         }
