@@ -438,6 +438,8 @@ public partial class EnterMatchIdPopover : BaseBCPopupPage
         catch (Exception ex)
         {
             RaygunHelper.SendInBackground(ex);
+            ClearPopupLoadingSpinner();
+            SetErrorState(true, "Unable to verify Match ID. Please try again.");
         }
     }
 
