@@ -186,10 +186,15 @@ namespace JaltaRix.Rebrand.Pages.Login
                     if (!string.IsNullOrEmpty(phoneNumber))
                     {
                         // The number is parsed with the country prefix glued on and no default
-                        // region, then sent as "+" plus country code plus national number.
+                        // region, falling back to the region code as validation does, then sent
+                        // as "+" plus country code plus national number.
                         // Example: prefix "+44" and "7911 123456" become "+447911123456". A
                         // leading zero on the national number is not kept by this format.
                         PhoneNumber number = _phoneNumberUtil.Parse(_selectedCountryCode.Code + phoneNumber, null);
+                        if (_phoneNumberUtil.IsValidNumber(number) == false)
+                        {
+                            number = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
+                        }
                         string formattedNumber2 = $"+{number.CountryCode}{number.NationalNumber}";
                         var request = new SendMatchCodeRequest
                         {
