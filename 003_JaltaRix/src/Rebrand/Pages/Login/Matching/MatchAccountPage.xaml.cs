@@ -573,9 +573,12 @@ namespace JaltaRix.Rebrand.Pages.Login.Matching
 
                 if (!isMatched)
                 {
-                    SetUnmatchedUserInformation(_unmatchedInfo);
-                    SetCoparentInformation(_unmatchedInfo);
-                    SetChildInformation(_unmatchedInfo);
+                    if (_unmatchedInfo != null)
+                    {
+                        SetUnmatchedUserInformation(_unmatchedInfo);
+                        SetCoparentInformation(_unmatchedInfo);
+                        SetChildInformation(_unmatchedInfo);
+                    }
                 }
                 else
                 {
