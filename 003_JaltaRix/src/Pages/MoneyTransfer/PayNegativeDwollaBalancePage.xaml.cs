@@ -16,6 +16,7 @@ namespace JaltaRix.Pages.MoneyTransfer
     public partial class PayNegativeDwollaBalancePage : TPControls.BaseContentPage
     {
         readonly MoneyTransferApiService _moneyTransferApiService;
+        readonly Guid _transferKey = Guid.NewGuid();
 
         MoneyTransferManager MtManager { get; set; }
         int? SelectedFundingSourceId { get; set; }
@@ -78,7 +79,7 @@ namespace JaltaRix.Pages.MoneyTransfer
                 var requestModel = new CreateTransferToWalletRequest
                 {
                     NegativeBalanceId = MtManager.Customer.Balance.NegativeBalance.Id,
-                    Key = Guid.NewGuid(),
+                    Key = _transferKey,
                     Amount = ViewModel.AmountNegative,
                     SourceFundingSourceId = SelectedFundingSourceId.Value,
                     ExternalSourceFundingSourceId = MtManager.FundingSources.FirstOrDefault(x => x.Id == SelectedFundingSourceId.Value).ExternalId

@@ -19,6 +19,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance
         public MoneyTransferManager MtManager { get; set; }
         public bool PaymentSuccessful { get; set; }
         private readonly MoneyTransferApiService _moneyTransferApiService;
+        private readonly Guid _transferKey = Guid.NewGuid();
 
         /// <summary>
         /// amountNegative is the decimal sent to the service. amount is only the display text, and
@@ -72,12 +73,12 @@ namespace JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance
             try
             {
                 ShowPopupLoadingSpinner();
-                // Key is a fresh Guid on every tap, so a second tap sends a request the service
-                // cannot match to the first. Each tap can create a separate transfer.
+                // Key is created once per popup, so repeated taps send the same key and the
+                // service can match them to the first request.
                 var result = await _moneyTransferApiService.CreateTransferToWalletAsync(new CreateTransferToWalletRequest
                 {
                     NegativeBalanceId = MtManager.Customer.Balance.NegativeBalance.Id,
-                    Key = Guid.NewGuid(),
+                    Key = _transferKey,
                     Amount = AmountNegative,
                     SourceFundingSourceId = SelectedFundingSourceId,
                     ExternalSourceFundingSourceId = MtManager.FundingSources.FirstOrDefault(x=> x.Id == SelectedFundingSourceId).ExternalId
