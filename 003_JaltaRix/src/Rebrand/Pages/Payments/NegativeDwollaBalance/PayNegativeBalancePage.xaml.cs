@@ -547,12 +547,12 @@ namespace JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance
 
             try
             {
-                // Parsing uses the current culture's decimal and group separators. Callers pass
+                // Parsing uses the invariant culture's decimal and group separators. Callers pass
                 // either a pure digit string or one built with '.' as the separator.
                 if (decimal.TryParse(amount,
                 NumberStyles.AllowDecimalPoint | NumberStyles.AllowTrailingSign
                       | NumberStyles.AllowLeadingSign | NumberStyles.AllowCurrencySymbol | NumberStyles.AllowThousands | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingWhite,
-                CultureInfo.CurrentCulture, out var decimalAmount))
+                CultureInfo.InvariantCulture, out var decimalAmount))
                 {
                     return decimalAmount;
                 }
