@@ -252,12 +252,12 @@ namespace JaltaRix.Rebrand.Pages.Payments.PaymentRequests
 					else if (ViewModel.AmountString.Length == 1)
 					{
 						PaymentAmountEntryField.Text = $"$0.0{ViewModel.AmountString}";
-						ViewModel.Amount = GetDecimalAmountFromString($"0.0{ViewModel.AmountString}");
+						ViewModel.Amount = GetDecimalAmountFromString(ViewModel.AmountString) / 100;
 					}
 					else if (ViewModel.AmountString.Length == 2)
 					{
 						PaymentAmountEntryField.Text = $"$0.{ViewModel.AmountString}";
-						ViewModel.Amount = GetDecimalAmountFromString($"0.{ViewModel.AmountString}");
+						ViewModel.Amount = GetDecimalAmountFromString(ViewModel.AmountString) / 100;
 					}
 					else if (ViewModel.AmountString.Length > 2)
 					{
