@@ -34,13 +34,12 @@ namespace JaltaRix.Rebrand.Pages.Payments
                     NoPaymentActivityLayout.IsVisible = false;
                 }
 
-                // When search is on and results exist, the label is left as it was rather than
-                // hidden.
+                // The label shows only when search is on and there are no results.
                 if (ViewModel.SearchFilterEnabled && ViewModel.CollectionViewSource.Count <= 0)
                 {
                     SearchBarNoResultsLabel.IsVisible = true;
                 }
-                else if (ViewModel.SearchFilterEnabled == false)
+                else
                 {
                     SearchBarNoResultsLabel.IsVisible = false;
                 }
@@ -207,7 +206,8 @@ namespace JaltaRix.Rebrand.Pages.Payments
 
             // transfers with requests
             transfersWithRequests
-                = ViewModel.MoneyTransferManager.Transfers.Where(x => x.MoneyTransferRequestId != null && x.MoneyTransferScheduledPaymentId == null).ToList();
+                = ViewModel.MoneyTransferManager.Transfers.Where(x => x.MoneyTransferRequestId != null && x.MoneyTransferScheduledPaymentId == null
+                    && ViewModel.MoneyTransferManager.Requests.Any(r => r.Id == x.MoneyTransferRequestId)).ToList();
 
             // scheduled payments with requests
             List<GetMoneyTransferScheduledPaymentResponse> scheduledPaymentsWithRequests
@@ -220,11 +220,10 @@ namespace JaltaRix.Rebrand.Pages.Payments
             foreach (GetMoneyTransferResponse transfer
                 in ViewModel.MoneyTransferManager.Transfers.Where(x => x.MoneyTransferScheduledPaymentId != null).ToList())
             {
-                // First throws InvalidOperationException when no scheduled payment has this id, so
-                // the null check below never runs and the whole rebuild falls to the catch,
-                // leaving the list unchanged.
+                // FirstOrDefault returns null when no scheduled payment has this id, and the null
+                // check below skips it.
                 var test = ViewModel.MoneyTransferManager.ScheduledPayments
-                    .First(x => x.Id == transfer.MoneyTransferScheduledPaymentId.Value);
+                    .FirstOrDefault(x => x.Id == transfer.MoneyTransferScheduledPaymentId.Value);
 
                 if (test != null)
                 {
@@ -246,10 +245,10 @@ namespace JaltaRix.Rebrand.Pages.Payments
             foreach (GetMoneyTransferResponse transfer
                 in transfersWithRequests)
             {
-                // As with scheduled payments, First throws when the request id has no match, which
-                // aborts the rebuild.
+                // As with scheduled payments, FirstOrDefault returns null when the request id has
+                // no match, and the null check skips it.
                 GetMoneyTransferRequestResponse request
-                    = ViewModel.MoneyTransferManager.Requests.First(x => x.Id == transfer.MoneyTransferRequestId.Value);
+                    = ViewModel.MoneyTransferManager.Requests.FirstOrDefault(x => x.Id == transfer.MoneyTransferRequestId.Value);
 
                 if (request != null)
                 {
@@ -261,7 +260,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             foreach (GetMoneyTransferScheduledPaymentResponse scheduledPayment in scheduledPaymentsWithRequests)
             {
                 GetMoneyTransferRequestResponse request
-                    = ViewModel.MoneyTransferManager.Requests.First(x => x.Id == scheduledPayment.MoneyTransferRequestId.Value);
+                    = ViewModel.MoneyTransferManager.Requests.FirstOrDefault(x => x.Id == scheduledPayment.MoneyTransferRequestId.Value);
 
                 if (request != null)
                 {
