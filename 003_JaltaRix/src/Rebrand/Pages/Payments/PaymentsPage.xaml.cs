@@ -214,13 +214,20 @@ namespace JaltaRix.Rebrand.Pages.Payments
         }
 
         /// <summary>
-        /// Runs from the RefreshPayments message with no try/catch, so an exception from the fetch
-        /// or the UI update escapes into the message handler. The message's int payload is ignored.
+        /// Runs from the RefreshPayments message; an exception from the fetch or the UI update is
+        /// reported rather than rethrown. The message's int payload is ignored.
         /// </summary>
         public async Task RefreshPayments_Async()
         {
+            try
+            {
                 await ClearAndFetchMoneyTransferManagerData();
                 await ProcessViewModelAndUpdateUI_Async();
+            }
+            catch (Exception ex)
+            {
+                RaygunHelper.SendInBackground(ex);
+            }
         }
 
         /// <summary>
