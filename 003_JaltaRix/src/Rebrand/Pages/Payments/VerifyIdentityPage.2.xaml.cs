@@ -258,7 +258,13 @@ namespace JaltaRix.Rebrand.Pages.Payments
                         //We map the chosen ID type to the corresponding text for the API
                         string documentType = GetDocumentType();
 
-                        await DoFileUpload(documentType, attachment);
+                        var uploadResult = await DoFileUpload(documentType, attachment);
+
+                        if (uploadResult == null)
+                        {
+                            ClearPopupLoadingSpinner();
+                            return;
+                        }
                     }
                 }
 
