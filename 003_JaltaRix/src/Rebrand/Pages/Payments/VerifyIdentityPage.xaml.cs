@@ -569,8 +569,8 @@ namespace JaltaRix.Rebrand.Pages.Payments
                     ShowPopupLoadingSpinner("");
 
                     // The terms are accepted before the customer is created. If the terms call
-                    // throws, the catch below logs the error, and both the spinner and the
-                    // disabled button stay as they are.
+                    // throws, the catch below logs the error, clears the spinner and turns the
+                    // button back on.
                     if (TermsOfServiceCheckBox.IsChecked)
                     {
                         await ViewModel.MoneyTransferManager.AcceptDwollaTos(ViewModel.MoneyTransferManager.DwollaTos.ItemID);
@@ -609,6 +609,8 @@ namespace JaltaRix.Rebrand.Pages.Payments
             catch (Exception exception)
             {
                 RaygunHelper.SendInBackground(exception);
+                ClearPopupLoadingSpinner();
+                VerifyButton.IsEnabled = true;
             }
         }
 
@@ -662,6 +664,8 @@ namespace JaltaRix.Rebrand.Pages.Payments
             catch (Exception exception)
             {
                 RaygunHelper.SendInBackground(exception);
+                ClearPopupLoadingSpinner();
+                RetryVerifyButton.IsEnabled = true;
             }
         }
 
