@@ -66,22 +66,22 @@ namespace JaltaRix.Rebrand.Pages.Vault
             // This re-checks the same rule the button state follows before any request is sent.
             if (ValidateEntries())
             {
-                var saveSuccessful = false;
+                var saveSuccessful = true;
                 if (entryItemName.Text != ItemName)
                 {
                     // The extension comes from the stored name, not the user's input, so it is
                     // always kept. For example, "summary" becomes "summary.pdf".
-                    var fileExtension = Path.GetExtension(_vaultItem.Name);
+                    var fileExtension = _vaultItem.IsFolder ? string.Empty : Path.GetExtension(_vaultItem.Name);
                     var inputFileName = entryItemName.Text.Trim();
                     var newFileName = string.IsNullOrEmpty(fileExtension) ? inputFileName : inputFileName + fileExtension;
-                    saveSuccessful = await RenameVaultItemAsync(newFileName);
+                    saveSuccessful = await RenameVaultItemAsync(newFileName) && saveSuccessful;
                 }
                 
                 // Each field is sent in its own request, and only when it changed, so an unchanged
                 // field never causes a call.
                 if (entryItemDescription.Text != _vaultItem.Description)
                 {
-                    saveSuccessful = await EditDescriptionVaultItemAsync(entryItemDescription.Text.Trim());
+                    saveSuccessful = await EditDescriptionVaultItemAsync(entryItemDescription.Text.Trim()) && saveSuccessful;
                 }
                 
                 var successToast = _vaultItem.IsFolder ? AppResources.VaultEditFolderSuccessToast : AppResources.VaultEditFileSuccessToast;
@@ -119,9 +119,15 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 if (connectivity.HasInternetAccess())
                 {
                     var dlgLoading = UserDialogs.Instance.Loading("");
-                    var result = await _vaultApiService.RenameVaultItemAsync(_vaultItem.ItemID, newFileName);
-                    isSuccessful = result.Success;
-                    dlgLoading?.Hide();
+                    try
+                    {
+                        var result = await _vaultApiService.RenameVaultItemAsync(_vaultItem.ItemID, newFileName);
+                        isSuccessful = result.Success;
+                    }
+                    finally
+                    {
+                        dlgLoading?.Hide();
+                    }
                     // The local name changes only after the server confirms, so a failure leaves
                     // the item as it was.
                     _vaultItem.Name = isSuccessful ? newFileName : _vaultItem.Name;
@@ -147,9 +153,15 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 if (connectivity.HasInternetAccess())
                 {
                     var dlgLoading = UserDialogs.Instance.Loading("");
-                    var result = await _vaultApiService.EditDescriptionVaultItemAsync(_vaultItem.ItemID, newDescription);
-                    isSuccessful = result.Success;
-                    dlgLoading?.Hide();
+                    try
+                    {
+                        var result = await _vaultApiService.EditDescriptionVaultItemAsync(_vaultItem.ItemID, newDescription);
+                        isSuccessful = result.Success;
+                    }
+                    finally
+                    {
+                        dlgLoading?.Hide();
+                    }
                     // As with the rename, the local description is replaced only on a successful
                     // response.
                     _vaultItem.Description = isSuccessful ? newDescription : _vaultItem.Description;
