@@ -681,6 +681,8 @@ namespace JaltaRix.Views.Vault
                     {
                         return;
                     }
+
+                    _vaultItem.ParentItemID = null;
                 }
 
                 var responseRestore = await RestHelper.RestoreFolderAsync(_vaultItem.ItemID);

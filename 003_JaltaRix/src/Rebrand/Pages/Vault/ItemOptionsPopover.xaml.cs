@@ -473,6 +473,9 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     bool confirmRestore = await UserDialogs.Instance.ConfirmAsync("The parent folder of this folder has been trashed or deleted.", "Restore To Vault Home", "Restore");
                     if (!confirmRestore)
                         return;
+
+                    //We need to set the vault item's parentitemID property to null so it goes to vault home
+                    _vaultItem.ParentItemID = null;
                 }
 
                 //Perform the actual restore call
