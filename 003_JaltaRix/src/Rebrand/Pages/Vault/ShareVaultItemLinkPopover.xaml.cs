@@ -86,10 +86,11 @@ namespace JaltaRix.Rebrand.Pages.Vault
 
         private async Task ShareAsync()
         {
+            IProgressDialog dlgLoading = null;
             try
             {
                 // Show loading dialog
-                var dlgLoading = UserDialogs.Instance.Loading("");
+                dlgLoading = UserDialogs.Instance.Loading("");
 
                 var param = new GetVaultShareLinkParam
                 {
@@ -121,15 +122,17 @@ namespace JaltaRix.Rebrand.Pages.Vault
             }
             catch (Exception e)
             {
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(e);
             }
         }
 
         private async Task EmailShareAsync()
         {
+            IProgressDialog dlgLoading = null;
             try
             {
-                var dlgLoading = UserDialogs.Instance.Loading("");
+                dlgLoading = UserDialogs.Instance.Loading("");
 
                 var param = new ShareEmailParam
                 {
@@ -156,6 +159,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
             }
             catch (Exception e)
             {
+                dlgLoading?.Hide();
                 RaygunHelper.SendInBackground(e);
             }
         }
