@@ -77,20 +77,21 @@ public partial class VaultAttachmentsPopover
         {
             if (DependencyService.Get<IConnectivity>().HasInternetAccess())
             {
+                GetVaultItemsParam getVaultItemsParam = BuildGetVaultItemsRequest(_vaultItemsPageParam);
                 if (loadNextPage)
                 {
-                    // The page number is raised before the call and is not lowered if the call
-                    // fails, so a failed page is skipped on the next attempt.
-                    _vaultItemsPageParam.PageNumber += 1;
+                    // The next page is requested; the stored page number is raised only once the
+                    // call succeeds, so a failed page is requested again on the next attempt.
+                    getVaultItemsParam.PageNumber += 1;
                 }
 
-                GetVaultItemsParam getVaultItemsParam = BuildGetVaultItemsRequest(_vaultItemsPageParam);
                 var vaultItemsResult = await _vaultApiService.GetFileItemsAsync(getVaultItemsParam);
 
                 if (vaultItemsResult.Success)
                 {
                     if (loadNextPage)
                     {
+                        _vaultItemsPageParam.PageNumber += 1;
                         if (_canLoadMore)
                         {
                             // An empty page ends paging and detaches the load-more handler so it
