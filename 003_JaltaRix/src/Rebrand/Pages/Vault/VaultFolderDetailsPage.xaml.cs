@@ -40,6 +40,16 @@ namespace JaltaRix.Rebrand.Pages.Vault
             await UpdateDetailPageAsync();
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            MessagingCenter.Unsubscribe<Application, ALRITRA.Core.Models.Vault.VaultItem>(Application.Current, "MoveLocalVaultItem");
+            MessagingCenter.Subscribe<Application, ALRITRA.Core.Models.Vault.VaultItem>(Application.Current,
+                    "MoveLocalVaultItem",
+                    (sender, itemId) => { MoveLocalVaultItem(sender, itemId); });
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
