@@ -513,10 +513,12 @@ namespace JaltaRix.Rebrand.Pages.Vault
         {
             string participantIds;
 
-            // participantViewModel is dereferenced with no null check, even though the constructor
-            // parameter defaults to null.
-            participantViewModel.TrueName = sessionViewModel.ParticipantTrueName;
-            participantViewModel.ParticipantId = sessionViewModel.ParticipantId;
+            // participantViewModel is optional, since the constructor parameter defaults to null.
+            if (participantViewModel != null)
+            {
+                participantViewModel.TrueName = sessionViewModel.ParticipantTrueName;
+                participantViewModel.ParticipantId = sessionViewModel.ParticipantId;
+            }
 
             (userDetails, vaultItemUserDetails) = vaultItemViewModel.DetailsUserDetails(vaultItem, vaultItem.ItemOwnerId.ToString());
 
@@ -533,13 +535,13 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     }
                 };
 
-                participantViewModel.GetTrueNamesFromList(payload, sessionViewModel.SessionData, vaultItemService);
+                participantViewModel?.GetTrueNamesFromList(payload, sessionViewModel.SessionData, vaultItemService);
             }
 
             // The display name comes from the first lookup result if there is one. Otherwise it
             // falls back to ParticipantLimited, and if that is empty as well, to the literal
             // "Tester".
-            participantIds = (participantViewModel.ParticipantTrueNames != null && participantViewModel.ParticipantTrueNames.Count > 0)
+            participantIds = (participantViewModel?.ParticipantTrueNames != null && participantViewModel.ParticipantTrueNames.Count > 0)
                ? participantViewModel.ParticipantTrueNames[0].TrueName
                : (userDetails != null && !string.IsNullOrEmpty(userDetails.ParticipantLimited))
                    ? userDetails.ParticipantLimited
