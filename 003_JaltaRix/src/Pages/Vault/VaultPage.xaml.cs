@@ -274,7 +274,7 @@ namespace JaltaRix.Pages.Vault
         {
             VaultItem vaultItem = e.SelectedItem as VaultItem;
 
-            if (vaultItem.IsTrashed)
+            if (vaultItem == null || vaultItem.IsTrashed)
             {
                 return;
             }

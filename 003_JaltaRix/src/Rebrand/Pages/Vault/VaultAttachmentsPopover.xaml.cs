@@ -293,7 +293,7 @@ public partial class VaultAttachmentsPopover : BaseBCPopupPage
     {
         var vaultItem = e.SelectedItem as VaultItem;
         // Trashed items and items under trashed parents cannot be picked or opened.
-        if (vaultItem.IsTrashed || vaultItem.IsSubTrashed)
+        if (vaultItem == null || vaultItem.IsTrashed || vaultItem.IsSubTrashed)
         {
             return;
         }

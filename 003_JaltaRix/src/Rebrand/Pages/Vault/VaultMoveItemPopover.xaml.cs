@@ -228,7 +228,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
             var folder = e.SelectedItem as VaultItem;
 
             // Fetched lists already leave out trashed items. This guard covers stale rows.
-            if (folder.IsTrashed)
+            if (folder == null || folder.IsTrashed)
             {
                 return;
             }
