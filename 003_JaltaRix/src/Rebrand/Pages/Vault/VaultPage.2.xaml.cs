@@ -286,9 +286,9 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 }
                 else if (ViewModel.IsTrashView && vaultItem.IsFolder)
                 {
-                    var detailsPage = new VaultItemDetailsPage(vaultItem);
-                    detailsPage.Disappearing += VaultItemDetailsPage_Disappearing;
-                    await PushSubPageAsync(new VaultFolderDetailsPage(vaultItem));
+                    var folderDetailsPage = new VaultFolderDetailsPage(vaultItem);
+                    folderDetailsPage.Disappearing += (s, args) => RefreshPageListView();
+                    await PushSubPageAsync(folderDetailsPage);
                 }
                 else if (vaultItem.IsFolder)
                 {
@@ -430,6 +430,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                         if (ViewModel.Files.Count >= 25 
                             && !ViewModel.LoadMoreEventAttached)
                         {
+                            VaultItemsListView.LoadMoreCommand += VaultItemsListView_LoadMoreCommand;
                             ViewModel.LoadMoreEventAttached = true;
                         }
                     }
@@ -746,7 +747,10 @@ namespace JaltaRix.Rebrand.Pages.Vault
             try
             {
                 RefreshParent = true;
+                ViewModel.VaultItemsPageParam.PageNumber = 1;
+                ViewModel.CanLoadMore = true;
                 await FetchVaultItemsAsync();
+                UpdateVaultNavigationPageListView();
             }
             catch (Exception ex)
             {
