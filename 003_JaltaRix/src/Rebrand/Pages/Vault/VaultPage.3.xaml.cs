@@ -67,7 +67,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                         }
                         else
                         {
-                            existingVaultItem = vaultItem;
+                            ViewModel.Folders[ViewModel.Folders.IndexOf(existingVaultItem)] = vaultItem;
                         }
 
                         // If the edited folder is the one this page shows, the header is rebuilt
@@ -88,7 +88,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                         }
                         else
                         {
-                            existingVaultItem = vaultItem;
+                            ViewModel.Files[ViewModel.Files.IndexOf(existingVaultItem)] = vaultItem;
                         }
                     }
                 }
@@ -307,7 +307,14 @@ namespace JaltaRix.Rebrand.Pages.Vault
 
             config.Add(AppResources.VaultUploadFileText, async () =>
             {
-                await DoFileUpload();
+                try
+                {
+                    await DoFileUpload();
+                }
+                catch (Exception ex)
+                {
+                    RaygunHelper.SendInBackground(ex);
+                }
             });
 
             config.Add(AppResources.VaultUploadFromCameraRoll, () =>
