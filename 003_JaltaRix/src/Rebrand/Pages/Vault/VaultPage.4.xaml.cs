@@ -347,7 +347,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
         {
             // The root needs no extra check; opening a folder first requires secondary
             // authentication with the View pin action.
-            return !ViewModel.VaultItemsPageParam.ParentItemID.HasValue
+            return ViewModel.VaultItemsPageParam?.ParentItemID.HasValue != true
                 || await FeatureHelper.PassSecondaryAuthenticationAsync(VisibleFeatures, FileConstants.FeatureKey, PopupNavigation, PageService, AuthenticationHandler, ePinAction.View, ePinContext.CheckPIN);
         }
 
@@ -501,9 +501,9 @@ namespace JaltaRix.Rebrand.Pages.Vault
 
         private async Task ReloadVaultItemsFromCacheAsync()
         {
-            // The queues are processed on a worker thread, and any failure is reported rather than
-            // thrown, so a cache reload never fails the caller.
-            await Task.Run(async () =>
+            // The queues are processed on the main thread because the lists are bound to the UI,
+            // and any failure is reported rather than thrown, so a cache reload never fails the caller.
+            await Device.InvokeOnMainThreadAsync(async () =>
             {
                 try
                 {
@@ -645,22 +645,29 @@ namespace JaltaRix.Rebrand.Pages.Vault
                   PageService);
         }
 
+        private bool _gesturesInitialized;
+
         private void InitializeGestures()
         {
-            // Setup the actions for the upload files button
-            TapGestureRecognizer clickRecognizer = new TapGestureRecognizer();
-            clickRecognizer.Tapped += async (s, e) => await UploadFilesAsync();
-            btnUpload.GestureRecognizers.Add(clickRecognizer);
+            if (!_gesturesInitialized)
+            {
+                _gesturesInitialized = true;
 
-            // Setup the actions for the create new folder files button
-            clickRecognizer = new TapGestureRecognizer();
-            clickRecognizer.Tapped += async (s, e) => await CreateNewFolderAsync();
-            btnNewFolder.GestureRecognizers.Add(clickRecognizer);
+                // Setup the actions for the upload files button
+                TapGestureRecognizer clickRecognizer = new TapGestureRecognizer();
+                clickRecognizer.Tapped += async (s, e) => await UploadFilesAsync();
+                btnUpload.GestureRecognizers.Add(clickRecognizer);
 
-            // Setup the actions for the sort label
-            clickRecognizer = new TapGestureRecognizer();
-            clickRecognizer.Tapped += (s, e) => ReloadWithFilter();
-            SortByLayout.GestureRecognizers.Add(clickRecognizer);
+                // Setup the actions for the create new folder files button
+                clickRecognizer = new TapGestureRecognizer();
+                clickRecognizer.Tapped += async (s, e) => await CreateNewFolderAsync();
+                btnNewFolder.GestureRecognizers.Add(clickRecognizer);
+
+                // Setup the actions for the sort label
+                clickRecognizer = new TapGestureRecognizer();
+                clickRecognizer.Tapped += (s, e) => ReloadWithFilter();
+                SortByLayout.GestureRecognizers.Add(clickRecognizer);
+            }
 
             btnUpload.Text = TextResource.GetString("Upload");
             btnNewFolder.Text = TextResource.GetString("NewFolder");
@@ -753,12 +760,12 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     ActionBar.GetChildActionButtonByIndex(1).FillColor = ColorDefinition.DEFAULT_EMPTY_COLOR;
             }
 
-            // Repeated calls add the InTrashNotice view again each time; without that key,
-            // everything past the first child is trimmed one element per call.
+            // Each call drops the element at index 1, and the InTrashNotice view, when that key
+            // exists, is added back in its place.
+            if (NoFilesView.Children.Count > 1)
+                NoFilesView.Children.RemoveAt(1);
             if (ViewModel.DataStateViews.ContainsKey(DataState.InTrashNotice))
                 NoFilesView.Children.Add(ViewModel.DataStateViews[DataState.InTrashNotice]);
-            else if (NoFilesView.Children.Count > 1)
-                NoFilesView.Children.RemoveAt(1);
         }
 
         private void SetPageTitleLabel()
