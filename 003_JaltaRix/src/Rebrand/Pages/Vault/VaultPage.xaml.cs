@@ -610,8 +610,9 @@ namespace JaltaRix.Rebrand.Pages.Vault
             ViewModel.IsStarView = false;
             NavHeader.BackButtonIsVisible = true;
             // SetupTrashView runs from the trash constructor and again from SetOrUpdatePage_UI
-            // whenever IsTrashView is set, so each call attaches this handler once more and the
-            // back button can fire RemovePage more than once per tap.
+            // whenever IsTrashView is set, so the handler is detached before it is attached and
+            // the back button fires RemovePage once per tap.
+            NavHeader.BackButtonEvent -= NavHeader_BackButtonClickedAsync;
             NavHeader.BackButtonEvent += NavHeader_BackButtonClickedAsync;
             UpdateSortingLabelAndIcon();
             UpdateVaultNavigationPageListView();
