@@ -775,6 +775,11 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Calendar
                 FormEvent.DisplayStartDateTime = eventViewModel.DTStart.Value;
                 FormEvent.DisplayEndDateTime = eventViewModel.DTStart.Value;
             }
+            else if(FormEvent.IsAllDay == true)
+            {
+                FormEvent.DisplayStartDateTime = eventViewModel.StartTime;
+                FormEvent.DisplayEndDateTime = eventViewModel.EndTime;
+            }
             else
             {
                 // Other events convert the UTC times to local. The multi-day slice bounds from the
