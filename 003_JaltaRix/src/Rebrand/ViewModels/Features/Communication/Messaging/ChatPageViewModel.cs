@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using AutoMapper;
 using JaltaRix.Data;
 using JaltaRix.Rebrand.Helpers;
@@ -253,6 +254,7 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging
             {
                 // The work runs through BackgroundTaskHelper, so this try/catch only sees errors
                 // thrown when it starts, not from inside the task.
+                var uiContext = SynchronizationContext.Current;
                 BackgroundTaskHelper.TryRun(async () =>
                 {
                     var beforeItem = ListViewSource.Count > 0 ? ListViewSource[0] : null;
@@ -267,6 +269,10 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging
                     // Cleared as soon as mapping is done so a later batch can refill it.
                     ProcessedThreadItems.Clear();
 
+                    SendOrPostCallback insertItems = _ =>
+                    {
+                        try
+                        {
                     foreach (var processedItem in itemsToInsert)
                     {
                         if (!ListViewSource.Any(x => x.ItemID == processedItem.ItemID))
@@ -278,6 +284,21 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Communication.Messaging
                                 scrollToItem?.Invoke(beforeItem);
                             }
                         }
+                    }
+                        }
+                        catch (Exception ex)
+                        {
+                            RaygunHelper.SendInBackground(ex);
+                        }
+                    };
+
+                    if (uiContext != null)
+                    {
+                        uiContext.Post(insertItems, null);
+                    }
+                    else
+                    {
+                        insertItems(null);
                     }
                 });
             }
