@@ -159,10 +159,9 @@ namespace JaltaRix.Rebrand.ViewModels.Features.Payments
         {
             var toReturn = modelsToFilter.Where(x =>
             {
-                // The start is cut to midnight so the whole first day is included, but the end is
-                // compared as given. With an end of 5 March 00:00, an item at 5 March 10:00 is
-                // left out.
-                return x.SortByDate >= DateFilterStart!.Value.Date && x.SortByDate <= DateFilterEnd!.Value;
+                // The start is cut to midnight so the whole first day is included, and the end
+                // runs up to the following midnight so the whole last day is included too.
+                return x.SortByDate >= DateFilterStart!.Value.Date && x.SortByDate < DateFilterEnd!.Value.Date.AddDays(1);
             }).ToList();
 
             return toReturn;
