@@ -232,6 +232,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Requests
                     //Do not allow starting with a 0
                     if (String.IsNullOrEmpty(AmountString) && e.NewTextValue == "0")
                     {
+                        AmountEntry.Text = "";
                         return; //Do not update AmountString with 0
                     }
                     

@@ -332,7 +332,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
                 if (IsValidAmountInput(e.NewTextValue))
                 {
                     // Ignores a leading zero so the cents string never starts with 0.
-                    if (string.IsNullOrEmpty(AmountString) && e.NewTextValue == "0") { return; }
+                    if (string.IsNullOrEmpty(AmountString) && e.NewTextValue == "0") { AmountEntry.Text = ""; return; }
 
                     // Caps the input at six digits, so the largest value that can be typed is
                     // 9999.99. The upper bound of 5000 is enforced by validation, not here.

@@ -291,7 +291,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
                     // A zero typed while no digits are held is dropped, so AmountString never
                     // starts with "0". Typing 0 then 5 gives "5", which shows as $0.05.
                     if (string.IsNullOrEmpty(AmountString) && e.NewTextValue == "0")
-                    { return; }
+                    { FormMoneyEntryControl.Text = ""; return; }
 
                     // Input stops at six digits. The largest amount is 999999 cents, shown as
                     // $9,999.99.
@@ -336,13 +336,13 @@ namespace JaltaRix.Rebrand.Xaml.Components
                     if (AmountString.Length == 1)
                     {
                         AmountDisplayString = "$0.0" + AmountString;
-                        Amount = GetDecimalAmountFromString("0.0" + AmountString);
+                        Amount = GetDecimalAmountFromString(AmountString) / 100;
                         return;
                     }
                     if (AmountString.Length == 2)
                     {
                         AmountDisplayString = "$0." + AmountString;
-                        Amount = GetDecimalAmountFromString("0." + AmountString);
+                        Amount = GetDecimalAmountFromString(AmountString) / 100;
                         return;
                     }
                     // Amount is written only from these digits. Nothing here copies an outside
