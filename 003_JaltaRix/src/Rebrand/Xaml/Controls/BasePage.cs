@@ -491,7 +491,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
         }
         
         /// <summary>
-        /// On success PageState is left as it was. Only the failure and exception paths change it.
+        /// On success PageState is set to Loaded. The failure and exception paths set Disconnected or Error.
         /// </summary>
         public void UpdateViewModelData()
         {
@@ -506,6 +506,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
 
                     if (isSuccessful)
                     {
+                        SetPageState(PageState.Loaded);
                         await ProcessViewModelData_Async(true, false).ConfigureAwait(false);
 
                         Device.BeginInvokeOnMainThread(() =>
