@@ -122,7 +122,7 @@ namespace JaltaRix.Rebrand.Xaml.Controls
         }
 
         /// <summary>
-        /// On success this flow does not set Loaded, so the current page state is kept.
+        /// On success this flow sets Loaded before the data is reprocessed.
         /// </summary>
         public void UpdateViewModelData()
         {
@@ -132,6 +132,8 @@ namespace JaltaRix.Rebrand.Xaml.Controls
                 {
                     if (await UpdateViewModelDataFromApi_Async().ConfigureAwait(false))
                     {
+                        SetPageState(Xaml.Controls.PageState.Loaded);
+
                         // isUpdate lets overrides tell a refresh apart from a first load.
                         await ProcessViewModelData_Async(isUpdate: true).ConfigureAwait(false);
 
