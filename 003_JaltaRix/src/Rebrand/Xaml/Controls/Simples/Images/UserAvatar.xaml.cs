@@ -129,9 +129,12 @@ namespace JaltaRix.Rebrand.Xaml.Controls.Simples.Images
 
             // Queued to the main thread, so it runs after the constructor returns and reads
             // whatever property values are set by then. Later changes to names, size or
-            // IsCurrentUser are not reapplied, because nothing here reruns this setup.
-            Device.BeginInvokeOnMainThread(() =>
-            {
+            // IsCurrentUser queue this setup again through OnPropertyChanged.
+            Device.BeginInvokeOnMainThread(ApplySetup);
+        }
+
+        private void ApplySetup()
+        {
                 HasShadow = false;
                 Margin = new Thickness(0, 8);
                 HorizontalOptions = LayoutOptions.Center;
@@ -171,12 +174,26 @@ namespace JaltaRix.Rebrand.Xaml.Controls.Simples.Images
                     SetAvatarSize();
 
                     Content = labelControl;
+                    this.IsVisible = true;
                 }
                 else
                 {
                     this.IsVisible = false;
                 }
-            });
+        }
+
+        protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+
+            if (propertyName == FirstNameProperty.PropertyName
+                || propertyName == LastNameProperty.PropertyName
+                || propertyName == FullNameProperty.PropertyName
+                || propertyName == AvatarSizeProperty.PropertyName
+                || propertyName == IsCurrentUserProperty.PropertyName)
+            {
+                Device.BeginInvokeOnMainThread(ApplySetup);
+            }
         }
 
         #endregion
