@@ -190,11 +190,12 @@ namespace JaltaRix.Services.Api
             {
                 // The version 2 CallLog endpoints wrap their payload in another ApiRequestResult,
                 // so the outer result's Value is unwrapped and returned. If the outer Value is
-                // null, null is returned instead of a failed result.
-                return (await _baseApiService.GetAsync<ApiRequestResult<ALRITRA.Core.Models.Calling.CallLogRecordingInfo>>(2, "CallLog", "GetCallLogRecordingInfo", new Dictionary<string, object>()
+                // null, a failed result with the outer error code is returned.
+                var result = await _baseApiService.GetAsync<ApiRequestResult<ALRITRA.Core.Models.Calling.CallLogRecordingInfo>>(2, "CallLog", "GetCallLogRecordingInfo", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
-                }, 60000)).Value;
+                }, 60000);
+                return result.Value ?? new ApiRequestResult<ALRITRA.Core.Models.Calling.CallLogRecordingInfo>(default(ALRITRA.Core.Models.Calling.CallLogRecordingInfo), false, result.ErrorCode);
             }
             catch (Exception e)
             {
@@ -249,12 +250,13 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                // The same double wrapping as the recording info call. Only the inner result is
-                // returned, and the outer success state is dropped.
-                return (await _baseApiService.GetAsync<ApiRequestResult<List<ALRITRA.Core.ThirdParty.Rev.Segment>>>(2, "CallLog", "GetTranscriptSegments", new Dictionary<string, object>()
+                // The same double wrapping as the recording info call. The inner result is
+                // returned, or a failed result when the outer Value is null.
+                var result = await _baseApiService.GetAsync<ApiRequestResult<List<ALRITRA.Core.ThirdParty.Rev.Segment>>>(2, "CallLog", "GetTranscriptSegments", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
-                }, 60000)).Value;
+                }, 60000);
+                return result.Value ?? new ApiRequestResult<List<ALRITRA.Core.ThirdParty.Rev.Segment>>(default(List<ALRITRA.Core.ThirdParty.Rev.Segment>), false, result.ErrorCode);
             }
             catch (Exception e)
             {
@@ -302,9 +304,10 @@ namespace JaltaRix.Services.Api
             {
                 // Posts to the "Session" controller with an empty action, so the route is just the
                 // controller. The null, 30000 and false arguments are passed positionally to
-                // PostAsync, so their order must be kept. As above, only the inner result is
-                // returned.
-                return (await _baseApiService.PostAsync<ApiRequestResult<object>>(2, "Session", string.Empty, nsp, null, 30000, false)).Value;
+                // PostAsync, so their order must be kept. As above, the inner result is
+                // returned, or a failed result when the outer Value is null.
+                var result = await _baseApiService.PostAsync<ApiRequestResult<object>>(2, "Session", string.Empty, nsp, null, 30000, false);
+                return result.Value ?? new ApiRequestResult<object>(default(object), false, result.ErrorCode);
             }
             catch (Exception e)
             {
