@@ -83,9 +83,9 @@ namespace JaltaRix.Services.Api
 					null,
 					true);
 
-				// When the outer call fails, Value may not hold a result, so the caller can get
-				// null rather than an error result.
-				return result.Value;
+				// When the outer call fails, Value may not hold a result, so an error result is
+				// returned instead.
+				return result.Value ?? new ApiRequestResult<int>(false, result.ErrorCode);
 			}
 			catch (Exception e)
 			{
@@ -107,7 +107,7 @@ namespace JaltaRix.Services.Api
 					},
 					60000);
 
-				return result.Value;
+				return result.Value ?? new ApiRequestResult<object>(false, result.ErrorCode);
 			}
 			catch (Exception e)
 			{
