@@ -541,9 +541,9 @@ namespace JaltaRix.Services {
 
         public void Clear() {
             try {
-                // Only the upload list is cleared here. PendingVaultAttachments keeps its items
-                // and still counts toward the limit.
+                // Both pending lists are cleared here, so nothing still counts toward the limit.
                 PendingUploadAttachments.Clear();
+                PendingVaultAttachments.Clear();
                 DisplayAttachments.Clear();
 
                 // Removes the local copies made by ValidateFileAndCopyLocalAsync. Any
