@@ -476,8 +476,13 @@ namespace JaltaRix.Services
                     // The refresh-token revoke is tried only when online, and runs before the
                     // local clear. An offline sign-out still clears local state.
                     if(App.HasConnectivity()) {
-                        var tokenApiService = Startup.ServiceProvider.GetService<TokenApiService>();
-                        await tokenApiService.RevokeRefreshTokenAsync();
+                        try {
+                            var tokenApiService = Startup.ServiceProvider.GetService<TokenApiService>();
+                            await tokenApiService.RevokeRefreshTokenAsync();
+                        }
+                        catch(Exception revokeEx) {
+                            RaygunHelper.SendInBackground(revokeEx);
+                        }
                     }
 
                     // Android clears synchronously, and iOS awaits the async push unregister. The
@@ -501,7 +506,7 @@ namespace JaltaRix.Services
                 }
             }
             catch(Exception ex) {
-                // Any failure here, including the revoke, falls back to the synchronous clear with
+                // Any failure here falls back to the synchronous clear with
                 // push unregistration, whatever skipPushUnregister was.
                 RaygunHelper.SendInBackground(ex);
 
