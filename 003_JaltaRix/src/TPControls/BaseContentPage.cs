@@ -101,6 +101,8 @@ namespace JaltaRix.TPControls
                 {
                     try
                     {
+                        _loadingSpinner?.Hide();
+                        _loadingSpinner?.Dispose();
                         _loadingSpinner = UserDialogs.Instance.Loading(message);
                         _loadingSpinner.Show();
                     }

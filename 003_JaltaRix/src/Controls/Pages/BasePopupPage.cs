@@ -49,12 +49,14 @@ namespace JaltaRix.Controls.Pages {
         public virtual void UnsubscribeFromEvents() { }
 
         /// <summary>
-        /// Only one spinner handle is kept. Showing twice without clearing overwrites the first
-        /// handle, which then can no longer be hidden through ClearPopupLoadingSpinner.
+        /// Only one spinner handle is kept. Showing twice without clearing hides the first
+        /// spinner before the second replaces it.
         /// </summary>
         protected void ShowPopupLoadingSpinner(string message = "", MaskType? maskType = null) {
             try {
                 Device.BeginInvokeOnMainThread(() => {
+                    _loadingSpinner?.Hide();
+                    _loadingSpinner?.Dispose();
                     _loadingSpinner = UserDialogs.Instance.Loading(message, null, null, true, maskType);
                     _loadingSpinner.Show();
                 });

@@ -147,6 +147,8 @@ public partial class CreateAccountPage : BasePage
         {
             Device.BeginInvokeOnMainThread(() =>
             {
+                loadingSpinner?.Hide();
+                loadingSpinner?.Dispose();
                 loadingSpinner = UserDialogs.Instance.Loading(message);
                 loadingSpinner.Show();
             });

@@ -107,6 +107,8 @@ namespace JaltaRix.Rebrand.Xaml.Controls
                 // exceptions thrown inside the queued action.
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    _loadingSpinner?.Hide();
+                    _loadingSpinner?.Dispose();
                     _loadingSpinner = UserDialogs.Instance.Loading(message: message, maskType: maskType);
                     _loadingSpinner.Show();
                 });

@@ -304,6 +304,8 @@ namespace JaltaRix.Rebrand.Xaml.Controls
                     {
                         // The dialog is created and shown on the main thread. _loadingSpinner is
                         // only set once the queued lambda runs.
+                        _loadingSpinner?.Hide();
+                        _loadingSpinner?.Dispose();
                         _loadingSpinner = UserDialogs.Instance.Loading(message, cancelText: null);
                         _loadingSpinner.Show();
                     }

@@ -378,6 +378,8 @@ namespace JaltaRix.Rebrand.Xaml.Controls
                 {
                     try
                     {
+                        _loadingSpinner?.Hide();
+                        _loadingSpinner?.Dispose();
                         _loadingSpinner = UserDialogs.Instance.Loading(message, cancelText: null);
                         _loadingSpinner.Show();
                     }
