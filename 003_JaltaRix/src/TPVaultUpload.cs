@@ -26,6 +26,7 @@ namespace JaltaRix
         private Stream BlobStream;
         private List<ChunkHeader> ChunkList;
         private bool ShouldStop = false;
+        private string UploadGuidValue;
 
         public int? ParentItemID { get; private set; }
         public long FileSize { get { return BlobStream.Length; } }
@@ -40,6 +41,7 @@ namespace JaltaRix
         public TPVaultUpload(string uploadGuid, string blobName, string sas, string fileName, Stream blobStream, int? parentItemId)
         {
             ParentItemID = parentItemId ?? null;
+            UploadGuidValue = uploadGuid;
             BlockBlob = new CloudBlockBlob(new Uri(sas));
             BlobStream = blobStream;
             ChunkSize = CalculateOptimumBlockSize(blobStream.Length);
@@ -120,7 +122,7 @@ namespace JaltaRix
                     OnUploadStatusChanged(new UploadStatusEventArgs
                     {
                         PercentComplete = percentComplete,
-                        UploadGuid = BaseFile.Guid
+                        UploadGuid = BaseFile?.Guid ?? UploadGuidValue
                     });
                 }
 
