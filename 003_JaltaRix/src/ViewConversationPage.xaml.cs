@@ -452,6 +452,7 @@ namespace JaltaRix
                     // After sending, paging restarts from the front so the new reply and any newer
                     // messages appear.
                     _getThreadItemsPagedParam = GetDefaultPageParams(_threadID);
+                    _canLoadMore = true;
                     await FetchThreadItemsPagedAsync();
                     SendButton.IsEnabled = true;
 
