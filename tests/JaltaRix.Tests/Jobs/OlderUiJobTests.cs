@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using JaltaRix.Tests.App;
 using PhoneHost;
 using Xamarin.Essentials;
@@ -78,6 +80,41 @@ namespace JaltaRix.Tests.Jobs
             Assert.Contains("label \"School contacts\"", library);
             Session.Do("menu");
             Session.Tap("switch off");
+        }
+
+        [Fact]
+        public void Calendar_AStartAtOneMinuteToMidnight_MovesTheEndToMidnight()
+        {
+            var tomorrow = DateTime.Today.AddDays(1);
+            OpenOlderCalendar();
+            Session.Do("tap 4");
+
+            var form = Pick("time picker", 0, "23:59");
+            Assert.Contains($"date picker = \"{tomorrow:dddd}, {tomorrow:d}\"", form);
+            Assert.Contains($"time picker = \"{tomorrow:t}\"", form);
+            Session.Do("back");
+            Session.Do("tap 1");
+            Session.Tap("switch off");
+        }
+
+        private void OpenOlderCalendar()
+        {
+            OpenOlderUi();
+            Session.Do("menu");
+            Session.Tap("tap \"My Communications\"");
+            Session.Tap("tap \"Calendar\"");
+        }
+
+        private static string Pick(string picker, int nth, string value)
+        {
+            TapNth(picker, nth);
+            return Session.Do("pick " + value);
+        }
+
+        private static void TapNth(string text, int nth)
+        {
+            var line = Session.Do("show").Split('\n').Where(l => l.StartsWith("[") && l.Contains(text)).ElementAt(nth);
+            Session.Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
         }
 
         private void OpenOlderUi()
