@@ -97,6 +97,32 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("switch off");
         }
 
+        [Fact]
+        public void Calendar_ADailyEventEndingOnADate_IsAlsoOnThatDate()
+        {
+            var first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            OpenOlderCalendar();
+            Session.Do("tap 4");
+            Session.Type("label \"Event Name\"", "Morning check-in");
+            Pick("date picker", 0, first.ToString("yyyy-MM-dd"));
+            Pick("date picker", 1, first.ToString("yyyy-MM-dd"));
+            Pick("time picker", 0, "10:00");
+            Pick("time picker", 1, "11:00");
+            TapNth("switch", 1);
+            Session.Tap("button \"Daily\"");
+            Session.Tap("button \"Next\"");
+            Session.Tap("button \"Next\"");
+            Session.Tap("button \"On date\"");
+            Pick("date picker", 0, first.AddDays(3).ToString("yyyy-MM-dd"));
+            Session.Tap("button \"Finish\"");
+            Session.Tap("tap \"Create Event\"");
+
+            var agenda = Session.Do("wait 4");
+            Assert.Equal(4, agenda.Split('\n').Count(l => l.Contains("label \"Morning check-in\"")));
+            Session.Do("tap 1");
+            Session.Tap("switch off");
+        }
+
         private void OpenOlderCalendar()
         {
             OpenOlderUi();
