@@ -59,6 +59,30 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void AFolderWithADotInItsName_IsRenamedToTheNameTypedIn()
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("label \"Vault\"");
+            Session.Tap("button \"Continue\"");
+            Session.Tap("button \"New folder\"");
+            Session.Do("type 4 School 2025.26");
+            Session.Tap("button \"Save\"");
+            Session.Do("wait 4");
+            var vault = Session.Tap("tap (BackButton)");
+
+            Session.Do("tap " + (Session.Find(vault, "label \"School 2025.26\"") + 3));
+            Session.Do("answer Edit");
+            Session.Do("type 4 Old school");
+            Session.Tap("button \"Save\"");
+            Session.Do("wait 4");
+
+            var renamed = Session.Do("show");
+            Assert.Single(Lines(renamed, "label \"Old school\""));
+            Assert.DoesNotContain("Old school.26", renamed);
+        }
+
+        [Fact]
         public void OlderUi_AFolderOpens_AndAnUploadedFile_IsListedAfterARestart()
         {
             SignIn();
