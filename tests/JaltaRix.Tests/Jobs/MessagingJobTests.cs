@@ -1,4 +1,7 @@
+using System.IO;
+using System.Linq;
 using JaltaRix.Tests.App;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -21,6 +24,34 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("type " + Session.Find(chat, "editor ") + " See you Friday");
 
             Assert.Contains("label \"See you Friday\"", Session.Tap("button \"Send\""));
+        }
+
+        [Fact]
+        public void AVaultFileSentWithAReply_IsNotSentAgainWithTheNextReply()
+        {
+            Session.SignInSubscribed(_backend);
+            Session.Tap("button \"Get started\"");
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("label \"Vault\"");
+            Session.Tap("button \"Continue\"");
+            var path = Path.Combine(Path.GetTempPath(), "school-form.txt");
+            File.WriteAllText(path, "vault test file");
+            DeviceHost.NextPickedFile = path;
+            Session.Tap("button \"Upload\"");
+            Session.Do("answer 1");
+            Session.Do("wait 3");
+
+            Session.Tap("tap \"Messaging\"");
+            var chat = Session.Tap("row 1");
+            var picker = Session.Tap("tap (VaultAttachmentButton)");
+            chat = Session.Do("tap " + (Session.Find(picker, "label \"school-form.txt\"") - 1));
+            Session.Do("type " + Session.Find(chat, "editor ") + " The school form");
+            chat = Session.Tap("button \"Send\"");
+            Session.Do("type " + Session.Find(chat, "editor ") + " Signed already");
+            chat = Session.Tap("button \"Send\"");
+
+            Assert.Contains("label \"Signed already\"", chat);
+            Assert.Single(chat.Split('\n').Where(l => l.Contains("label \"school-form.txt\"")));
         }
     }
 }
