@@ -143,6 +143,31 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
         }
 
+        [Fact]
+        public void Journal_AnEditOfAnEntry_IsKept_WhenTheVaultPickerIsClosed()
+        {
+            OpenOlderUi();
+            Session.Do("menu");
+            Session.Tap("tap \"Journal\"");
+            Session.Tap("toolbar \"File: pencil_square_o.png\"");
+            Session.Type("label \"Title\"", "Park day");
+            Session.Type("label \"Entry\"", "Went to the park.");
+            Session.Tap("toolbar \"Done\"");
+            Session.Do("wait 2");
+            Session.Do("back");
+
+            Session.Tap("row 1");
+            var editor = Session.Type("label \"Entry\"", "Went to the park and the pool.");
+            Session.Do("tap " + (Session.Find(editor, "editor ") + 2));
+            Session.Tap("tap \"Add Attachments\"");
+            Assert.StartsWith("== VaultItemSelectPage", Session.Do("answer Vault"));
+
+            Assert.Contains("= \"Went to the park and the pool.\"", Session.Do("back"));
+            Session.Do("back");
+            Session.Do("menu");
+            Session.Tap("switch off");
+        }
+
         private void OpenOlderUi()
         {
             Session.SignInSubscribed(_backend);
