@@ -112,6 +112,35 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void OlderUi_EmptyTrash_LeavesNothingInTheTrash_EvenAfterASort()
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("switch on");
+            Session.Do("menu");
+            Session.Tap("tap \"Vault\"");
+            Session.Tap("tap \"Skip Intro\"");
+            Session.Tap("toolbar \"File: plus.png\"");
+            Session.Tap("tap \"Folder\"");
+            var root = Session.Do("answer 1 Old papers");
+            Session.Do("tap " + (Session.Find(root, "label \"Old papers\"") + 2));
+            Session.Tap("tap \"Remove\"");
+            Session.Do("answer 1");
+            Session.Tap("tap (TrashButton)");
+            Session.Tap("button \"Empty Trash\"");
+            Session.Do("answer 1");
+            Session.Tap("tap \"Name\"");
+            var trash = Session.Tap("tap \"Date added\"");
+
+            Assert.Contains("label \"Trash is empty.\"", trash);
+            Assert.DoesNotContain("Old papers", trash);
+            Assert.Contains("button \"Empty Trash\" (disabled)", trash);
+            Session.Do("back");
+            Session.Do("menu");
+            Session.Tap("switch off");
+        }
+
+        [Fact]
         public void Records_GoToTheAddressTypedIn_AndABadAddressIsRefused()
         {
             SignIn();
