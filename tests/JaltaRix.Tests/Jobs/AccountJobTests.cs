@@ -79,6 +79,18 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void ChangePassword_ANewPasswordOfNineCharacters_IsMarkedAsItIsTyped()
+        {
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            var passwords = Session.Tap("button \"Change password\"");
+            Session.Type("Current password", "Alex-Pass-2026");
+
+            Assert.Contains("Password does not meet the requirements.",
+                Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Alex-P-27"));
+        }
+
+        [Fact]
         public void EnableMfa_WithAWrongCode_SaysIncorrectCode()
         {
             Session.Start(_backend.Url);
