@@ -4,9 +4,9 @@ using Xamarin.Forms;
 namespace JaltaRix.Rebrand.Xaml.Components
 {
     /// <summary>
-    /// A radio button with a text caption; RadioButtonCheckChanged passes on CheckedChanged.
+    /// The brand's radio button with a text caption; RadioButtonCheckChanged passes on CheckedChanged.
     /// </summary>
-    public class FormRadioButton : RadioButton
+    public class FormRadioButton : PrimaryRadioButton
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(
             nameof(Text),
