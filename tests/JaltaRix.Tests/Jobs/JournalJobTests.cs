@@ -38,6 +38,19 @@ namespace JaltaRix.Tests.Jobs
             Assert.DoesNotContain("Zoo trip", Session.Do("wait 4"));
         }
 
+        [Fact]
+        public void ASecondSearch_FindsEntriesThatTheFirstLeftOut()
+        {
+            OpenJournal();
+            Write("Park day", "Fed the ducks.");
+            Write("Piano lesson", "Played the scales.");
+
+            Search("ducks");
+            var found = Search("scales");
+            Assert.Contains("label \"Piano lesson\"", found);
+            Assert.DoesNotContain("Park day", found);
+        }
+
         /// <summary>Alex, subscribed, signs in and opens the journal from the menu, past its welcome.</summary>
         private void OpenJournal()
         {
@@ -56,6 +69,14 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("button \"Save\"");
             Session.Do("wait 4");
             return Session.Do("tap 2");
+        }
+
+        /// <summary>The search bar's keyword, then enter; gives the list.</summary>
+        private static string Search(string keyword)
+        {
+            var field = $"entry \"{AppResources.JournalSearchPlaceholderText}\"";
+            TypeInto(field, keyword);
+            return Session.Do("enter " + Session.Find(Session.Do("show"), field));
         }
 
         private static void TypeInto(string field, string text) =>
