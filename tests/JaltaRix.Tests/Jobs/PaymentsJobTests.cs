@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
@@ -10,6 +11,7 @@ using JaltaRix.Data;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
 using Microsoft.Extensions.DependencyInjection;
+using PhoneHost;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -151,6 +153,33 @@ namespace JaltaRix.Tests.Jobs
             EnterCode(Session.Tap("button \"Send code\""));
             Session.Do($"tap {Session.Find(Session.Do("show"), "Request from Blair Morgan") - 2}");
             Assert.Matches("\"Service fee:\"\n\\[\\d+\\] label \"\\D?0\\.00\"\n.*\"Total:\"\n\\[\\d+\\] label \"\\D?30\\.00\"", Session.Tap("button \"Pay request\""));
+        }
+
+        [Fact]
+        public void RequestPayment_TwoDigitsAreCents_OnAPhoneThatWritesDecimalCommas()
+        {
+            SignIn("blair.parent@example.test", "Blair-Pass-2026", mfa: true);
+            CultureInfo culture = null;
+            OnTheMainThread(() => { culture = CultureInfo.CurrentCulture; CultureInfo.CurrentCulture = new CultureInfo("de-DE"); });
+            try
+            {
+                var page = TapEither(OpenPayments(), "button \"Request\"", "button \"Payments request\"");
+                TypeAmount("75");
+                // 75 is $0.75, under the $10 a request needs.
+                Assert.Contains("button \"Review request\" (disabled)", Session.Do($"type {Session.Find(page, "editor")} Soccer camp"));
+            }
+            finally
+            {
+                OnTheMainThread(() => CultureInfo.CurrentCulture = culture);
+            }
+        }
+
+        /// <summary>Runs action on the phone's main thread outside any async method, so a culture it sets stays.</summary>
+        private static void OnTheMainThread(Action action)
+        {
+            using var done = new System.Threading.ManualResetEventSlim();
+            UiThread.Post(() => { action(); done.Set(); });
+            done.Wait();
         }
 
         [Fact]
