@@ -48,6 +48,21 @@ namespace JaltaRix.Tests.Jobs
             Assert.Contains("label \"Teacher\"", Session.Do("show"));
         }
 
+        [Fact]
+        public void DeletingATabThatHoldsCards_AsksFirst()
+        {
+            OpenLibrary();
+            Session.Tap($"button \"{AppResources.InfoLibraryNewTabCTA}\"");
+            Session.Type(AppResources.InfoLibraryAddNewTabInputLabel, "Sports");
+            Session.Tap($"button \"{AppResources.InfoLibraryAddNewTabCreateButtonText}\"");
+            Session.Do("wait 4");
+            NewCard("Coach", shared: false);
+
+            Session.Tap("tap (SVGIconButton)");
+            Assert.Contains("Are you sure you want to delete this tab?", Session.Do("answer Delete Tab"));
+            Assert.Contains("label \"Coach\"", Session.Do("answer Cancel"));
+        }
+
         /// <summary>Alex, subscribed, signs in and opens the info library from the menu, past its welcome.</summary>
         private void OpenLibrary()
         {
