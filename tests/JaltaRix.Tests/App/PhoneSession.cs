@@ -112,6 +112,20 @@ namespace JaltaRix.Tests.App
             return Do("tap " + n);
         }
 
+        /// <summary>Taps the nth (from 0) element of the screen shown whose line holds text.</summary>
+        public static void TapNth(string text, int nth)
+        {
+            var line = Do("show").Split('\n').Where(l => l.StartsWith("[") && l.Contains(text)).ElementAt(nth);
+            Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
+        }
+
+        /// <summary>Opens the nth picker whose line holds picker and chooses value; gives the screen.</summary>
+        public static string Pick(string picker, int nth, string value)
+        {
+            TapNth(picker, nth);
+            return Do("pick " + value);
+        }
+
         /// <summary>Types into the entry that follows the label holding label.</summary>
         public static string Type(string label, string text)
         {

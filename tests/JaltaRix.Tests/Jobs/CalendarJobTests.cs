@@ -37,18 +37,18 @@ namespace JaltaRix.Tests.Jobs
             var until = Day.AddDays(14);
             OpenCalendar();
             NewEvent("Soccer practice", Day.AddHours(17), Day.AddHours(18));
-            TapNth("switch", 1);
+            Session.TapNth("switch", 1);
             Session.Tap("button \"Weekly\"");
             Session.Tap("button \"On date\"");
-            Pick("date picker", 2, until.ToString("yyyy-MM-dd"));
+            Session.Pick("date picker", 2, until.ToString("yyyy-MM-dd"));
             Create();
 
             Open("Soccer practice");
             Session.Do("tap 3");
             var form = Session.Do("answer Edit series");
             Assert.Contains($"date picker = \"{until:MMMM d, yyyy}\"", form);
-            Pick("time picker", 1, "18:30");
-            Pick("time picker", 0, "17:30");
+            Session.Pick("time picker", 1, "18:30");
+            Session.Pick("time picker", 0, "17:30");
             Session.Tap("button \"Save\"");
 
             var details = Session.Do("wait 2");
@@ -111,10 +111,10 @@ namespace JaltaRix.Tests.Jobs
         {
             Session.Do("tap 3");
             Session.Type(AppResources.CalendarFormEventName, name);
-            Pick("date picker", 0, start.ToString("yyyy-MM-dd"));
-            Pick("date picker", 1, end.ToString("yyyy-MM-dd"));
-            Pick("time picker", 0, start.ToString("HH:mm"));
-            Pick("time picker", 1, end.ToString("HH:mm"));
+            Session.Pick("date picker", 0, start.ToString("yyyy-MM-dd"));
+            Session.Pick("date picker", 1, end.ToString("yyyy-MM-dd"));
+            Session.Pick("time picker", 0, start.ToString("HH:mm"));
+            Session.Pick("time picker", 1, end.ToString("HH:mm"));
         }
 
         /// <summary>Creates the event and waits out the toast; gives the calendar's list.</summary>
@@ -125,17 +125,5 @@ namespace JaltaRix.Tests.Jobs
         }
 
         private static string Open(string subject) => Session.Tap("label \"" + subject + "\"");
-
-        private static string Pick(string picker, int nth, string value)
-        {
-            TapNth(picker, nth);
-            return Session.Do("pick " + value);
-        }
-
-        private static void TapNth(string text, int nth)
-        {
-            var line = Session.Do("show").Split('\n').Where(l => l.StartsWith("[") && l.Contains(text)).ElementAt(nth);
-            Session.Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
-        }
     }
 }

@@ -89,7 +89,7 @@ namespace JaltaRix.Tests.Jobs
             OpenOlderCalendar();
             Session.Do("tap 4");
 
-            var form = Pick("time picker", 0, "23:59");
+            var form = Session.Pick("time picker", 0, "23:59");
             Assert.Contains($"date picker = \"{tomorrow:dddd}, {tomorrow:d}\"", form);
             Assert.Contains($"time picker = \"{tomorrow:t}\"", form);
             Session.Do("back");
@@ -104,16 +104,16 @@ namespace JaltaRix.Tests.Jobs
             OpenOlderCalendar();
             Session.Do("tap 4");
             Session.Type("label \"Event Name\"", "Morning check-in");
-            Pick("date picker", 0, first.ToString("yyyy-MM-dd"));
-            Pick("date picker", 1, first.ToString("yyyy-MM-dd"));
-            Pick("time picker", 0, "10:00");
-            Pick("time picker", 1, "11:00");
-            TapNth("switch", 1);
+            Session.Pick("date picker", 0, first.ToString("yyyy-MM-dd"));
+            Session.Pick("date picker", 1, first.ToString("yyyy-MM-dd"));
+            Session.Pick("time picker", 0, "10:00");
+            Session.Pick("time picker", 1, "11:00");
+            Session.TapNth("switch", 1);
             Session.Tap("button \"Daily\"");
             Session.Tap("button \"Next\"");
             Session.Tap("button \"Next\"");
             Session.Tap("button \"On date\"");
-            Pick("date picker", 0, first.AddDays(3).ToString("yyyy-MM-dd"));
+            Session.Pick("date picker", 0, first.AddDays(3).ToString("yyyy-MM-dd"));
             Session.Tap("button \"Finish\"");
             Session.Tap("tap \"Create Event\"");
 
@@ -121,26 +121,6 @@ namespace JaltaRix.Tests.Jobs
             Assert.Equal(4, agenda.Split('\n').Count(l => l.Contains("label \"Morning check-in\"")));
             Session.Do("tap 1");
             Session.Tap("switch off");
-        }
-
-        private void OpenOlderCalendar()
-        {
-            OpenOlderUi();
-            Session.Do("menu");
-            Session.Tap("tap \"My Communications\"");
-            Session.Tap("tap \"Calendar\"");
-        }
-
-        private static string Pick(string picker, int nth, string value)
-        {
-            TapNth(picker, nth);
-            return Session.Do("pick " + value);
-        }
-
-        private static void TapNth(string text, int nth)
-        {
-            var line = Session.Do("show").Split('\n').Where(l => l.StartsWith("[") && l.Contains(text)).ElementAt(nth);
-            Session.Do("tap " + line.Substring(1, line.IndexOf(']') - 1));
         }
 
         [Fact]
@@ -166,6 +146,14 @@ namespace JaltaRix.Tests.Jobs
             Session.Do("back");
             Session.Do("menu");
             Session.Tap("switch off");
+        }
+
+        private void OpenOlderCalendar()
+        {
+            OpenOlderUi();
+            Session.Do("menu");
+            Session.Tap("tap \"My Communications\"");
+            Session.Tap("tap \"Calendar\"");
         }
 
         private void OpenOlderUi()

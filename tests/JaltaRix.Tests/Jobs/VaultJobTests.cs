@@ -85,15 +85,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void OlderUi_AFolderOpens_AndAnUploadedFile_IsListedAfterARestart()
         {
-            SignIn();
-            Session.Tap("tap \"Menu\"");
-            Session.Tap("switch on");
-            Session.Do("menu");
-            Session.Tap("tap \"Vault\"");
-            Session.Tap("tap \"Skip Intro\"");
-            Session.Tap("toolbar \"File: plus.png\"");
-            Session.Tap("tap \"Folder\"");
-            var root = Session.Do("answer 1 Report cards");
+            var root = NewOlderVaultFolder("Report cards");
             var folder = Session.Do("tap " + (Session.Find(root, "label \"Report cards\"") - 1));
             Assert.StartsWith("== VaultNavigationPage \"Vault\" (back: 2 pages)", folder);
             Assert.Contains("label \"Folder is empty.\"", folder);
@@ -114,15 +106,7 @@ namespace JaltaRix.Tests.Jobs
         [Fact]
         public void OlderUi_EmptyTrash_LeavesNothingInTheTrash_EvenAfterASort()
         {
-            SignIn();
-            Session.Tap("tap \"Menu\"");
-            Session.Tap("switch on");
-            Session.Do("menu");
-            Session.Tap("tap \"Vault\"");
-            Session.Tap("tap \"Skip Intro\"");
-            Session.Tap("toolbar \"File: plus.png\"");
-            Session.Tap("tap \"Folder\"");
-            var root = Session.Do("answer 1 Old papers");
+            var root = NewOlderVaultFolder("Old papers");
             Session.Do("tap " + (Session.Find(root, "label \"Old papers\"") + 2));
             Session.Tap("tap \"Remove\"");
             Session.Do("answer 1");
@@ -179,6 +163,20 @@ namespace JaltaRix.Tests.Jobs
                 return Task.CompletedTask;
             });
             User.Settle(20);
+        }
+
+        /// <summary>Signs in, switches to the older UI, opens its vault and adds a folder there; gives the vault.</summary>
+        private string NewOlderVaultFolder(string name)
+        {
+            SignIn();
+            Session.Tap("tap \"Menu\"");
+            Session.Tap("switch on");
+            Session.Do("menu");
+            Session.Tap("tap \"Vault\"");
+            Session.Tap("tap \"Skip Intro\"");
+            Session.Tap("toolbar \"File: plus.png\"");
+            Session.Tap("tap \"Folder\"");
+            return Session.Do("answer 1 " + name);
         }
 
         private static void Pick(string name)
