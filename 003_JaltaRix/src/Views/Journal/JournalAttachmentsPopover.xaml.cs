@@ -422,6 +422,8 @@ namespace JaltaRix.Views.Journal
                     // Check if file exceeds size limit. Do not process file if so...
                     if (writeStream.Length > 52428800L)
                     {
+                        writeStream.Close();
+                        File.Delete(videoFilepath);
                         await DisplayAlert(
                             "Attachment Exceeds Size Limit",
                             "Attachments must be no larger than 50MB in size.",
@@ -475,6 +477,8 @@ namespace JaltaRix.Views.Journal
                     // Check if file exceeds size limit. Do not process file if so...
                     if (writeStream.Length > 52428800L)
                     {
+                        writeStream.Close();
+                        File.Delete(attachmentFilePath);
                         await DisplayAlert(
                             "Attachment Exceeds Size Limit",
                             "Attachments must be no larger than 50MB in size.",
