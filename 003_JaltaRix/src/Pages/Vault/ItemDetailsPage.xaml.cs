@@ -259,11 +259,15 @@ namespace JaltaRix.Pages.Vault
             try
             {
                 // Loading on demand still requires an internet connection. It reuses the URL
-                // fetched when the page appeared and does not request it again.
+                // fetched when the page appeared and requests it again only if that fetch failed.
                 if (_vaultItem.HasThumbnail)
                 {
                     if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                     {
+                        if (_previewInfo == null)
+                            await FetchPreviewInfoAsync();
+                        if (_previewInfo == null)
+                            return;
                         TapToLoadLayout.IsVisible = false;
                         PreviewImage.IsVisible = true;
 

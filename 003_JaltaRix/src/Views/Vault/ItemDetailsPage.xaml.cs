@@ -113,7 +113,7 @@ namespace JaltaRix.Views.Vault
                         {
                             TapToLoadLayout.IsVisible = false;
                             PreviewImage.IsVisible = true;
-                            PreviewImage.Source = _previewInfo.PreviewUrl ?? string.Empty;
+                            PreviewImage.Source = _previewInfo?.PreviewUrl ?? string.Empty;
                         }
                     }
                     else
@@ -122,7 +122,7 @@ namespace JaltaRix.Views.Vault
                         NoPreviewLayout.IsVisible = true;
                     }
 
-                    LocationLabel.Text = _previewInfo.ParentItemName ?? string.Empty;
+                    LocationLabel.Text = _previewInfo?.ParentItemName ?? string.Empty;
                 }
             }
             catch (Exception ex)
@@ -258,6 +258,10 @@ namespace JaltaRix.Views.Vault
                     var connectivity = DependencyService.Get<IConnectivity>();
                     if (connectivity.HasInternetAccess())
                     {
+                        if (this._previewInfo == null)
+                            await this.FetchPreviewInfoAsync();
+                        if (this._previewInfo == null)
+                            return;
                         this.TapToLoadLayout.IsVisible = false;
                         this.PreviewImage.IsVisible = true;
                         this.PreviewImage.Source = this._previewInfo.PreviewUrl ?? string.Empty;

@@ -52,7 +52,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
 	            this.labelFileDescription.TextColor = string.IsNullOrEmpty(this._vaultItem.Description)
 		            ? (Color)Application.Current.Resources["NeutralsMediumGray"]
 		            : (Color)Application.Current.Resources["NeutralsCharcoal"];
-	            this.labelFileLocation.Text = this._previewInfo.ParentItemName ?? string.Empty;
+	            this.labelFileLocation.Text = this._previewInfo?.ParentItemName ?? string.Empty;
 
 	            // The literal 'at' is quoted so it is not read as format specifiers, for example
 	            // "3/4/2024 at 2:05 PM" under a US culture.
@@ -100,7 +100,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
 				            this.PreviewPlaceholderLayout.IsVisible = false;
 				            this.PreviewImage.IsVisible = true;
 
-				            this.PreviewImage.Source = this._previewInfo.PreviewUrl ?? string.Empty;
+				            this.PreviewImage.Source = this._previewInfo?.PreviewUrl ?? string.Empty;
 			            }
 		            }
 		            else

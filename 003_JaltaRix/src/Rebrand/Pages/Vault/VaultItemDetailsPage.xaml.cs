@@ -168,6 +168,10 @@ namespace JaltaRix.Rebrand.Pages.Vault
 
                 if (DependencyService.Get<IConnectivity>().HasInternetAccess())
                 {
+                    if (this._previewInfo == null)
+                        await this.FetchPreviewInfoAsync();
+                    if (this._previewInfo == null)
+                        return;
                     this.TapToLoadLayout.IsVisible = false;
                     this.PreviewPlaceholderLayout.IsVisible = false;
                     this.PreviewImage.IsVisible = true;
