@@ -414,6 +414,7 @@ namespace JaltaRix.Views.Vault
                     // Forwarding the delegate, rather than re-raising it from this page, means the
                     // final subscriber gets the pick directly even after this page is popped.
                     vaultItemSelectPage.OnPassAttachments += OnPassAttachments;
+                    vaultItemSelectPage._isModal = _isModal;
 					Navigation.PushAsync(vaultItemSelectPage);
                 }
                 else
