@@ -669,7 +669,7 @@ namespace JaltaRix.Views.Vault
 							var progress = Acr.UserDialogs.UserDialogs.Instance.Loading("", null, null, true);
 
 							// Each response branch hides the loading dialog itself. Only a
-							// completed request shows the toast and reloads the trash.
+							// completed, successful request shows the toast and reloads the trash.
 							var response = await RestHelper.DeleteAllTrashAsync();
 							if (response.StatusCode == HttpStatusCode.Forbidden)
 							{
@@ -677,7 +677,7 @@ namespace JaltaRix.Views.Vault
 								AppCommonHelper.SignOutPrompt();
 		
 							}
-							else if (response.ResponseStatus != ResponseStatus.Completed)
+							else if (response.ResponseStatus != ResponseStatus.Completed || !response.IsSuccessful)
 							{
 
 								progress?.Hide();
@@ -815,9 +815,9 @@ namespace JaltaRix.Views.Vault
 		}
 
 		/// <summary>
-		/// The list shown depends on the view flags, checked in this order: trash, search,
-		/// favourites, then folders plus files. The Empty Trash button is disabled whenever the
-		/// trash list is empty.
+		/// The list shown depends on the view flags, checked in this order: trash (when not
+		/// searching), search, favourites, then folders plus files. The Empty Trash button is
+		/// disabled whenever the trash list is empty.
 		/// </summary>
 		void UpdateVaultNavigationPageListView()
 		{
@@ -825,7 +825,7 @@ namespace JaltaRix.Views.Vault
 			{
 				var results = new List<TPVaultItem>();
 
-				if (_isTrashView)
+				if (_isTrashView && !_isSearchView)
 				{
 					results.AddRange(_files);
 
@@ -1478,8 +1478,8 @@ namespace JaltaRix.Views.Vault
 					{
 						_folders = SortListByGVI(_folders);
 						_getVaultItemsParam.PageNumber = 1;
-						// This reloads files with loadNextPage false, which fetches the current
-						// PageNumber and replaces _files rather than appending.
+						// Paging restarts at page 1, and files are reloaded with loadNextPage
+						// false, which replaces _files rather than appending.
 						await UpdateVaultItemListAsync(sender, param);
 					}
 				}
