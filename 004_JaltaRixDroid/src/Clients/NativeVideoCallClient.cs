@@ -51,14 +51,15 @@ namespace JaltaRix.Droid.Clients
 
                 _audioSwitch.Start(new AudioSwitchStartListener());
 
-                // Each matching device is selected and activated in list order, so when both a
-                // headset and the speaker are present, whichever appears later stays active.
+                // Each matching device is selected and activated in list order, but once a
+                // bluetooth headset is active the search stops, so it keeps precedence over the speaker.
                 foreach (var audioDeviceI in _audioSwitch.AvailableAudioDevices)
                 {
                     if (audioDeviceI is AudioDevice.BluetoothHeadset)
                     {
                         _audioSwitch.SelectDevice(audioDeviceI);
                         _audioSwitch.Activate();
+                        break;
                     }
 
                     if (audioDeviceI is AudioDevice.Speakerphone)
