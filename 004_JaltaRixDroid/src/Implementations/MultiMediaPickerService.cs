@@ -90,8 +90,8 @@ namespace JaltaRix.Droid.Implementations
             string tmpDirectory = System.IO.Path.Combine(directoryPath, "..", "tmp");
             if (System.IO.Directory.Exists(tmpDirectory))
             {
-                // Directory.Delete without recursion throws if the folder still has files.
-                System.IO.Directory.Delete(tmpDirectory);
+                // Directory.Delete with recursion also removes any files still in the folder.
+                System.IO.Directory.Delete(tmpDirectory, true);
             }
         }
     }
