@@ -45,8 +45,8 @@ namespace JaltaRix.Droid.Managers.VideoCalling
 
         /// <summary>
         /// ConnectedRoom must already be set by a join or OnConnected. Only the first remote
-        /// participant and its first audio and video publication are looked at. Each call appends
-        /// to RemoteMediaTracks.
+        /// participant and its first audio and video publication are looked at. Each call adds
+        /// to RemoteMediaTracks any of these tracks it does not already hold.
         /// </summary>
         public GetRemoteMediaResult GetRemoteMedia()
         {
@@ -84,7 +84,10 @@ namespace JaltaRix.Droid.Managers.VideoCalling
                 var videoTrack = remoteParticipant.RemoteVideoTracks.FirstOrDefault();
                 videoTrackSubscribed = videoTrack.IsTrackSubscribed;
 
-                RemoteMediaTracks.VideoTracks.Add(videoTrack.RemoteVideoTrack);
+                if (!RemoteMediaTracks.VideoTracks.Contains(videoTrack.RemoteVideoTrack))
+                {
+                    RemoteMediaTracks.VideoTracks.Add(videoTrack.RemoteVideoTrack);
+                }
             }
 
             if (remoteParticipant.RemoteAudioTracks.Any())
@@ -92,7 +95,10 @@ namespace JaltaRix.Droid.Managers.VideoCalling
                 var audioTrack = remoteParticipant.RemoteAudioTracks.FirstOrDefault();
                 audioTrackSubscribed = audioTrack.IsTrackSubscribed;
 
-                RemoteMediaTracks.AudioTracks.Add(audioTrack.RemoteAudioTrack);
+                if (!RemoteMediaTracks.AudioTracks.Contains(audioTrack.RemoteAudioTrack))
+                {
+                    RemoteMediaTracks.AudioTracks.Add(audioTrack.RemoteAudioTrack);
+                }
             }
 
             // A track that is published but not yet subscribed is still added above, but Success
