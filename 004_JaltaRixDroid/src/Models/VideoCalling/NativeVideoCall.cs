@@ -169,9 +169,9 @@ namespace JaltaRix.Droid.Models.VideoCalling
                 {
                     return await EnableLocalVideoAsyncInternal(enabled, hasUpdatedEnabledState, hasUpdatedPublishedState, currentAttempt);
                 }
-                // If nothing needed changing, both flags are still false from the first call and
-                // this returns false even though the state already matches.
-                return hasUpdatedEnabledState && hasUpdatedPublishedState;
+                // Reaching here means every needed update took effect, or nothing needed
+                // changing, so the state matches the request.
+                return true;
             }
             catch (Exception ex)
             {
