@@ -22,12 +22,18 @@ namespace JaltaRix.Droid
 
         static NotificationHub CurrentHub { get; set; }
         static Registration CurrentRegistration { get; set; }
+        static Task PendingUnregister { get; set; }
 
         public async Task<bool> Register_Async()
         {
 
             try
             {
+                if (PendingUnregister != null)
+                {
+                    await PendingUnregister;
+                }
+
                 string pushToken = await TryGetPushToken_Async();
 
                 bool forceRefresh = false;
@@ -157,12 +163,21 @@ namespace JaltaRix.Droid
             {
                 if (CurrentHub != null)
                 {
-                    Task.Run(() =>
+                    var hub = CurrentHub;
+                    var pushToken = AppSettings.PushToken;
+                    CurrentHub = null;
+                    CurrentRegistration = null;
+                    AppSettings.HubRegistrationID = string.Empty;
+                    PendingUnregister = Task.Run(() =>
                     {
-                        CurrentHub.UnregisterAll(AppSettings.PushToken);
-                        CurrentHub = null;
-                        CurrentRegistration = null;
-                        AppSettings.HubRegistrationID = string.Empty;
+                        try
+                        {
+                            hub.UnregisterAll(pushToken);
+                        }
+                        catch (Exception unregisterException)
+                        {
+                            RaygunHelper.SendInBackground(unregisterException);
+                        }
                     });
                 }
 
