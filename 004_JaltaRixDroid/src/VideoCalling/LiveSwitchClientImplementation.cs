@@ -239,10 +239,11 @@ namespace JaltaRix.Droid.VideoCalling
             {
                 try
                 {
-                    if (_remoteMedia != null && _layoutManager != null)
+                    if (_remoteMedia != null)
                     {
                         // The view leaves the layout before the media behind it is destroyed.
-                        _layoutManager.RemoveRemoteView(_remoteMedia.Id);
+                        if (_layoutManager != null)
+                            _layoutManager.RemoveRemoteView(_remoteMedia.Id);
                         _remoteMedia.Destroy();
                         _remoteMedia = null;
                     }
