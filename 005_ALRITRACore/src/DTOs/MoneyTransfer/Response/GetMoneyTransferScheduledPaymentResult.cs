@@ -62,6 +62,13 @@ namespace ALRITRA.Core.DTOs.MoneyTransfer.Response {
 						// The first clause stops a repeat date before the original start from
 						// showing.
 						if (scheduledWhen.Date >= this.ScheduledWhen.Date && scheduledWhen.Date > now.Date && scheduledWhen.Date <= now.AddDays(2).Date) return scheduledWhen;
+
+						// Near the month's end the next run may fall early in the following month.
+						var nextMonth = now.AddMonths(1);
+						var nextDaysInMonth = DateTime.DaysInMonth(nextMonth.Year, nextMonth.Month);
+						var nextDay = this.ScheduledWhen.Day > nextDaysInMonth ? nextDaysInMonth : this.ScheduledWhen.Day;
+						var nextScheduledWhen = new DateTimeOffset(nextMonth.Year, nextMonth.Month, nextDay, 0, 0, 0, new TimeSpan());
+						if (nextScheduledWhen.Date >= this.ScheduledWhen.Date && nextScheduledWhen.Date > now.Date && nextScheduledWhen.Date <= now.AddDays(2).Date) return nextScheduledWhen;
 					}
 				}
 
