@@ -81,6 +81,7 @@ namespace ALRITRA.Core.Models.Notify
                 case NotifyEventType.MoneyTransferMicroDepositCompleted:
                 case NotifyEventType.MoneyTransferMicroDepositFailed:
                 case NotifyEventType.MoneyTransferFundingSourceVerified:
+                case NotifyEventType.MoneyTransferFundingSourceUnverified:
                 case NotifyEventType.MoneyTransferNegativeBalanceSender:
                 case NotifyEventType.MoneyTransferScheduledPaymentCreated:
                 case NotifyEventType.MoneyTransferScheduledPaymentCanceled:
