@@ -233,9 +233,13 @@ namespace JaltaRix.Pages.Vault
         {
             try
             {
-                // An offline or failed lookup yields an empty string, but the action sheet is
-                // still shown and the empty url is handed to the download helper.
+                // An offline or failed lookup yields an empty string, and then no action sheet is
+                // shown.
                 var url = await GetDownloadUrlAsync();
+                if (string.IsNullOrEmpty(url))
+                {
+                    return;
+                }
 
                 // The label is only wording; both platforms run the same download call.
                 var saveText = Device.RuntimePlatform == "iOS" ? "Download to Files" : "Download";

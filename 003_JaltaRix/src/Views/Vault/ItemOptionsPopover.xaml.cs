@@ -246,9 +246,12 @@ namespace JaltaRix.Views.Vault
             try
             {
                 // On no connection, a 403 or any failure, the URL comes back as an empty string.
-                // The action sheet is still built with that value.
+                // No action sheet is shown in that case.
                 var url = await GetDownloadUrlAsync();
-
+                if (string.IsNullOrEmpty(url))
+                {
+                    return;
+                }
 
                 var actionSheetConfig = new ActionSheetConfig()
                     .SetCancel("Cancel")
@@ -818,7 +821,7 @@ namespace JaltaRix.Views.Vault
         }
 
         /// <summary>
-        /// Restores a trashed file by the same steps as RestoreFolderAsync, but also clears
+        /// Restores a trashed file by the same steps as RestoreFolderAsync, and likewise clears
         /// ParentItemID once the user accepts a restore to vault home.
         /// </summary>
         async Task RestoreFileAsync()

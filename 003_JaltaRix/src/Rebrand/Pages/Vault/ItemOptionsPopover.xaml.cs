@@ -150,8 +150,12 @@ namespace JaltaRix.Rebrand.Pages.Vault
             try
             {
                 // GetDownloadUrlAsync returns an empty string on no connection, on failure or on
-                // an exception. It never throws, so the sheet is still built.
+                // an exception, and then no sheet is built.
                 string url = await GetDownloadUrlAsync();
+                if (string.IsNullOrEmpty(url))
+                {
+                    return;
+                }
 
                 // Only the label differs between platforms. Both choices run the same download.
                 string expectedText = Device.RuntimePlatform == "iOS" ? "Download to Files" : "Download";
