@@ -9,6 +9,8 @@ namespace JaltaRix.Views.Vault
 	public partial class UploadViewCell : ViewCell
 	{
 
+		private string subscribedGuid;
+
 		public UploadViewCell ()
 		{
 			InitializeComponent ();
@@ -21,12 +23,24 @@ namespace JaltaRix.Views.Vault
 			// The cast assumes the binding context is a TPTempVaultUpload, and its Guid is the
 			// message name, so each row hears only its own file's progress messages.
 			var tempVaultUpload = (TPTempVaultUpload)BindingContext;
-			MessagingCenter.Subscribe<Xamarin.Forms.Application, int>(Xamarin.Forms.Application.Current, tempVaultUpload.Guid, (sender, arg) =>
+			subscribedGuid = tempVaultUpload.Guid;
+			MessagingCenter.Subscribe<Xamarin.Forms.Application, int>(this, tempVaultUpload.Guid, (sender, arg) =>
 			{
 				UpdateUploadProgress(sender, arg);
 			});
 
 			UploadFileIcon.Source = VaultItemIconConverter.GetIconForFileName(tempVaultUpload.FileName);
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+
+			if (subscribedGuid != null)
+			{
+				MessagingCenter.Unsubscribe<Xamarin.Forms.Application, int>(this, subscribedGuid);
+				subscribedGuid = null;
+			}
 		}
 
 		public void UpdateUploadProgress(object sender, int progress)
