@@ -126,6 +126,14 @@ namespace JaltaRix.Tests.App
             return Do("pick " + value);
         }
 
+        /// <summary>Writes a small file of that name to the temp folder; the phone's next file pick takes it.</summary>
+        public static void SetNextPickedFile(string name)
+        {
+            var path = Path.Combine(Path.GetTempPath(), name);
+            File.WriteAllText(path, "test file");
+            DeviceHost.NextPickedFile = path;
+        }
+
         /// <summary>Types into the entry that follows the label holding label.</summary>
         public static string Type(string label, string text)
         {

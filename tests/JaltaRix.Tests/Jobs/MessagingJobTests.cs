@@ -1,7 +1,5 @@
-using System.IO;
 using System.Linq;
 using JaltaRix.Tests.App;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -34,9 +32,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("tap \"Menu\"");
             Session.Tap("label \"Vault\"");
             Session.Tap("button \"Continue\"");
-            var path = Path.Combine(Path.GetTempPath(), "school-form.txt");
-            File.WriteAllText(path, "vault test file");
-            DeviceHost.NextPickedFile = path;
+            Session.SetNextPickedFile("school-form.txt");
             Session.Tap("button \"Upload\"");
             Session.Do("answer 1");
             Session.Do("wait 3");

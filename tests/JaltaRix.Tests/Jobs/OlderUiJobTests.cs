@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using JaltaRix.Tests.App;
-using PhoneHost;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -28,9 +25,7 @@ namespace JaltaRix.Tests.Jobs
             Assert.StartsWith("== ViewMessagePage \"Welcome\"", Session.Tap("item 1"));
             Session.Do("back");
 
-            var file = Path.Combine(Path.GetTempPath(), "older-ui-note.txt");
-            File.WriteAllText(file, "older UI test file");
-            DeviceHost.NextPickedFile = file;
+            Session.SetNextPickedFile("older-ui-note.txt");
             Session.Do("menu");
             Session.Tap("tap \"Vault\"");
             Session.Tap("tap \"Skip Intro\"");

@@ -1,10 +1,8 @@
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using JaltaRix.Resx;
 using JaltaRix.Tests.App;
 using PhoneHost;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -25,7 +23,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("label \"Vault\"");
             Session.Tap("button \"Continue\"");
 
-            Pick("vault-upload.txt");
+            Session.SetNextPickedFile("vault-upload.txt");
             Session.Tap("button \"Upload\"");
             Session.Do("answer 1");
             Session.Tap("button \"New folder\"");
@@ -41,7 +39,7 @@ namespace JaltaRix.Tests.Jobs
 
             // A file trashed from its folder goes back there from the trash, with no "Restore To Vault Home" question.
             Session.Do("tap " + (Session.Find(vault, "label \"Receipts\"") - 1));
-            Pick("receipt.txt");
+            Session.SetNextPickedFile("receipt.txt");
             Session.Tap("button \"Upload\"");
             Session.Do("answer 1");
             Session.Do("wait 3");
@@ -91,7 +89,7 @@ namespace JaltaRix.Tests.Jobs
             Assert.Contains("label \"Folder is empty.\"", folder);
             Session.Do("back");
 
-            Pick("older-vault.txt");
+            Session.SetNextPickedFile("older-vault.txt");
             Session.Tap("toolbar \"File: plus.png\"");
             Session.Tap("tap \"Upload\"");
             Restart();
@@ -177,13 +175,6 @@ namespace JaltaRix.Tests.Jobs
             Session.Tap("toolbar \"File: plus.png\"");
             Session.Tap("tap \"Folder\"");
             return Session.Do("answer 1 " + name);
-        }
-
-        private static void Pick(string name)
-        {
-            var path = Path.Combine(Path.GetTempPath(), name);
-            File.WriteAllText(path, "vault test file");
-            DeviceHost.NextPickedFile = path;
         }
 
         /// <summary>The number of the first element after element n whose line holds text.</summary>
