@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace JaltaRix.Pages.CalendarV2
 {
     /// <summary>
-    /// The named elements that InitializeComponent (AgendaPage.3.xaml.cs) builds in code.
+    /// The named elements that InitializeComponent (AgendaPage.Layout.xaml.cs) builds in code.
     /// </summary>
     public partial class AgendaPage
     {
