@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 {
     /// <summary>
-    /// The named elements that InitializeComponent (PhoneCallDetailsPage.3.xaml.cs) builds in code.
+    /// The named elements that InitializeComponent (iOSPhoneCallDetailsPage.Layout.xaml.cs) builds in code.
     /// </summary>
     public partial class iOSPhoneCallDetailsPage
     {
