@@ -2,7 +2,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 {
     /// <summary>
     /// The loaders behind the plan carousel's card template: bpz builds a plan card
-    /// (ComparePlansPage.4.xaml.cs), bqa a row of its feature list (CreateFeatureItemTemplate).
+    /// (ComparePlansPage.PlanCardTemplate.xaml.cs), bqa a row of its feature list (CreateFeatureItemTemplate).
     /// </summary>
     public partial class ComparePlansPage
     {
