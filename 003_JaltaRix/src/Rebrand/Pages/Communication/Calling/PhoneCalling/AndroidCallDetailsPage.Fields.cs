@@ -7,7 +7,7 @@ using Xamarin.Forms;
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {
     /// <summary>
-    /// The named elements that InitializeComponent (AndroidPhoneCallDetailsPage.2) builds in code.
+    /// The named elements that InitializeComponent (AndroidCallDetailsPage.InitializeComponent.xaml.cs) builds in code.
     /// </summary>
     public partial class AndroidCallDetailsPage
     {
