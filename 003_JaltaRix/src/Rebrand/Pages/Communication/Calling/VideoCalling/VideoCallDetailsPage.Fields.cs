@@ -1,7 +1,7 @@
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
 {
     /// <summary>
-    /// The named elements that InitializeComponent (VideoCallDetailsPage.3) builds in code.
+    /// The named elements that InitializeComponent (VideoCallDetailsPage.InitializeComponent.xaml.cs) builds in code.
     /// </summary>
     public partial class VideoCallDetailsPage
     {
