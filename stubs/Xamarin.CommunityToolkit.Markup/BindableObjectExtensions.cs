@@ -14,7 +14,7 @@ namespace Xamarin.CommunityToolkit.Markup
             return bindable;
         }
 
-        // Written from VoicemailHistoryPage.4: new UserAvatarNew { ... }.Bind(...).Invoke(avatar => ...) runs the
+        // Written from VoicemailHistoryPage.VoicemailTemplate.xaml.cs: new UserAvatarNew { ... }.Bind(...).Invoke(avatar => ...) runs the
         // action on the view and hands the view back, so calls chain.
         public static TBindable Invoke<TBindable>(this TBindable bindable, System.Action<TBindable> action)
             where TBindable : BindableObject
