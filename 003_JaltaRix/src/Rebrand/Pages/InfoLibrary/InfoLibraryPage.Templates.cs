@@ -6,10 +6,12 @@ using Xamarin.Forms;
 namespace JaltaRix.Rebrand.Pages.InfoLibrary
 {
     /// <summary>
-    /// The template loaders InitializeComponent (InfoLibraryPage.3) hands to its DataTemplates.
-    /// Each builds one card from the page's card pieces: sharing (.5), private (.7), shared (.8),
-    /// updated (.12). A new card is the updated card with the new-card caption. The group header
-    /// is the gray GroupTitle bar.
+    /// The template loaders InitializeComponent (InfoLibraryPage.InitializeComponent.xaml.cs) hands
+    /// to its DataTemplates. Each builds one card from the page's card pieces: sharing
+    /// (InfoLibraryPage.SharingCardTemplate.xaml.cs), private (InfoLibraryPage.PrivateCardTemplate.xaml.cs),
+    /// shared (InfoLibraryPage.SharedCardTemplate.xaml.cs), updated (InfoLibraryPage.UpdatedCardTemplate.xaml.cs).
+    /// A new card is the updated card with the new-card caption. The group header is the gray
+    /// GroupTitle bar.
     /// </summary>
     public partial class InfoLibraryPage
     {
