@@ -31,7 +31,7 @@ public partial class JournalPage : BasePage<JournalPageViewModel>
 		this.BackgroundColor = (Color) App.Current.Resources["BasePageColor"];
 		NavigationPage.SetHasNavigationBar(this, false);
 		
-		// LoadDataTemplate (JournalPage.2) reads its colours and converter from the page's own Resources.
+		// LoadDataTemplate (JournalPage.EntryTemplate.xaml.cs) reads its colours and converter from the page's own Resources.
 		this.Resources.MergedDictionaries.Add(new DraneVelTheme());
 		this.Resources.Add("JournalUtcToLocalDateConverter", new JournalUtcToLocalDateConverter());
 		
