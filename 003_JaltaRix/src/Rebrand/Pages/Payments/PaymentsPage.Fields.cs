@@ -5,8 +5,8 @@ using Xamarin.Forms;
 namespace JaltaRix.Rebrand.Pages.Payments
 {
     /// <summary>
-    /// The page's named elements: PaymentsPage.3 builds them in InitializeComponent, and
-    /// __InitComponentRuntime (PaymentsPage.4) looks the same names up.
+    /// The page's named elements: PaymentsPage.InitializeComponent.xaml.cs builds them in InitializeComponent, and
+    /// __InitComponentRuntime (PaymentsPage.RuntimeInitialization.xaml.cs) looks the same names up.
     /// </summary>
     public partial class PaymentsPage
     {
