@@ -63,7 +63,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
         /// </summary>
         private void InitializeComponent()
         {
-            // LoadDataTemplate (InfoLibraryPage.7) reads its colours and converter from the page's own Resources.
+            // LoadDataTemplate (InfoLibraryPage.PrivateCardTemplate.xaml.cs) reads its colours and converter from the page's own Resources.
             Resources.MergedDictionaries.Add(new DraneVelTheme());
             Resources.Add("UserToInitialsConverter", new UserToInitialsConverter());
 

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace JaltaRix.Rebrand.Pages.Payments
 {
     /// <summary>
-    /// The page's named elements: PaymentsPage.InitializeComponent.xaml.cs builds them in InitializeComponent, and
+    /// The page's named elements: InitializeComponent (PaymentsPage.InitializeComponent.xaml.cs) builds them, and
     /// __InitComponentRuntime (PaymentsPage.RuntimeInitialization.xaml.cs) looks the same names up.
     /// </summary>
     public partial class PaymentsPage
