@@ -186,7 +186,7 @@ namespace JaltaRix.Droid
         {
             try
             {
-                DependencyService.Register<Exponea.INorteRen, Exponea.NorteRen>();
+                DependencyService.Register<Exponea.IExponeaSdk, Exponea.ExponeaSdk>();
 
                 var eventTrackingService = Startup.ServiceProvider.GetService<IEventTrackingService>();
                 eventTrackingService.Init();

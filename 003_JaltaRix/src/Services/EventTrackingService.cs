@@ -27,8 +27,8 @@ namespace JaltaRix.Services
             try
             {
                 // Setup our dependency for Bloomreach
-                DependencyService.Register<INorteRen, NorteRen>();
-                var iNorteRen = DependencyService.Get<INorteRen>();
+                DependencyService.Register<IExponeaSdk, ExponeaSdk>();
+                var exponea = DependencyService.Get<IExponeaSdk>();
 
                 var configuration = new Configuration(
                     AppSettings.BloomreachToken,
@@ -62,7 +62,7 @@ namespace JaltaRix.Services
                     defaultPresentationOptions: null,
                     appGroup: "group.com.dranevel.iosappgroup");
 
-                iNorteRen.Configure(configuration);
+                exponea.Configure(configuration);
             }
             catch (Exception e)
             {
@@ -72,16 +72,16 @@ namespace JaltaRix.Services
 
         public string GetCookie()
         {
-            var iNorteRen = DependencyService.Get<INorteRen>();
+            var exponea = DependencyService.Get<IExponeaSdk>();
 
-            return iNorteRen.CustomerCookie;
+            return exponea.CustomerCookie;
         }
 
         public void Identify(bool matched)
         {
             try
             {
-                var iNorteRen = DependencyService.Get<INorteRen>();
+                var exponea = DependencyService.Get<IExponeaSdk>();
 
                 var customer = new Customer(AppSettings.Username)
                 {
@@ -94,7 +94,7 @@ namespace JaltaRix.Services
                 customer.ExternalIds.Add("email_id", AppSettings.Username);
 
                 // Set our user based on their email, this potentially changes their cookieId
-                iNorteRen.IdentifyCustomer(customer);
+                exponea.IdentifyCustomer(customer);
             }
             catch (Exception e)
             {
@@ -106,10 +106,10 @@ namespace JaltaRix.Services
         {
             try
             {
-                var iNorteRen = DependencyService.Get<INorteRen>();
+                var exponea = DependencyService.Get<IExponeaSdk>();
 
                 // Clear our cookie ID in preparation for a new app login, new cookieId automatically generated
-                iNorteRen.Anonymize();
+                exponea.Anonymize();
             }
             catch (Exception e)
             {
@@ -140,7 +140,7 @@ namespace JaltaRix.Services
                     Attributes = formattedProperties
                 };
 
-                var exponea = DependencyService.Get<INorteRen>();
+                var exponea = DependencyService.Get<IExponeaSdk>();
                 exponea.Track(exponeaEvent);
 
                 if (autoFlush)

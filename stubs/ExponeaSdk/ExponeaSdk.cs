@@ -1,5 +1,5 @@
 // Stands in for the cross-platform API of the Exponea (Bloomreach) SDK, which no registry here serves.
-// Written from the app's EventTrackingService (and MainActivity, which registers NorteRen for INorteRen):
+// Written from the app's EventTrackingService (and MainActivity, which registers ExponeaSdk for IExponeaSdk):
 // configure, identify and anonymize the customer, read the customer cookie, track events and flush them.
 // The tracking backend is an outside service, so this is a plain stand-in that keeps what it is told:
 // the configuration, the identified customer, a cookie (a new one after Anonymize), the events tracked
@@ -9,7 +9,7 @@ using System.Collections.Generic;
 
 namespace Exponea
 {
-    public interface INorteRen
+    public interface IExponeaSdk
     {
         string CustomerCookie { get; }
 
@@ -24,7 +24,7 @@ namespace Exponea
         void Flush();
     }
 
-    public class NorteRen : INorteRen
+    public class ExponeaSdk : IExponeaSdk
     {
         private readonly object _gate = new object();
         private readonly List<Event> _pendingEvents = new List<Event>();
