@@ -391,9 +391,8 @@ namespace ApiServer
             r.Post("/api/BuyMinutes", q => Res.Done(false, "The payment was declined."));
 
             // ---- reports and support: sent by e-mail ----
-            foreach (var report in new[] { "calendarReport", "infoLibraryReport", "conversationReport", "moneyTransferReport", "JournalReport" })
+            foreach (var name in new[] { "calendarReport", "infoLibraryReport", "conversationReport", "moneyTransferReport", "JournalReport" })
             {
-                var name = report;
                 r.Post("/api/" + name, q =>
                 {
                     var to = q.H("Email");
@@ -402,9 +401,8 @@ namespace ApiServer
                     return Res.Done();
                 });
             }
-            foreach (var report in new[] { "CallReport", "SingleCallReport", "SingleVideoCallReport", "SingleVoicemailReport" })
+            foreach (var name in new[] { "CallReport", "SingleCallReport", "SingleVideoCallReport", "SingleVoicemailReport" })
             {
-                var name = report;
                 r.Post("/api/" + name, q =>
                 {
                     var body = Newtonsoft.Json.Linq.JObject.Parse(string.IsNullOrEmpty(q.BodyText) ? "{}" : q.BodyText);

@@ -172,8 +172,7 @@ namespace PhoneHost
             if (page == null) return items;
             foreach (var tool in page.ToolbarItems)
             {
-                var t = tool;
-                items.Add(new Item { Text = "toolbar \"" + (t.Text ?? t.IconImageSource?.ToString()) + "\"", Element = t, Tap = () => ((IMenuItemController)t).Activate() });
+                items.Add(new Item { Text = "toolbar \"" + (tool.Text ?? tool.IconImageSource?.ToString()) + "\"", Element = tool, Tap = () => ((IMenuItemController)tool).Activate() });
             }
 
             Walk(page is ContentPage content ? content.Content : (Element)page, items, null);
@@ -191,8 +190,7 @@ namespace PhoneHost
                     if (!string.IsNullOrWhiteSpace(text)) items.Add(new Item { Text = "label \"" + text + "\"" + (tap != null && tap != parentTap ? " (tap)" : ""), Element = label, Tap = tap });
                     foreach (var span in label.FormattedText?.Spans.Where(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? Enumerable.Empty<Span>())
                     {
-                        var s = span;
-                        items.Add(new Item { Text = "link \"" + s.Text + "\"", Element = label, Tap = () => s.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label) });
+                        items.Add(new Item { Text = "link \"" + span.Text + "\"", Element = label, Tap = () => span.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label) });
                     }
                     return;
                 case Entry entry:
@@ -398,11 +396,10 @@ namespace PhoneHost
             foreach (var item in source)
             {
                 var row = ++index;
-                var it = item;
-                Action select = selectable == null || selectable.SelectionMode == SelectionMode.None ? null : () => selectable.SelectedItem = it;
+                Action select = selectable == null || selectable.SelectionMode == SelectionMode.None ? null : () => selectable.SelectedItem = item;
                 var inner = new List<Item>();
                 Walk(ItemView(view, item), inner, select);
-                items.Add(new Item { Text = "item " + row + (select != null && Equals(selectable.SelectedItem, it) ? " (selected)" : ""), Element = view, Tap = select });
+                items.Add(new Item { Text = "item " + row + (select != null && Equals(selectable.SelectedItem, item) ? " (selected)" : ""), Element = view, Tap = select });
                 items.AddRange(inner);
             }
         }
