@@ -287,14 +287,14 @@ namespace JaltaRix.Droid
 
                                     byte[] fullImage = ImageHelper.RotateImage(path, 1.0f, 100);
 
-                                    var tlf = new TPTempVaultUpload
+                                    var tempLocalFile = new TPTempVaultUpload
                                     {
                                         Guid = tempGuid,
                                         FileName = fileName ?? "",
                                         ParentItemID = tempLocalFileParentItemID
                                     };
 
-                                    TPTempVaultUploadHelper.AddTempLocalFile(tlf);
+                                    TPTempVaultUploadHelper.AddTempLocalFile(tempLocalFile);
                                     File.WriteAllBytes(tempLocalFilePath, fullImage);
                                 }
                             }
@@ -319,14 +319,14 @@ namespace JaltaRix.Droid
 
                                 byte[] fullImage = ImageHelper.RotateImage(path, 1.0f, 100);
 
-                                var tlf = new TPTempVaultUpload
+                                var tempLocalFile = new TPTempVaultUpload
                                 {
                                     Guid = tempGuid,
                                     FileName = fileName ?? "",
                                     ParentItemID = tempLocalFileParentItemID
                                 };
 
-                                TPTempVaultUploadHelper.AddTempLocalFile(tlf);
+                                TPTempVaultUploadHelper.AddTempLocalFile(tempLocalFile);
                                 File.WriteAllBytes(tempLocalFilePath, fullImage);
                             }
 

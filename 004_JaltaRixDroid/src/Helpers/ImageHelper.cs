@@ -134,48 +134,48 @@ namespace JaltaRix.Droid.Helpers
 
                     var selection = "_id=?";
                     var column = "_data";
-                    var columnn = new[] { column };
+                    var projection = new[] { column };
 
                     // Images are looked up in the internal table first and the external table
                     // second; for "video" both are the video tables.
-                    var contentUri = MediaStore.Images.Media.InternalContentUri;
-                    var contentUriVideo = MediaStore.Images.Media.ExternalContentUri;
+                    var internalContentUri = MediaStore.Images.Media.InternalContentUri;
+                    var externalContentUri = MediaStore.Images.Media.ExternalContentUri;
 
                     switch (wholeID.Split(':')[0])
                     {
                         case "video":
-                            contentUri = MediaStore.Video.Media.InternalContentUri;
-                            contentUriVideo = MediaStore.Video.Media.ExternalContentUri;
+                            internalContentUri = MediaStore.Video.Media.InternalContentUri;
+                            externalContentUri = MediaStore.Video.Media.ExternalContentUri;
                             selection = "_id=?";
                             column = "_data";
                             break;
                         case "image":
                             selection = "_id=?";
-                            columnn = new[] { "_data" };
+                            projection = new[] { "_data" };
                             break;
                     }
 
                     // This overwrites the projection chosen in the switch, so the projection is
                     // always the single column named by column.
-                    columnn = new[] { column };
+                    projection = new[] { column };
 
                     // The first cursor is replaced without being closed, and only the last one is
                     // closed in finally.
                     cursor = context.ContentResolver.Query(
-                    contentUri, columnn, selection, new[] { id }, null);
+                    internalContentUri, projection, selection, new[] { id }, null);
 
                     // An empty result from the first table falls back to the second table.
                     if (cursor.Count == 0)
                     {
                         cursor = context.ContentResolver.Query(
-                            contentUriVideo, columnn, selection, new[] { id }, null);
+                            externalContentUri, projection, selection, new[] { id }, null);
 
                     }
 
-                    var columnIndex2 = cursor.GetColumnIndexOrThrow(column);
+                    var dataColumnIndex = cursor.GetColumnIndexOrThrow(column);
 
                     cursor.MoveToFirst();
-                    filePath = cursor.GetString(columnIndex2);
+                    filePath = cursor.GetString(dataColumnIndex);
 
 
                     return filePath;

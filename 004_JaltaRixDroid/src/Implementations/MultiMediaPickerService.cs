@@ -69,9 +69,9 @@ namespace JaltaRix.Droid.Implementations
 
                     // Lets the user choose several items in one pick.
                     pickerIntent.PutExtra(Intent.ExtraAllowMultiple, true);
-                    var rev = Intent.CreateChooser(pickerIntent, title);
+                    var pickerIntentChooser = Intent.CreateChooser(pickerIntent, title);
 
-                    CrossCurrentActivity.Current.Activity.StartActivityForResult(rev, 1234);
+                    CrossCurrentActivity.Current.Activity.StartActivityForResult(pickerIntentChooser, 1234);
                 }
             }
             catch (Exception ex)

@@ -421,24 +421,24 @@ namespace JaltaRix.Droid.Services
                 var remoteViews = new RemoteViews(AppInfo.PackageName, Resource.Layout.CustomNotificationView);
                 remoteViews.SetTextViewText(Resource.Id.tvCallerName, caller);
                 
-                var intentApp = new Intent(this, typeof(MainActivity));
+                var intentAppAccept = new Intent(this, typeof(MainActivity));
                 // ClearTask clears the existing task so MainActivity starts fresh with these
                 // extras.
-                intentApp.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask | ActivityFlags.ClearTop);
-                intentApp.PutExtra("AcceptCallID", callid);
-                intentApp.PutExtra("AcceptCallIDCaller", caller);
+                intentAppAccept.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask | ActivityFlags.ClearTop);
+                intentAppAccept.PutExtra("AcceptCallID", callid);
+                intentAppAccept.PutExtra("AcceptCallIDCaller", caller);
                 // Request codes 1 and 2 keep the two PendingIntents apart, since extras alone do
                 // not distinguish them. UpdateCurrent writes the newest call id into an existing
                 // accept intent.
-                PendingIntent intentAccept = PendingIntent.GetActivity(Android.App.Application.Context, 1, intentApp, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+                PendingIntent intentAccept = PendingIntent.GetActivity(Android.App.Application.Context, 1, intentAppAccept, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
                 remoteViews.SetOnClickPendingIntent(Resource.Id.btnAccept, intentAccept);
                 
-                var intentApp2 = new Intent(this, typeof(MainActivity));
-                intentApp2.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask | ActivityFlags.ClearTop);
-                intentApp2.PutExtra("DeclineCallID", callid);
+                var intentAppDecline = new Intent(this, typeof(MainActivity));
+                intentAppDecline.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask | ActivityFlags.ClearTop);
+                intentAppDecline.PutExtra("DeclineCallID", callid);
                 // CancelCurrent discards the previous decline intent so an older call id is not
                 // delivered.
-                PendingIntent intentDecline = PendingIntent.GetActivity(Android.App.Application.Context, 2, intentApp2, PendingIntentFlags.CancelCurrent | PendingIntentFlags.Immutable);
+                PendingIntent intentDecline = PendingIntent.GetActivity(Android.App.Application.Context, 2, intentAppDecline, PendingIntentFlags.CancelCurrent | PendingIntentFlags.Immutable);
                 remoteViews.SetOnClickPendingIntent(Resource.Id.btnDecline, intentDecline);
 
                 NotificationCompat.Builder notificationBuilder = new NotificationCompat.Builder(Android.App.Application.Context, PushNotificationService.VideoCallChannel);
