@@ -120,8 +120,7 @@ namespace JaltaRix.Droid.Helpers
                     var fileMediaType = context.ContentResolver.GetType(contentURI);
                     var columnIndexId = cursor.GetColumnIndex(MediaStore.MediaColumns.Id);
 
-                    var filePath1 = cursor.GetString(columnIndex);
-                    filePath = filePath1;
+                    filePath = cursor.GetString(columnIndex);
                     return filePath;
                 }
                 else
