@@ -194,9 +194,9 @@ namespace JaltaRix
                 if (e != null)
                 {
                     // The attachments page raises the event with a plain EventArgs type; the cast
-                    // via object reaches the derived type and throws if a different type is
+                    // reaches the derived type and throws if a different type is
                     // passed, which the catch reports.
-                    var args = (AttachmentsPickedEventArgs)(object)e;
+                    var args = (AttachmentsPickedEventArgs)e;
 
                     if (args != null)
                         if (args.Attachments != null)

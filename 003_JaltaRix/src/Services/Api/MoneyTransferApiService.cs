@@ -413,9 +413,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				// Keep the (object) cast. Without it, overload resolution on PostAsync may bind
-				// the DTO to a different parameter.
-				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(2, "MoneyTransfer", "CreateAndVerifyCustomerForApproval", (object)requestDto);
+				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(2, "MoneyTransfer", "CreateAndVerifyCustomerForApproval", requestDto);
 
 				return response;
 			}
@@ -429,7 +427,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateTransferError>(2, "MoneyTransfer", "CreateTransfer", (object)requestDto);
+				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateTransferError>(2, "MoneyTransfer", "CreateTransfer", requestDto);
 
 				return response;
 			}
@@ -446,7 +444,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.PostAsync<Money, CreateTransferToWalletError>(2, "MoneyTransfer", "CreateTransferToWallet", (object)requestDto);
+				var response = await _baseApiService.PostAsync<Money, CreateTransferToWalletError>(2, "MoneyTransfer", "CreateTransferToWallet", requestDto);
 
 				return response;
 			}
@@ -464,7 +462,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostAsync<int, UpdateScheduledPaymentStatusError>(2, "MoneyTransfer", "UpdateScheduledPaymentStatus", (object)request);
+                var response = await _baseApiService.PostAsync<int, UpdateScheduledPaymentStatusError>(2, "MoneyTransfer", "UpdateScheduledPaymentStatus", request);
 
                 return response;
             }
@@ -482,7 +480,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostAsync<int, CreateScheduledPaymentError>(2, "MoneyTransfer", "CreateScheduledPayment", (object)requestDto);
+                var response = await _baseApiService.PostAsync<int, CreateScheduledPaymentError>(2, "MoneyTransfer", "CreateScheduledPayment", requestDto);
 
                 return response;
             }
