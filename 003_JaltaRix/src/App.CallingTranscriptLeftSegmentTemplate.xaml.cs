@@ -18,7 +18,7 @@ namespace JaltaRix
                 // Column 0 is fixed at 40 to hold the avatar, and the bubble column is Auto so it
                 // hugs its text. The 56 right padding against 16 on the left keeps these lines
                 // visibly offset from the other side's lines.
-                var grid0 = new Grid
+                var grid = new Grid
                 {
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     VerticalOptions = LayoutOptions.Fill,
@@ -40,26 +40,26 @@ namespace JaltaRix
                 // Each template instance gets its own name scope, so the PlayStatusImage name is
                 // unique per row and lookups find this row's icon.
                 var nameScope = new NameScope();
-                NameScope.SetNameScope(grid0, nameScope);
+                NameScope.SetNameScope(grid, nameScope);
 
-                var UserAvatarNew1 = new UserAvatarNew();
-                Grid.SetColumn(UserAvatarNew1, 0);
-                Grid.SetRow(UserAvatarNew1, 0);
+                var speakerAvatar = new UserAvatarNew();
+                Grid.SetColumn(speakerAvatar, 0);
+                Grid.SetRow(speakerAvatar, 0);
                 // End alignment pins the avatar to the bottom of row 0, beside the last line of a
                 // tall bubble.
-                UserAvatarNew1.VerticalOptions = LayoutOptions.EndAndExpand;
-                UserAvatarNew1.HorizontalOptions = LayoutOptions.Fill;
-                UserAvatarNew1.SetBinding(UserAvatarNew.InitialsProperty, new Binding("SpeakerName", converter: (IValueConverter)Application.Current.Resources["UserNameToInitialsConverter"]));
+                speakerAvatar.VerticalOptions = LayoutOptions.EndAndExpand;
+                speakerAvatar.HorizontalOptions = LayoutOptions.Fill;
+                speakerAvatar.SetBinding(UserAvatarNew.InitialsProperty, new Binding("SpeakerName", converter: (IValueConverter)Application.Current.Resources["UserNameToInitialsConverter"]));
                 // IsCurrentUser is false because this template is only for the other party's
                 // lines.
-                UserAvatarNew1.IsCurrentUser = false;
+                speakerAvatar.IsCurrentUser = false;
                 // Setting Large fires the size callback, since it differs from the Small default.
-                UserAvatarNew1.AvatarSize = UserAvatarSize.Large;
-                UserAvatarNew1.Margin = new Thickness(0);
-                UserAvatarNew1.Padding = new Thickness(0);
-                grid0.Children.Add(UserAvatarNew1);
+                speakerAvatar.AvatarSize = UserAvatarSize.Large;
+                speakerAvatar.Margin = new Thickness(0);
+                speakerAvatar.Padding = new Thickness(0);
+                grid.Children.Add(speakerAvatar);
 
-                var frame3 = new Frame
+                var segmentFrame = new Frame
                 {
                     HorizontalOptions = LayoutOptions.Fill,
                     VerticalOptions = LayoutOptions.Fill,
@@ -67,22 +67,22 @@ namespace JaltaRix
                 };
                 // Dynamic resources let the colours change with the theme without rebuilding the
                 // row.
-                frame3.SetDynamicResource(VisualElement.BackgroundColorProperty, "CallingTranscriptLeftSegmentBackgroundColor");
-                Grid.SetColumn(frame3, 1);
-                Grid.SetRow(frame3, 0);
-                frame3.HasShadow = false;
-                frame3.Padding = new Thickness(16, 8);
+                segmentFrame.SetDynamicResource(VisualElement.BackgroundColorProperty, "CallingTranscriptLeftSegmentBackgroundColor");
+                Grid.SetColumn(segmentFrame, 1);
+                Grid.SetRow(segmentFrame, 0);
+                segmentFrame.HasShadow = false;
+                segmentFrame.Padding = new Thickness(16, 8);
 
-                var label4 = new Label();
-                label4.SetBinding(Label.TextProperty, new Binding("SegmentText"));
-                label4.VerticalOptions = LayoutOptions.CenterAndExpand;
-                label4.HorizontalOptions = LayoutOptions.Start;
-                label4.FontSize = 16;
-                label4.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptLeftSegmentTextColor");
-                frame3.Content = label4;
-                grid0.Children.Add(frame3);
+                var segmentLabel = new Label();
+                segmentLabel.SetBinding(Label.TextProperty, new Binding("SegmentText"));
+                segmentLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
+                segmentLabel.HorizontalOptions = LayoutOptions.Start;
+                segmentLabel.FontSize = 16;
+                segmentLabel.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptLeftSegmentTextColor");
+                segmentFrame.Content = segmentLabel;
+                grid.Children.Add(segmentFrame);
 
-                var stackLayout9 = new StackLayout
+                var playLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
                     VerticalOptions = LayoutOptions.FillAndExpand,
@@ -91,45 +91,45 @@ namespace JaltaRix
                     Padding = new Thickness(0),
                     Spacing = 8,
                 };
-                Grid.SetColumn(stackLayout9, 1);
+                Grid.SetColumn(playLayout, 1);
                 // Row 1 of the bubble column places the play icon and time directly under the
                 // bubble, left-aligned with it.
-                Grid.SetRow(stackLayout9, 1);
+                Grid.SetRow(playLayout, 1);
 
-                var svg10 = new SVGIcon();
-                ((INameScope)nameScope).RegisterName("PlayStatusImage", svg10);
+                var playStatusIcon = new SVGIcon();
+                ((INameScope)nameScope).RegisterName("PlayStatusImage", playStatusIcon);
                 // StyleId is only filled when empty, so any id set earlier is kept.
-                if (svg10.StyleId == null)
+                if (playStatusIcon.StyleId == null)
                 {
-                    svg10.StyleId = "PlayStatusImage";
+                    playStatusIcon.StyleId = "PlayStatusImage";
                 }
-                svg10.SetValue(SVGIcon.ResourceIdProperty, "play-gray.svg");
-                svg10.VerticalOptions = LayoutOptions.FillAndExpand;
-                svg10.HorizontalOptions = LayoutOptions.StartAndExpand;
-                svg10.MinimumWidthRequest = 17;
-                svg10.MinimumHeightRequest = 17;
+                playStatusIcon.SetValue(SVGIcon.ResourceIdProperty, "play-gray.svg");
+                playStatusIcon.VerticalOptions = LayoutOptions.FillAndExpand;
+                playStatusIcon.HorizontalOptions = LayoutOptions.StartAndExpand;
+                playStatusIcon.MinimumWidthRequest = 17;
+                playStatusIcon.MinimumHeightRequest = 17;
                 // Minimum and requested sizes are both 17, which keeps the icon from shrinking
                 // inside the 21-high row.
-                svg10.WidthRequest = 17;
-                svg10.HeightRequest = 17;
-                svg10.Margin = new Thickness(0);
-                svg10.SetValue(Layout.PaddingProperty, new Thickness(0));
-                stackLayout9.Children.Add(svg10);
+                playStatusIcon.WidthRequest = 17;
+                playStatusIcon.HeightRequest = 17;
+                playStatusIcon.Margin = new Thickness(0);
+                playStatusIcon.SetValue(Layout.PaddingProperty, new Thickness(0));
+                playLayout.Children.Add(playStatusIcon);
 
-                var label11 = new Label
+                var timeLabel = new Label
                 {
                     FontSize = 14,
                     HorizontalOptions = LayoutOptions.Start,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                 };
-                label11.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptDurationTextColor");
+                timeLabel.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptDurationTextColor");
                 // TS is passed through SecondsFormatConverter, so the bound value is formatted for
                 // display rather than shown raw.
-                label11.SetBinding(Label.TextProperty, new Binding("TS", converter: (IValueConverter)Application.Current.Resources["SecondsFormatConverter"]));
-                stackLayout9.Children.Add(label11);
-                grid0.Children.Add(stackLayout9);
+                timeLabel.SetBinding(Label.TextProperty, new Binding("TS", converter: (IValueConverter)Application.Current.Resources["SecondsFormatConverter"]));
+                playLayout.Children.Add(timeLabel);
+                grid.Children.Add(playLayout);
 
-                return grid0;
+                return grid;
             }
         }
     }

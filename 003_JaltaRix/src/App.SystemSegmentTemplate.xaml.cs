@@ -18,10 +18,10 @@ namespace JaltaRix
                 Frame frame;
                 StackLayout stackLayout;
                 Label label;
-                Label label1;
-                StackLayout stackLayout1;
-                SVGIcon sVGIcon;
-                Label label2;
+                Label segmentLabel;
+                StackLayout playLayout;
+                SVGIcon playStatusIcon;
+                Label timeLabel;
                 NameScope nameScope;
                 
                 // Columns are 40, star and 40, so the bubble and the play row sit in the middle
@@ -69,19 +69,19 @@ namespace JaltaRix
                 // resource, so a theme change recolours rows already on screen.
                 label.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptLeftSegmentTextColor");
                 stackLayout.Children.Add(label);
-                label1 = new Label()
+                segmentLabel = new Label()
                 {
                     VerticalOptions = LayoutOptions.StartAndExpand,
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     FontSize = 16,
                     Margin = new Thickness(0)
                 };
-                label1.SetBinding(Label.TextProperty, new Binding("SegmentText", BindingMode.Default, null, null));
-                label1.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptLeftSegmentTextColor");
-                stackLayout.Children.Add(label1);
+                segmentLabel.SetBinding(Label.TextProperty, new Binding("SegmentText", BindingMode.Default, null, null));
+                segmentLabel.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptLeftSegmentTextColor");
+                stackLayout.Children.Add(segmentLabel);
                 frame.Content = stackLayout;
                 grid.Children.Add(frame, 1, 0);
-                stackLayout1 = new StackLayout()
+                playLayout = new StackLayout()
                 {
                     Orientation = StackOrientation.Horizontal,
                     VerticalOptions = LayoutOptions.FillAndExpand,
@@ -92,7 +92,7 @@ namespace JaltaRix
                 };
                 // The icon is pinned at 17 by 17, including minimums, inside a 21-high row,
                 // leaving 4 units of slack above or below it.
-                sVGIcon = new SVGIcon()
+                playStatusIcon = new SVGIcon()
                 {
                     StyleId = "PlayStatusImage",
                     ResourceId = "play-gray.svg",
@@ -105,23 +105,23 @@ namespace JaltaRix
                     Margin = new Thickness(0, 0, 0, 0),
                     Padding = new Thickness(0, 0, 0, 0)
                 };
-                ((INameScope)nameScope).RegisterName("PlayStatusImage", sVGIcon);
-                stackLayout1.Children.Add(sVGIcon);
-                label2 = new Label()
+                ((INameScope)nameScope).RegisterName("PlayStatusImage", playStatusIcon);
+                playLayout.Children.Add(playStatusIcon);
+                timeLabel = new Label()
                 {
                     Margin = new Thickness(0, 0, 0, 0),
                     FontSize = 14,
                     HorizontalOptions = LayoutOptions.Start,
                     VerticalOptions = LayoutOptions.CenterAndExpand
                 };
-                label2.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptDurationTextColor");
+                timeLabel.SetDynamicResource(Label.TextColorProperty, "CallingTranscriptDurationTextColor");
                 // The timestamp text comes from "TS" through the shared "SecondsFormatConverter"
                 // resource, looked up on Application.Current when the template is loaded; if that
                 // key is absent, the indexer throws and no row can be built.
-                label2.SetBinding(Label.TextProperty, new Binding("TS", BindingMode.Default, (IValueConverter)Application.Current.Resources["SecondsFormatConverter"], null));
-                stackLayout1.Children.Add(label2);
+                timeLabel.SetBinding(Label.TextProperty, new Binding("TS", BindingMode.Default, (IValueConverter)Application.Current.Resources["SecondsFormatConverter"], null));
+                playLayout.Children.Add(timeLabel);
                 // Placing the play line in column 1 lines it up under the bubble's left edge.
-                grid.Children.Add(stackLayout1, 1, 1);
+                grid.Children.Add(playLayout, 1, 1);
                 return grid;
             }
         }

@@ -17,12 +17,12 @@ namespace JaltaRix
             try
             {
                 //first register for standard push notifications
-                var b1 = await DependencyService.Get<IPushNotificationService>().Register_Async();
+                var pushResult = await DependencyService.Get<IPushNotificationService>().Register_Async();
 
                 //then for voip push notifications
-                var b2 = RegisterForVoipNotifications();
+                var voipResult = RegisterForVoipNotifications();
 
-                return (b1 && b2);
+                return (pushResult && voipResult);
             }
             catch(Exception e)
             {
@@ -42,12 +42,12 @@ namespace JaltaRix
                 AppSettings.HubRegistrationID = string.Empty;
 
                 //Unregister standard push notifications
-                var b1 = await DependencyService.Get<IPushNotificationService>().UnregisterAsync();
+                var pushResult = await DependencyService.Get<IPushNotificationService>().UnregisterAsync();
 
                 //Unregister voip push notification
-                var b2 = UnregisterForVoipNotifications();
+                var voipResult = UnregisterForVoipNotifications();
 
-                return b1 && b2;
+                return pushResult && voipResult;
             }
             catch (Exception e)
             {
@@ -67,12 +67,12 @@ namespace JaltaRix
                 AppSettings.HubRegistrationID = string.Empty;
 
                 //Unregister standard push notifications
-                var b1 = DependencyService.Get<IPushNotificationService>().Unregister();
+                var pushResult = DependencyService.Get<IPushNotificationService>().Unregister();
 
                 //Unregister voip push notification
-                var b2 = UnregisterForVoipNotifications();
+                var voipResult = UnregisterForVoipNotifications();
 
-                return b1 && b2;
+                return pushResult && voipResult;
             }
             catch (Exception e)
             {

@@ -273,13 +273,13 @@ namespace JaltaRix.Pages.CalendarV2
 
             rootLayout.Children.Add(nsp);
 
-            StackLayout mainGrid2 = new StackLayout();
+            StackLayout contentLayout = new StackLayout();
 
-            mainGrid2.Padding = new Thickness(0);
-            mainGrid2.Margin = new Thickness(0);
-            mainGrid2.VerticalOptions = LayoutOptions.FillAndExpand;
-            mainGrid2.HorizontalOptions = LayoutOptions.FillAndExpand;
-            mainGrid2.BackgroundColor = Color.White;
+            contentLayout.Padding = new Thickness(0);
+            contentLayout.Margin = new Thickness(0);
+            contentLayout.VerticalOptions = LayoutOptions.FillAndExpand;
+            contentLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
+            contentLayout.BackgroundColor = Color.White;
             LoadingIndicator = new ActivityIndicator
             {
                 HorizontalOptions = LayoutOptions.Center,
@@ -290,7 +290,7 @@ namespace JaltaRix.Pages.CalendarV2
                 WidthRequest = 20,
                 HeightRequest = 20
             };
-            mainGrid2.Children.Add(LoadingIndicator);
+            contentLayout.Children.Add(LoadingIndicator);
 
             EmptyMessageTitleLabel = new Label
             {
@@ -353,7 +353,7 @@ namespace JaltaRix.Pages.CalendarV2
             AbsoluteLayout.SetLayoutBounds(EmptyMessage, new Rectangle(0, 0, 1, 1));
             AbsoluteLayout.SetLayoutFlags(EmptyMessage, AbsoluteLayoutFlags.All);
 
-            mainGrid2.Children.Add(EmptyMessage);
+            contentLayout.Children.Add(EmptyMessage);
 
             BrandButton emptyViewCreateEventButton = new BrandButton
             {
@@ -383,7 +383,7 @@ namespace JaltaRix.Pages.CalendarV2
                 }
             };
 
-            mainGrid2.Children.Add(EmptyView);
+            contentLayout.Children.Add(EmptyView);
 
             ViewRefresher = new Xamarin.Forms.RefreshView
             {
@@ -404,7 +404,7 @@ namespace JaltaRix.Pages.CalendarV2
                 ItemsUpdatingScrollMode = ItemsUpdatingScrollMode.KeepLastItemInView,
                 GroupHeaderTemplate = new DataTemplate(() =>
                 {
-                    StackLayout mtd2 = new StackLayout
+                    StackLayout navigationLayout = new StackLayout
                     {
                         HorizontalOptions = LayoutOptions.StartAndExpand,
                         VerticalOptions = LayoutOptions.Fill,
@@ -442,7 +442,7 @@ namespace JaltaRix.Pages.CalendarV2
                     }
                     };
 
-                    StackLayout mtd = new StackLayout
+                    StackLayout groupHeaderLayout = new StackLayout
                     {
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         VerticalOptions = LayoutOptions.Fill,
@@ -454,7 +454,7 @@ namespace JaltaRix.Pages.CalendarV2
                         Children =
                     {
 
-                        mtd2,
+                        navigationLayout,
                         new StackLayout
                         {
                             Padding = new Thickness(10, 0, 15, 0),
@@ -477,16 +477,16 @@ namespace JaltaRix.Pages.CalendarV2
                         }
                     }
                     };
-                    return mtd;
+                    return groupHeaderLayout;
                 })
             };
             AgendaCollection.SelectionChanged += AgendaCollection_SelectionChanged;
 
             ViewRefresher.Content = AgendaCollection;
 
-            mainGrid2.Children.Add(ViewRefresher);
+            contentLayout.Children.Add(ViewRefresher);
 
-            rootLayout.Children.Add(mainGrid2);
+            rootLayout.Children.Add(contentLayout);
 
             Content = rootLayout;
         }

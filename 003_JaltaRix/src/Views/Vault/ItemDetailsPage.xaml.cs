@@ -72,8 +72,8 @@ namespace JaltaRix.Views.Vault
                     if (_vaultItem.TrashedDate.HasValue)
                     {
                         DateTrashedLayout.IsVisible = true;
-                        DateTime newDT = TimeZoneInfo.ConvertTimeFromUtc(_vaultItem.TrashedDate.Value, TimeZoneInfo.Local);
-                        DateTrashedLabel.Text = newDT.ToString(dateFormat);
+                        DateTime localTrashedDate = TimeZoneInfo.ConvertTimeFromUtc(_vaultItem.TrashedDate.Value, TimeZoneInfo.Local);
+                        DateTrashedLabel.Text = localTrashedDate.ToString(dateFormat);
                     }                    
                 }
 
@@ -96,8 +96,8 @@ namespace JaltaRix.Views.Vault
 
                     FileTitleImage.Source = VaultItemIconConverter.GetIconForFileName(_vaultItem.Name);
 
-                    DateTime newDT2 = TimeZoneInfo.ConvertTimeFromUtc(_vaultItem.CreatedDate, TimeZoneInfo.Local);
-                    DateUploadedLabel.Text = newDT2.ToString(dateFormat);
+                    DateTime localCreatedDate = TimeZoneInfo.ConvertTimeFromUtc(_vaultItem.CreatedDate, TimeZoneInfo.Local);
+                    DateUploadedLabel.Text = localCreatedDate.ToString(dateFormat);
 
                     if (_vaultItem.HasThumbnail)
                     {

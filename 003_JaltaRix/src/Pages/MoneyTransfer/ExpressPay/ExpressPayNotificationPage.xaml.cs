@@ -10,7 +10,7 @@ using Xamarin.Forms.Xaml;
 namespace JaltaRix.Pages.MoneyTransfer.ExpressPay {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpressPayNotificationPage : BaseContentPage {
-        private MoneyTransferManager _mtm;
+        private MoneyTransferManager _moneyTransferManager;
         private readonly MoneyTransferApiService _moneyTransferApiService;
         private bool _hasPlaidVerifiedFundingSource;
 
@@ -24,7 +24,7 @@ namespace JaltaRix.Pages.MoneyTransfer.ExpressPay {
             _moneyTransferApiService =
                     Startup.ServiceProvider.GetService<MoneyTransferApiService>();
 
-            _mtm = moneyTransferData;
+            _moneyTransferManager = moneyTransferData;
 
             if (moneyTransferData.FundingSources.Any()) {
                 if (moneyTransferData.DefaultFundingSource != null &&
@@ -74,7 +74,7 @@ namespace JaltaRix.Pages.MoneyTransfer.ExpressPay {
             await _moneyTransferApiService.UpdateCustomerExpressPayIntroLastViewedAsync()
                 .ConfigureAwait(false);
 
-            SetRootNavigationPage(new FundingSourcesPage(_mtm));
+            SetRootNavigationPage(new FundingSourcesPage(_moneyTransferManager));
         }
 
         /// <summary>

@@ -339,9 +339,9 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
                     ClearPopupLoadingSpinner();
 
                     FundingSourceToRemove = fundingSource;
-                    var p = new ConfirmRemoveFundingSourcePopup(FundingSourceToRemove);
-                    p.Disappearing += ConfirmationPopup_Disappearing;
-                    await ShowPopupPageAsync(p);
+                    var confirmPopup = new ConfirmRemoveFundingSourcePopup(FundingSourceToRemove);
+                    confirmPopup.Disappearing += ConfirmationPopup_Disappearing;
+                    await ShowPopupPageAsync(confirmPopup);
                 }
                 else
                 {
@@ -483,12 +483,12 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
             {
                 if (result.Success)
                 {
-                    var r = result.Value;
+                    var linkTokenResponse = result.Value;
 
                     var destination =
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/vmd.html?" +
                         $"a={AppSettings.AuthToken}" +
-                        $"&l={r.LinkToken}" +
+                        $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         $"&i={fundingSourceId}";
 
@@ -550,13 +550,13 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
             {
                 if (result.Success)
                 {
-                    var r = result.Value;
+                    var linkTokenResponse = result.Value;
 
                     //Via in app browser
                     var destination = 
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/piav.html?" +
                         $"a={AppSettings.AuthToken}" +
-                        $"&l={r.LinkToken}" +
+                        $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         (upgradeFundingSourceId.HasValue ? $"&u={upgradeFundingSourceId}" : "");
 
@@ -581,12 +581,12 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
             {
                 if (result.Success)
                 {
-                    var r = result.Value;
+                    var linkTokenResponse = result.Value;
 
                     var destination =
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/rv.html?" +
                         $"a={AppSettings.AuthToken}" +
-                        $"&l={r.LinkToken}" +
+                        $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         $"&i={fundingSourceId}";
 

@@ -13,7 +13,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ConfirmScheduledTransferPopup
     {
-        private readonly MoneyTransferManager _mtd;
+        private readonly MoneyTransferManager _moneyTransferManager;
         private readonly GetPaymentTotalResponse _feeResponse;
         private readonly DateTime _scheduledDate;
         private readonly bool _isRepeating;
@@ -24,7 +24,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
         /// </summary>
         public bool Confirmed { get; set; }
 
-        public ConfirmScheduledTransferPopup(MoneyTransferManager mtd,
+        public ConfirmScheduledTransferPopup(MoneyTransferManager moneyTransferManager,
                                              GetPaymentTotalResponse feeResponse,
                                              decimal amount,
                                              DateTime scheduledDate,
@@ -32,7 +32,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
         {
             InitializeComponent();
 
-            _mtd = mtd;
+            _moneyTransferManager = moneyTransferManager;
             _feeResponse = feeResponse;
             _scheduledDate = scheduledDate;
             _isRepeating = isRepeating;
@@ -77,7 +77,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
 
             SetConfirmationText();
 
-            PayToLabel.Text = "Pay " + _mtd.CoparentName;
+            PayToLabel.Text = "Pay " + _moneyTransferManager.CoparentName;
             PayAmountLabel.Text = _amount.ToString("C2", CultureInfo.CurrentCulture);
             FeeAmountLabel.Text = _feeResponse.FeeAmount.ToString("C2", CultureInfo.CurrentCulture);
             TotalAmountLabel.Text = _feeResponse.TotalAmount.ToString("C2", CultureInfo.CurrentCulture);
@@ -92,7 +92,7 @@ namespace JaltaRix.Pages.MoneyTransfer.Transfers
             string send = _scheduledDate.Date.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
 
             StringBuilder strBuilder = new StringBuilder();
-            strBuilder.Append("By selecting 'Confirm payment', you agree to send " + _amount.ToString("C2", CultureInfo.CurrentCulture) + " to " + _mtd.CoparentName + " on");
+            strBuilder.Append("By selecting 'Confirm payment', you agree to send " + _amount.ToString("C2", CultureInfo.CurrentCulture) + " to " + _moneyTransferManager.CoparentName + " on");
 
             if (_isRepeating)
             {

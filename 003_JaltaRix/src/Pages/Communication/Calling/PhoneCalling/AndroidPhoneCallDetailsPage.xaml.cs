@@ -67,11 +67,11 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 if (_subscriptionInfo.Tier >= 2)
                 {
                     var fetchedCallLogRecordingInfo = await GetCallLogRecordingInfo();
-                    var f = await GetTranscriptSegmentsAsync();
+                    var fetchedTranscriptSegments = await GetTranscriptSegmentsAsync();
                     // Transcript segments already loaded means the job status is not fetched; its
                     // result is then not part of the returned value, and neither is the recording
                     // info when no segments came back.
-                    if (ViewModel.TranscriptSegmentsDisplay.Count > 0) return fetchedCall && f && fetchedCallLogRecordingInfo;
+                    if (ViewModel.TranscriptSegmentsDisplay.Count > 0) return fetchedCall && fetchedTranscriptSegments && fetchedCallLogRecordingInfo;
                     else await GetTranscriptJobStatusAsync();
                 }
 
@@ -641,16 +641,16 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
 
                 // Zero parts are left out along with their commas, e.g. 3605 gives "1 hour, 5
                 // seconds" and 60 gives "1 minute".
-                var h = hours >= 1;
-                var m = mins >= 1;
-                var s = secs >= 1;
+                var hasHours = hours >= 1;
+                var hasMins = mins >= 1;
+                var hasSecs = secs >= 1;
 
                 var sb = new System.Text.StringBuilder();
-                sb.Append(h ? $"{hours} hour{(hours > 1 ? "s" : "")}" : "");
-                sb.Append(h && m ? ", " : "");
-                sb.Append(m ? $"{mins} minute{(mins > 1 ? "s" : "")}" : "");
-                sb.Append((h || m) && s ? ", " : "");
-                sb.Append(s ? $"{secs} second{(secs > 1 ? "s" : "")}" : "");
+                sb.Append(hasHours ? $"{hours} hour{(hours > 1 ? "s" : "")}" : "");
+                sb.Append(hasHours && hasMins ? ", " : "");
+                sb.Append(hasMins ? $"{mins} minute{(mins > 1 ? "s" : "")}" : "");
+                sb.Append((hasHours || hasMins) && hasSecs ? ", " : "");
+                sb.Append(hasSecs ? $"{secs} second{(secs > 1 ? "s" : "")}" : "");
 
                 RecordingLengthLabel.Text = sb.ToString();
             }
@@ -668,9 +668,9 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
                 // which stops here.
                 if (TranscriptCollectionView.SelectedItem == null) return;
 
-                var s = TranscriptCollectionView.SelectedItem as Segment;
+                var segment = TranscriptCollectionView.SelectedItem as Segment;
                 // Segment times are in seconds and feed the player's seek directly.
-                await PlayRecording(s.TS); // Seconds
+                await PlayRecording(segment.TS); // Seconds
                 // The selection is cleared so that tapping the same line again seeks again.
                 TranscriptCollectionView.SelectedItem = null;
             }
