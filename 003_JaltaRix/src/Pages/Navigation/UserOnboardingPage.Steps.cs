@@ -7,12 +7,12 @@ namespace JaltaRix.Pages.Navigation
     /// </summary>
     public partial class UserOnboardingPage
     {
-        private sealed partial class civ
+        private sealed partial class OnboardingSlideLoader
         {
             internal object LoadDataTemplate() => root.LoadOnboardingSlide();
         }
 
-        private sealed partial class ciw
+        private sealed partial class MatchingStepLoader
         {
             internal object[] parentValues;
             internal UserOnboardingPage root;
@@ -20,7 +20,7 @@ namespace JaltaRix.Pages.Navigation
             internal object LoadDataTemplate() => root.CreateMatchingStepView();
         }
 
-        private sealed partial class cix
+        private sealed partial class PlanSelectionStepLoader
         {
             internal object[] parentValues;
             internal UserOnboardingPage root;

@@ -55,17 +55,17 @@ namespace JaltaRix.Pages.Navigation
         {
             NavigationPage.SetHasNavigationBar(this, false);
 
-            var stepOneLoader = new civ { root = this };
+            var stepOneLoader = new OnboardingSlideLoader { root = this };
             var stepOneTemplate = new DataTemplate(stepOneLoader.LoadDataTemplate);
             stepOneLoader.parentValues = new object[] { stepOneTemplate, this };
             Resources.Add("StepOneTemplate", stepOneTemplate);
 
-            var stepTwoLoader = new ciw { root = this };
+            var stepTwoLoader = new MatchingStepLoader { root = this };
             var stepTwoTemplate = new DataTemplate(stepTwoLoader.LoadDataTemplate);
             stepTwoLoader.parentValues = new object[] { stepTwoTemplate, this };
             Resources.Add("StepTwoTemplate", stepTwoTemplate);
 
-            var stepThreeLoader = new cix { root = this };
+            var stepThreeLoader = new PlanSelectionStepLoader { root = this };
             var stepThreeTemplate = new DataTemplate(stepThreeLoader.LoadDataTemplate);
             stepThreeLoader.parentValues = new object[] { stepThreeTemplate, this };
             Resources.Add("StepThreeTemplate", stepThreeTemplate);
@@ -303,7 +303,7 @@ namespace JaltaRix.Pages.Navigation
         }
         #endregion
 
-        private sealed partial class civ
+        private sealed partial class OnboardingSlideLoader
         {
             internal object[] parentValues;
             internal UserOnboardingPage root;
