@@ -4,6 +4,7 @@ using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Calendar.Requests;
 using ALRITRA.Core.DTOs.Calendar.Results;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -28,7 +29,7 @@ namespace JaltaRix.Services.Api
                 // The leading 2 is the API version passed to BaseApiService. Every call in this
                 // class uses version 2, so changing one call alone would point it at a different
                 // controller version.
-                return await _baseApiService.GetAsync<GetEventsForRangeResult, GetEventsForRangeError>(2, "Calendar", "GetEventsForRange", requestDto);
+                return await _baseApiService.GetAsync<GetEventsForRangeResult, GetEventsForRangeError>(APIVersion.V2, "Calendar", "GetEventsForRange", requestDto);
             }
             catch (Exception e)
             {
@@ -42,7 +43,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<GetNavigationEventsForRangeResult, GetNavigationEventsForRangeError>(2, "Calendar", "GetNavigationEventsForRange", requestDto);
+                return await _baseApiService.GetAsync<GetNavigationEventsForRangeResult, GetNavigationEventsForRangeError>(APIVersion.V2, "Calendar", "GetNavigationEventsForRange", requestDto);
             }
             catch (Exception e)
             {
@@ -56,7 +57,7 @@ namespace JaltaRix.Services.Api
             {
                 // No request object is passed, so this call sends no parameters beyond what
                 // BaseApiService adds itself.
-                return await _baseApiService.GetAsync<GetUnseenEventsResult, GetUnseenEventsError>(2, "Calendar", "GetUnseenEvents");
+                return await _baseApiService.GetAsync<GetUnseenEventsResult, GetUnseenEventsError>(APIVersion.V2, "Calendar", "GetUnseenEvents");
             }
             catch (Exception e)
             {
@@ -68,7 +69,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<GetHasNewDeletedEventsResult, GetHasNewDeletedEventsError>(2, "Calendar", "GetHasNewDeletedEvents");
+                return await _baseApiService.GetAsync<GetHasNewDeletedEventsResult, GetHasNewDeletedEventsError>(APIVersion.V2, "Calendar", "GetHasNewDeletedEvents");
             }
             catch (Exception e)
             {
@@ -80,7 +81,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<GetDeletedEventsResult, GetDeletedEventsError>(2, "Calendar", "GetDeletedEvents", requestDto);
+                return await _baseApiService.GetAsync<GetDeletedEventsResult, GetDeletedEventsError>(APIVersion.V2, "Calendar", "GetDeletedEvents", requestDto);
             }
             catch (Exception e)
             {
@@ -92,7 +93,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<GetEventsForDayResult, GetEventsForDayError>(2, "Calendar", "GetEventsForDay", requestDto);
+                return await _baseApiService.GetAsync<GetEventsForDayResult, GetEventsForDayError>(APIVersion.V2, "Calendar", "GetEventsForDay", requestDto);
             }
             catch (Exception e)
             {
@@ -104,7 +105,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<GetEventResult, GetEventError>(2, "Calendar", "GetEvent", requestDto);
+                return await _baseApiService.GetAsync<GetEventResult, GetEventError>(APIVersion.V2, "Calendar", "GetEvent", requestDto);
             }
             catch (Exception e)
             {
@@ -120,7 +121,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<CreateEventResult, CreateEventError>(2, "Calendar", "CreateEvent", requestDto);
+                return await _baseApiService.PostAsync<CreateEventResult, CreateEventError>(APIVersion.V2, "Calendar", "CreateEvent", requestDto);
             }
             catch (Exception e)
             {
@@ -132,7 +133,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<EditEventResult, EditEventError>(2, "Calendar", "EditEvent", requestDto);
+                return await _baseApiService.PostAsync<EditEventResult, EditEventError>(APIVersion.V2, "Calendar", "EditEvent", requestDto);
             }
             catch (Exception e)
             {
@@ -148,7 +149,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<EditSeriesResult, EditSeriesError>(2, "Calendar", "EditSeries", requestDto);
+                return await _baseApiService.PostAsync<EditSeriesResult, EditSeriesError>(APIVersion.V2, "Calendar", "EditSeries", requestDto);
             }
             catch (Exception e)
             {
@@ -164,7 +165,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<EditOccurenceResult, EditOccurenceError>(2, "Calendar", "EditOccurence", requestDto);
+                return await _baseApiService.PostAsync<EditOccurenceResult, EditOccurenceError>(APIVersion.V2, "Calendar", "EditOccurence", requestDto);
             }
             catch (Exception e)
             {
@@ -176,7 +177,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<DeleteEventResult, DeleteEventError>(2, "Calendar", "DeleteEvent", requestDto);
+                return await _baseApiService.PostAsync<DeleteEventResult, DeleteEventError>(APIVersion.V2, "Calendar", "DeleteEvent", requestDto);
             }
             catch (Exception e)
             {
@@ -188,7 +189,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<SetEventColorResult, SetEventColorError>(2, "Calendar", "SetEventColor", requestDto);
+                return await _baseApiService.PostAsync<SetEventColorResult, SetEventColorError>(APIVersion.V2, "Calendar", "SetEventColor", requestDto);
             }
             catch (Exception e)
             {
@@ -200,7 +201,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<CancelOccurenceResult, CancelOccurenceError>(2, "Calendar", "CancelOccurence", requestDto);
+                return await _baseApiService.PostAsync<CancelOccurenceResult, CancelOccurenceError>(APIVersion.V2, "Calendar", "CancelOccurence", requestDto);
             }
             catch (Exception e)
             {
@@ -215,7 +216,7 @@ namespace JaltaRix.Services.Api
                 // Unlike the other reads, this one passes null for the request and true as an
                 // extra flag. What that flag means is decided inside BaseApiService, so keep both
                 // arguments when editing this call.
-                return await _baseApiService.GetAsync<GetNewEventsCountResult, GetNewEventsCountError>(2, "Calendar", "GetNewEventsCount", null, true);
+                return await _baseApiService.GetAsync<GetNewEventsCountResult, GetNewEventsCountError>(APIVersion.V2, "Calendar", "GetNewEventsCount", null, true);
             }
             catch (Exception e)
             {

@@ -7,6 +7,7 @@ using ALRITRA.Core.DTOs.Calling.Requests;
 using ALRITRA.Core.DTOs.Calling.Results;
 using ALRITRA.Core.DTOs.VideoCalling.Requests;
 using ALRITRA.Core.DTOs.VideoCalling.Results;
+using ALRITRA.Core.Enums;
 using CallLog = ALRITRA.Core.Models.Calling.CallLog;
 
 namespace JaltaRix.Services.Api
@@ -31,7 +32,7 @@ namespace JaltaRix.Services.Api
             {
                 // GetV2Async and HandleExceptionV2 go together. Mixing a V2 request with the
                 // non-V2 handler would produce a different return type.
-                return await _baseApiService.GetV2Async<GetHasCompleteCallingSetupResult, GetHasCompleteCallingSetupError>(2, "Calling", "GetHasCompleteCallingSetup");
+                return await _baseApiService.GetV2Async<GetHasCompleteCallingSetupResult, GetHasCompleteCallingSetupError>(APIVersion.V2, "Calling", "GetHasCompleteCallingSetup");
             }
             catch (Exception e)
             {
@@ -43,7 +44,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetCoparentCallingSettingsResult, GetCoparentCallingSettingsError>(2, "Calling", "GetCoparentCallingSettings");
+                return await _baseApiService.GetV2Async<GetCoparentCallingSettingsResult, GetCoparentCallingSettingsError>(APIVersion.V2, "Calling", "GetCoparentCallingSettings");
             }
             catch (Exception e)
             {
@@ -55,7 +56,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(2, "Calling", "GetCalls", request);
+                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(APIVersion.V2, "Calling", "GetCalls", request);
             }
             catch (Exception e)
             {
@@ -71,7 +72,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(2, "Calling", "GetVoicemails", request);
+                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(APIVersion.V2, "Calling", "GetVoicemails", request);
             }
             catch (Exception e)
             {
@@ -83,7 +84,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(2, "Calling", "GetUnseenVoicemails");
+                return await _baseApiService.GetV2Async<GetCallsResult, GetCallsError>(APIVersion.V2, "Calling", "GetUnseenVoicemails");
             }
             catch (Exception e)
             {
@@ -95,7 +96,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetAllowsVideoCallsResult, GetAllowsVideoCallsError>(2, "Calling", "GetAllowsVideoCalls");
+                return await _baseApiService.GetV2Async<GetAllowsVideoCallsResult, GetAllowsVideoCallsError>(APIVersion.V2, "Calling", "GetAllowsVideoCalls");
             }
             catch (Exception e)
             {
@@ -107,7 +108,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostV2Async<CompleteCallingSetupResult, CompleteCallingSetupError>(2, "Calling", "CompleteCallingSetup", request);
+                return await _baseApiService.PostV2Async<CompleteCallingSetupResult, CompleteCallingSetupError>(APIVersion.V2, "Calling", "CompleteCallingSetup", request);
             }
             catch (Exception e)
             {
@@ -121,7 +122,7 @@ namespace JaltaRix.Services.Api
             {
                 // Skipping sends no request body but returns the same result type as
                 // CompleteCallingSetup, so callers can handle both the same way.
-                return await _baseApiService.PostV2Async<CompleteCallingSetupResult, CompleteCallingSetupError>(2, "Calling", "SkipCallingSetup");
+                return await _baseApiService.PostV2Async<CompleteCallingSetupResult, CompleteCallingSetupError>(APIVersion.V2, "Calling", "SkipCallingSetup");
             }
             catch (Exception e)
             {
@@ -133,7 +134,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostV2Async<SendCoparentReminderResult, SendCoparentReminderError>(2, "Calling", "SendCoparentReminder", request);
+                return await _baseApiService.PostV2Async<SendCoparentReminderResult, SendCoparentReminderError>(APIVersion.V2, "Calling", "SendCoparentReminder", request);
             }
             catch (Exception e)
             {
@@ -145,7 +146,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostV2Async<SetAllowsVideoCallsResult, SetAllowsVideoCallsError>(2, "Calling", "SetAllowsVideoCalls", request);
+                return await _baseApiService.PostV2Async<SetAllowsVideoCallsResult, SetAllowsVideoCallsError>(APIVersion.V2, "Calling", "SetAllowsVideoCalls", request);
             }
             catch (Exception e)
             {
@@ -159,7 +160,7 @@ namespace JaltaRix.Services.Api
             {
                 // CallLog endpoints here use version 1 and the single-type ApiRequestResult, so
                 // this result has no typed error payload.
-                return await _baseApiService.GetAsync<List<CallLog>>(1, "CallLog", "GetCallLogs");
+                return await _baseApiService.GetAsync<List<CallLog>>(APIVersion.V1, "CallLog", "GetCallLogs");
             }
             catch (Exception e)
             {
@@ -173,7 +174,7 @@ namespace JaltaRix.Services.Api
             {
                 // The trailing 60000 is passed to BaseApiService on the call-log reads. If it is a
                 // timeout in milliseconds, that is 60 seconds.
-                return await _baseApiService.GetAsync<CallLog>(1, "CallLog", "GetCallLog", new Dictionary<string, object>()
+                return await _baseApiService.GetAsync<CallLog>(APIVersion.V1, "CallLog", "GetCallLog", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
                 }, 60000);
@@ -191,7 +192,7 @@ namespace JaltaRix.Services.Api
                 // The version 2 CallLog endpoints wrap their payload in another ApiRequestResult,
                 // so the outer result's Value is unwrapped and returned. If the outer Value is
                 // null, a failed result with the outer error code is returned.
-                var result = await _baseApiService.GetAsync<ApiRequestResult<ALRITRA.Core.Models.Calling.CallLogRecordingInfo>>(2, "CallLog", "GetCallLogRecordingInfo", new Dictionary<string, object>()
+                var result = await _baseApiService.GetAsync<ApiRequestResult<ALRITRA.Core.Models.Calling.CallLogRecordingInfo>>(APIVersion.V2, "CallLog", "GetCallLogRecordingInfo", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
                 }, 60000);
@@ -208,7 +209,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 var result = await _baseApiService.GetAsync<ApiRequestResult<string>>(
-                        2,
+                        APIVersion.V2,
                         "CallLog",
                         "GetRecordingSasUrl",
                         new Dictionary<string, object>()
@@ -235,7 +236,7 @@ namespace JaltaRix.Services.Api
             {
                 // The transcript comes back untyped as object. Callers must know how to interpret
                 // the payload.
-                return await _baseApiService.GetAsync<object>(1, "CallLog", "GetTranscript", new Dictionary<string, object>()
+                return await _baseApiService.GetAsync<object>(APIVersion.V1, "CallLog", "GetTranscript", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
                 }, 60000);
@@ -252,7 +253,7 @@ namespace JaltaRix.Services.Api
             {
                 // The same double wrapping as the recording info call. The inner result is
                 // returned, or a failed result when the outer Value is null.
-                var result = await _baseApiService.GetAsync<ApiRequestResult<List<ALRITRA.Core.ThirdParty.Rev.Segment>>>(2, "CallLog", "GetTranscriptSegments", new Dictionary<string, object>()
+                var result = await _baseApiService.GetAsync<ApiRequestResult<List<ALRITRA.Core.ThirdParty.Rev.Segment>>>(APIVersion.V2, "CallLog", "GetTranscriptSegments", new Dictionary<string, object>()
                 {
                     { "callLogItemID", callLogItemID }
                 }, 60000);
@@ -270,7 +271,7 @@ namespace JaltaRix.Services.Api
             {
                 // This call is keyed by recordingSid rather than callLogItemID. The string goes
                 // through BaseApiService unchanged, with no null or empty check here.
-                return await _baseApiService.GetAsync<object>(1, "CallLog", "GetTranscriptJobStatus", new Dictionary<string, object>()
+                return await _baseApiService.GetAsync<object>(APIVersion.V1, "CallLog", "GetTranscriptJobStatus", new Dictionary<string, object>()
                 {
                     { "recordingSid", recordingSid }
                 }, 60000);
@@ -287,7 +288,7 @@ namespace JaltaRix.Services.Api
             {
                 // The search returns only matching call-log IDs. Callers fetch each entry
                 // separately with GetCallLogAsync.
-                return await _baseApiService.GetAsync<List<int>>(1, "CallLog", "Search", new Dictionary<string, object>()
+                return await _baseApiService.GetAsync<List<int>>(APIVersion.V1, "CallLog", "Search", new Dictionary<string, object>()
                 {
                     { "searchTerm", searchTerm }
                 }, 60000);
@@ -306,7 +307,7 @@ namespace JaltaRix.Services.Api
                 // controller. The null, 30000 and false arguments are passed positionally to
                 // PostAsync, so their order must be kept. As above, the inner result is
                 // returned, or a failed result when the outer Value is null.
-                var result = await _baseApiService.PostAsync<ApiRequestResult<object>>(2, "Session", string.Empty, nsp, null, 30000, false);
+                var result = await _baseApiService.PostAsync<ApiRequestResult<object>>(APIVersion.V2, "Session", string.Empty, nsp, null, 30000, false);
                 return result.Value ?? new ApiRequestResult<object>(default(object), false, result.ErrorCode);
             }
             catch (Exception e)

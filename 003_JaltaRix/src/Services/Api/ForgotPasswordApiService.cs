@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.UserAccount.Requests;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -26,7 +27,7 @@ namespace JaltaRix.Services.Api
                 // The empty action posts to the controller root. The address is wrapped in a
                 // ForgotPasswordParam with no format check here, and the result carries no
                 // payload.
-                return await _baseApiService.PostAsync(1, "ForgotPassword", string.Empty, new ForgotPasswordParam { Email = emailAddress });
+                return await _baseApiService.PostAsync(APIVersion.V1, "ForgotPassword", string.Empty, new ForgotPasswordParam { Email = emailAddress });
             }
             catch (Exception e)
             {

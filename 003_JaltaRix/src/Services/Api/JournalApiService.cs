@@ -8,6 +8,7 @@ using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Journal.Requests;
 using ALRITRA.Core.Models.Journal;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -29,7 +30,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetAsync<List<JournalEntry>>(
-					1,
+					APIVersion.V1,
 					"JournalEntry",
 					"GetJournalEntries");
 			}
@@ -46,7 +47,7 @@ namespace JaltaRix.Services.Api
 				// The count comes from the JournalReport controller, not from JournalEntry where
 				// the entries themselves are read.
 				return await _baseApiService.GetAsync<int>(
-					1,
+					APIVersion.V1,
 					"JournalReport",
 					"GetJournalCount");
 			}
@@ -64,7 +65,7 @@ namespace JaltaRix.Services.Api
 				// one-minute limit. GetJournalAttachmentDeleteAsync omits it, so its dictionary
 				// goes in that call's fifth position instead.
 				return await _baseApiService.GetAsync<object>(
-					1,
+					APIVersion.V1,
 					"JournalAttachment",
 					"GetSasUrl",
 					null,
@@ -84,7 +85,7 @@ namespace JaltaRix.Services.Api
 				// A GET request that asks the server to delete an attachment. Both IDs are sent as
 				// query values, so a retried or prefetched request repeats the deletion.
 				return await _baseApiService.GetAsync(
-					1,
+					APIVersion.V1,
 					"JournalAttachment",
 					"GetAttachmentDelete",
 					null,
@@ -105,7 +106,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetAsync<List<JournalAttachment>>(
-					1,
+					APIVersion.V1,
 					"JournalAttachment",
 					"GetAttachmentsForEntry",
 					null,
@@ -125,7 +126,7 @@ namespace JaltaRix.Services.Api
 				// The auth token travels inside the body as well as whatever BaseApiService adds.
 				// The int result is presumably the new entry's ID.
 				return await _baseApiService.PostAsync<int>(
-					1,
+					APIVersion.V1,
 					"JournalEntryV2",
 					string.Empty,
 					new NewJournalEntryParam()
@@ -146,7 +147,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.PostAsync(
-					1,
+					APIVersion.V1,
 					"JournalEntryDelete",
 					string.Empty,
 					new DeleteJournalEntryParam()
@@ -168,7 +169,7 @@ namespace JaltaRix.Services.Api
 				// There is no body and no timeout, only the Email query value. An empty or null
 				// emailTo is passed through unchanged.
 				return await _baseApiService.PostAsync(
-					1,
+					APIVersion.V1,
 					"JournalReport",
 					string.Empty,
 					null,
@@ -191,7 +192,7 @@ namespace JaltaRix.Services.Api
 				// The file travels as a (fileName, bytes) tuple beside the JournalEntryID query
 				// value, so the entry must already exist before you attach to it.
 				return await _baseApiService.PostAsync(
-					1,
+					APIVersion.V1,
 					"JournalAttachment",
 					string.Empty,
 					null,
@@ -215,7 +216,7 @@ namespace JaltaRix.Services.Api
 				// Unlike insert and delete, this body carries no AuthToken, so the update depends
 				// on what BaseApiService itself sends.
 				return await _baseApiService.PutAsync(
-					1,
+					APIVersion.V1,
 					"JournalEntryV2",
 					"Update",
 					new UpdateJournalEntryParam()

@@ -9,6 +9,7 @@ using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.DTOs.Messaging.Results;
 using ALRITRA.Core.Helpers;
 using ALRITRA.Core.Models.Messaging;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -30,7 +31,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetAsync<List<MessagingThread>>(
-					1,
+					APIVersion.V1,
 					"Threads",
 					"GetThreadsPaged",
 					new Dictionary<string, object>()
@@ -52,7 +53,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetAsync<List<MessagingThread>>(
-					1,
+					APIVersion.V1,
 					"Threads",
 					"GetThreadsWithSearchTerm",
 					new Dictionary<string, object>()
@@ -75,7 +76,7 @@ namespace JaltaRix.Services.Api
 				// the value is unwrapped once. The final true argument is passed positionally, so
 				// its meaning depends on where it falls in GetAsync's parameter list.
 				var result = await _baseApiService.GetAsync<ApiRequestResult<int>>(
-					2,
+					APIVersion.V2,
 					"Threads",
 					"GetNewThreadsCount",
 					null,
@@ -98,7 +99,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				var result = await _baseApiService.GetAsync<ApiRequestResult<object>>(
-					2,
+					APIVersion.V2,
 					"Threads",
 					"GetThreadSubjectAsync",
 					new Dictionary<string, object>()
@@ -138,7 +139,7 @@ namespace JaltaRix.Services.Api
 			try
 			{
 				return await _baseApiService.GetAsync<List<MessagingThreadItem>>(
-					1,
+					APIVersion.V1,
 					"ThreadItems",
 					"GetThreadItemsPaged",
 					new Dictionary<string, object>()

@@ -10,6 +10,7 @@ using ALRITRA.Core.DTOs.MoneyTransfer.Request;
 using ALRITRA.Core.DTOs.MoneyTransfer.Response;
 using ALRITRA.Core.ThirdParty.Dwolla;
 using Xamarin.Forms.Internals;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -43,7 +44,7 @@ namespace JaltaRix.Services.Api
 			{
 				// The generic arguments here must match those in the catch, or the two branches
 				// would return different result types.
-				var apiResult = await _baseApiService.GetAsync<GetMoneyTransferCustomerResponse, GetCustomerError>(2, "MoneyTransfer", "GetCustomer");
+				var apiResult = await _baseApiService.GetAsync<GetMoneyTransferCustomerResponse, GetCustomerError>(APIVersion.V2, "MoneyTransfer", "GetCustomer");
 
 				return apiResult;
 			}
@@ -57,7 +58,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var fundingSources = await _baseApiService.GetAsync<List<GetMoneyTransferFundingSourceResponse>, GetFundingSourcesError>(2, "MoneyTransfer", "GetFundingSources");
+                var fundingSources = await _baseApiService.GetAsync<List<GetMoneyTransferFundingSourceResponse>, GetFundingSourcesError>(APIVersion.V2, "MoneyTransfer", "GetFundingSources");
 
                 return fundingSources;
             }
@@ -76,7 +77,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var dependencies = await _baseApiService.GetAsync<GetFundingSourceDependenciesResponse, GetFundingSourceDependenciesError>(2, "MoneyTransfer",
+                var dependencies = await _baseApiService.GetAsync<GetFundingSourceDependenciesResponse, GetFundingSourceDependenciesError>(APIVersion.V2, "MoneyTransfer",
                     "GetFundingSourceDependencies", new Dictionary<string, object>() { { "fundingSourceId", fundingSourceId } });
 
                 return dependencies;
@@ -96,7 +97,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(2, "MoneyTransfer", "GetLinkToken");
+				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(APIVersion.V2, "MoneyTransfer", "GetLinkToken");
 
 				return response;
 			}
@@ -110,7 +111,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(2, "MoneyTransfer", "GetLinkTokenForExpressPay");
+				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(APIVersion.V2, "MoneyTransfer", "GetLinkTokenForExpressPay");
 
 				return response;
 			}
@@ -128,7 +129,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(2, "MoneyTransfer", "GetLinkTokenForUpdateMode",
+				var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(APIVersion.V2, "MoneyTransfer", "GetLinkTokenForUpdateMode",
                     new Dictionary<string, object>() { { "fundingSourceId", fundingSourceId } });
 
 				return response;
@@ -143,7 +144,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(2, "MoneyTransfer", "GetLinkTokenForVerifyMicrodeposits",
+                var response = await _baseApiService.GetAsync<GetLinkTokenResponse, GetLinkTokenError>(APIVersion.V2, "MoneyTransfer", "GetLinkTokenForVerifyMicrodeposits",
                     new Dictionary<string, object>() { { "fundingSourceId", fundingSourceId } });
 
                 return response;
@@ -161,7 +162,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetAsync<GetIavTokenResponse, GetIavTokenError>(2, "MoneyTransfer", "GetIavToken");
+				var response = await _baseApiService.GetAsync<GetIavTokenResponse, GetIavTokenError>(APIVersion.V2, "MoneyTransfer", "GetIavToken");
 
 				return response;
 			}
@@ -175,7 +176,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var scheduledPayments = await _baseApiService.GetAsync<List<GetMoneyTransferScheduledPaymentResponse>, GetScheduledPaymentsError>(2, "MoneyTransfer", "GetScheduledPayments");
+				var scheduledPayments = await _baseApiService.GetAsync<List<GetMoneyTransferScheduledPaymentResponse>, GetScheduledPaymentsError>(APIVersion.V2, "MoneyTransfer", "GetScheduledPayments");
 
 				return scheduledPayments;
 			}
@@ -189,7 +190,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var transfers = await _baseApiService.GetAsync<List<GetMoneyTransferResponse>, GetTransfersError>(2, "MoneyTransfer", "GetTransfers");
+				var transfers = await _baseApiService.GetAsync<List<GetMoneyTransferResponse>, GetTransfersError>(APIVersion.V2, "MoneyTransfer", "GetTransfers");
 
 				return transfers;
 			}
@@ -203,7 +204,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var transfers = await _baseApiService.GetAsync<List<GetMoneyTransferResponse>, GetTransfersToWalletError>(2, "MoneyTransfer", "GetWalletTransfers");
+				var transfers = await _baseApiService.GetAsync<List<GetMoneyTransferResponse>, GetTransfersToWalletError>(APIVersion.V2, "MoneyTransfer", "GetWalletTransfers");
 
 				return transfers;
 			}
@@ -217,7 +218,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var requests = await _baseApiService.GetAsync<List<GetMoneyTransferRequestResponse>, GetTransferRequestsError>(2, "MoneyTransfer", "GetTransferRequests");
+				var requests = await _baseApiService.GetAsync<List<GetMoneyTransferRequestResponse>, GetTransferRequestsError>(APIVersion.V2, "MoneyTransfer", "GetTransferRequests");
 
 				return requests;
 			}
@@ -235,7 +236,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetAsync<GetPaymentTotalResponse, GetPaymentTotalError>(2, "MoneyTransfer", "GetPaymentTotal",
+				var response = await _baseApiService.GetAsync<GetPaymentTotalResponse, GetPaymentTotalError>(APIVersion.V2, "MoneyTransfer", "GetPaymentTotal",
 					new Dictionary<string, object> { { "transfer", amount } });
 
 				return response;
@@ -254,7 +255,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetV2Async<UpdateTransferRequestViewedResult, UpdateTransferRequestViewedError>(2, "MoneyTransfer", "UpdateTransferRequestViewed",
+				var response = await _baseApiService.GetV2Async<UpdateTransferRequestViewedResult, UpdateTransferRequestViewedError>(APIVersion.V2, "MoneyTransfer", "UpdateTransferRequestViewed",
 					new Dictionary<string, object> { { "requestId", requestId } });
 
 				return response;
@@ -269,7 +270,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetV2Async<GetMoneyTransferCustomerDocumentResult, GetMoneyTransferCustomerDocumentError>(2, "MoneyTransfer", "GetLatestCustomerDocument");
+				var response = await _baseApiService.GetV2Async<GetMoneyTransferCustomerDocumentResult, GetMoneyTransferCustomerDocumentError>(APIVersion.V2, "MoneyTransfer", "GetLatestCustomerDocument");
 
 				return response;
 			}
@@ -283,7 +284,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetCoparentAccountStateResult, GetCoparentStateError>(2, "MoneyTransfer", "GetCoparentAccountState");
+                var response = await _baseApiService.GetV2Async<GetCoparentAccountStateResult, GetCoparentStateError>(APIVersion.V2, "MoneyTransfer", "GetCoparentAccountState");
 
                 return response;
             }
@@ -297,7 +298,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(2, "MoneyTransfer", "GetCoparentNotifyLastSent");
+                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(APIVersion.V2, "MoneyTransfer", "GetCoparentNotifyLastSent");
 
                 return response;
             }
@@ -315,7 +316,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(2, "MoneyTransfer", "GetRequestReminderLastSent",
+                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(APIVersion.V2, "MoneyTransfer", "GetRequestReminderLastSent",
                     new Dictionary<string, object> { { "requestId", requestId } });
 
                 return response;
@@ -334,7 +335,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(2, "MoneyTransfer", "NotifyCoparentNotVerified");
+                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(APIVersion.V2, "MoneyTransfer", "NotifyCoparentNotVerified");
 
                 return response;
             }
@@ -348,7 +349,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(2, "MoneyTransfer", "NotifyCoparentRequest",
+                var response = await _baseApiService.GetV2Async<GetMoneyTransferNotificationLogResult, GetNotificationLogError>(APIVersion.V2, "MoneyTransfer", "NotifyCoparentRequest",
                     new Dictionary<string, object> { { "requestId", requestId } });
 
                 return response;
@@ -367,7 +368,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetNewTransferCountResponse, GetNewTransferCountError>(2, "MoneyTransfer", "GetNewTransferCount", null, true);
+                var response = await _baseApiService.GetV2Async<GetNewTransferCountResponse, GetNewTransferCountError>(APIVersion.V2, "MoneyTransfer", "GetNewTransferCount", null, true);
 
                 return response;
             }
@@ -381,7 +382,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.GetV2Async<GetBalanceResult, GetBalanceResultError>(2, "MoneyTransfer", "GetBalance");
+				var response = await _baseApiService.GetV2Async<GetBalanceResult, GetBalanceResultError>(APIVersion.V2, "MoneyTransfer", "GetBalance");
 
 				return response;
 			}
@@ -395,7 +396,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.GetV2Async<GetTransferFeesResult, GetTransferFeesError>(2, "MoneyTransfer", "GetTransferFees");
+                var response = await _baseApiService.GetV2Async<GetTransferFeesResult, GetTransferFeesError>(APIVersion.V2, "MoneyTransfer", "GetTransferFees");
 
                 return response;
             }
@@ -413,7 +414,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(2, "MoneyTransfer", "CreateAndVerifyCustomerForApproval", requestDto);
+				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateAndVerifyCustomerError>(APIVersion.V2, "MoneyTransfer", "CreateAndVerifyCustomerForApproval", requestDto);
 
 				return response;
 			}
@@ -427,7 +428,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateTransferError>(2, "MoneyTransfer", "CreateTransfer", requestDto);
+				var response = await _baseApiService.PostAsync<MoneyTransferIdResponse, CreateTransferError>(APIVersion.V2, "MoneyTransfer", "CreateTransfer", requestDto);
 
 				return response;
 			}
@@ -444,7 +445,7 @@ namespace JaltaRix.Services.Api
 		{
 			try
 			{
-				var response = await _baseApiService.PostAsync<Money, CreateTransferToWalletError>(2, "MoneyTransfer", "CreateTransferToWallet", requestDto);
+				var response = await _baseApiService.PostAsync<Money, CreateTransferToWalletError>(APIVersion.V2, "MoneyTransfer", "CreateTransferToWallet", requestDto);
 
 				return response;
 			}
@@ -462,7 +463,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostAsync<int, UpdateScheduledPaymentStatusError>(2, "MoneyTransfer", "UpdateScheduledPaymentStatus", request);
+                var response = await _baseApiService.PostAsync<int, UpdateScheduledPaymentStatusError>(APIVersion.V2, "MoneyTransfer", "UpdateScheduledPaymentStatus", request);
 
                 return response;
             }
@@ -480,7 +481,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostAsync<int, CreateScheduledPaymentError>(2, "MoneyTransfer", "CreateScheduledPayment", requestDto);
+                var response = await _baseApiService.PostAsync<int, CreateScheduledPaymentError>(APIVersion.V2, "MoneyTransfer", "CreateScheduledPayment", requestDto);
 
                 return response;
             }
@@ -499,7 +500,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<RetryCustomerResult, RetryCustomerError>(2, "MoneyTransfer", "RetryCustomer", requestDto, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<RetryCustomerResult, RetryCustomerError>(APIVersion.V2, "MoneyTransfer", "RetryCustomer", requestDto, timeout: 60000);
 
                 return response;
             }
@@ -519,7 +520,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<RemoveFundingSourceResult, RemoveFundigSourceError>(2, "MoneyTransfer", "RemoveFundingSource", requestDto, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<RemoveFundingSourceResult, RemoveFundigSourceError>(APIVersion.V2, "MoneyTransfer", "RemoveFundingSource", requestDto, timeout: 60000);
 
                 return response;
             }
@@ -537,7 +538,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<UpdateDefaultDestinationFundingSourceResult, UpdateDefaultDestinationFundingSourceError>(2, "MoneyTransfer",
+                var response = await _baseApiService.PostV2Async<UpdateDefaultDestinationFundingSourceResult, UpdateDefaultDestinationFundingSourceError>(APIVersion.V2, "MoneyTransfer",
                     "UpdateDefaultDestinationFundingSource", requestDto, timeout: 60000);
 
                 return response;
@@ -552,7 +553,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(2, "MoneyTransfer", "VerifyMicroDeposit", requestDto, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<VerifyFundingSourceMicroDepositResult, VerifyFundingSourceMicroDepositError>(APIVersion.V2, "MoneyTransfer", "VerifyMicroDeposit", requestDto, timeout: 60000);
 
                 return response;
             }
@@ -566,7 +567,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<CreateTransferRequestResult, CreateTransferRequestError>(2, "MoneyTransfer", "CreateTransferRequest", requestDto, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<CreateTransferRequestResult, CreateTransferRequestError>(APIVersion.V2, "MoneyTransfer", "CreateTransferRequest", requestDto, timeout: 60000);
 
                 return response;
             }
@@ -580,7 +581,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<UpdateTransferRequestResult, UpdateTransferRequestError>(2, "MoneyTransfer", "UpdateTransferRequest", requestDto, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<UpdateTransferRequestResult, UpdateTransferRequestError>(APIVersion.V2, "MoneyTransfer", "UpdateTransferRequest", requestDto, timeout: 60000);
 
                 return response;
             }
@@ -609,7 +610,7 @@ namespace JaltaRix.Services.Api
                 // positional.
                 var fileInfo = new Tuple<string, byte[]>(fileName, fileBytes);
 
-                var response = await _baseApiService.PostV2Async<UploadDocumentResult, UploadDocumentError>(2, "MoneyTransfer", "UploadDocument", queryParameters: queryParams, file: fileInfo, timeout: 60000);
+                var response = await _baseApiService.PostV2Async<UploadDocumentResult, UploadDocumentError>(APIVersion.V2, "MoneyTransfer", "UploadDocument", queryParameters: queryParams, file: fileInfo, timeout: 60000);
 
                 return response;
 			}
@@ -627,7 +628,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var response = await _baseApiService.PostV2Async<UpdateCustomerExpressPayIntroLastViewedResponse, UpdateCustomerExpressPayIntroLastViewedError>(2, "MoneyTransfer",
+                var response = await _baseApiService.PostV2Async<UpdateCustomerExpressPayIntroLastViewedResponse, UpdateCustomerExpressPayIntroLastViewedError>(APIVersion.V2, "MoneyTransfer",
                     "UpdateExpressIntroLastViewed", timeout: 60000);
 
                 return response;

@@ -8,6 +8,7 @@ using ALRITRA.Core.DTOs.UserAccount.Results;
 using ALRITRA.Core.Models.Calling;
 using ALRITRA.Core.Models.Subscription;
 using ALRITRA.Core.Models.UserAccount;
+using ALRITRA.Core.Enums;
 using DTOs = ALRITRA.Core.DTOs;
 
 namespace JaltaRix.Services.Api
@@ -30,7 +31,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<AccountInfo>(1, "MyAccount", "GetAccountInfo");
+                return await _baseApiService.GetAsync<AccountInfo>(APIVersion.V1, "MyAccount", "GetAccountInfo");
             }
             catch (Exception e)
             {
@@ -96,7 +97,7 @@ namespace JaltaRix.Services.Api
 
                 // The value is read as object and turned into a string with ToString, so a
                 // non-string JSON value still yields text.
-                var result = await _baseApiService.GetAsync<object>(1, "MyAccount", "GetCoparentName");
+                var result = await _baseApiService.GetAsync<object>(APIVersion.V1, "MyAccount", "GetCoparentName");
 
                 aRequestResult.Success = result.Success;
                 if (result.Success)
@@ -136,7 +137,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<UserMobilePhoneInfo>(1, "MyAccount", "GetUserMobilePhoneInfo");
+                return await _baseApiService.GetAsync<UserMobilePhoneInfo>(APIVersion.V1, "MyAccount", "GetUserMobilePhoneInfo");
             }
             catch (Exception e)
             {
@@ -148,7 +149,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetAsync<int>(1, "MyAccount", "GetCompleteCallingBalance");
+                return await _baseApiService.GetAsync<int>(APIVersion.V1, "MyAccount", "GetCompleteCallingBalance");
             }
             catch (Exception e)
             {
@@ -164,7 +165,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.SendVerificationCodeResult, DTOs.UserAccount.Results.SendVerificationCodeError>(2, "MyAccount", "SendVerificationCode", requestDto);
+                return await this._baseApiService.PostV2Async<DTOs.UserAccount.Results.SendVerificationCodeResult, DTOs.UserAccount.Results.SendVerificationCodeError>(APIVersion.V2, "MyAccount", "SendVerificationCode", requestDto);
             }
             catch (Exception e)
             {
@@ -268,7 +269,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostAsync(2, "ChangeEmail", string.Empty, null, new Dictionary<string, object>
+                return await this._baseApiService.PostAsync(APIVersion.V2, "ChangeEmail", string.Empty, null, new Dictionary<string, object>
                 {
                     { "newEmail", newEmail },
                 });
@@ -295,7 +296,7 @@ namespace JaltaRix.Services.Api
                     CurrentPassword = currentPassword,
                     NewPassword = newPassword,
                 };
-                return await this._baseApiService.PostAsync<ChangePasswordResult>(1, "ChangePassword", string.Empty, request);
+                return await this._baseApiService.PostAsync<ChangePasswordResult>(APIVersion.V1, "ChangePassword", string.Empty, request);
             }
             catch (Exception e)
             {
@@ -308,7 +309,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 // The flag goes in the parameter dictionary, not in the body, which is null.
-                return await this._baseApiService.PutAsync(1, "MyAccount", "UpdateSendNewMessageEmails", null, new Dictionary<string, object>
+                return await this._baseApiService.PutAsync(APIVersion.V1, "MyAccount", "UpdateSendNewMessageEmails", null, new Dictionary<string, object>
                 {
                     { "sendNewMessageEmails", sendNewMessageEmails },
                 });
@@ -323,7 +324,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PutAsync(1, "MyAccount", "SetRealName", null, new Dictionary<string, object>
+                return await this._baseApiService.PutAsync(APIVersion.V1, "MyAccount", "SetRealName", null, new Dictionary<string, object>
                 {
                     { "firstName", firstName },
                     { "lastName", lastName },
@@ -341,7 +342,7 @@ namespace JaltaRix.Services.Api
             {
                 // This overload takes the parameter dictionary directly, with no separate null
                 // body, unlike the PutAsync calls around it.
-                return await this._baseApiService.PutAsync<DTOs.BaseApiResult>(1, "MyAccount", "ConfirmVerificationCode", new Dictionary<string, object>
+                return await this._baseApiService.PutAsync<DTOs.BaseApiResult>(APIVersion.V1, "MyAccount", "ConfirmVerificationCode", new Dictionary<string, object>
                 {
                     { "verifyCode", verifyCode },
                 });
@@ -356,7 +357,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PutAsync(1, "MyAccount", "UpdateAllowCallsFromOtherUser", null, new Dictionary<string, object>
+                return await this._baseApiService.PutAsync(APIVersion.V1, "MyAccount", "UpdateAllowCallsFromOtherUser", null, new Dictionary<string, object>
                 {
                     { "allowCallsFromOtherUser", allowCallsFromOtherUser },
                 });

@@ -7,6 +7,7 @@ using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Messaging.Requests;
 using ALRITRA.Core.DTOs.Messaging.Results;
 using ALRITRA.Core.Models.Case;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -27,7 +28,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 // A 30000 timeout is given because the full attachment library can be large.
-                return await _baseApiService.GetAsync<List<CaseAttachment>>(1, "attachmentsLib", "GetCaseAttachments", null, 30000);
+                return await _baseApiService.GetAsync<List<CaseAttachment>>(APIVersion.V1, "attachmentsLib", "GetCaseAttachments", null, 30000);
             }
             catch (Exception e)
             {
@@ -41,7 +42,7 @@ namespace JaltaRix.Services.Api
             {
                 // The value comes back untyped as object. The key is spelled "attachmentID" to
                 // match the server parameter name.
-                return await _baseApiService.GetAsync<object>(2, "Attachment", "GetSasUrl", new Dictionary<string, object>() { { "attachmentID", attachmentId } });
+                return await _baseApiService.GetAsync<object>(APIVersion.V2, "Attachment", "GetSasUrl", new Dictionary<string, object>() { { "attachmentID", attachmentId } });
             }
             catch (Exception e)
             {
@@ -55,7 +56,7 @@ namespace JaltaRix.Services.Api
             {
                 // The thread and reply IDs are sent as string form fields next to the file, and
                 // the upload timeout is 120000.
-                return await this._baseApiService.PostAsync(1, "Attachment", string.Empty, null, null, new Dictionary<string, string>
+                return await this._baseApiService.PostAsync(APIVersion.V1, "Attachment", string.Empty, null, null, new Dictionary<string, string>
                 {
                    {"ThreadID", threadID.ToString()},
                    {"ReplyID", replyID.ToString()},

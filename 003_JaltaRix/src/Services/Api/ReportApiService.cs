@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using JaltaRix.Helpers;
 using ALRITRA.Core.DTOs;
 using ALRITRA.Core.DTOs.Calling.Requests;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -29,7 +30,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostAsync(1, "calendarReport", string.Empty, null, null, new Dictionary<string, string>
+                return await this._baseApiService.PostAsync(APIVersion.V1, "calendarReport", string.Empty, null, null, new Dictionary<string, string>
                 {
                     {"Email", emailTo },
                 }, null, 60000, true);
@@ -44,7 +45,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostAsync(1, "infoLibraryReport", string.Empty, null, null, new Dictionary<string, string>
+                return await this._baseApiService.PostAsync(APIVersion.V1, "infoLibraryReport", string.Empty, null, null, new Dictionary<string, string>
                 {
                     {"Email", emailTo },
                 }, null, 60000, true);
@@ -62,7 +63,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostAsync(1, "conversationReport", string.Empty, null, null, new Dictionary<string, string>
+                return await this._baseApiService.PostAsync(APIVersion.V1, "conversationReport", string.Empty, null, null, new Dictionary<string, string>
                 {
                     {"Email", emailTo },
                 }, null, 60000, true);
@@ -77,7 +78,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await this._baseApiService.PostAsync(1, "moneyTransferReport", string.Empty, null, null, new Dictionary<string, string>
+                return await this._baseApiService.PostAsync(APIVersion.V1, "moneyTransferReport", string.Empty, null, null, new Dictionary<string, string>
                 {
                     {"Email", emailTo }
                 }, null, 60000, true);
@@ -102,7 +103,7 @@ namespace JaltaRix.Services.Api
                     ToEmail = toEmail
                 };
 
-                return await this._baseApiService.PostAsync(2, "CallReport", string.Empty, requestDto, null, null, null, 30000);
+                return await this._baseApiService.PostAsync(APIVersion.V2, "CallReport", string.Empty, requestDto, null, null, null, 30000);
             }
             catch (Exception e)
             {
@@ -125,7 +126,7 @@ namespace JaltaRix.Services.Api
                     CallLogItemID = callLogItemId
                 };
 
-                return await this._baseApiService.PostAsync(2, "SingleCallReport", string.Empty, requestDto, null, null, null, 30000);
+                return await this._baseApiService.PostAsync(APIVersion.V2, "SingleCallReport", string.Empty, requestDto, null, null, null, 30000);
             }
             catch (Exception e)
             {
@@ -144,7 +145,7 @@ namespace JaltaRix.Services.Api
                     CallLogItemID = callLogItemId
                 };
 
-                return await this._baseApiService.PostAsync(2, "SingleVideoCallReport", string.Empty, requestDto, null, null, null, 30000);
+                return await this._baseApiService.PostAsync(APIVersion.V2, "SingleVideoCallReport", string.Empty, requestDto, null, null, null, 30000);
             }
             catch (Exception e)
             {
@@ -166,7 +167,7 @@ namespace JaltaRix.Services.Api
                     CallLogItemID = callLogItemId
                 };
 
-                return await this._baseApiService.PostAsync(2, "SingleVoicemailReport", string.Empty, requestDto, null, null, null, 30000);
+                return await this._baseApiService.PostAsync(APIVersion.V2, "SingleVoicemailReport", string.Empty, requestDto, null, null, null, 30000);
             }
             catch (Exception e)
             {

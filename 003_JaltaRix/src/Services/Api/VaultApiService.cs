@@ -6,6 +6,7 @@ using ALRITRA.Core.DTOs.Vault.Requests;
 using ALRITRA.Core.DTOs.Vault.Results;
 using ALRITRA.Core.Models.Vault;
 using JaltaRix.Helpers;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -429,7 +430,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.PostAsync<VaultUploadTokenResult>(1,
+                return await _baseApiService.PostAsync<VaultUploadTokenResult>(APIVersion.V1,
                                                                                "Vault",
                                                                                "uploadtoken",
                                                                                null,

@@ -6,6 +6,7 @@ using ALRITRA.Core.DTOs.LorlaRioCalling.Requests;
 using ALRITRA.Core.DTOs.LorlaRioCalling.Results;
 using ALRITRA.Core.DTOs.VideoCalling.Requests;
 using ALRITRA.Core.DTOs.VideoCalling.Results;
+using ALRITRA.Core.Enums;
 
 namespace JaltaRix.Services.Api
 {
@@ -35,7 +36,7 @@ namespace JaltaRix.Services.Api
                 // The await sits inside the try, so faults from the asynchronous request are
                 // caught here as well as synchronous ones. Callers get a result object in both
                 // cases and never see the exception.
-                return await _baseApiService.GetV2Async<GetVideoCallStatusResult, GetVideoCallStatusError>(2, "VideoCalling", "GetVideoCallStatus", requestDto, true);
+                return await _baseApiService.GetV2Async<GetVideoCallStatusResult, GetVideoCallStatusError>(APIVersion.V2, "VideoCalling", "GetVideoCallStatus", requestDto, true);
             }
             catch (Exception e)
             {
@@ -52,7 +53,7 @@ namespace JaltaRix.Services.Api
             try
             {
                 // Takes no request object, so the server decides whose voicemails are counted.
-                return await _baseApiService.GetV2Async<GetUnseenVoicemailCountResult, GetUnseenVoicemailCountError>(2, "VideoCalling", "GetUnseenVoicemailCount");
+                return await _baseApiService.GetV2Async<GetUnseenVoicemailCountResult, GetUnseenVoicemailCountError>(APIVersion.V2, "VideoCalling", "GetUnseenVoicemailCount");
             }
             catch (Exception e)
             {
@@ -64,7 +65,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetVideoCallResult, GetVideoCallError>(2, "VideoCalling", "GetVideoCall", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoCallResult, GetVideoCallError>(APIVersion.V2, "VideoCalling", "GetVideoCall", requestDto);
             }
             catch (Exception e)
             {
@@ -78,7 +79,7 @@ namespace JaltaRix.Services.Api
             {
                 // Takes no item ID because the server picks the active call. It shares the
                 // GetVideoCall result and error types with GetVideoCallAsync.
-                return await _baseApiService.GetV2Async<GetVideoCallResult, GetVideoCallError>(2, "VideoCalling", "GetActiveVideoCall");
+                return await _baseApiService.GetV2Async<GetVideoCallResult, GetVideoCallError>(APIVersion.V2, "VideoCalling", "GetActiveVideoCall");
             }
             catch (Exception e)
             {
@@ -90,7 +91,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetVideoVoicemailResult, GetVideoVoicemailError>(2, "VideoCalling", "GetVideoVoicemail", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoVoicemailResult, GetVideoVoicemailError>(APIVersion.V2, "VideoCalling", "GetVideoVoicemail", requestDto);
             }
             catch (Exception e)
             {
@@ -102,7 +103,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<UpdateVideoCallStatusResult, UpdateVideoCallStatusError>(2, "VideoCalling", "UpdateVideoCallStatus", requestDto);
+                return await _baseApiService.GetV2Async<UpdateVideoCallStatusResult, UpdateVideoCallStatusError>(APIVersion.V2, "VideoCalling", "UpdateVideoCallStatus", requestDto);
             }
             catch (Exception e)
             {
@@ -117,7 +118,7 @@ namespace JaltaRix.Services.Api
                 // Voicemail status updates reuse the call-status result and error types. A change
                 // to UpdateVideoCallStatusResult or UpdateVideoCallStatusError therefore affects
                 // both this method and UpdateVideoCallStatusAsync.
-                return await _baseApiService.GetV2Async<UpdateVideoCallStatusResult, UpdateVideoCallStatusError>(2, "VideoCalling", "UpdateVoicemailStatus", requestDto);
+                return await _baseApiService.GetV2Async<UpdateVideoCallStatusResult, UpdateVideoCallStatusError>(APIVersion.V2, "VideoCalling", "UpdateVoicemailStatus", requestDto);
             }
             catch (Exception e)
             {
@@ -132,7 +133,7 @@ namespace JaltaRix.Services.Api
                 // The call and voicemail recording methods share GetVideoRecordingResult and
                 // differ only in the action name. The transcript methods below follow the same
                 // split.
-                return await _baseApiService.GetV2Async<GetVideoRecordingResult, GetVideoRecordingError>(2, "VideoCalling", "GetVideoCallRecording", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoRecordingResult, GetVideoRecordingError>(APIVersion.V2, "VideoCalling", "GetVideoCallRecording", requestDto);
             }
             catch (Exception e)
             {
@@ -144,7 +145,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetVideoRecordingResult, GetVideoRecordingError>(2, "VideoCalling", "GetVideoVoicemailRecording", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoRecordingResult, GetVideoRecordingError>(APIVersion.V2, "VideoCalling", "GetVideoVoicemailRecording", requestDto);
             }
             catch (Exception e)
             {
@@ -156,7 +157,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetVideoTranscriptResult, GetVideoTranscriptError>(2, "VideoCalling", "GetVideoCallTranscript", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoTranscriptResult, GetVideoTranscriptError>(APIVersion.V2, "VideoCalling", "GetVideoCallTranscript", requestDto);
             }
             catch (Exception e)
             {
@@ -168,7 +169,7 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                return await _baseApiService.GetV2Async<GetVideoTranscriptResult, GetVideoTranscriptError>(2, "VideoCalling", "GetVideoVoicemailTranscript", requestDto);
+                return await _baseApiService.GetV2Async<GetVideoTranscriptResult, GetVideoTranscriptError>(APIVersion.V2, "VideoCalling", "GetVideoVoicemailTranscript", requestDto);
             }
             catch (Exception e)
             {
@@ -182,7 +183,7 @@ namespace JaltaRix.Services.Api
             {
                 // Takes its own request type, so the item to resolve is identified differently
                 // from the GetItemIDRequest endpoints.
-                return await _baseApiService.GetV2Async<GetRecordingUrlResult, GetRecordingUrlError>(2, "VideoCalling", "GetRecordingUrl", requestDto);
+                return await _baseApiService.GetV2Async<GetRecordingUrlResult, GetRecordingUrlError>(APIVersion.V2, "VideoCalling", "GetRecordingUrl", requestDto);
             }
             catch (Exception e)
             {
@@ -197,7 +198,7 @@ namespace JaltaRix.Services.Api
                 // Logging goes through PostV2Async rather than the Get path the read endpoints
                 // use. Any exception is still turned into a LogActionResult, so a failed log never
                 // throws into the calling flow.
-                return await _baseApiService.PostV2Async<LogActionResult, LogActionError>(2, "VideoCalling", "LogAction", requestDto, null, null, 60000, true);
+                return await _baseApiService.PostV2Async<LogActionResult, LogActionError>(APIVersion.V2, "VideoCalling", "LogAction", requestDto, null, null, 60000, true);
             }
             catch (Exception e)
             {
