@@ -206,7 +206,7 @@ namespace JaltaRix
                     }
 
                     // Client Is Throttled
-                    if (newMessageResponse.StatusCode == (HttpStatusCode) 429)
+                    if (newMessageResponse.StatusCode == HttpStatusCode.TooManyRequests)
                     {
                         await AlertHelper.DisplayAlertAsync(this, "Too Many New Threads", "Please wait 30 seconds before creating a new thread.", "OK");
                         return;

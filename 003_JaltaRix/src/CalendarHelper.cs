@@ -24,7 +24,7 @@ namespace JaltaRix
         /// </summary>
         public static DateTime FirstDayOfWeek(DateTime dateTime)
         {
-            if ((int)dateTime.DayOfWeek == 0)
+            if (dateTime.DayOfWeek == DayOfWeek.Sunday)
                 return dateTime; // return today since it is sunday
 
             // Get the first day of the week, return Sunday

@@ -395,8 +395,7 @@ namespace JaltaRix
                         return;
                     }
 
-                    // 429 has no named member in HttpStatusCode, so it is cast from the number.
-                    if (response.StatusCode == (HttpStatusCode)429)
+                    if (response.StatusCode == HttpStatusCode.TooManyRequests)
                     {
                         await AlertHelper.DisplayAlertAsync(
                             this,
