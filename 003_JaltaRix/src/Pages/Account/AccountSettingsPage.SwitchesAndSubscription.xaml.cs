@@ -329,14 +329,12 @@ namespace JaltaRix.Pages.Account
 
                 if (value)
                 {
-                    // Despite its name, this variable is true when the latest calling terms have
-                    // been accepted, so the negated branch below runs only when they have not.
-                    var hasNotAcceptedTOS = await FetchHasUserAcceptedLatestCallingTOS();
+                    var hasAcceptedLatestTos = await FetchHasUserAcceptedLatestCallingTOS();
 
                     // Terms not accepted: show the agreement popover, then force the switch back
                     // off silently so the off state does not raise another toggle and server
                     // update.
-                    if (!hasNotAcceptedTOS)
+                    if (!hasAcceptedLatestTos)
                     {
                         await ShowPopupPageAsync(new CallingAgreementPopover(this, false));
                         // initialSetup true is used here only to set the switch without its
@@ -390,8 +388,8 @@ namespace JaltaRix.Pages.Account
             {
                 if (e.Value)
                 {
-                    var hasNotAcceptedTOS = await FetchHasUserAcceptedLatestCallingTOS();
-                    if (!hasNotAcceptedTOS)
+                    var hasAcceptedLatestTos = await FetchHasUserAcceptedLatestCallingTOS();
+                    if (!hasAcceptedLatestTos)
                     {
                         // Setting IsToggled here raises this handler again with false, which skips
                         // the terms check and sends an audio-only update before the popover opens.

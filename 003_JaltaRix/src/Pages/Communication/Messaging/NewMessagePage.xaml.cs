@@ -382,8 +382,8 @@ namespace JaltaRix.Pages.Communication.Messaging
         private async Task<bool> ValidateAttachment(PhoneAttachment phoneAttachment)
         {
             //check if filename has forbidden characters
-            var containsForbiddenChars = await AttachmentHelper.IsFilenameValid(phoneAttachment.Name);
-            if (!containsForbiddenChars)
+            var isValidFilename = await AttachmentHelper.IsFilenameValid(phoneAttachment.Name);
+            if (!isValidFilename)
             {
                 var forbiddenCharsStr = String.Join(" ",
                     AzureAppConfigData.FilenameForbiddenCharacters.ToCharArray());
