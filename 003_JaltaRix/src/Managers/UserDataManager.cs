@@ -280,7 +280,7 @@ public class UserDataManager
         try
         {
             // Terms type 1 is the general terms; type 2 below is the calling terms.
-            var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(1);
+            var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppGeneral);
             if (!result.Success) return false;
 
             // Value.Value assumes the returned nullable holds a value and throws if it does not,
@@ -310,7 +310,7 @@ public class UserDataManager
     {
         try
         {
-            var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2);
+            var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
             if (!result.Success) return false;
 
             UserData.CallingTosAccepted = result.Value.Value;

@@ -50,7 +50,7 @@ namespace JaltaRix.Pages.Account {
 
         public async Task FetchLatestCallingTOS() {
             try {
-                var result = await _termsOfServiceApiService.GetLatestTosTypeAsync(2);
+                var result = await _termsOfServiceApiService.GetLatestTosTypeAsync(TermsOfServiceType.MobileAppCalling);
             
                 if (result.Success) {
                     // Accept is enabled only after the terms load, so Tos is set before

@@ -43,7 +43,7 @@ namespace JaltaRix.Pages.Account
                 if (DependencyService.Get<Interfaces.IConnectivity>().HasInternetAccess())
                 {
                     //trigger service to make request to the api endpoint to fetch latest terms of service only if it's source type GENERAL
-                    var response = await _termsOfServiceApiService.GetLatestTosTypeAsync(1);
+                    var response = await _termsOfServiceApiService.GetLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppGeneral);
                     //if fetching TOS is not successful then return
                     if (!response.Success)
                         return;

@@ -463,7 +463,7 @@ namespace JaltaRix.Pages.Communication
         {
             try
             {
-                var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2);
+                var result = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
                 // A failed request returns false, the same as not accepted. Only a successful
                 // result reads the wrapped value.
                 return !result.Success ? result.Success : result.Value.Value;

@@ -125,7 +125,7 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
             {
                 // Type 2 is the terms type checked before calling. If it has not been accepted,
                 // show the calling agreement instead of starting a session.
-                var hasAcceptedTosResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2);
+                var hasAcceptedTosResult = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
 
                 if (!hasAcceptedTosResult.Value.Value)
                 {
