@@ -6,9 +6,6 @@ namespace JaltaRix.XamarinCore.Interfaces.VideoCallingV2
 {
     public interface INativeVideoCallManager
     {
-        /// <summary>
-        /// The parameter is named callGuid but takes all the call parameters.
-        /// </summary>
-        IVideoCall CreateNativeVideoCall(VideoCallParameters callGuid);
+        IVideoCall CreateNativeVideoCall(VideoCallParameters callParams);
     }
 }
