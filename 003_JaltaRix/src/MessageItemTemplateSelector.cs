@@ -59,9 +59,9 @@ namespace JaltaRix {
                 // Items that are not ViewMessagePageListViewModel get a fresh empty DataTemplate
                 // rather than null, so the list renders a blank row instead of failing.
                 if (!(item is ViewMessagePageListViewModel view)) return new DataTemplate();
-                // Only a Position value of zero goes to the left side. Every other value,
+                // Only Left goes to the left side. Every other value,
                 // including any future enum member, falls to the right-hand switch.
-                if ((int)view.Position == 0) {
+                if (view.Position == ListViewPosition.Left) {
                     // Left Side...
                     switch (view.ItemType) {
                         case ALRITRA.Core.Models.Messaging.ThreadItemType.Message: {
