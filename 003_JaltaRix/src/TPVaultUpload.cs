@@ -224,8 +224,8 @@ namespace JaltaRix
 
         private int CalculateChunkCount(long fileSize, long chunkSizeBytes)
         {
-            double dblRet = Math.Ceiling((double)fileSize / (double)chunkSizeBytes);
-            return (int)dblRet;
+            double chunkCount = Math.Ceiling((double)fileSize / (double)chunkSizeBytes);
+            return (int)chunkCount;
         }
 
         /// <summary>
@@ -286,12 +286,12 @@ namespace JaltaRix
         {
             // Example: chunk 1 of 32768-byte chunks in a 100000-byte file gives 65536/100000,
             // which rounds to 66%. The last chunk can pass 100 and is capped.
-            double dbl = Math.Round((((((double)nChunkNumber) + 1d) * nChunkSize) / fileSize) * 100d, MidpointRounding.AwayFromZero);
-            if (dbl > 100d)
+            double percent = Math.Round((((((double)nChunkNumber) + 1d) * nChunkSize) / fileSize) * 100d, MidpointRounding.AwayFromZero);
+            if (percent > 100d)
             {
-                dbl = 100d;
+                percent = 100d;
             }
-            return (int)dbl;
+            return (int)percent;
         }
 
         #endregion

@@ -354,9 +354,9 @@ namespace JaltaRix.Pages.Journal
                 {
                     //This is an ios bug in xamarin:
                     //https://github.com/xamarin/Xamarin.Forms/issues/3117 
-                    var tmp = JournalEntryEditor.Text;
+                    var currentText = JournalEntryEditor.Text;
                     JournalEntryEditor.Text = string.Empty;
-                    JournalEntryEditor.Text = tmp;
+                    JournalEntryEditor.Text = currentText;
                 }
             }
             catch (Exception ex)

@@ -115,9 +115,9 @@ namespace JaltaRix.Pages.Journal
                     // update, not changed in place.
                     var newSource = new List<TPDisplayEntry>();
 
-                    foreach (var t in _entries)
+                    foreach (var entry in _entries)
                     {
-                        newSource.Add(new TPDisplayEntry(t));
+                        newSource.Add(new TPDisplayEntry(entry));
                     }
 
                     var viewModelSource = new ObservableCollection<TPDisplayEntry>(newSource);
@@ -141,9 +141,9 @@ namespace JaltaRix.Pages.Journal
 
                     var newSource = new List<TPDisplayEntry>();
 
-                    foreach (var t in _searchResults)
+                    foreach (var entry in _searchResults)
                     {
-                        newSource.Add(new TPDisplayEntry(t));
+                        newSource.Add(new TPDisplayEntry(entry));
                     }
 
                     var viewModelSource = new ObservableCollection<TPDisplayEntry>(newSource);

@@ -170,8 +170,8 @@ namespace JaltaRix.Views.Journal
                 // that item's BindingContext; any other sender or context is ignored.
                 if (sender is MenuItem menuItem)
                 {
-                    var obj = menuItem.BindingContext;
-                    if (obj is TPJournalAttachment attachment)
+                    var bindingContext = menuItem.BindingContext;
+                    if (bindingContext is TPJournalAttachment attachment)
                     {
                         if (!await UserDialogs.Instance.ConfirmAsync("Are you sure you want to delete this attachment?", "Confirm Delete", "Delete"))
                         {
