@@ -162,8 +162,8 @@ namespace JaltaRix
             IProgressDialog dlgLoading = null;
             try
             {
-                var tp = DependencyService.Get<IConnectivity>();
-                if(tp.HasInternetAccess())
+                var connectivity = DependencyService.Get<IConnectivity>();
+                if(connectivity.HasInternetAccess())
                 {
                     TPCalendarEntry entry = new TPCalendarEntry();
                     entry.OwnerID = AppSettings.UserID;

@@ -59,13 +59,13 @@ namespace JaltaRix.Pages.Account
 
                     IsErrorVisible = false;
 
-                    Acr.UserDialogs.AlertConfig d = new AlertConfig();
-                    d.Title = "Password Reset Email Requested";
-                    d.Message = $"An email will be sent to {EmailEntryField.Text} with further instructions for resetting your account's password.";
+                    Acr.UserDialogs.AlertConfig alertConfig = new AlertConfig();
+                    alertConfig.Title = "Password Reset Email Requested";
+                    alertConfig.Message = $"An email will be sent to {EmailEntryField.Text} with further instructions for resetting your account's password.";
                     // Closing the confirmation pops this page off the navigation stack.
-                    d.OnAction = Close;
+                    alertConfig.OnAction = Close;
 
-                    UserDialogs.Instance.Alert(d);
+                    UserDialogs.Instance.Alert(alertConfig);
                 }
                 else
                 {

@@ -220,7 +220,7 @@ namespace JaltaRix.Pages.CalendarV2
             TapGestureRecognizer infoTap = new TapGestureRecognizer();
             infoTap.Tapped += InfoButton_Tapped;
 
-            StackLayout nsp = new StackLayout
+            StackLayout monthHeaderLayout = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
@@ -271,7 +271,7 @@ namespace JaltaRix.Pages.CalendarV2
                 }
             };
 
-            rootLayout.Children.Add(nsp);
+            rootLayout.Children.Add(monthHeaderLayout);
 
             StackLayout contentLayout = new StackLayout();
 

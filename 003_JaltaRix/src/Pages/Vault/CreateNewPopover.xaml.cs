@@ -52,7 +52,7 @@ namespace JaltaRix.Pages.Vault
             try
             {
                 // The prompt caps the typed name at 50 characters.
-                PromptConfig c = new PromptConfig
+                PromptConfig promptConfig = new PromptConfig
                 {
                     InputType = InputType.Name,
                     CancelText = "Cancel",
@@ -63,7 +63,7 @@ namespace JaltaRix.Pages.Vault
                     MaxLength = 50
                 };
 
-                PromptResult result = await UserDialogs.Instance.PromptAsync(c);
+                PromptResult result = await UserDialogs.Instance.PromptAsync(promptConfig);
                 if (result.Ok)
                 {
                     NewFolderParam folderData = new NewFolderParam();

@@ -17,10 +17,10 @@ namespace JaltaRix.Pages.InfoLibrary.Templates
         {
             // Throws unless the cell is bound to an InfoLibraryTab; a null context is sent as
             // null.
-            var ct = (InfoLibraryTab)BindingContext;
+            var tab = (InfoLibraryTab)BindingContext;
 
             // Subscribers must match this key and the Application sender type.
-            MessagingCenter.Send(Application.Current, "OpenOptionsForTab", ct);
+            MessagingCenter.Send(Application.Current, "OpenOptionsForTab", tab);
         }
     }
 }
