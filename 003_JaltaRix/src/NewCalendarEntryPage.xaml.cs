@@ -123,11 +123,11 @@ namespace JaltaRix
             {
                 if(e.PropertyName == TimePicker.TimeProperty.PropertyName)
                 {
-                    var endtp = sender as TimePicker;
+                    var endPicker = sender as TimePicker;
                     // This keeps the end from falling before the start on the same day. Setting
                     // EndTimePicker.Time here raises this handler again, but then the new time is
                     // later than the start, so it stops after one pass.
-                    if(endtp.Time < StartTimePicker.Time)
+                    if(endPicker.Time < StartTimePicker.Time)
                     {
                         EndTimePicker.Time = StartTimePicker.Time.Add(TimeSpan.FromMinutes(1));
                     }

@@ -192,7 +192,7 @@ namespace JaltaRix
 
         private List<ChunkHeader> BuildChunkList(int nChunkCount)
         {
-            List<ChunkHeader> ret = new List<ChunkHeader>();
+            List<ChunkHeader> chunkHeaders = new List<ChunkHeader>();
             for (int nIndex = 0; nIndex < nChunkCount; nIndex++)
             {
                 var chunkHeader = new ChunkHeader()
@@ -200,19 +200,19 @@ namespace JaltaRix
                     ChunkNumber = nIndex,
                     BlockID = GetAzureBlockID(nIndex)
                 };
-                ret.Add(chunkHeader);
+                chunkHeaders.Add(chunkHeader);
             }
-            return ret;
+            return chunkHeaders;
         }
 
         private List<string> BuildBlockIDList(int nChunkCount)
         {
-            List<string> ret = new List<string>();
+            List<string> blockIds = new List<string>();
             for (int nIndex = 0; nIndex < nChunkCount; nIndex++)
             {
-                ret.Add(GetAzureBlockID(nIndex));
+                blockIds.Add(GetAzureBlockID(nIndex));
             }
-            return ret;
+            return blockIds;
         }
 
         private async Task CommitBlobAsync()

@@ -169,8 +169,8 @@ namespace JaltaRix
                     var response = await RestHelper.GetThreadViewItemAsync(newParam.ItemID);
                     if (response.ResponseStatus != RestSharp.ResponseStatus.Completed) return;
                     if (response.StatusCode != HttpStatusCode.OK) return;
-                    var tItem = response.Data;
-                    SafeAddThreadItem(tItem);
+                    var newThreadItem = response.Data;
+                    SafeAddThreadItem(newThreadItem);
                     // No full refresh, so the scroll position stays where it is.
                     UpdateConversationListView(false);
                 }

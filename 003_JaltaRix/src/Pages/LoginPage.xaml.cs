@@ -467,8 +467,8 @@ namespace JaltaRix.Pages
 		{
 			try
 			{
-				var mPopup = sender as Rebrand.Pages.Navigation.VerifyCodePopup;
-				if (mPopup.IsCancelled)
+				var verifyCodePopup = sender as Rebrand.Pages.Navigation.VerifyCodePopup;
+				if (verifyCodePopup.IsCancelled)
 				{
 					//This indicates they cancelled out of the 2FA screen
 					//don't do anything, take them back to the Login page.
@@ -477,20 +477,20 @@ namespace JaltaRix.Pages
 
 				var token = new MfaTokenData
 				{
-					LoginLogId = mPopup.LoginLogId,
-					MfaSmsCode = mPopup.MfaSmsCode
+					LoginLogId = verifyCodePopup.LoginLogId,
+					MfaSmsCode = verifyCodePopup.MfaSmsCode
 				};
 				
-				if (mPopup.ShouldUseBiometricLogin)
+				if (verifyCodePopup.ShouldUseBiometricLogin)
 				{
 					// isMfaBiometricFlow skips the second biometric scan, because the user already
 					// passed one before the server asked for the code.
-					await InitiateLoginProcess(mPopup.LoginRequest, token, true, true);
+					await InitiateLoginProcess(verifyCodePopup.LoginRequest, token, true, true);
 				}
 				else
 				{
 					// login as usual
-					await InitiateLoginProcess(mPopup.LoginRequest, token);
+					await InitiateLoginProcess(verifyCodePopup.LoginRequest, token);
 				}
 				
 				

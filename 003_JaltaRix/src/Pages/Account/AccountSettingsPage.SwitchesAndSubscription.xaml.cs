@@ -603,12 +603,12 @@ namespace JaltaRix.Pages.Account
         {
             // Remaining minutes and transcription length are not part of this request;
             // only the video setting changes.
-            SetAllowsVideoCallsRequest tempRequest = new SetAllowsVideoCallsRequest
+            SetAllowsVideoCallsRequest allowsVideoCallsRequest = new SetAllowsVideoCallsRequest
             {
                 AllowsVideoCalls = value
             };
 
-            SetAllowsVideoCallsResult result = await _callingApiService.SetAllowsVideoCallsAsync(tempRequest);
+            SetAllowsVideoCallsResult result = await _callingApiService.SetAllowsVideoCallsAsync(allowsVideoCallsRequest);
         }
 
         public async Task UpdateSendNewMessageEmailsAsync(bool sendEmails)

@@ -184,13 +184,13 @@ namespace JaltaRix.Pages.Journal
             {
                 if (e.SelectedItem == null) return;
 
-                var tempEntry = e.SelectedItem as JournalEntry;
+                var selectedEntry = e.SelectedItem as JournalEntry;
 
                 // Clearing the selection lets the same row be tapped again later. The handler
                 // re-enters with a null item, which the check above ignores.
                 JournalListView.SelectedItem = null;
 
-                await PushNavigationPage(new JournalEditorPage(tempEntry), false, false);
+                await PushNavigationPage(new JournalEditorPage(selectedEntry), false, false);
             }
             catch (Exception ex)
             {

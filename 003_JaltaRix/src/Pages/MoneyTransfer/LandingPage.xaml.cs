@@ -86,14 +86,14 @@ namespace JaltaRix.Pages.MoneyTransfer
             {
                 if (!FirstLoadComplete)
                 {
-                    Func<Task> someTask = async () =>
+                    Func<Task> fetchAndRoute = async () =>
                     {
                         MoneyTransferUiPath determinedPath = await FetchMoneyTransferData().ConfigureAwait(false);
 
                         DeterminePath(determinedPath);
                     };
 
-                    BackgroundTaskHelper.TryRun(someTask);
+                    BackgroundTaskHelper.TryRun(fetchAndRoute);
                 }
             }
             catch (Exception ex)

@@ -932,8 +932,8 @@ namespace JaltaRix.Pages.Vault
 
                 // A new collection is assigned on every refresh. The list is replaced rather than
                 // changed item by item.
-                ObservableCollection<ALRITRA.Core.Models.Vault.VaultItem> oData = new ObservableCollection<ALRITRA.Core.Models.Vault.VaultItem>(data);
-                VaultItemsListView.ItemsSource = oData;
+                ObservableCollection<ALRITRA.Core.Models.Vault.VaultItem> observableItems = new ObservableCollection<ALRITRA.Core.Models.Vault.VaultItem>(data);
+                VaultItemsListView.ItemsSource = observableItems;
 
             }
             catch (Exception ex)
@@ -1321,9 +1321,9 @@ namespace JaltaRix.Pages.Vault
             // layout is refreshed afterwards so the label and icon match.
             if (App.VaultUploadManager.Stopped)
             {
-                var conf = await UserDialogs.Instance.ConfirmAsync("Resume Uploads?", okText: "Resume");
+                var confirmed = await UserDialogs.Instance.ConfirmAsync("Resume Uploads?", okText: "Resume");
 
-                if (conf)
+                if (confirmed)
                 {
                     await App.VaultUploadManager.ResumeQueue();
 
@@ -1341,8 +1341,8 @@ namespace JaltaRix.Pages.Vault
             }
             else
             {
-                var conf = await UserDialogs.Instance.ConfirmAsync("Pause Uploads?");
-                if (conf)
+                var confirmed = await UserDialogs.Instance.ConfirmAsync("Pause Uploads?");
+                if (confirmed)
                 {
                     App.VaultUploadManager.PauseQueue();
                     await UpdateUploadLayoutAsync(false);

@@ -83,45 +83,45 @@ namespace JaltaRix.Services.Api
         {
             try
             {
-                var aRequestResult = new ApiRequestResult<string>();
+                var nameResult = new ApiRequestResult<string>();
 
                 // The co-parent name is served from the app memory cache when present. An empty
                 // cached string counts as a miss and goes back to the server.
                 var fromCache = App.GetMemoryCache<string>("_coparentName");
                 if (!string.IsNullOrEmpty(fromCache))
                 {
-                    aRequestResult.Value = fromCache;
-                    aRequestResult.Success = true;
-                    return aRequestResult;
+                    nameResult.Value = fromCache;
+                    nameResult.Success = true;
+                    return nameResult;
                 }
 
                 // The value is read as object and turned into a string with ToString, so a
                 // non-string JSON value still yields text.
                 var result = await _baseApiService.GetAsync<object>(APIVersion.V1, "MyAccount", "GetCoparentName");
 
-                aRequestResult.Success = result.Success;
+                nameResult.Success = result.Success;
                 if (result.Success)
                 {
                     // A successful call with a null value returns Success true and a null Value,
                     // and nothing is cached, so the next call asks the server again.
                     if (result.Value != null)
                     {
-                        aRequestResult.Value = result.Value.ToString();
+                        nameResult.Value = result.Value.ToString();
                         // The name is cached for one day from now. The server is not asked again
                         // until the entry expires or is replaced.
-                        App.SetMemoryCache<string>("_coparentName", aRequestResult.Value, DateTimeOffset.Now.AddDays(1));
+                        App.SetMemoryCache<string>("_coparentName", nameResult.Value, DateTimeOffset.Now.AddDays(1));
                     }
                 }
                 else
                 {
-                    aRequestResult.ErrorCode = result.ErrorCode;
-                    aRequestResult.ErrorMessage = result.ErrorMessage;
+                    nameResult.ErrorCode = result.ErrorCode;
+                    nameResult.ErrorMessage = result.ErrorMessage;
                     // On a server-side failure the value is "?", so the caller can still show
                     // something even when Success is false.
-                    aRequestResult.Value = "?";
+                    nameResult.Value = "?";
                 }
 
-                return aRequestResult;
+                return nameResult;
             }
             catch (Exception e)
             {

@@ -17,8 +17,8 @@ namespace JaltaRix.Pages.CalendarV2.TemplateSelectors
         {
             try
             {
-                var aptm = item as AgendaAppointment;
-                return aptm.IsEditable ? MyAppointment : CoparentAppointment;
+                var appointment = item as AgendaAppointment;
+                return appointment.IsEditable ? MyAppointment : CoparentAppointment;
             }
             catch (Exception e)
             {

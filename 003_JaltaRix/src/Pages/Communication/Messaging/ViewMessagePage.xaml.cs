@@ -693,7 +693,7 @@ namespace JaltaRix.Pages.Communication.Messaging
 
                     progressDialog = UserDialogs.Instance.Loading("", null, null, true);
                     
-                    NewReplyParam nrp = new NewReplyParam()
+                    NewReplyParam newReplyParam = new NewReplyParam()
                     {
                         Message = Chatbox.Text,
                         ThreadID = ViewModel.ThreadID
@@ -728,7 +728,7 @@ namespace JaltaRix.Pages.Communication.Messaging
                             files.Add(file);
                         }
 
-                        nrp.Files = files;
+                        newReplyParam.Files = files;
                     }
 
                     var vaultFiles = new List<int>();
@@ -739,13 +739,13 @@ namespace JaltaRix.Pages.Communication.Messaging
                             vaultFiles.Add(vaultAttach.ItemID);
                         }
 
-                        nrp.VaultFiles = vaultFiles;
+                        newReplyParam.VaultFiles = vaultFiles;
                     }
 
 
                     // Phone files are sent as storage blob references, and vault files as item
                     // IDs. Either list stays null when nothing of that kind is attached.
-                    var result = await _messagingApiService.PostReplyAsync(nrp);
+                    var result = await _messagingApiService.PostReplyAsync(newReplyParam);
 
                     progressDialog?.Hide();
 

@@ -111,14 +111,14 @@ namespace JaltaRix.Pages.Signup.CreateAccount
                 // under the selected country. If that does not validate, the raw text is parsed
                 // again with the region as default, which covers a number the user typed with its
                 // own "+" prefix.
-                PhoneNumber num = _phoneNumberUtil.Parse(_selectedCountryCode.Code + phoneNumber, null);
+                PhoneNumber parsedNumber = _phoneNumberUtil.Parse(_selectedCountryCode.Code + phoneNumber, null);
 
                 // validate if they put their number with country code or not
-                if (!_phoneNumberUtil.IsValidNumber(num))
+                if (!_phoneNumberUtil.IsValidNumber(parsedNumber))
                 {
-                    num = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
+                    parsedNumber = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
 
-                    if (!_phoneNumberUtil.IsValidNumber(num))
+                    if (!_phoneNumberUtil.IsValidNumber(parsedNumber))
                     {
                         // error display
                         InvalidNumberLabel.IsVisible = true;
@@ -130,7 +130,7 @@ namespace JaltaRix.Pages.Signup.CreateAccount
                 // Sent as "+" followed by country code and national number, with no separators.
                 // For example, country code 1 and national number 2025550123 give "+12025550123".
                 // The popup receives the same string.
-                var req = new EnableMfaSmsRequest() { PhoneNumber = string.Format("+{0}{1}", num.CountryCode, num.NationalNumber) };
+                var req = new EnableMfaSmsRequest() { PhoneNumber = string.Format("+{0}{1}", parsedNumber.CountryCode, parsedNumber.NationalNumber) };
 
                 var result = await _myAccountApiService.EnableMfaSmsAsync(req);
 
@@ -306,14 +306,14 @@ namespace JaltaRix.Pages.Signup.CreateAccount
             bool fieldsPassValid = true;
 
             var phoneNumber = PhoneNumberEntry.Text.Trim();
-            PhoneNumber num = _phoneNumberUtil.Parse(_selectedCountryCode.Code + phoneNumber, null);
+            PhoneNumber parsedNumber = _phoneNumberUtil.Parse(_selectedCountryCode.Code + phoneNumber, null);
 
             // validate if they put their number with country code or not
-            if (!_phoneNumberUtil.IsValidNumber(num))
+            if (!_phoneNumberUtil.IsValidNumber(parsedNumber))
             {
-                num = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
+                parsedNumber = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
 
-                if (!_phoneNumberUtil.IsValidNumber(num))
+                if (!_phoneNumberUtil.IsValidNumber(parsedNumber))
                 {
                     fieldsPassValid = false;
                 }

@@ -522,15 +522,15 @@ namespace JaltaRix.Pages.Signup.GuidedMatching
 			{
 				// Null or empty box texts add nothing, so the string holds only the characters
 				// that are present.
-				var test = "";
-				test += FirstCodeEntry.Text;
-				test += SecondCodeEntry.Text;
-				test += ThirdCodeEntry.Text;
-				test += FourthCodeEntry.Text;
-				test += FifthCodeEntry.Text;
-				test += SixthCodeEntry.Text;
+				var enteredCode = "";
+				enteredCode += FirstCodeEntry.Text;
+				enteredCode += SecondCodeEntry.Text;
+				enteredCode += ThirdCodeEntry.Text;
+				enteredCode += FourthCodeEntry.Text;
+				enteredCode += FifthCodeEntry.Text;
+				enteredCode += SixthCodeEntry.Text;
 
-				if (!string.IsNullOrEmpty(test))
+				if (!string.IsNullOrEmpty(enteredCode))
 				{
 					ShowCheckingStatusIndicator(true);
 					// Inputs stay read-only after the request, whatever the result. Only
@@ -542,7 +542,7 @@ namespace JaltaRix.Pages.Signup.GuidedMatching
 
 					var request = new ValidateMatchCodeRequest
 					{
-						MatchCode = test
+						MatchCode = enteredCode
 					};
 
 					var result = await _signUpApiService.ValidateMatchCodeAsync(request);
