@@ -160,14 +160,14 @@ namespace JaltaRix
             UploadCompleted?.Invoke(this);
         }
 
-        public static async Task<IRestResponse> FileControllerPost(PrideTor.FileParam p)
+        public static async Task<IRestResponse> FileControllerPost(PrideTor.FileParam fileParam)
         {
             var client = new RestClient("http://devserver.example/MobileSite/");
             var request = new RestRequest("api/vault/file", Method.POST)
             {
                 RequestFormat = DataFormat.Json,
             };
-            request.AddJsonBody(p);
+            request.AddJsonBody(fileParam);
             request.Timeout = 15000;
 
             return await client.ExecuteTaskAsync(request);
