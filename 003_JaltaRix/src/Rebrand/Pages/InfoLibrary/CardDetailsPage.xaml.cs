@@ -380,7 +380,7 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             try
             {
                 // The edit page gets this page so it can call RefreshCard when it is done.
-                var editCardPage = new CreateCardPage(this, (InfoLibraryCard)Card);
+                var editCardPage = new CreateCardPage(this, Card);
                 await PushPageAsync(editCardPage, false);
             }
             catch (Exception ex) { RaygunHelper.SendInBackground(ex); }

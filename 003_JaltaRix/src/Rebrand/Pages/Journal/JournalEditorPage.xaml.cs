@@ -980,24 +980,24 @@ namespace JaltaRix.Rebrand.Pages.Journal
         {
             try
             {
-                // Each action is an async lambda cast to Action, so any exception it throws is not
+                // Each action is an async lambda run as an Action, so any exception it throws is not
                 // caught by this try block.
                 ActionSheetConfig ac = new ActionSheetConfig()
                                     .SetCancel("Cancel", null, null)
-                                    .Add("Use Camera", (Action)(async () =>
+                                    .Add("Use Camera", async () =>
                                     {
                                         await _attachmentService.TakePhotoAsync();
 
-                                    }), null)
-                                    .Add("Photos", (Action)(async () =>
+                                    }, null)
+                                    .Add("Photos", async () =>
                                     {
                                         await _attachmentService.PickPhotoAsync();
 
-                                    }), null)
-                                    .Add("Videos", (Action)(async () =>
+                                    }, null)
+                                    .Add("Videos", async () =>
                                     {
                                         await _attachmentService.PickVideoAsync();
-                                    }), null);
+                                    }, null);
 
                 UserDialogs.Instance.ActionSheet(ac);
             }
@@ -1144,7 +1144,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                 else
                 {
                     ActionSheetConfig ac = new ActionSheetConfig().SetCancel("Cancel", null, null);
-                    ac.Add("Download", (Action)(async () =>
+                    ac.Add("Download", async () =>
                     {
                         ApiRequestResult<object> result = await this._journalApiService.GetJournalAttachmentSasUrlAsync(attachment.ItemID);
                         if (result.Success == false)
@@ -1156,7 +1156,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
                         var url = result.Value.ToString();
 
                         await this.AttemptDownloadAsync(url, attachment.FileName);
-                    }), null);
+                    }, null);
 
                     UserDialogs.Instance.ActionSheet(ac);
                 }

@@ -95,7 +95,7 @@ namespace JaltaRix.Rebrand.Pages.Payments
             {
                 // Throws if nothing is selected, but Apply is only enabled after a selection; the
                 // catch reports any failure instead of crashing.
-                var dateTimeRange = Calendar.SelectedRange as DateTimeRange;
+                var dateTimeRange = Calendar.SelectedRange;
                 // The cast applies the device's local offset to the selected dates.
                 StartDateTime = (DateTimeOffset)dateTimeRange.From;
                 EndDateTime = (DateTimeOffset)dateTimeRange.To;

@@ -229,7 +229,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                         MessagingCenter.Send(Xamarin.Forms.Application.Current, "UpdateLocalVaultItem", _vaultItem);
                         // Starring can change the order of a starred-first list, so views are
                         // asked to re-sort as well as refresh the item.
-                        MessagingCenter.Send(Xamarin.Forms.Application.Current, "UpdateListViewSorting", (int)0);
+                        MessagingCenter.Send(Xamarin.Forms.Application.Current, "UpdateListViewSorting", 0);
                     }
                 }
                 else

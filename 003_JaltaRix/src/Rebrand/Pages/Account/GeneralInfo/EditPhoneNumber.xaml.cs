@@ -162,7 +162,7 @@ namespace JaltaRix.Rebrand.Pages.Account.GeneralInfo
 
                 _phoneNumberUtil = PhoneNumberUtil.GetInstance();
 
-                CountryCodePicker.ItemsSource = (IList)_countryCodes;
+                CountryCodePicker.ItemsSource = _countryCodes;
                 CountryCodePicker.ItemDisplayBinding = new Binding($"{nameof(CountryCode.CountryDisplayText)}");
                 CountryCodePicker.SelectedIndexChanged += CountryCodePicker_SelectedIndexChanged;
 

@@ -47,7 +47,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
             try
             {
                 var response = await _termsOfServiceApiService.GetLatestTosTypeAsync(
-                    (int)TermsOfServiceType.TPCALLING
+                    TermsOfServiceType.TPCALLING
                 );
 
                 if (response.Success)

@@ -37,8 +37,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
                 ActionIconsVisible = true,
                 ActionItem2ResourceId = "ellipsis-purple.svg"
             };
-            (this.PageHeader as Xaml.Components.NavigationHeader).BackButtonEvent += NavHeader_BackButtonEvent;
-            (this.PageHeader as Xaml.Components.NavigationHeader).ActionIcon2Event += NavHeader_OptionsSelected;
+            this.PageHeader.BackButtonEvent += NavHeader_BackButtonEvent;
+            this.PageHeader.ActionIcon2Event += NavHeader_OptionsSelected;
             this.Content = new Xaml.BaseStackLayout
             {
                 Children =
