@@ -1,17 +1,17 @@
 namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 {
     /// <summary>
-    /// The loaders behind the plan carousel's card template: bpz builds a plan card
-    /// (ComparePlansPage.PlanCardTemplate.xaml.cs), bqa a row of its feature list (CreateFeatureItemTemplate).
+    /// The loaders behind the plan carousel's card template: PlanCardLoader builds a plan card
+    /// (ComparePlansPage.PlanCardTemplate.xaml.cs), FeatureItemLoader a row of its feature list (CreateFeatureItemTemplate).
     /// </summary>
     public partial class ComparePlansPage
     {
-        private sealed partial class bpz
+        private sealed partial class PlanCardLoader
         {
             internal object[] parentValues;
             internal ComparePlansPage root;
 
-            private sealed class bqa
+            private sealed class FeatureItemLoader
             {
                 internal object[] parentValues;
                 internal ComparePlansPage root;

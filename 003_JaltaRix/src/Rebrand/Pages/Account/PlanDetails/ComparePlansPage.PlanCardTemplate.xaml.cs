@@ -9,7 +9,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 {
 	public partial class ComparePlansPage : global::JaltaRix.Rebrand.Xaml.Controls.BaseSubPage
 	{
-		private sealed partial class bpz
+		private sealed partial class PlanCardLoader
 		{
 			internal object LoadDataTemplate()
 			{
@@ -136,7 +136,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 				featureList.Margin = new Thickness(0.0, 10.0, 0.0, 0.0);
 				featureList.HorizontalOptions = LayoutOptions.FillAndExpand;
 				featureList.VerticalOptions = LayoutOptions.StartAndExpand;
-				var featureItemTemplate = new bpz.bqa();
+				var featureItemTemplate = new PlanCardLoader.FeatureItemLoader();
 				// The nested feature template sees this card's elements ahead of the outer chain:
 				// slots 0–5 hold the template, list, content, card layout, frame and container,
 				// innermost first, and the inherited parentValues follow from index 6. With 3

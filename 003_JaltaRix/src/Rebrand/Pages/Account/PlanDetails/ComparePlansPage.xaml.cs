@@ -207,7 +207,7 @@ namespace JaltaRix.Rebrand.Pages.Account.PlanDetails
 
         void InitUI()
         {
-            var cardLoader = new bpz { root = this };
+            var cardLoader = new PlanCardLoader { root = this };
             var cardTemplate = new DataTemplate(cardLoader.LoadDataTemplate);
             cardLoader.parentValues = new object[] { cardTemplate, PaywallCarousel, this };
             PaywallCarousel.ItemTemplate = cardTemplate;
