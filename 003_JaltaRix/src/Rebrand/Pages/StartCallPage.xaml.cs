@@ -339,12 +339,12 @@ namespace JaltaRix.Rebrand.Pages
                     return;
                 }
 
-                NewSessionParam t = new NewSessionParam
+                NewSessionParam sessionParam = new NewSessionParam
                 {
                     ThreadID = ViewModel.ThreadID
                 };
 
-                ApiRequestResult<object> result = await _callingApiService.CreateCallingSessionAsync(t);
+                ApiRequestResult<object> result = await _callingApiService.CreateCallingSessionAsync(sessionParam);
 
                 if (!result.Success)
                 {

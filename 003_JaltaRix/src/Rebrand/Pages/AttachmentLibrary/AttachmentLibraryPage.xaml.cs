@@ -253,7 +253,7 @@ namespace JaltaRix.Rebrand.Pages.AttachmentLibrary
             }
         }
 
-        private void AttachmentLibrarySearchBar_OnSearchComplete(string obj)
+        private void AttachmentLibrarySearchBar_OnSearchComplete(string searchText)
         {
             SearchBarNoResultsLabel.IsVisible = false;
             ViewModel.SearchActive = AttachmentLibrarySearchBar.SearchActive;

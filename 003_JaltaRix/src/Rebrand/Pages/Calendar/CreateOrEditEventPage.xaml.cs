@@ -716,7 +716,7 @@ public partial class CreateOrEditEventPage : BaseSubPage<CreateOrEditEventPageVi
         }
     }
 
-    private void RRuleBuilder_OnUntilDateSelected(DateChangedEventArgs obj)
+    private void RRuleBuilder_OnUntilDateSelected(DateChangedEventArgs e)
     {
     }
 

@@ -253,14 +253,14 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
             // options are offered for it.
             if (ViewModel.CurrentTab.ItemID != AllCardsTab.ItemID)
             {
-                var btnLabelName1 = "Edit Tab";
-                var btnLabelName2 = "Delete Tab";
-                var btnLabelName3 = "Close";
+                var editTabLabel = "Edit Tab";
+                var deleteTabLabel = "Delete Tab";
+                var closeLabel = "Close";
                 var config = new ActionSheetConfig()
                     .SetTitle(AppResources.InfoLibraryTabOptionsTitle)
-                    .SetCancel(btnLabelName3)
-                    .Add(btnLabelName1, () => { OpenEditTabAsync(); })
-                    .Add(btnLabelName2, () => { OpenDeleteTabModalAsync(); });
+                    .SetCancel(closeLabel)
+                    .Add(editTabLabel, () => { OpenEditTabAsync(); })
+                    .Add(deleteTabLabel, () => { OpenDeleteTabModalAsync(); });
                 UserDialogs.Instance.ActionSheet(config);
             }
         }

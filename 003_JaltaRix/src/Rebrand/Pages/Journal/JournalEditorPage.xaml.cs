@@ -1238,9 +1238,9 @@ namespace JaltaRix.Rebrand.Pages.Journal
             }
         }
 
-        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel obj)
+        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel attachment)
         {
-            _attachmentService.RemoveDisplayedAttachment(obj);
+            _attachmentService.RemoveDisplayedAttachment(attachment);
         }
 
         private void AttachmentsBar_OnEnabled()

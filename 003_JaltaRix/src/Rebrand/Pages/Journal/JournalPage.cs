@@ -120,7 +120,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
             }
         }
 
-        private void JournalHistorySearchBar_OnSearchComplete(string obj)
+        private void JournalHistorySearchBar_OnSearchComplete(string searchText)
         {
             // SearchActive is copied from the search bar before the reset so
             // FetchJournalEntriesAsync can tell whether to filter or reload.
@@ -128,7 +128,7 @@ namespace JaltaRix.Rebrand.Pages.Journal
 
             // An empty search string hides the no-results message, since there is no keyword to
             // show.
-            if (string.IsNullOrEmpty(obj))
+            if (string.IsNullOrEmpty(searchText))
             {
                 NoResultsLabel.IsVisible = false;
             }

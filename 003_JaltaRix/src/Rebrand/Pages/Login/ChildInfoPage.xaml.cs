@@ -230,7 +230,7 @@ namespace JaltaRix.Rebrand.Pages.Login {
             ButtonNext.IsEnabled = ValidateForm();
         }
 
-        private void DatePickerOldestChildsBirthdate_OnDateSelected(DateChangedEventArgs obj) {
+        private void DatePickerOldestChildsBirthdate_OnDateSelected(DateChangedEventArgs e) {
             ButtonNext.IsEnabled = ValidateForm();
         }
     }

@@ -195,11 +195,11 @@ namespace JaltaRix.Rebrand.Pages.Login
                         {
                             number = _phoneNumberUtil.Parse(phoneNumber, _selectedCountryCode.RegionCode);
                         }
-                        string formattedNumber2 = $"+{number.CountryCode}{number.NationalNumber}";
+                        string formattedNumber = $"+{number.CountryCode}{number.NationalNumber}";
                         var request = new SendMatchCodeRequest
                         {
                             Type = type,
-                            CoParentPhone = formattedNumber2
+                            CoParentPhone = formattedNumber
                         };
                         var result = await SendMatchCode(request);
                         HandleSendMatchCodeResult(result);

@@ -222,17 +222,17 @@ namespace JaltaRix.Rebrand.Pages.Payments
             {
                 // FirstOrDefault returns null when no scheduled payment has this id, and the null
                 // check below skips it.
-                var test = ViewModel.MoneyTransferManager.ScheduledPayments
+                var scheduledPayment = ViewModel.MoneyTransferManager.ScheduledPayments
                     .FirstOrDefault(x => x.Id == transfer.MoneyTransferScheduledPaymentId.Value);
 
-                if (test != null)
+                if (scheduledPayment != null)
                 {
-                    if (test.Repeat == false) {
+                    if (scheduledPayment.Repeat == false) {
                        oneTimeScheduledPayments.Add(transfer);
                     }else{
                        recurringScheduledPayments.Add(transfer);
                     }
-                    scheduledPaymentsWithTransfers.Add(test);
+                    scheduledPaymentsWithTransfers.Add(scheduledPayment);
                 }
             }
 
@@ -379,10 +379,10 @@ namespace JaltaRix.Rebrand.Pages.Payments
         /// The search flag follows the action bar state, so completing an entry while search is
         /// closed does not enable filtering.
         /// </summary>
-        void SearchEntry_Completed(String obj)
+        void SearchEntry_Completed(String searchText)
         {
             ViewModel.SearchFilterEnabled = PaymentsActionBar.SearchActive;
-            ViewModel.SearchFilterTerm = obj;
+            ViewModel.SearchFilterTerm = searchText;
             ResetViewModelData();
         }
 
@@ -425,9 +425,9 @@ namespace JaltaRix.Rebrand.Pages.Payments
                 }
 
                 ResetViewModelData();
-            }catch(Exception e1)
+            }catch(Exception ex)
             {
-                RaygunHelper.SendInBackground(e1);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 

@@ -273,9 +273,9 @@ namespace JaltaRix.Rebrand.Pages.Payments
 
         #region Attachment Stuff
 
-        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel obj)
+        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel attachment)
         {
-            _attachmentService.RemoveDisplayedAttachment(obj);
+            _attachmentService.RemoveDisplayedAttachment(attachment);
         }
 
         private void AttachmentsBar_OnEnabled()

@@ -356,7 +356,7 @@ namespace JaltaRix.Rebrand.Pages.Records
             GetDataFromAPI();
         }
 
-        private async void MessagingRecordView_SendRecordButtonClicked(string obj)
+        private async void MessagingRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
             
@@ -364,11 +364,11 @@ namespace JaltaRix.Rebrand.Pages.Records
             {
                 // The address is validated before any dialog or request, so an invalid address
                 // only produces an alert and no network call.
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
 
-                    var res = await _reportApiService.GetRecordRequestResponseAsync(obj);
+                    var res = await _reportApiService.GetRecordRequestResponseAsync(emailAddress);
 
                     if (res.Success)
                     {
@@ -378,7 +378,7 @@ namespace JaltaRix.Rebrand.Pages.Records
                         dlgLoading?.Hide();
                         // The summary page receives the same address the request was sent to, plus
                         // a fixed label for the record type.
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Secure Messaging"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Secure Messaging"));
                     }
                     else
                     {
@@ -407,22 +407,22 @@ namespace JaltaRix.Rebrand.Pages.Records
             }
         }
 
-        private async void CalendarRecordView_SendRecordButtonClicked(string obj)
+        private async void CalendarRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
 
             try
             {
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
                     
-                    var res = await _reportApiService.SendCalendarReportRequestAsync(obj);
+                    var res = await _reportApiService.SendCalendarReportRequestAsync(emailAddress);
 
                     if (res.Success)
                     {
                         dlgLoading?.Hide();
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Shared Calendar"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Shared Calendar"));
                     }
                     else
                     {
@@ -448,22 +448,22 @@ namespace JaltaRix.Rebrand.Pages.Records
             }
         }
 
-        private async void JournalRecordView_SendRecordButtonClicked(string obj)
+        private async void JournalRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
 
             try
             {
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
                     
-                    var res = await _journalApiService.GetJournalRecordRequestResponseAsync(obj);
+                    var res = await _journalApiService.GetJournalRecordRequestResponseAsync(emailAddress);
 
                     if (res.Success)
                     {
                         dlgLoading?.Hide();
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Personal Journal"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Personal Journal"));
                     }
                     else
                     {
@@ -486,24 +486,24 @@ namespace JaltaRix.Rebrand.Pages.Records
             }
         }
 
-        private async void CallingRecordView_SendRecordButtonClicked(string obj)
+        private async void CallingRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
 
             try
             {
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
                     
                     // The transcript toggle is read at send time. Whether it can be switched on
                     // depends on the tier check in SetOrUpdatePage_UI.
-                    var res = await _reportApiService.SendCallReportAsync(obj, CallingRecordView.OptionalFeatureToggled);
+                    var res = await _reportApiService.SendCallReportAsync(emailAddress, CallingRecordView.OptionalFeatureToggled);
 
                     if (res.Success)
                     {
                         dlgLoading?.Hide();
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Accountable Calling"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Accountable Calling"));
                     }
                     else
                     {
@@ -528,22 +528,22 @@ namespace JaltaRix.Rebrand.Pages.Records
             }
         }
         
-        private async void PaymentsRecordView_SendRecordButtonClicked(string obj)
+        private async void PaymentsRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
 
             try
             {
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
                     
-                    var res = await _reportApiService.SendPaymentsReportRequestAsync(obj);
+                    var res = await _reportApiService.SendPaymentsReportRequestAsync(emailAddress);
 
                     if (res.Success)
                     {
                         dlgLoading?.Hide();
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Accountable Payments"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Accountable Payments"));
                     }
                     else
                     {
@@ -566,22 +566,22 @@ namespace JaltaRix.Rebrand.Pages.Records
             }
         }
 
-        private async void InfoLibraryRecordView_SendRecordButtonClicked(string obj)
+        private async void InfoLibraryRecordView_SendRecordButtonClicked(string emailAddress)
         {
             IProgressDialog dlgLoading = null;
 
             try
             {
-                if (CommonHelper.IsValidAppEmailFormat(obj))
+                if (CommonHelper.IsValidAppEmailFormat(emailAddress))
                 {
                     dlgLoading = UserDialogs.Instance.Loading();
                     
-                    var res = await _reportApiService.SendInfoLibraryReportRequestAsync(obj);
+                    var res = await _reportApiService.SendInfoLibraryReportRequestAsync(emailAddress);
 
                     if (res.Success)
                     {
                         dlgLoading?.Hide();
-                        await PushSubPageAsync(new RecordSummaryPage(obj, "Info Library"));
+                        await PushSubPageAsync(new RecordSummaryPage(emailAddress, "Info Library"));
                     }
                     else
                     {

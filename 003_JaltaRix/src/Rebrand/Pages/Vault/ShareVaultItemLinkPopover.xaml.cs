@@ -58,11 +58,11 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     if (ValidateEmailInput()) await EmailShareAsync();
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
                 // This is an async void event handler, so any exception is reported here instead
                 // of being rethrown, where it could crash the app.
-                RaygunHelper.SendInBackground(e2);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 

@@ -20,11 +20,11 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         /// constructor raises CheckedChanged.
         /// </summary>
         public FilterCallsBy? NewFilter { get; set; }
-        public FilterCallHistoryPopup(CallingHistoryPageViewModel clvm)
+        public FilterCallHistoryPopup(CallingHistoryPageViewModel viewModel)
         {
             this.InitializeComponent();
             // Any other filter value leaves both radios unchecked.
-            switch (clvm.Filter)
+            switch (viewModel.Filter)
             {
                 case FilterCallsBy.PhoneCalls:
                     this.radioPhoneCalls.IsChecked = true;

@@ -729,9 +729,9 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
 
 
             }
-            catch (Exception errr)
+            catch (Exception ex)
             {
-                RaygunHelper.SendInBackground(errr);
+                RaygunHelper.SendInBackground(ex);
             }
         }
 

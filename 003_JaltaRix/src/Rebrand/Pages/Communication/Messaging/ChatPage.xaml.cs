@@ -1116,9 +1116,9 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
             await this.ShowPopupPageAsync(new MessageDetailsPopup(this.ViewModel));
         }
 
-        private void ChatBar_OnAttachmentDeleted_Tapped(AttachmentsCollectionViewModel obj)
+        private void ChatBar_OnAttachmentDeleted_Tapped(AttachmentsCollectionViewModel attachment)
         {
-            this._attachmentService.RemoveDisplayedAttachment(obj);
+            this._attachmentService.RemoveDisplayedAttachment(attachment);
         }
 
         protected override void OnDisappearing()

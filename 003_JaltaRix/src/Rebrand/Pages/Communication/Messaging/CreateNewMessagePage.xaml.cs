@@ -389,12 +389,12 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
         /// <summary>
         /// Removes attachment from the Attachment Service.
         /// </summary>
-        /// <param name="obj">The attachment that was deleted from the bar</param>
-        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel obj)
+        /// <param name="attachment">The attachment that was deleted from the bar</param>
+        private void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel attachment)
         {
             // Removal goes through the service so the pending upload and vault lists stay in step
             // with what the bar shows.
-            _attachmentService.RemoveDisplayedAttachment(obj);
+            _attachmentService.RemoveDisplayedAttachment(attachment);
         }
         #endregion
     }

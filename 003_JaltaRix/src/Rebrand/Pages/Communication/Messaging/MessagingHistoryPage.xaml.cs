@@ -579,7 +579,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Messaging
 		}
 
 		//Search events
-		private void MessageHistorySearchBar_OnSearchComplete(string obj)
+		private void MessageHistorySearchBar_OnSearchComplete(string searchText)
 		{
 			// A completed search pauses the load-more flag until the reset finishes. The
 			// ShouldLazyLoad check after processing then decides whether more pages can be loaded.

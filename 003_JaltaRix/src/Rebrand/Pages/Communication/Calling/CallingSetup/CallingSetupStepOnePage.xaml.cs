@@ -328,8 +328,8 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.CallingSetup
         {
             try
             {
-               var coview = new CallingSetupCallingConsentPage();
-               await PushPageAsync(coview);
+               var consentPage = new CallingSetupCallingConsentPage();
+               await PushPageAsync(consentPage);
             }
            catch(Exception exception)
            {

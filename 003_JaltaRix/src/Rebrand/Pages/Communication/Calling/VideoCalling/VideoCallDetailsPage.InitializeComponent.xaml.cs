@@ -43,32 +43,32 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             featureView.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.FillAndExpand);
             featureView.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(0d));
 
-            var stackLayout1 = new Xamarin.Forms.StackLayout();
-            stackLayout1.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(0d));
-            stackLayout1.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0, 32, 0, 16));
-            stackLayout1.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 16d);
+            var callSummaryLayout = new Xamarin.Forms.StackLayout();
+            callSummaryLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(0d));
+            callSummaryLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0, 32, 0, 16));
+            callSummaryLayout.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 16d);
 
-            var Icon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon();
-            Icon.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 60d);
-            Icon.SetValue(Xamarin.Forms.VisualElement.MinimumWidthRequestProperty, 60d);
-            Icon.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 40d);
-            Icon.SetValue(Xamarin.Forms.VisualElement.MinimumHeightRequestProperty, 40d);
-            Icon.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
-            Icon.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
-            Icon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "accountable-calling-video-gradient.svg");
-            stackLayout1.Children.Add(Icon);
+            var headerIcon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon();
+            headerIcon.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 60d);
+            headerIcon.SetValue(Xamarin.Forms.VisualElement.MinimumWidthRequestProperty, 60d);
+            headerIcon.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 40d);
+            headerIcon.SetValue(Xamarin.Forms.VisualElement.MinimumHeightRequestProperty, 40d);
+            headerIcon.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            headerIcon.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
+            headerIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "accountable-calling-video-gradient.svg");
+            callSummaryLayout.Children.Add(headerIcon);
 
-            var stackLayout2 = new Xamarin.Forms.StackLayout();
-            stackLayout2.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(16, 0));
-            stackLayout2.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0));
-            stackLayout2.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 8d);
+            var callDetailTextLayout = new Xamarin.Forms.StackLayout();
+            callDetailTextLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(16, 0));
+            callDetailTextLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0));
+            callDetailTextLayout.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 8d);
 
             var callDetailTitle = new JaltaRix.Rebrand.Xaml.Controls.Simples.Labels.TPPageTitle();
             callDetailTitle.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
             callDetailTitle.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
             callDetailTitle.SetValue(Xamarin.Forms.Label.FontSizeProperty, 20d);
             callDetailTitle.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            stackLayout2.Children.Add(callDetailTitle);
+            callDetailTextLayout.Children.Add(callDetailTitle);
 
             var callFailedText = new JaltaRix.Rebrand.Xaml.Controls.Simples.Labels.DetailText();
             callFailedText.SetValue(Xamarin.Forms.Label.FontSizeProperty, 14d);
@@ -77,7 +77,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             callFailedText.SetValue(Xamarin.Forms.VisualElement.IsVisibleProperty, false);
             callFailedText.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0, 8, 0, 0));
             callFailedText.SetValue(Xamarin.Forms.Label.TextProperty, JaltaRix.Resx.AppResources.AccountableCallingDetailsCallFailedText);
-            stackLayout2.Children.Add(callFailedText);
+            callDetailTextLayout.Children.Add(callFailedText);
 
             var messageThreadView = new Xamarin.Forms.StackLayout();
             messageThreadView.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
@@ -106,7 +106,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             callDetailMessageThreadSubject.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
             callDetailMessageThreadSubject.SetValue(Xamarin.Forms.Label.TextProperty, JaltaRix.Resx.AppResources.CallDetailsViewMessage);
             messageThreadView.Children.Add(callDetailMessageThreadSubject);
-            stackLayout2.Children.Add(messageThreadView);
+            callDetailTextLayout.Children.Add(messageThreadView);
 
             var callDetailDateTime = new JaltaRix.Rebrand.Xaml.Controls.Simples.Labels.DetailText();
             callDetailDateTime.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
@@ -115,9 +115,9 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             callDetailDateTime.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
             callDetailDateTime.SetValue(Xamarin.Forms.Label.FontSizeProperty, 16d);
             callDetailDateTime.TextColor = (Xamarin.Forms.Color)FindStaticResource("NeutralsDarkGray");
-            stackLayout2.Children.Add(callDetailDateTime);
-            stackLayout1.Children.Add(stackLayout2);
-            featureView.Children.Add(stackLayout1);
+            callDetailTextLayout.Children.Add(callDetailDateTime);
+            callSummaryLayout.Children.Add(callDetailTextLayout);
+            featureView.Children.Add(callSummaryLayout);
 
             var upgradeView = new JaltaRix.Rebrand.Xaml.BaseStackLayout();
             upgradeView.SetValue(Xamarin.Forms.VisualElement.IsVisibleProperty, false);
@@ -158,11 +158,11 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             transcriptInformationLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness(0d));
             transcriptInformationLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(16, 10, 16, 0));
 
-            var stackLayout5 = new Xamarin.Forms.StackLayout();
-            stackLayout5.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 2d);
-            stackLayout5.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
-            stackLayout5.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
-            stackLayout5.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(16, 0));
+            var transcriptTitleLayout = new Xamarin.Forms.StackLayout();
+            transcriptTitleLayout.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 2d);
+            transcriptTitleLayout.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
+            transcriptTitleLayout.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
+            transcriptTitleLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(16, 0));
 
             var transcriptHeader = new JaltaRix.Rebrand.Xaml.Controls.Simples.Labels.TPPageHeader();
             transcriptHeader.SetValue(Xamarin.Forms.Label.TextProperty, JaltaRix.Resx.AppResources.CallDetailsTranscript);
@@ -173,15 +173,15 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             transcriptHeader.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
             transcriptHeader.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
             transcriptHeader.SetValue(Xamarin.Forms.Label.LineBreakModeProperty, Xamarin.Forms.LineBreakMode.NoWrap);
-            stackLayout5.Children.Add(transcriptHeader);
+            transcriptTitleLayout.Children.Add(transcriptHeader);
 
             var callDetailTranscriptDuration = new JaltaRix.Rebrand.Xaml.Controls.Simples.Labels.DetailText();
             callDetailTranscriptDuration.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
             callDetailTranscriptDuration.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
             callDetailTranscriptDuration.SetValue(Xamarin.Forms.Label.FontSizeProperty, 14d);
             callDetailTranscriptDuration.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            stackLayout5.Children.Add(callDetailTranscriptDuration);
-            transcriptInformationLayout.Children.Add(stackLayout5);
+            transcriptTitleLayout.Children.Add(callDetailTranscriptDuration);
+            transcriptInformationLayout.Children.Add(transcriptTitleLayout);
 
             var transcriptSearchBar = new JaltaRix.Rebrand.Xaml.Components.SearchBar();
             transcriptSearchBar.SetValue(JaltaRix.Rebrand.Xaml.Components.SearchBar.PlaceholderTextProperty, JaltaRix.Resx.AppResources.CommonSearchText);
@@ -214,19 +214,19 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             processingLayout.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 32d);
             processingLayout.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.StartAndExpand);
             processingLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0, 16, 0, 0));
-            var Icon1 = new Xamarin.Forms.Grid();
-            Icon1.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
-            Icon1.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            var bcIcon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.CircleBgTemplate();
-            bcIcon.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            Icon1.Children.Add(bcIcon);
-            var mtCenterIcon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.MainPageIcon();
-            mtCenterIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "sync-gray.svg");
-            mtCenterIcon.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 111d);
-            mtCenterIcon.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 111d);
-            mtCenterIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.BrushColorProperty, new Xamarin.Forms.Color(0.5764706134796143, 0.5803921818733215, 0.6235294342041016, 1));
-            Icon1.Children.Add(mtCenterIcon);
-            processingLayout.Children.Add(Icon1);
+            var processingIconGrid = new Xamarin.Forms.Grid();
+            processingIconGrid.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
+            processingIconGrid.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
+            var processingIconBackground = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.CircleBgTemplate();
+            processingIconBackground.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
+            processingIconGrid.Children.Add(processingIconBackground);
+            var processingIcon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.MainPageIcon();
+            processingIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "sync-gray.svg");
+            processingIcon.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 111d);
+            processingIcon.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 111d);
+            processingIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.BrushColorProperty, new Xamarin.Forms.Color(0.5764706134796143, 0.5803921818733215, 0.6235294342041016, 1));
+            processingIconGrid.Children.Add(processingIcon);
+            processingLayout.Children.Add(processingIconGrid);
 
             var processingLabel = new JaltaRix.Rebrand.Xaml.BCLabel();
             processingLabel.SetValue(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, Xamarin.Forms.TextAlignment.Center);
@@ -244,19 +244,19 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             processingErrorLayout.SetValue(Xamarin.Forms.StackLayout.SpacingProperty, 32d);
             processingErrorLayout.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.StartAndExpand);
             processingErrorLayout.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0, 16, 0, 0));
-            var Icon2 = new Xamarin.Forms.Grid();
-            Icon2.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
-            Icon2.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            var bcIcon1 = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.CircleBgTemplate();
-            bcIcon1.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            Icon2.Children.Add(bcIcon1);
-            var mtCenterIcon1 = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.MainPageIcon();
-            mtCenterIcon1.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "bc-icons-fa-error.svg");
-            mtCenterIcon1.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 112d);
-            mtCenterIcon1.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 112d);
-            mtCenterIcon1.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.BrushColorProperty, new Xamarin.Forms.Color(0.5764706134796143, 0.5803921818733215, 0.6235294342041016, 1));
-            Icon2.Children.Add(mtCenterIcon1);
-            processingErrorLayout.Children.Add(Icon2);
+            var errorIconGrid = new Xamarin.Forms.Grid();
+            errorIconGrid.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.Start);
+            errorIconGrid.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
+            var errorIconBackground = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.CircleBgTemplate();
+            errorIconBackground.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
+            errorIconGrid.Children.Add(errorIconBackground);
+            var errorIcon = new JaltaRix.Rebrand.Xaml.Controls.Simples.Images.MainPageIcon();
+            errorIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.ResourceIdProperty, "bc-icons-fa-error.svg");
+            errorIcon.SetValue(Xamarin.Forms.VisualElement.WidthRequestProperty, 112d);
+            errorIcon.SetValue(Xamarin.Forms.VisualElement.HeightRequestProperty, 112d);
+            errorIcon.SetValue(JaltaRix.Rebrand.Xaml.Controls.Simples.Images.SVGIcon.BrushColorProperty, new Xamarin.Forms.Color(0.5764706134796143, 0.5803921818733215, 0.6235294342041016, 1));
+            errorIconGrid.Children.Add(errorIcon);
+            processingErrorLayout.Children.Add(errorIconGrid);
 
             var processingErrorLabel = new JaltaRix.Rebrand.Xaml.BCLabel();
             processingErrorLabel.SetValue(Xamarin.Forms.Label.HorizontalTextAlignmentProperty, Xamarin.Forms.TextAlignment.Center);
@@ -321,7 +321,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             nameScope.RegisterName("PageHeader", navHeader);
             nameScope.RegisterName("PageBody", pageBody);
             nameScope.RegisterName("FeatureView", featureView);
-            nameScope.RegisterName("IconHeader", Icon);
+            nameScope.RegisterName("IconHeader", headerIcon);
             nameScope.RegisterName("CallDetailTitle", callDetailTitle);
             nameScope.RegisterName("CallFailedText", callFailedText);
             nameScope.RegisterName("MessageThreadView", messageThreadView);
@@ -351,7 +351,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             PageHeader = navHeader;
             PageBody = pageBody;
             FeatureView = featureView;
-            IconHeader = Icon;
+            IconHeader = headerIcon;
             CallDetailTitle = callDetailTitle;
             CallFailedText = callFailedText;
             MessageThreadView = messageThreadView;

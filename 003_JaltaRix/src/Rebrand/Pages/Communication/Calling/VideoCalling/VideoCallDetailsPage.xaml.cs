@@ -546,9 +546,9 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 var title = $"{text} \n {SetCoparentName()}";
                 CallFailedText.IsVisible = errorStatus;
 
-                Application.Current.Resources.TryGetValue("CallingDetailsTitleTextColor", out var col);
-                Application.Current.Resources.TryGetValue("CallingDetailsUnsuccessfulCallTextColor", out var col2);
-                CallDetailTitle.TextColor = _isSuccessfulCall ? (Color) col : (Color) col2;
+                Application.Current.Resources.TryGetValue("CallingDetailsTitleTextColor", out var titleColor);
+                Application.Current.Resources.TryGetValue("CallingDetailsUnsuccessfulCallTextColor", out var errorColor);
+                CallDetailTitle.TextColor = _isSuccessfulCall ? (Color) titleColor : (Color) errorColor;
                 CallDetailTitle.Text = title;
                 TranscriptView.IsVisible = !errorStatus;
             });
