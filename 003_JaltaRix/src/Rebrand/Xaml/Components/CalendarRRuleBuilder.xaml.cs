@@ -726,13 +726,13 @@ namespace JaltaRix.Rebrand.Xaml.Components
             SetUntilType(RRuleUntilType.OnDate);
         }
 
-        private void RRuleUntilDatePicker_OnDateSelected(DateChangedEventArgs obj)
+        private void RRuleUntilDatePicker_OnDateSelected(DateChangedEventArgs e)
         {
             // RRule is rebuilt before subscribers are notified, so handlers of OnUntilDateSelected
             // read the updated rule.
             BuildRRule();
 
-            OnUntilDateSelected?.Invoke(obj);
+            OnUntilDateSelected?.Invoke(e);
         }
 
         private void DailyIntervalPicker_SelectedIndexChanged(object sender, EventArgs e)

@@ -95,9 +95,9 @@ namespace JaltaRix.Rebrand.Xaml.Components {
         /// Forwards removal of an attachment from the bar to the host, which owns the attachment
         /// list.
         /// </summary>
-        void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel obj) {     
+        void AttachmentsBar_OnAttachmentDeleted(AttachmentsCollectionViewModel attachment) {     
             try {
-                OnAttachmentDeleted_Tapped?.Invoke(obj);
+                OnAttachmentDeleted_Tapped?.Invoke(attachment);
             }catch (Exception exc) {
                 RaygunHelper.SendInBackground(exc);
             }

@@ -352,9 +352,9 @@ namespace JaltaRix.Rebrand.Xaml.Components
                         decimal amount = GetDecimalAmountFromString(AmountString);
                         if (amount >= 0)
                         {
-                            var amount2 = amount / 100;
-                            Amount = amount2;
-                            AmountDisplayString = amount2.ToString("C2", CultureInfo.CurrentCulture);
+                            var dollarAmount = amount / 100;
+                            Amount = dollarAmount;
+                            AmountDisplayString = dollarAmount.ToString("C2", CultureInfo.CurrentCulture);
                         }
                     }
                 });
