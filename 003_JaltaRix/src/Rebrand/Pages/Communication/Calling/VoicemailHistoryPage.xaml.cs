@@ -52,7 +52,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         }
 
 
-        #region "OVER2RIDE METHODS"
+        #region "OVERRIDE METHODS"
 
         protected override void InitPage()
         {
