@@ -187,10 +187,10 @@ namespace JaltaRix.Rebrand.Login
                         Email = email
                     };
 
-                    ApiRequestResult<CreatePendingSignupResult, CreatePendingSignupError> reponse =
+                    ApiRequestResult<CreatePendingSignupResult, CreatePendingSignupError> response =
                         await CreatePendingSignup(request);
 
-                    await HandlePendingSignupResults(reponse, request.Email);
+                    await HandlePendingSignupResults(response, request.Email);
                 }
                 else
                 {

@@ -332,9 +332,9 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     };
 
                     // The confirmation dialog is shown before any tab is deleted.
-                    var shouldConfimDelete = await UserDialogs.Instance.ConfirmAsync(config);
+                    var shouldConfirmDelete = await UserDialogs.Instance.ConfirmAsync(config);
 
-                    if (!shouldConfimDelete) return;
+                    if (!shouldConfirmDelete) return;
 
                     var deleteRequest = new DeleteTabRequest
                     {
