@@ -7,7 +7,7 @@ namespace JaltaRix.Rebrand.Xaml.Components
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FormEditor : ContentView
     {
-        #region Properites
+        #region Properties
         /// <summary>
         /// Declared TwoWay, so a host binding receives values written here.
         /// </summary>
