@@ -94,7 +94,6 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 // GetDownloadUrlAsync has already shown any connectivity alert and logged any
                 // error, so this method receives only a string.
                 var downloadUrl = await GetDownloadUrlAsync();
-                var url = downloadUrl;
 
                 // The label differs by platform because on iOS the file is handed to the Files app
                 // rather than saved to a download folder.
@@ -106,7 +105,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     {
                         // The download starts only when the user picks the second action sheet
                         // entry; cancelling it leaves nothing running.
-                        await AttemptDownloadAsync(url, _vaultItem.Name);
+                        await AttemptDownloadAsync(downloadUrl, _vaultItem.Name);
                     });
 
 
