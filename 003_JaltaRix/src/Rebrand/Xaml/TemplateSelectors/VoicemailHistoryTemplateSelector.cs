@@ -18,9 +18,9 @@ namespace JaltaRix.Rebrand.Xaml.TemplateSelectors
             {
                 // A null or non-CallingLogItem item makes this null; the resulting exception is
                 // reported and no template is returned.
-                var template = item as CallingLogItem;
+                var voicemail = item as CallingLogItem;
                 // Outgoing calls use VoicemailTemplate, incoming ones the co-parent template.
-                return template.IsOutgoing ? VoicemailTemplate : CoparentVoicemailTemplate;
+                return voicemail.IsOutgoing ? VoicemailTemplate : CoparentVoicemailTemplate;
             }
             catch (Exception e)
             {
