@@ -54,7 +54,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 nfp.ParentItemID = _parentItemID;
 
                 var newFolderResult = await _vaultApiService.CreateNewFolderAsync(nfp);
-                var responseobj = newFolderResult.Value;
+                var newFolder = newFolderResult.Value;
                 // This is public so the caller can check the outcome after the popup closes.
                 FolderCreated = newFolderResult.Success;
 
@@ -64,7 +64,7 @@ namespace JaltaRix.Rebrand.Pages.Vault
                     // The list refresh is sent before the navigation message, so the list is
                     // refreshed before the new folder is opened.
                     MessagingCenter.Send(Application.Current, "UpdateFolderList", 0);
-                    MessagingCenter.Send(Application.Current, "NavigateToNewFolder", responseobj.ItemID);
+                    MessagingCenter.Send(Application.Current, "NavigateToNewFolder", newFolder.ItemID);
 
                 }
             }

@@ -184,9 +184,9 @@ namespace JaltaRix.Rebrand.Pages.Vault
         {
             try
             {
-                var sortBypopover = new VaultSortByPopover(ViewModel.VaultItemsPageParam);
-                sortBypopover.Disappearing += VaultSortPopover_Disappearing;
-                await ShowPopupPageAsync(sortBypopover);
+                var sortByPopover = new VaultSortByPopover(ViewModel.VaultItemsPageParam);
+                sortByPopover.Disappearing += VaultSortPopover_Disappearing;
+                await ShowPopupPageAsync(sortByPopover);
             }
             catch (Exception ex)
             {

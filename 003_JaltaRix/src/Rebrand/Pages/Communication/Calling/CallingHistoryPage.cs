@@ -154,7 +154,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
         {
             try
             {
-                var callsfetched = false;
+                var callsFetched = false;
 
                 if (AppSettings.HasCompletedCallingSetup)
                 {
@@ -167,15 +167,15 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
                     // Calls are fetched before voicemails because GetCalls_Async clears the shared
                     // Calls list. Both fetches run even when the first one fails. The result is
                     // true only if both succeed.
-                    callsfetched = await GetCalls_Async();
-                    return await GetUnseenVoicemails_Async() && callsfetched;
+                    callsFetched = await GetCalls_Async();
+                    return await GetUnseenVoicemails_Async() && callsFetched;
                 }
                 else
                 {
                     // The local flag says setup is not done, so the server is asked. If the server
                     // reports it is complete, the block below loads the page exactly as the branch
                     // above would.
-                    callsfetched = await GetUserHasCompletedSetupAsync();
+                    callsFetched = await GetUserHasCompletedSetupAsync();
 
                     await _callingSetupManager.GetUserMobilePhoneInfo();
                 }
@@ -194,7 +194,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
 
                 // Setup is still incomplete here, so the result is whether the setup check itself
                 // succeeded. SetOrUpdatePage_UI then sends the user to calling setup.
-                return callsfetched;
+                return callsFetched;
             }
             catch (Exception e)
             {

@@ -337,7 +337,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
             }
         }
 
-        private void SetSuccessfuVerificationLayout()
+        private void SetSuccessfulVerificationLayout()
         {
             try
             {
@@ -407,7 +407,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
                 }
                 else if (ViewModel.MoneyTransferManager.Customer.VerificationStatus == MoneyTransferCustomerVerificationStatus.Verified)
                 {
-                    SetSuccessfuVerificationLayout();
+                    SetSuccessfulVerificationLayout();
                 }
                 else if (ViewModel.MoneyTransferManager.Customer.VerificationStatus == MoneyTransferCustomerVerificationStatus.Failed)
                 {

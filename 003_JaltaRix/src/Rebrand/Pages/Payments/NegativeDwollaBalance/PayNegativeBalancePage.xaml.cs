@@ -365,11 +365,11 @@ namespace JaltaRix.Rebrand.Pages.Payments.NegativeDwollaBalance
                     {
                         // With three or more digits, the string is read as cents and divided by
                         // 100: "12345" becomes 123.45 and displays as $123.45.
-                        decimal decimalAmountDiviced = (decimal)decimalAmount / 100;
-                        ViewModel.Amount = decimalAmountDiviced;
+                        decimal dollarAmount = (decimal)decimalAmount / 100;
+                        ViewModel.Amount = dollarAmount;
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            PaymentAmountEntryField.AmountDisplayString = decimalAmountDiviced.ToString("C2", CultureInfo.CurrentCulture);
+                            PaymentAmountEntryField.AmountDisplayString = dollarAmount.ToString("C2", CultureInfo.CurrentCulture);
                         });
                     }
                 }

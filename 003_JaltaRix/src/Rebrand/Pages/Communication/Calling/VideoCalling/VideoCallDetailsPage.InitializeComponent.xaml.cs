@@ -146,9 +146,9 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
             featureView.Children.Add(upgradeView);
 
             var transcriptView = new JaltaRix.Rebrand.Xaml.BaseStackLayout();
-            var mtseparator = new JaltaRix.Rebrand.Xaml.Controls.Simples.Separators.ListViewSeparator();
-            mtseparator.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
-            transcriptView.Children.Add(mtseparator);
+            var transcriptSeparator = new JaltaRix.Rebrand.Xaml.Controls.Simples.Separators.ListViewSeparator();
+            transcriptSeparator.SetValue(Xamarin.Forms.View.MarginProperty, new Xamarin.Forms.Thickness(0d));
+            transcriptView.Children.Add(transcriptSeparator);
 
             var transcriptInformationLayout = new Xamarin.Forms.StackLayout();
             transcriptInformationLayout.SetValue(Xamarin.Forms.StackLayout.OrientationProperty, Xamarin.Forms.StackOrientation.Horizontal);
