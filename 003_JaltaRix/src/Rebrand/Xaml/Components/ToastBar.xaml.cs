@@ -27,11 +27,11 @@ namespace JaltaRix.Rebrand.Xaml.Components
                 this.CloseToastImage.IsVisible = false;
             }
 
-            Application.Current.Resources.TryGetValue("SecondaryLightBlue", out var actionFromsColor);
+            Application.Current.Resources.TryGetValue("SecondaryLightBlue", out var defaultColor);
             Application.Current.Resources.TryGetValue("NotificationNotifyColor", out var notifyColor);
 
             // Both resource keys must exist, or the cast of the missing value throws.
-            this.ToastFrame.BackgroundColor = isWarning ? (Color)notifyColor : (Color)actionFromsColor;
+            this.ToastFrame.BackgroundColor = isWarning ? (Color)notifyColor : (Color)defaultColor;
 
             ToastBarLbl.Text = message;
         }
@@ -40,10 +40,10 @@ namespace JaltaRix.Rebrand.Xaml.Components
         {
             InitializeComponent();
 
-            Application.Current.Resources.TryGetValue("SecondaryLightBlue", out var actionFromsColor);
+            Application.Current.Resources.TryGetValue("SecondaryLightBlue", out var defaultColor);
             Application.Current.Resources.TryGetValue("NotificationNotifyColor", out var notifyColor);
 
-            this.ToastFrame.BackgroundColor = (Color)actionFromsColor; 
+            this.ToastFrame.BackgroundColor = (Color)defaultColor; 
             ToastBarLbl.Text = message;
 
             if (actionEventName != null)
