@@ -232,9 +232,6 @@ namespace JaltaRix.Rebrand.Pages.InfoLibrary
                     // visible unless ClearUiFields is called.
                     if (card.Fields.Count > 0)
                     {
-                        List<InfoLibraryField> tmpList = new List<InfoLibraryField>();
-                        tmpList.AddRange(card.Fields);
-
                         foreach (var field in card.Fields)
                         {
                             switch (field.Type)
