@@ -20,11 +20,11 @@ namespace JaltaRix.Rebrand.Xaml.Controls.Simples.Entries
 
             // Reads the same "EntryBorderColor" resource as the frame border, so the divider
             // matches the outline.
-            var verticalDividerColor = Application.Current.Resources.TryGetValue("EntryBorderColor", out object color);
+            Application.Current.Resources.TryGetValue("EntryBorderColor", out object verticalDividerColor);
             var verticalDivider = new BoxView()
             {
                 WidthRequest = 1,
-                Color = (Color)color,
+                Color = (Color)verticalDividerColor,
                 VerticalOptions = LayoutOptions.Fill,
                 Margin = 0
             };
