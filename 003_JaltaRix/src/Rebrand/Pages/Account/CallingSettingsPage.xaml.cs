@@ -505,7 +505,7 @@ namespace JaltaRix.Rebrand.Pages.Account
         {
             try
             {
-                var response = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(2);
+                var response = await _termsOfServiceApiService.HasAcceptedLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
 
                 if (!response.Success)
                     return response.Success;

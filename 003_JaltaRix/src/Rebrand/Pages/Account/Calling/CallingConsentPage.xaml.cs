@@ -153,9 +153,9 @@ namespace JaltaRix.Rebrand.Pages.Account.Calling
         {
             try
             {
-                // The argument 2 selects which terms type is fetched; the response is kept whole
+                // The argument selects which terms type is fetched; the response is kept whole
                 // so its Success flag can be checked when the UI is built.
-                var response = await _termsOfServiceApiService.GetLatestTosTypeAsync(2);
+                var response = await _termsOfServiceApiService.GetLatestTosTypeAsync(ALRITRA.Core.Models.TermsOfService.TermsOfServiceType.MobileAppCalling);
                 ViewModel.Response = response;
             }
             catch (Exception ex)
