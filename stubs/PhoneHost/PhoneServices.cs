@@ -1,4 +1,4 @@
-// Stands in for the services the Android head (004_JaltaRixDroid) registers with Xamarin.Forms' DependencyService
+// Stands in for the services the Android head (JaltaRix.Droid) registers with Xamarin.Forms' DependencyService
 // on a phone, since Android, its SDKs (Raygun, Adjust, Firebase push, RevenueCat/Play billing, WebRTC) and
 // notifications, the download manager, the gallery and the store app can't be had here: plain stand-ins for what the
 // app's jobs reach.
