@@ -1,7 +1,7 @@
 namespace JaltaRix.Rebrand.Pages.Communication.Calling.PhoneCalling
 {
     /// <summary>
-    /// The named elements that InitializeComponent (IOSPhoneCallDetailsPage.xaml.cs) builds in code.
+    /// The named elements that InitializeComponent (IOSCallDetailsPage.Layout.xaml.cs) builds in code.
     /// </summary>
     public partial class IOSCallDetailsPage
     {
