@@ -487,7 +487,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
 
                     var destination =
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/vmd.html?" +
-                        $"a={AppSettings.AuthToken}" +
+                        $"a={Uri.EscapeDataString(AppSettings.AuthToken)}" +
                         $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         $"&i={fundingSourceId}";
@@ -555,7 +555,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
                     //Via in app browser
                     var destination = 
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/piav.html?" +
-                        $"a={AppSettings.AuthToken}" +
+                        $"a={Uri.EscapeDataString(AppSettings.AuthToken)}" +
                         $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         (upgradeFundingSourceId.HasValue ? $"&u={upgradeFundingSourceId}" : "");
@@ -585,7 +585,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
 
                     var destination =
                         $"{AppSettings.ApiBaseUrl}/StaticFiles/rv.html?" +
-                        $"a={AppSettings.AuthToken}" +
+                        $"a={Uri.EscapeDataString(AppSettings.AuthToken)}" +
                         $"&l={linkTokenResponse.LinkToken}" +
                         $"&e={AppSettings.EnvironmentName}" +
                         $"&i={fundingSourceId}";

@@ -94,7 +94,7 @@ namespace JaltaRix.Pages.MoneyTransfer.FundingSources
 
 					// Both booleans are written with bool.ToString, so the page receives "True" or
 					// "False" with a capital letter.
-					IavWebview.Source = new Uri($"{AppSettings.ApiBaseUrl}/StaticFiles/iav.html?a={AppSettings.AuthToken}&i={response.TokenResponse.Token}&f={response.FundingSourceId}&d={displayDebitAlert}&e=prod&m={MicroDepositsEnabled}");
+					IavWebview.Source = new Uri($"{AppSettings.ApiBaseUrl}/StaticFiles/iav.html?a={Uri.EscapeDataString(AppSettings.AuthToken)}&i={response.TokenResponse.Token}&f={response.FundingSourceId}&d={displayDebitAlert}&e=prod&m={MicroDepositsEnabled}");
 				}
 				else
 				{
