@@ -400,7 +400,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
                 {
                     var value = result.Value;
 
-                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/vmd.html?a={ AppSettings.AuthToken }&l={value.LinkToken}&e={AppSettings.EnvironmentName}&i={fundingSourceId}";
+                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/vmd.html?a={ Uri.EscapeDataString(AppSettings.AuthToken) }&l={value.LinkToken}&e={AppSettings.EnvironmentName}&i={fundingSourceId}";
 
                     var options = new BrowserLaunchOptions();
                     await Browser.OpenAsync(new Uri(url), options);
@@ -459,7 +459,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
                 if (result.Success)
                 {
                     var value = result.Value;
-                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/piav.html?a={ AppSettings.AuthToken }&l={value.LinkToken}&e={AppSettings.EnvironmentName}" + (upgradeFundingSourceId.HasValue ? $"&u={upgradeFundingSourceId}" : "");
+                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/piav.html?a={ Uri.EscapeDataString(AppSettings.AuthToken) }&l={value.LinkToken}&e={AppSettings.EnvironmentName}" + (upgradeFundingSourceId.HasValue ? $"&u={upgradeFundingSourceId}" : "");
 
                     var options = new BrowserLaunchOptions();
                     await Browser.OpenAsync(new Uri(url), options);
@@ -483,7 +483,7 @@ namespace JaltaRix.Rebrand.Pages.Payments.ManageBankAccounts
                 if (result.Success)
                 {
                     var value = result.Value;
-                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/rv.html?a={ AppSettings.AuthToken }&l={value.LinkToken}&e={AppSettings.EnvironmentName}&i={fundingSourceId}";
+                    string url = $"{AppSettings.ApiBaseUrl}/StaticFiles/rv.html?a={ Uri.EscapeDataString(AppSettings.AuthToken) }&l={value.LinkToken}&e={AppSettings.EnvironmentName}&i={fundingSourceId}";
 
                     var options = new BrowserLaunchOptions();
                     await Browser.OpenAsync(new Uri(url), options);
