@@ -94,9 +94,9 @@ public class RefreshTokenClient
             }
             finally
             {
-                // The count check avoids a second release when an ErrorCode above zero has already
-                // released the gate inside RefreshAccessTokenAsync.
-                if (semaphoreSlim.CurrentCount < 1)
+                // An ErrorCode above zero has already released the gate inside RefreshAccessTokenAsync,
+                // and a waiting caller may hold it by now, so it is not released a second time here.
+                if (semaphoreSlim.CurrentCount < 1 && !(result?.ErrorCode > 0))
                 {
                     semaphoreSlim.Release();
                 }
@@ -207,7 +207,7 @@ public class RefreshTokenClient
                 _correlationId = Guid.NewGuid().ToString();
 
                 // Any error code above zero signs the user out. The gate is released here, and the
-                // count check in finally stops it being released twice.
+                // error code check in finally stops it being released twice.
                 if (result.ErrorCode > 0)
                 {
                     // Automatically sign the user out as the refresh token is no longer valid

@@ -1,9 +1,15 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using ALRITRA.Core.DTOs.Signup.Requests;
+using JaltaRix.ApiHelpers;
 using JaltaRix.Services.Api;
 using JaltaRix.Tests.App;
 using Newtonsoft.Json.Linq;
+using PhoneHost;
 using Xunit;
 
 namespace JaltaRix.Tests.Jobs
@@ -116,6 +122,46 @@ namespace JaltaRix.Tests.Jobs
             Assert.StartsWith("== PlanDetailsPage", details);
             Assert.Contains("Premium Complimentary Subscription", details);
             Assert.DoesNotContain("Resolve", details);
+        }
+
+        [Fact]
+        public void TokenRefresh_AnsweredWithAnErrorCode_LetsTheRefreshWaitingOnItFinish()
+        {
+            Session.Start(_backend.Url);
+            Session.LogIn("alex.parent@example.test", "Alex-Pass-2026");
+            var sent = new TaskCompletionSource<bool>();
+            var answer = new TaskCompletionSource<HttpResponseMessage>();
+            var client = new RefreshTokenClient(new HttpClient(new RefreshAnswer(sent, answer.Task)));
+
+            // One refresh holds the gate until the backend answers; a second, started on the main thread, waits on it.
+            var first = Task.Run(() => client.PerformRefreshAsync());
+            sent.Task.Wait(TimeSpan.FromSeconds(10));
+            Task waiting = null;
+            UiThread.Invoke(() => { waiting = client.PerformRefreshAsync(); return Task.CompletedTask; });
+            // The main thread stays busy until the first refresh has ended, so the waiting one goes on after it.
+            UiThread.Post(() => first.Wait(TimeSpan.FromSeconds(10)));
+            answer.SetResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("{\"ErrorCode\":1}") });
+
+            Assert.True(waiting.Wait(TimeSpan.FromSeconds(20)));
+        }
+
+        /// <summary>Stands for the backend's Token/Refresh: says when the request is sent, then gives the answer set.</summary>
+        private class RefreshAnswer : HttpMessageHandler
+        {
+            private readonly TaskCompletionSource<bool> _sent;
+            private readonly Task<HttpResponseMessage> _answer;
+
+            public RefreshAnswer(TaskCompletionSource<bool> sent, Task<HttpResponseMessage> answer)
+            {
+                _sent = sent;
+                _answer = answer;
+            }
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                _sent.TrySetResult(true);
+                return _answer;
+            }
         }
 
         /// <summary>Types a code into the code boxes of the screen, one digit a box, then taps the button.</summary>
