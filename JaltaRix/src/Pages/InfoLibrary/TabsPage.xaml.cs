@@ -167,8 +167,8 @@ namespace JaltaRix.Pages.InfoLibrary
                     return;
                 }
 
-                // CreateTab returns null when the call throws. Passing that null on makes the
-                // handler's own catch report it instead of changing the screen.
+                // CreateTab returns null when the call throws; the handler treats that null as a
+                // failed create and shows the connectivity alert.
                 var createTabResult = await CreateTab(createTabRequest);
                 await HandleCreateTabResult(createTabResult);
 
@@ -267,7 +267,7 @@ namespace JaltaRix.Pages.InfoLibrary
         {
             try
             {
-                if (result.Success)
+                if (result != null && result.Success)
                 {
                     _eventTrackingService.TrackCreatedTab();
                     // After a successful create, the whole list is fetched again rather than the
@@ -276,7 +276,7 @@ namespace JaltaRix.Pages.InfoLibrary
                 }
                 else
                 {
-                    switch (result.ErrorCode)
+                    switch (result?.ErrorCode)
                     {
                         // The service's own message is shown only for the known error codes. Every
                         // other failure gets a fixed connectivity message.
