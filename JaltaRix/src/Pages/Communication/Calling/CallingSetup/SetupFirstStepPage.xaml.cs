@@ -74,13 +74,13 @@ namespace JaltaRix.Pages.Communication.Calling.CallingSetup
 
         private async void SkipButton_Clicked(object sender, EventArgs e)
         {
-            // The flag is set before the server call and stays true even when the skip request
-            // fails, in which case the page stays open.
-            CallingData.HasCompleteCallingSetup = true;
+            // The flag is set only after the server records the skip; when the skip request
+            // fails, the page stays open.
             var skipResult = await _callingApiService.SkipCallingSetupAsync();
 
             if (skipResult.Success)
             {
+                CallingData.HasCompleteCallingSetup = true;
                 // The calls screen replaces the navigation root only after the server confirms the
                 // skip.
                 SetRootNavigationPage(new CallingPage());
