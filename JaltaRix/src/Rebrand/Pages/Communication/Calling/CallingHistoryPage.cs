@@ -587,11 +587,14 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling
 
                 // The chevron is set together with the tap handler, so the handler is only removed
                 // while a chevron shows. This keeps the arrow shown exactly when tapping opens
-                // settings.
+                // settings. The handler is removed before it is added, so repeated updates never
+                // stack it.
                 if (navigateToSettings)
                 {
+                    lblPermissionsNotification.OnTapped -= NavigateToCallingSettings;
                     lblPermissionsNotification.OnTapped += NavigateToCallingSettings;
                     lblPermissionsNotification.ShowChevron = true;
+                    lblNoCallsPermissionsNotification.OnTapped -= NavigateToCallingSettings;
                     lblNoCallsPermissionsNotification.OnTapped += NavigateToCallingSettings;
                     lblNoCallsPermissionsNotification.ShowChevron = true;
                 }
