@@ -341,7 +341,7 @@ namespace JaltaRix.Rebrand.Pages.Communication.Calling.VideoCalling
                 return CONFERENCE_CALL_STATUS_ONGOING;
             }
             
-            if (isMappingSuccess && isConferenceCallStatusCompleted && isTranscriptionFailed)
+            if (isMappingSuccess && isConferenceCallStatusCompleted && !isTranscriptionSuccess && !isTranscriptionFailed)
             {
                 return CONFERENCE_CALL_STATUS_COMPLETED;
             }
