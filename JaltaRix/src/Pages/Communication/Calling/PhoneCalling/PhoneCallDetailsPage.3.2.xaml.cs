@@ -970,11 +970,11 @@ namespace JaltaRix.Pages.Communication.Calling.PhoneCalling
         private void BackgroundPlayer_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             //if player time is 00:00 play button changes back to play
-            if (e.PropertyName == nameof(BackgroundPlayer.Position) && BackgroundPlayer.State == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing)
+            if (e.PropertyName == nameof(BackgroundPlayer.Position) && BackgroundPlayer.State == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Stopped)
             {
-                // Milliseconds are ignored, so any position under one second while playing counts
-                // as back at the start. The button is then reset to play and the player is
-                // stopped.
+                // Milliseconds are ignored, so any position under one second once the player has
+                // stopped counts as back at the start. The button is then reset to play; a
+                // playback that starts from the beginning is left playing.
                 if (BackgroundPlayer.Position.Hours == 0 && BackgroundPlayer.Position.Minutes == 0 && BackgroundPlayer.Position.Seconds == 0)
                 {
                     PlayStatusImage.Source = "play_button_light_green.png";
