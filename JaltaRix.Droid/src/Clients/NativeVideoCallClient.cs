@@ -91,7 +91,7 @@ namespace JaltaRix.Droid.Clients
                 }
 
                 // With no front camera there is no capturer and the video track is null, so the
-                // camera methods below would throw.
+                // camera methods below do nothing.
                 if (_frontCameraID != null)
                 {
                     _camera2Capturer = new Camera2Capturer(Android.App.Application.Context, _frontCameraID);
@@ -110,23 +110,23 @@ namespace JaltaRix.Droid.Clients
         }
 
         /// <summary>
-        /// These methods need CreateLocalMedia_Async to have created _camera2Capturer first.
+        /// These methods do nothing until CreateLocalMedia_Async has created _camera2Capturer.
         /// </summary>
         public void SetFrontCamera()
         {
-            if (_camera2Capturer.CameraId != _frontCameraID)
+            if (_camera2Capturer != null && _camera2Capturer.CameraId != _frontCameraID)
                 _camera2Capturer.SwitchCamera(_frontCameraID);
         }
 
         public void SetBackCamera()
         {
-            if (_camera2Capturer.CameraId != _backCameraID)
+            if (_camera2Capturer != null && _camera2Capturer.CameraId != _backCameraID)
                 _camera2Capturer.SwitchCamera(_backCameraID);
         }
 
         public void StopCapture()
         {
-            _camera2Capturer.StopCapture();
+            _camera2Capturer?.StopCapture();
         }
     }
 }

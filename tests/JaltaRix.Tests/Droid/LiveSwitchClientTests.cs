@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using FM.LiveSwitch;
 using JaltaRix.Controls.Custom;
+using JaltaRix.Droid.Clients;
 using JaltaRix.Droid.VideoCalling;
 using Xamarin.Forms;
 using Xunit;
@@ -30,6 +31,18 @@ namespace JaltaRix.Tests.Droid
 
             Assert.NotNull(remoteMedia);
             Assert.True(remoteMedia.IsDestroyed);
+        }
+
+        // The head's native client (NativeVideoCall's) has no camera capturer before CreateLocalMedia_Async, or ever on
+        // a phone without a front camera; flipping the camera or stopping the capture then has nothing to act on.
+        [Fact]
+        public void NativeClient_WithoutACapturer_FlipsAndStopsWithoutThrowing()
+        {
+            var client = new NativeVideoCallClient();
+
+            client.SetBackCamera();
+            client.SetFrontCamera();
+            client.StopCapture();
         }
     }
 }
