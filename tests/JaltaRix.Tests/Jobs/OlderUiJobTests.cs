@@ -119,6 +119,23 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void Calendar_AnEventsDay_IsItsGroupsTitle()
+        {
+            var today = DateTime.Today;
+            OpenOlderCalendar();
+            Session.Do("tap 4");
+            Session.Type("label \"Event Name\"", "Library visit");
+            Session.Pick("time picker", 0, "10:00");
+            Session.Pick("time picker", 1, "11:00");
+            Session.Tap("tap \"Create Event\"");
+
+            var agenda = Session.Do("wait 4");
+            Assert.Contains($"tap \"{today:dddd, MMMM dd}\"", agenda);
+            Session.Do("tap 1");
+            Session.Tap("switch off");
+        }
+
+        [Fact]
         public void Journal_AnEditOfAnEntry_IsKept_WhenTheVaultPickerIsClosed()
         {
             OpenOlderUi();

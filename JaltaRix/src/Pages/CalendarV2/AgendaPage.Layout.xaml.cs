@@ -441,6 +441,7 @@ namespace JaltaRix.Pages.CalendarV2
                         }
                     }
                     };
+                    ((Label)navigationLayout.Children[0]).SetBinding(Label.TextProperty, "GroupTitle");
 
                     StackLayout groupHeaderLayout = new StackLayout
                     {
