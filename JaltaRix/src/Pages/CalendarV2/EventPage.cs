@@ -24,9 +24,10 @@ namespace JaltaRix.Pages.CalendarV2
                 };
                 var colorChangeResult = await SetEventColor(request);
                 HandleSetEventColorResults(colorChangeResult);
+                if (colorChangeResult?.Success != true) return;
                     
-                // Runs only after the server call and result handling return without throwing, so
-                // a failure leaves the local color unchanged.
+                // Runs only after the server accepted the change, so a failed or missing result
+                // leaves the local color unchanged.
                 Appointment.ColorName = color.Name;
                 // Marshalled to the UI thread because the await may resume elsewhere.
                 Device.BeginInvokeOnMainThread(() => EventColorBoxView.Color = color.HexColor);
