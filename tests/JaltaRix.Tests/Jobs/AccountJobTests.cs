@@ -50,6 +50,39 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void SignUp_EntersTheCoparentsMatchIdOnTheLastStep_ThenOpensTheMatchedAccount()
+        {
+            Session.Start(_backend.Url);
+            var matchId = CoparentSignedUp("kim.first@example.test");
+
+            Session.Tap("button \"Create an account\"");
+            Session.Type("Enter your email address", "lee.second@example.test");
+            TypeCode(Session.Tap("button \"Next\""), LastCode("lee.second@example.test"));
+            Session.Tap("button \"Verify\"");
+            Session.Type("First name", "Lee");
+            Session.Type("Last name", "Second");
+            Session.Tap("checkbox");
+            var passwords = Session.Tap("Agree and continue");
+            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Lee-Pass-2026");
+            Session.Type("Confirm Password", "Lee-Pass-2026");
+            Session.Tap("button \"Next\"");
+            Session.Tap("skip for now");
+            Session.Tap("no, next");
+            Session.Tap("no, next");
+            Session.Type("Co-parent's first name", "Kim");
+            Session.Type("Co-parent's last name", "First");
+            Session.Tap("button \"Next\"");
+            Session.Type("Oldest child’s first name", "Robin");
+            Session.Pick("date picker", 0, "2019-05-04");
+            Session.Tap("button \"Next\"");
+
+            TypeCode(Session.Tap("button \"Enter Match ID\""), matchId, "Submit");
+            Session.Do("wait 4");
+            Session.Tap("IconBackButton");
+            Assert.Contains("label \"Matched\"", Session.Do("wait 4"));
+        }
+
+        [Fact]
         public void FreeAccount_Upgrade_IsAnsweredUnpaidByTheStore()
         {
             Session.Start(_backend.Url);

@@ -7,11 +7,12 @@ using Xamarin.Forms.Xaml;
 using JaltaRix.Services.Api;
 using ALRITRA.Core.DTOs.Signup.Results;
 using JaltaRix.Rebrand.Pages.Login.Matching;
+using JaltaRix.Interfaces;
 
 namespace JaltaRix.Rebrand.Pages.Login
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class CreateAccountPageStepFour : BasePage
+    public partial class CreateAccountPageStepFour : BasePage, IMatchInterruptPage
     {
         bool _matched;
 
@@ -140,7 +141,7 @@ namespace JaltaRix.Rebrand.Pages.Login
         {
             try
             {
-                var matchIdPage = new EnterMatchIdPage(true, null);
+                var matchIdPage = new EnterMatchIdPage(true, this);
                 // The handler is attached before the push, so leaving the match-ID page can lead
                 // straight on to MatchAccountPage.
                 matchIdPage.Disappearing += MatchIdPage_Disappearing;
@@ -150,6 +151,11 @@ namespace JaltaRix.Rebrand.Pages.Login
             {
                 RaygunHelper.SendInBackground(ex);
             }
+        }
+
+        public void SetMatched(bool matched)
+        {
+            _matched = matched;
         }
 
         async void MatchIdPage_Disappearing(object sender, EventArgs e)
