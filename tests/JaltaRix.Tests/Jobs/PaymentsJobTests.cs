@@ -183,6 +183,25 @@ namespace JaltaRix.Tests.Jobs
         }
 
         [Fact]
+        public void AccountDropdown_AnAccountPickedAsItIsMade_IsTheOneShown()
+        {
+            // As the bank-account pages fill their dropdown: options set and one picked right after it is made.
+            JaltaRix.Rebrand.Xaml.Components.FormDropdown dropdown = null;
+            OnTheMainThread(() =>
+            {
+                dropdown = new JaltaRix.Rebrand.Xaml.Components.FormDropdown
+                {
+                    Options = new System.Collections.ObjectModel.ObservableCollection<string> { "Checking", "Savings" }
+                };
+                dropdown.SetSelectedItem("Savings");
+            });
+            string shown = null;
+            OnTheMainThread(() => shown = dropdown.PlaceholderLabelText);
+
+            Assert.Equal("Savings", shown);
+        }
+
+        [Fact]
         public async Task ReviewedPayment_TakesTheFeeAndTotalOfGetPaymentTotal()
         {
             _backend.Post("/_test/subscription?userName=blair.parent&tier=1");

@@ -200,16 +200,16 @@ namespace JaltaRix.Rebrand.Xaml.Components
         {
             try
             {
-                // The shown text starts as PickedOptionPlaceholder, which overwrites any
-                // PlaceholderLabelText set before this runs.
-                PlaceholderLabelText = PickedOptionPlaceholder;
-
                 // The items source is bound only once. Once set, later changes to Options or
-                // PickerObjectItemSource are not picked up.
+                // PickerObjectItemSource are not picked up, and the shown text is left as it is.
                 if (PickerSource.ItemsSource != null)
                 {
                     return;
                 }
+
+                // The shown text starts as PickedOptionPlaceholder, which overwrites any
+                // PlaceholderLabelText set before the items source is bound.
+                PlaceholderLabelText = PickedOptionPlaceholder;
 
                 // When both sources are set, Options takes precedence and the object list is
                 // ignored.
