@@ -37,19 +37,20 @@ namespace JaltaRix.Pages.Communication.Messaging
 		{
 			base.OnAppearing();
 
-			// Only when the params ask for a refresh; otherwise no load happens, and the scroll
-			// and notification handlers are never attached.
-			if (_shouldRefresh)
+			// The messages load on the first visit, and again when the params ask for a refresh.
+			// The scroll and notification handlers are attached on every visit, as OnDisappearing
+			// detaches them on every visit.
+			if (_shouldRefresh || ViewModel.Messages.Count == 0)
 			{
 				await ViewModel.RefreshMessagesAsync().ConfigureAwait(false);
 
-				// Handlers are attached only after the first refresh completes, so scroll-to-end
-				// paging cannot start on an empty or stale list.
-				MessagesCollectionView.Scrolled += OnCollectionViewScrolled;
-				NotificationCenter.Current.NotificationTapped += OnNotificationTapped;
-
 				AppEventTracking.CommunicationMessages();
 			}
+
+			// Handlers are attached only after the first refresh completes, so scroll-to-end
+			// paging cannot start on an empty or stale list.
+			MessagesCollectionView.Scrolled += OnCollectionViewScrolled;
+			NotificationCenter.Current.NotificationTapped += OnNotificationTapped;
 		}
 
 		protected override async void OnDisappearing()
