@@ -600,8 +600,8 @@ namespace JaltaRix.Rebrand.Pages.Vault
             bool isVideo = FileHelper.Instance.IsVideo(type);
             bool isImage = FileHelper.Instance.IsImage(type);
 
-            // Videos are previewed on every platform except macOS, and images are previewed
-            // everywhere. Any other file type leaves the preview area untouched.
+            // Videos on every platform except macOS, and images everywhere, take the preview
+            // area. Any other file type leaves the preview area untouched.
             if (((isVideo && !Device.RuntimePlatform.Equals(Device.macOS)) || isImage))
             {
                 PreviewLayout.IsVisible = true;
@@ -616,13 +616,17 @@ namespace JaltaRix.Rebrand.Pages.Vault
                 {
                     if (itemFile.LocalPath != null && !string.IsNullOrEmpty(itemFile.LocalPath))
                     {
-                        PreviewPlaceholderLayout.IsVisible = false;
+                        // A video's bytes are no image, so a video shows the no-preview
+                        // placeholder and only an image goes to the image control.
+                        PreviewPlaceholderLayout.IsVisible = isVideo;
+                        NoPreviewLayout.IsVisible = isVideo;
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             // The whole file is read and encoded on the main thread. If the
                             // encoding returns null or the image fails to load, PreviewImage_Error
-                            // shows the placeholder instead.
-                            PreviewImage.Source = EncodePathToDisplayAsBase64(itemFile.LocalPath);
+                            // shows the placeholder instead. The image control starts hidden.
+                            PreviewImage.IsVisible = isImage;
+                            PreviewImage.Source = isImage ? EncodePathToDisplayAsBase64(itemFile.LocalPath) : null;
                         });
                     }
                 }
