@@ -29,18 +29,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Start(_backend.Url);
             var matchId = CoparentSignedUp("dana.first@example.test");
 
-            Session.Tap("button \"Create an account\"");
-            Session.Type("Enter your email address", "erin.second@example.test");
-            TypeCode(Session.Tap("button \"Next\""), LastCode("erin.second@example.test"));
-            Session.Tap("button \"Verify\"");
-            Session.Type("First name", "Erin");
-            Session.Type("Last name", "Second");
-            Session.Tap("checkbox");
-            var passwords = Session.Tap("Agree and continue");
-            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Erin-Pass-2026");
-            Session.Type("Confirm Password", "Erin-Pass-2026");
-            Session.Tap("button \"Next\"");
-            Session.Tap("skip for now");
+            SignUpToTheMatchStep("erin.second@example.test", "Erin", "Second");
             var popover = Session.Tap("button \"Yes\"");
 
             Assert.Contains("No match was found with this Match ID.", TypeCode(popover, "999999", "Verify"));
@@ -55,18 +44,7 @@ namespace JaltaRix.Tests.Jobs
             Session.Start(_backend.Url);
             var matchId = CoparentSignedUp("kim.first@example.test");
 
-            Session.Tap("button \"Create an account\"");
-            Session.Type("Enter your email address", "lee.second@example.test");
-            TypeCode(Session.Tap("button \"Next\""), LastCode("lee.second@example.test"));
-            Session.Tap("button \"Verify\"");
-            Session.Type("First name", "Lee");
-            Session.Type("Last name", "Second");
-            Session.Tap("checkbox");
-            var passwords = Session.Tap("Agree and continue");
-            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + " Lee-Pass-2026");
-            Session.Type("Confirm Password", "Lee-Pass-2026");
-            Session.Tap("button \"Next\"");
-            Session.Tap("skip for now");
+            SignUpToTheMatchStep("lee.second@example.test", "Lee", "Second");
             Session.Tap("no, next");
             Session.Tap("no, next");
             Session.Type("Co-parent's first name", "Kim");
@@ -195,6 +173,23 @@ namespace JaltaRix.Tests.Jobs
                 _sent.TrySetResult(true);
                 return _answer;
             }
+        }
+
+        /// <summary>Signs up from the login page with the e-mail code, a name and a password of the first name and "-Pass-2026", skipping the phone number.</summary>
+        private void SignUpToTheMatchStep(string email, string firstName, string lastName)
+        {
+            Session.Tap("button \"Create an account\"");
+            Session.Type("Enter your email address", email);
+            TypeCode(Session.Tap("button \"Next\""), LastCode(email));
+            Session.Tap("button \"Verify\"");
+            Session.Type("First name", firstName);
+            Session.Type("Last name", lastName);
+            Session.Tap("checkbox");
+            var passwords = Session.Tap("Agree and continue");
+            Session.Do("type " + (Session.Find(passwords, "Must contain") + 1) + $" {firstName}-Pass-2026");
+            Session.Type("Confirm Password", $"{firstName}-Pass-2026");
+            Session.Tap("button \"Next\"");
+            Session.Tap("skip for now");
         }
 
         /// <summary>Types a code into the code boxes of the screen, one digit a box, then taps the button.</summary>
